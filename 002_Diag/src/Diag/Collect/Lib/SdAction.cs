@@ -1,0 +1,7 @@
+namespace Diag.Collect.Lib
+{
+    /// <summary>
+    /// Parameterless callback with no result.
+    /// </summary>
+    public delegate void SdAction();
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using Diag.Script;
+
+namespace Diag.Collect {
+    /// <summary>
+    /// Holds the user's chosen scan and debug products and the thread settings.
+    /// </summary>
+    public class ScanUserOptions {
+        public List<Product> ScanProdComponents { get; set; } = new List<Product>();
+
+        public List<Product> DebugProdComponents { get; set; } = new List<Product>();
+
+        public ConfigConcurrent ConcurrentThreads { get; set; } = new ConfigConcurrent();
+    }
+}

@@ -1,0 +1,8 @@
+using Diag.Telemetry;
+
+namespace Diag.Collect.Script
+{
+	class Map
+	{
+	}
+}

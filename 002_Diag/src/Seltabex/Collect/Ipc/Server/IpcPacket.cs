@@ -1,0 +1,29 @@
+using Newtonsoft.Json;
+using System;
+
+namespace Seltabex.Collect.Ipc.Server
+{
+	[Serializable]
+	[JsonObject(MemberSerialization.Fields)]
+	class IpcPacket
+	{
+		internal enum CmdType
+		{
+			KeepAlive,
+			Command,
+			Cancel,
+			Exception,
+			Shutdown,
+			Started,
+			Timeout,
+			DataSize,
+			Ack
+		}
+
+		internal IpcPacket.CmdType Cmd;
+		internal int SessionId;
+		internal object Data;
+		internal string DataType;
+		internal IpcPacket.CmdType DataCmd;
+	}
+}

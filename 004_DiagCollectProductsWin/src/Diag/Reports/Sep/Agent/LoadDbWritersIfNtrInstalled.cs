@@ -1,0 +1,36 @@
+using Diag.Script;
+using Diag.Lib;
+using Diag.Database.Models.DalreLin;
+
+namespace Diag.Reports.Sep.Agent
+{
+    public class LoadDbWritersIfNtrInstalled : LoadDbWriters
+    {
+        public const string SepAgentNtrInstalled = "SepAgent.IsNtrInstalled";
+
+        public override string NameSpace
+        {
+            get { return new ObjectName().Namespace; }
+        }
+
+        /// <summary>
+        /// Ok when the stored SepAgent.IsNtrInstalled flag equals 1; any other value returns Done
+        /// with the not-installed message.
+        /// </summary>
+        protected override (Status Status, string Error) OnRun(UserData userData, Message message)
+        {
+            using (var dbReader = userData.DbFile.GetDbReader())
+            {
+                int isNtrInstalled = SdVar.Get<int>(dbReader, SepAgentNtrInstalled);
+                if (isNtrInstalled == 1)
+                {
+                    return (Status.Ok, "NTR is installed");
+                }
+                else
+                {
+                    return (Status.Done, "NTR is not installed");
+                }
+            }
+        }
+    }
+}

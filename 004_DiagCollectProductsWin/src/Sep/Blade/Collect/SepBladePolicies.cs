@@ -1,0 +1,17 @@
+namespace Diag.Collect.Products.Win.Sep.Blade.Collect;
+
+using Diag.Collect.Models;
+using Diag.ProductName;
+using Diag.Database.Models.DalreLin;
+using Diag.Database.Models.DalreLin.Enums;
+using Diag.Script;
+
+/// <summary>
+/// Only supplies a title and namespace; collection itself comes from DbWriteCmd.
+/// </summary>
+public class SepBladePolicies : DbWriteCmd
+{
+    protected override string InitialTitle => "Collecting Endpoint Agent Policy";
+    
+    public override string NameSpace => new Lib.ObjectName().Namespace;
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using Diag;
+using Diag.Collect;
+using Diag.Collect.Components.Dcps;
+using Diag.Collect.Models.LogItems;
+using Diag.Collect.Products.Sep;
+using Diag.Collect.Products.Win.Sep.Console.Collect;
+using Diag.Collect.Registry;
+using Diag.Collect.Scripts;
+using Diag.Collect.Win.Lib;
+using Diag.Database.Models.DalreLin;
+
+namespace Diag.Collect.Products.Win.Sep.Console.LogUi
+{
+	class SepConsoleWpp
+	{
+		public const string SepConsoleTraceSession = @"SepConsole.TraceSession";
+
+		/// <summary>
+		/// Default setup: trace-session-only logging that never goes verbose, capped at 500 MB, for
+		/// one provider.
+		/// </summary>
+		public static EtwTrace CreateDefaultEtwTrace(UserData userData) =>
+			new EtwTrace()
+			{
+				ProductShortName = ProductName.ProductShortName.SepConsole,
+				ArchiveSubDir = FamilyName.FamilyShortName.Sep.ToString(),
+				Type = EtwTrace.TraceType.WppOnly,
+				EtwGuids = new List<EtwGuid>()
+					{
+						new EtwGuid(true, @"LiveUpdate Cross-Platform", @"cb396935-9102-4f2a-9e32-8f4cd00738cb"),
+					},
+				Level = EtwTrace.TraceLevelType.NeverLogVerbose,
+				Logging = EtwTrace.LoggingType.TraceSessionNoConfig,
+				MaxFileSizeMb = 500,
+				ArchiveGroups = new List<string>() { SepConsoleTraceSession },
+				Views = new List<ViewArchiveFiles>()
+				{
+					new ViewByGroups()
+					{
+						ViewType = SdViewType.ByGroups,
+						Path = @"Applications\Endpoint Protection\Console\Files\Product Logging\Trace Session",
+						Groups = new List<string>() { SepConsoleTraceSession }
+					}
+				}
+			};
+
+	}
+}

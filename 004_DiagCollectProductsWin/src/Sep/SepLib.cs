@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+using Diag.Database;
+using Diag.Lib;
+using Diag.Script;
+
+namespace Diag.Collect.Products.Win.Sep
+{
+    internal static class SepLib
+    {
+        /// <summary>
+        /// Returned paths end with a backslash so callers can append a subkey name directly.
+        /// </summary>
+        internal static string GetHkeySoftware(bool isWow6432Node)
+        {
+            if (!isWow6432Node)
+            {
+                return @"HKEY_LOCAL_MACHINE\SOFTWARE\";
+            }
+            else
+            {
+                return @"HKEY_LOCAL_MACHINE\SOFTWARE\WOW6432Node\";
+            }
+        }
+
+        /// <summary>
+        /// Parses key=value lines from the file the sd map points to; an absent map or an
+        /// unreadable file gives an empty or partial dictionary.
+        /// </summary>
+        internal static Dictionary<string, string> GetConfProperties(UserData userData)
+        {
+            Dictionary<string, string> properties = new Dictionary<string, string>();
+            string mapName = "SepConsole.File.ConfProperties";
+            if (!((IDatabaseSystem)userData.DbConfig).DbData.SdMaps.TryFind(mapName, out var sdMap))
+            {
+                return properties;
+            }
+            try
+            {
+                foreach (string line in File.ReadLines(sdMap.Value))
+                {
+                    if (!line.Trim().StartsWith("#"))
+                    {
+                        // Splitting into two parts keeps any '=' inside the value.
+                        String[] keyValue = line.Trim().Split(new[] { '=' }, 2);
+                        if (keyValue.Length == 2)
+                        {
+                            // Add throws on a duplicate key, which ends parsing and returns the
+                            // entries read so far.
+                            properties.Add(keyValue[0], keyValue[1]);
+                        }
+                    }
+                }
+
+                return properties;
+            }
+            catch (Exception e)
+            {
+                LogFile.Current.Write(e); 
+                return properties;
+            }
+        }
+    }
+}

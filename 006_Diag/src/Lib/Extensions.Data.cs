@@ -1,0 +1,202 @@
+namespace Diag.Lib
+{
+  using System;
+  using System.Data;
+  using System.Linq;
+  using Diag;
+  using Diag.Telemetry.Reporting;
+  using Diag.Database.Models.DalreLin;
+  using Diag.Script;
+  using SdCmdLog = Diag.Database.Models.DalreLin.SdCmdLog;
+
+
+  public static class ExtensionMethods
+  {
+    /// <summary>
+    /// add a row to a table.
+    /// </summary>
+    /// <param name="dt"></param>
+    /// <param name="items"></param>
+    public static void AddRow(this DataTable dt, params object[] items)
+    {
+      var r = dt.NewRow();
+      int i = 0;
+      foreach (var item in items)
+        r[i++] = item;
+      dt.Rows.Add(r);
+    }
+
+    /// <summary>
+    /// Called from a datatable, this creates a new datatable in which the 'status'
+    /// (the first instance of a datacolumn with a Diag.Document.Status column is used) is orderd by worst to best.
+    /// If 'status' isn't found, the table isn't modified
+    /// and the first Status column isn't set.
+    /// Effectively, this places the folders and documents with the most severe status on top.
+    /// </summary>
+    /// <param name="dt"></param>
+    /// <param name="status"></param>
+    public static DataTable OrderByStatus(this DataTable dt, string name, out Document.Status status)
+    {
+      string colname = null;
+      foreach (DataColumn col in dt.Columns)
+      {
+        if (col.DataType == typeof(Document.Status))
+        {
+          colname = col.ColumnName;
+          break;
+        }
+      }
+      if (colname == null)
+      {
+        status = Document.Status.Unknown;
+        return null;
+      }
+      // Sorting through DefaultView changes dt's view as a side effect.
+      dt.DefaultView.Sort = colname + " DESC"; // want worst documents on top.
+      var res = dt.DefaultView.ToTable(name + "_sortedByStatus");
+      // status is the top row's value, which is the highest after the descending sort; an empty
+      // table gives Unknown.
+      status = (res.Rows.Count == 0) ? Document.Status.Unknown : (Document.Status)res.Rows[0][colname];
+      return res;
+    }
+
+    /// <summary>
+    /// Log to the database and the logfile.
+    /// </summary>
+    /// <param name="e"></param>
+    /// <param name="logEntry"></param>
+    /// <param name="source"></param>
+    /// <param name="type"></param>
+    /// <param name="isMessageOnly"></param>
+    /// <param name="message"></param>
+    public static void LogDatabase(this Exception e, Database.ISdCmdLogInfo sdCmdLogInfo, ObjectName source, SdCmdLog.Enums.LogType type, string message = null, bool isMessageOnly = false)
+    {
+      e.LogDatabase(sdCmdLogInfo, source.FullName, type, message,isMessageOnly);
+    }
+    /// <summary>
+    /// The log file and telemetry are always written; the database queue is filled only when
+    /// sdCmdLogInfo is not null.
+    /// </summary>
+    public static void LogDatabase(this Exception e, Database.ISdCmdLogInfo sdCmdLogInfo, string source, SdCmdLog.Enums.LogType type, string message = null, bool isMessageOnly = false)
+    {
+      LogFile.Current.Write(e, message, isMessageOnly);
+
+      if (type == SdCmdLog.Enums.LogType.Exception)
+        e.SendTelemetry(source, message);
+
+      var messagePart = message.IsNullOrEmpty() ? string.Empty : $"Message: {message}, ";
+      // This overload puts the message last with no trailing separator; the CreateLogEntry
+      // overloads leave a trailing ", ".
+      var errorMessage = messagePart.IsNullOrEmpty() ? $"Error: {e.Message}" : $"Error: {e.Message}, Message: {message}";
+      var cache = new SdCmdLogCache()
+      {
+        Source = source,
+        Message = message.IsNullOrEmpty() ? string.Empty : message,
+        ErrorMessage = errorMessage.IsNullOrEmpty() ? string.Empty : errorMessage,
+        Time = DateTimeOffset.Now,
+        Type = type.ToString()
+      };
+      // A log entry without command context is built but dropped here.
+      if (sdCmdLogInfo == null) return;
+      cache.SdCmdId = sdCmdLogInfo.SdCmdId;
+      cache.ScanId = sdCmdLogInfo.ScanId;
+      cache.ProductShortNameStr = sdCmdLogInfo.ProductShortName.ToString();
+      sdCmdLogInfo.Enqueue(cache);
+    }
+
+    public static SdCmdLogCache CreateLogEntry(this Exception ex, DbWriteCmd dbWriteCmd, ObjectName source, SdCmdLog.Enums.LogType type, string message = null, bool isMessageOnly = false)
+    {
+      return ex.CreateLogEntry(dbWriteCmd, source.FullName, type, message, isMessageOnly);
+    }
+    /// <summary>
+    /// Unlike LogDatabase, this only builds the entry; the caller must enqueue it. A null
+    /// dbWriteCmd leaves the ids unset.
+    /// </summary>
+    public static SdCmdLogCache CreateLogEntry(this Exception ex, DbWriteCmd dbWriteCmd, string source, SdCmdLog.Enums.LogType type, string message = null, bool isMessageOnly = false)
+    {
+      LogFile.Current.Write(ex, message, isMessageOnly);
+
+      if (type == SdCmdLog.Enums.LogType.Exception)
+        ex.SendTelemetry(source, message);
+
+      var messagePart = message.IsNullOrEmpty() ? string.Empty : $"Message: {message}, ";
+      var errorMessage = messagePart.IsNullOrEmpty() ? $"Error: {ex.Message}" : $"Error: {ex.Message}, {messagePart}";
+      var cache = new SdCmdLogCache()
+      {
+        Source = source,
+        Message = message.IsNullOrEmpty() ? string.Empty : message,
+        ErrorMessage = errorMessage.IsNullOrEmpty() ? string.Empty : errorMessage,
+        Time = DateTimeOffset.Now,
+        Type = type.ToString(),
+        IsViewError = true
+      };
+
+      if (dbWriteCmd == null) return cache;
+      cache.SdCmdId = dbWriteCmd.SdCmdId;
+      cache.ScanId = dbWriteCmd.ScanId;
+      cache.ProductShortNameStr = dbWriteCmd.ProductShortName.ToString();
+      return cache;
+    }
+
+    public static SdCmdLogCache CreateLogEntry(this Exception ex, Cmd cmd, ObjectName source, SdCmdLog.Enums.LogType type, string message, bool isMessageOnly = false)
+    {
+      return ex.CreateLogEntry(cmd, source.FullName, type, message, isMessageOnly);
+    }
+    public static SdCmdLogCache CreateLogEntry(this Exception ex, Cmd cmd, string source, SdCmdLog.Enums.LogType type, string message, bool isMessageOnly = false)
+    {
+      LogFile.Current.Write(ex, message, isMessageOnly);
+
+      if (type == SdCmdLog.Enums.LogType.Exception)
+        ex.SendTelemetry(source, message);
+
+      string messageString = ((message.IsNullOrEmpty()) ? string.Empty : ("Message: " + message + ", "));
+      string errorString = (messageString.IsNullOrEmpty()) ? ("Error: " + ex.Message) : ("Error: " + ex.Message + ", " + messageString);
+
+      var cache = new SdCmdLogCache()
+      {
+        Source = source,
+        Message = ((message.IsNullOrEmpty()) ? string.Empty : message),
+        ErrorMessage = ((errorString.IsNullOrEmpty()) ? string.Empty : errorString),
+        Time = DateTimeOffset.Now,
+        Type = type.ToString(),
+        IsViewError = true
+      };
+
+      if (cmd == null) return cache;
+      // cmd is non-null at this point, so the ?? fallbacks only cover null members.
+      cache.SdCmdId = cmd?.CmdId ?? string.Empty;
+      cache.ScanId = cmd?.ScanId ?? 0;
+      cache.ProductShortNameStr = cmd?.ProductShortName.ToString() ?? ProductName.ProductShortName.VELRIRA.ToString();
+      return cache;
+    }
+
+    /// <summary>
+    /// Builds an entry with no command or scan ids at all.
+    /// </summary>
+    public static SdCmdLogCache CreateLogEntry(this Exception ex, string source, SdCmdLog.Enums.LogType type, string message, bool isMessageOnly = false)
+    {
+      LogFile.Current.Write(ex, message, isMessageOnly);
+      if (type == SdCmdLog.Enums.LogType.Exception) ex.SendTelemetry(source, message);
+
+      var messageString = (message.IsNullOrEmpty()) ? string.Empty : ("Message: " + message + ", ");
+      var errorString = (messageString.IsNullOrEmpty()) ? ("Error: " + ex.Message) : ("Error: " + ex.Message + ", " + messageString);
+
+      var cache = new SdCmdLogCache()
+      {
+        Source = source,
+        Message = ((message.IsNullOrEmpty()) ? string.Empty : message),
+        ErrorMessage = ((errorString.IsNullOrEmpty()) ? string.Empty : errorString),
+        Time = DateTimeOffset.Now,
+        Type = type.ToString(),
+        IsViewError = true
+      };
+      return cache;
+    }
+
+    public static void SendTelemetry(this Exception ex, string source, string message)
+    {
+      var telemetry = new ExceptionCaught(source, ex, message);
+      telemetry.Send();
+    }
+  }
+}

@@ -1,0 +1,10 @@
+namespace Diag.Telemetry
+{
+    /// <summary>
+    /// Only the default value is defined.
+    /// </summary>
+    public enum CategoryType
+    {
+        Unknown = 0,
+    }
+}

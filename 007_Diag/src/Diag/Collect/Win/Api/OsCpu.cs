@@ -1,0 +1,483 @@
+using Diag.Database;
+using Diag.Database.Interface;
+using Diag.Database.Models.DalreLin.SdCmdLog;
+using Diag.Database.Models.Win;
+using Diag.Lib;
+using Diag.Script;
+using Microsoft.Win32;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+
+namespace Diag.Collect.Win.Api
+{
+	public class OsCpu : DbWriteCmd
+	{
+
+		public override string NameSpace => new ObjectName().Namespace;
+
+		protected override string InitialTitle => "Collecting Cpu Information";
+
+		/// <summary>
+		/// Cancellation is reported as its own result; any other exception is logged to the
+		/// database and reported as an error with its message, so a failure never escapes the
+		/// command.
+		/// </summary>
+		protected override CmdResult OnExecute(UserData userData, Message message)
+		{
+			try
+			{
+				var winCpu = CreateWinCpu();
+				// Features also sets the thread and core fields on winCpu, so it must run before
+				// the CPU record is queued.
+				Features(userData.DbConfig.Database().PlatformId, winCpu, message);
+				Enqueue(winCpu, message);
+
+				return CmdResult.Ok();
+			}
+			catch (OperationCanceledException)
+			{
+				return CmdResult.Canceled();
+			}
+			catch (Exception e)
+			{
+				e.LogDatabase(this);
+				return CmdResult.ErrorExceptionReported(e.Message);
+			}
+		}
+
+		private WinCpuCache CreateWinCpu()
+		{
+			WinCpuCache winCpu = new WinCpuCache();
+			using (var rKey = new Registry.RegKey(OsRedirection.OsDefault, @"HKEY_LOCAL_MACHINE\HARDWARE\DESCRIPTION\System\CentralProcessor\0", false).Open())
+			{
+				// When the processor key cannot be opened the cache is returned with default
+				// values and the MHz and GHz text is never filled in.
+				if (!rKey.IsValid)
+					return winCpu;
+
+				winCpu.Mhz = rKey.GetValue("~MHz").IntValue;
+				winCpu.Processor = rKey.GetValue("ProcessorNameString").StringValue;
+				winCpu.Identifier = rKey.GetValue("Identifier").StringValue;
+				// The brand string is preferred; the shorter Identifier value fills in when
+				// ProcessorNameString is missing or empty.
+				winCpu.Model = winCpu.Processor.IsNullOrEmpty() ? winCpu.Identifier : winCpu.Processor;
+				winCpu.VendorIdentifier = rKey.GetValue("VendorIdentifier").StringValue;
+			}
+			winCpu.MhzStr = $@"{winCpu.Mhz} MHz";
+			// Dividing by 1000.0f keeps the fraction, so 2594 MHz gives 2.594 GHz, which the text
+			// below rounds to "2.59 GHz".
+			winCpu.Ghz = winCpu.Mhz / 1000.0f;
+			winCpu.GhzStr = $@"{Math.Round(winCpu.Ghz, 2)} GHz";
+
+			return winCpu;
+		}
+
+		private void Features(Diag.SdOs.PlatformId platformId, WinCpuCache winCpu, Message message)
+		{
+			Database.Models.Win.WinCpuFeature.Enums.CpuFeature winCpuFeatures;
+			List<LogicalCpu> logicalCpus;
+			CpuInfoFlags cpuInfoFlags = GetCpuInfoCpuId(platformId, out logicalCpus, out winCpuFeatures);
+			SetThreadingFlags(winCpu, cpuInfoFlags);
+			SetWinCpuFeatures(winCpuFeatures, message);
+
+			// Cores are counted as distinct CoreId values across all packages, while threads are
+			// every logical CPU record; both are zero when the native call returned nothing.
+			int totalCores = logicalCpus.GroupBy(p => p.CoreId).Select(g => g.FirstOrDefault()).ToList().Count;
+			winCpu.TotalCores = totalCores;
+			winCpu.TotalThreads = logicalCpus.Count;
+		}
+
+		private static CpuInfoFlags GetCpuInfoCpuId(Diag.SdOs.PlatformId platformId, out List<LogicalCpu> logicalCpus, out Database.Models.Win.WinCpuFeature.Enums.CpuFeature cpuFeatures)
+		{
+			CpuInfo cpuInfo;
+			// The 64-bit and 32-bit native libraries share one entry point signature, and the
+			// platform id decides which one is loaded.
+			if (platformId.IsWin64())
+				cpuInfo = new CpuInfo64();
+			else
+			{
+				cpuInfo = new CpuInfo32();
+			}
+
+			cpuFeatures = 0;
+			logicalCpus = new List<LogicalCpu>();
+			CpuInfoFlags cpuInfoFlags;
+			// First call passes a null buffer and zero count to learn how many Int16 values the
+			// native side has; zero or a negative result leaves the CPU list empty and features at
+			// zero.
+			int count = cpuInfo.Get(null, 0, out cpuInfoFlags);
+			if (count <= 0)
+				return cpuInfoFlags;
+
+			var info = new Int16[count];
+			int c;
+			// The second call must fill exactly the size reported by the first, and the buffer
+			// must split into 9-value records; otherwise nothing is parsed and only the flags from
+			// this call are returned.
+			if ((c = cpuInfo.Get(info, count, out cpuInfoFlags)) != count || count % 9 != 0)
+				return cpuInfoFlags;
+
+			// Each 9-value record holds package, core, thread, group and affinity bit in slots 0
+			// to 4, then four 16-bit feature words in slots 5 to 8.
+			for (var x = 0; x < count; x += 9)
+			{
+				logicalCpus.Add(new LogicalCpu(info[x], info[x + 1], info[x + 2], info[x + 3], info[x + 4]));
+				// Feature words are passed highest slot first so slot 8 lands in the top 16 bits
+				// and slot 5 in the bottom; the masks of all logical CPUs are OR'ed, so a feature
+				// reported by any one of them counts as present.
+				cpuFeatures |= TranslateCpuFeatures(info[x + 8], info[x + 7], info[x + 6], info[x + 5]);
+			}
+
+			return cpuInfoFlags;
+		}
+
+		private void SetThreadingFlags(WinCpuCache winCpu, CpuInfoFlags cpuInfoFlags)
+		{
+			// Single is the zero value, so it can only be tested by equality; a flag test against
+			// zero would be true for every input.
+			if (cpuInfoFlags == CpuInfoFlags.Single)
+			{
+				winCpu.IsSingleCore = true;
+				return;
+			}
+
+			winCpu.IsHyperThreadingCapable = IsCpuInfoFlag(cpuInfoFlags, CpuInfoFlags.HyperthreadingCapable);
+			winCpu.IsHyperThreadingCapable = IsCpuInfoFlag(cpuInfoFlags, CpuInfoFlags.HyperthreadingEnabled);
+			winCpu.IsMulticoreCapable = IsCpuInfoFlag(cpuInfoFlags, CpuInfoFlags.MulticoreCapable);
+			winCpu.IsMulticoreEnabled = IsCpuInfoFlag(cpuInfoFlags, CpuInfoFlags.MulticoreEnabled);
+			winCpu.IsMultiProcessorEnabled = IsCpuInfoFlag(cpuInfoFlags, CpuInfoFlags.MultiProcessorEnabled);
+		}
+
+		private void SetWinCpuFeatures(Database.Models.Win.WinCpuFeature.Enums.CpuFeature features, Message message)
+		{
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.SSE3, @"SSE3 instructions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.PCLMULQDQ_Instruction, @"PCLMULQDQ instruction support", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.DTES64_64_bit_debug_store, @"64-Bit debug store", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.MONITOR_and_MWAIT, @"MONITOR and MWAIT instructions for SSE3", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.CPL_qualified_debug_store, @"CPL qualified debug store", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.VMX, @"Virtual Machine Extensions (VMX)", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.SMX, @"Safer Mode Extensions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Enhanced_SpeedStep, @"Enhanced SpeedStep", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Thermal_Monitor_2, @"Thermal Monitor 2", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.SSSE3_extensions, @"Supplemental SSE3 instructions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.L1_Context_ID, @"Context ID", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.FMA_extensions_using_YMM_state, @"Fused Multiply-Add (FMA3) instructions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.CMPXCHG16B, @"CMPXCHG16B instruction", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.XTPR_Update_Control, @"Can disable sending task priority messages", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Perf_Dbg_Instructions, @"Performance monitor and debug capability", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Process_ID, @"Process context IDs", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.DCA, @"Direct cache access for DMA writes", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.SSE4_1_extensions, @"SSE4.1 instructions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.SSE4_2_extensions, @"SSE4.2 instructions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Supports_x2APIC, @"x2APIC support", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Supports_MOVBE, @"MOVBE instruction support", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.POPCNT, @"POPCNT instruction support", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.TSC_Deadline, @"APIC supports one-shot operation using a TSC deadline value", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.AES_instruction_set, @"AES instruction set", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.XSAVE, @"XSAVE, XRESTOR, XSETBV and XGETBV instructions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.OSXSAVE, @"XSAVE instruction enabled by the OS", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.AVX, @"Advanced Vector Extensions (AVX)", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.CVT16_instructions, @"CVT16 instructions (16-bit floating point support)", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.RDRAND, @"RDRAND on-chip random number generato", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Hypervisor, @"Running on a hypervisor", message);
+
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.x87_FPU, @"Onboard x87 FPU", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Virtual_Mode_Extensions, @"Virtual mode extensions (VIF)", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Debugging_Extensions, @"Debugging extensions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Page_Size_Extensions, @"Page size extensions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Time_Stamp_Counter, @"Timestamp counter", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Model_Specific_Registers, @"Model-specific registers", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Physical_Address_Extension, @"Physical address extension", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Machine_Check_Exception, @"Machine check exception", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.COMPXCHG8B_Instruction, @"CMPXCHG8 instruction", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.APIC_On_Chip, @"Onboard APIC", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.SYSENTER_and_SYSEXIT_Instructions, @"SYSENTER and SYSEXIT instructions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Memory_Type_Range_Registers, @"Memory type range registers", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Page_Global_Enable, @"Page Global Enable bit", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Machine_Check_Architecture, @"Machine check architecture", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Conditional_Move_CMOV, @"FCMOV instruction", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Page_Attribute_Table, @"Page attribute table", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Page_Size_Extensions_36_Bit, @"36-bit huge pages", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Processor_Serial_Number, @"Processor serial number", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Supports_CLFLUSH, @"CLFLUSH instruction for SSE2", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Debug_Store, @"Debug store", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Thermal_Monitor_and_Clock_Ctrl, @"Onboard ACPI thermal control", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Intel_Architecture_Multimedia_Extensions, @"MMX instructions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.FXSAVE_and_FXSTOR_Instructions, @"FXSAVE and FXRESTOR instructions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Intel_SSE_Extensions, @"SSE instructions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Intel_SSE2_Extensions, @"SSE2 instructions", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Self_Snoop, @"Self-snooping cache", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Hyper_Threading_Technology, @"Hyperthreading enabled", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Thermal_Monitor, @"Thermal monitor", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.x86_Emulated_WOW_Mode, @"Running on IA64 emulating x86", message);
+			AddWinCpuFeatures(features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature.Pending_Break_Enable, @"Wake-up support via Pending Break Enable pin", message);
+		}
+
+
+		/// <summary>
+		/// One row is queued for every listed feature, present or not, with IsEnabled carrying the
+		/// result and EnumName the enum member's name.
+		/// </summary>
+		private void AddWinCpuFeatures(Database.Models.Win.WinCpuFeature.Enums.CpuFeature features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature cpuFeature, string displayName, Message message)
+		{
+			var winCpuFeature = new WinCpuFeatureCache() { DisplayName = displayName, EnumName = cpuFeature.ToString(), IsEnabled = IsCpuFeature(features, cpuFeature) };
+			Enqueue(winCpuFeature, message);
+		}
+
+		private bool IsCpuFeature(Database.Models.Win.WinCpuFeature.Enums.CpuFeature features, Database.Models.Win.WinCpuFeature.Enums.CpuFeature isFlag)
+		{
+			// A feature counts as present only when all of its bits are set in the combined mask.
+			return (features & isFlag) == isFlag;
+		}
+
+		private bool IsCpuInfoFlag(CpuInfoFlags cpuInfoFlags, CpuInfoFlags isFlag)
+		{
+			return (cpuInfoFlags & isFlag) == isFlag;
+		}
+
+		private static Database.Models.Win.WinCpuFeature.Enums.CpuFeature TranslateCpuFeatures(params Int16[] values)
+		{
+			// Each value shifts the accumulator left 16 bits before being OR'ed in, so the first
+			// argument ends up most significant. For example (0x0001, 0x0002, 0x0003, 0x0004)
+			// gives 0x0001000200030004. Values beyond four would push the earliest ones out of the
+			// 64-bit result.
+			ulong value = 0;
+			foreach (var v in values)
+			{
+				value = value << 16;
+				// Casting through UInt16 keeps a negative Int16 from sign-extending across the
+				// higher 48 bits; -1 contributes 0xFFFF, not 0xFFFFFFFFFFFFFFFF.
+				value |= (UInt16)v;
+			}
+			return (Database.Models.Win.WinCpuFeature.Enums.CpuFeature)value;
+		}
+
+		[Flags]
+		internal enum CpuInfoFlags
+		{
+			Single = 0x00000000,
+			HyperthreadingCapable = 1 << 0,
+			HyperthreadingEnabled = 1 << 1,
+			MulticoreCapable = 1 << 2,
+			MulticoreEnabled = 1 << 3,
+			MultiProcessorEnabled = 1 << 4
+		}
+
+		internal abstract class CpuInfo
+		{
+			public abstract int Get(Int16[] info, int count, out CpuInfoFlags flags);
+		}
+
+		internal class CpuInfo32 : CpuInfo
+		{
+			[System.Runtime.InteropServices.DllImport("StLibC4.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
+			private static extern int GetCpuInfo(Int16[] info, int count, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U4)] out CpuInfoFlags flags);
+
+			public override int Get(Int16[] info, int count, out CpuInfoFlags flags)
+			{
+				return GetCpuInfo(info, count, out flags);
+			}
+		}
+
+		internal class CpuInfo64 : CpuInfo
+		{
+			[System.Runtime.InteropServices.DllImport("StLibCx64.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
+			private static extern int GetCpuInfo(Int16[] info, int count, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U4)] out CpuInfoFlags flags);
+
+			public override int Get(Int16[] info, int count, out CpuInfoFlags flags)
+			{
+				return GetCpuInfo(info, count, out flags);
+			}
+		}
+
+		public class GroupAffinity
+		{
+			public int Group;
+			public UInt64 Bitmask;
+			public GroupAffinity(int g, UInt64 m) { Group = g; Bitmask = m; }
+
+			public override string ToString()
+			{
+				// The bitmask is written as 16 lowercase hex digits padded with zeros, after the
+				// group number and a colon.
+				return string.Format("{0}:{1,16:x16}", Group, Bitmask);
+			}
+			/// <summary>
+			/// A mask with no bits set is never contained, even in the same group; otherwise every
+			/// bit of that mask must also be set here.
+			/// </summary>
+			public bool Contains(GroupAffinity that)
+			{
+				if (Group != that.Group)
+					return false;
+				if (that.Bitmask == 0)
+					return false;
+				return ((Bitmask & that.Bitmask) == that.Bitmask);
+			}
+		}
+
+		public class LogicalCpu : IComparable<LogicalCpu>
+		{
+			internal LogicalCpu(int pid, int cid, int tid, int group, int affin_bit)
+			{
+				PackageId = pid;
+				CoreId = cid;
+				ThreadId = tid;
+			}
+			public int PackageId { get; private set; }
+			public int CoreId { get; private set; }
+			public int ThreadId { get; private set; }
+			public GroupAffinity Affinity { get; private set; }
+			public CpuCore Core { get; private set; }
+			public CpuPackage Package { get; private set; }
+
+			public override string ToString()
+			{
+				return PackageId.ToString() + ":" + CoreId.ToString() + ":" + ThreadId.ToString();
+			}
+
+			/// <summary>
+			/// Orders by package, then core, then thread, each ascending.
+			/// </summary>
+			public int CompareTo(LogicalCpu that)
+			{
+				if (PackageId < that.PackageId) return -1;
+				if (PackageId > that.PackageId) return 1;
+				if (CoreId < that.CoreId) return -1;
+				if (CoreId > that.CoreId) return 1;
+				if (ThreadId < that.ThreadId) return -1;
+				if (ThreadId > that.ThreadId) return 1;
+				return 0;
+			}
+		}
+
+		public class CpuCore
+		{
+			internal CpuCore(int group, UInt64 affinity)
+			{
+				Affinity = new GroupAffinity(group, affinity);
+			}
+
+			public GroupAffinity Affinity { get; private set; }
+			public System.Collections.Generic.ICollection<LogicalCpu> Threads { get; private set; }
+			public CpuPackage Package { get; private set; }
+
+			public override string ToString()
+			{
+				return string.Format("{0}:{1:X16}", Affinity.Group, Affinity.Bitmask);
+			}
+
+			public int CountThreads()
+			{
+				return CountSetBits(Affinity.Bitmask);
+			}
+
+			/// <summary>
+			/// Counts set bits one at a time, shifting right until the value is zero, so 0b1011
+			/// gives 3.
+			/// </summary>
+			static int CountSetBits(UInt64 x)
+			{
+				var r = 0;
+				for (; x != 0; x >>= 1)
+					r += (int)(x & 1);
+				return r;
+			}
+		}
+
+		public class CpuPackage : IComparable<CpuPackage>
+		{
+			/// <summary>
+			/// The incoming collection is copied, so later changes to it do not affect this
+			/// package.
+			/// </summary>
+			internal CpuPackage(int id, System.Collections.Generic.ICollection<GroupAffinity> affinities)
+			{
+				Affinities = new List<GroupAffinity>(affinities);
+			}
+			internal CpuPackage(int id, int group, ulong affinity_mask)
+			{
+				Affinities = new List<GroupAffinity>();
+				Affinities.Add(new GroupAffinity(group, affinity_mask));
+			}
+
+			public int Id { get; private set; }
+			public List<GroupAffinity> Affinities { get; private set; }
+
+			public override string ToString()
+			{
+				string s = "";
+				bool loop = false;
+				foreach (var a in Affinities)
+				{
+					if (loop) s += ", ";
+					loop = true;
+					s += a.ToString();
+				}
+
+				return s;
+			}
+
+			/// <summary>
+			/// Packages are sorted by Id first so packages sharing an Id sit next to each other;
+			/// each later entry with the same Id has its affinities folded into the first one, and
+			/// only that first one is kept in the result.
+			/// </summary>
+			private static List<CpuPackage> Merge(List<CpuPackage> cpus)
+			{
+				cpus.Sort();
+				var r = new List<CpuPackage>();
+				for (int i = 0; i < cpus.Count;)
+				{
+					var a1 = cpus[i];
+					int j;
+					for (j = i + 1; j < cpus.Count; j++)
+					{
+						var a2 = cpus[j];
+						if (a1.Id == a2.Id)
+							a1.Merge(a2);
+					}
+					r.Add(a1);
+					i = j;
+				}
+				return r;
+			}
+			/// <summary>
+			/// Masks for a group already present are OR'ed together; a group not yet present is
+			/// added as a new copy so the other package's objects are not shared.
+			/// </summary>
+			private void Merge(CpuPackage that)
+			{
+				foreach (var a2 in that.Affinities)
+				{
+					GroupAffinity a3 = null;
+					foreach (var a1 in Affinities)
+					{
+						if (a1.Group == a2.Group)
+						{
+							a3 = a1;
+							break;
+						}
+					}
+					if (a3 != null)
+						a3.Bitmask |= a2.Bitmask;
+					else
+						Affinities.Add(new GroupAffinity(a2.Group, a2.Bitmask));
+				}
+			}
+
+			/// <summary>
+			/// Ties on Id are ordered by how many group affinities each package has.
+			/// </summary>
+			public int CompareTo(CpuPackage that)
+			{
+				if (Id < that.Id) return -1;
+				if (Id > that.Id) return 1;
+				return Affinities.Count - that.Affinities.Count;
+			}
+		}
+
+	}
+}

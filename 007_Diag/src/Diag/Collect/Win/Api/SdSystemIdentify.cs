@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Management = System.Management;
+
+using Db = Diag.Database.Models.Win;
+
+namespace Diag.Collect.Win.Api
+{
+    /// <summary>
+    /// Maps a version key and platform type to a release; each key lists a server entry (NT) and a
+    /// client entry (WIN32NT), and the platform picks between them.
+    /// </summary>
+    public class SdSystemIdentify
+    {
+        // https://en.wikipedia.org/wiki/List_of_Microsoft_Windows_versions#Server_versions
+        private static readonly Dictionary<int, List<SdSystemIdentify>> _Dictionary60 =
+            new Dictionary<int, List<SdSystemIdentify>>()
+            {
+                { 60,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2008, "2008"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_Vista, "Vista")  } },
+                { 61,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2008_R2, "2008 R2"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_7, "7")  } },
+                { 62,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2012, "Server 2012"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_8, "8")  } },
+                { 63,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2012_R2, "2012 R2"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_8_1, "8.1")  } },
+                { 100, new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2016, "Server 2016"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10")  } }
+            };
+
+        /// <summary>
+        /// Keyed by build number; only the exact builds listed match, so any other build gives
+        /// null. 20348 has no client entry and 22000 no server entry.
+        /// </summary>
+        private static readonly Dictionary<int, List<SdSystemIdentify>> _Dictionary100 =
+            new Dictionary<int, List<SdSystemIdentify>>()
+            {
+                // 2016, 2019, 10
+                { 14393,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2016, "Server 2016"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10")  } },
+                { 17754,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10")  } },
+                { 17763,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10") } },
+                { 19041,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10") } },
+                { 19042,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10") } },
+                { 20348,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2022, "Server 2022") } },
+                { 22000,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_11, "11") } },
+                { 26100,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2025, "Server 2025"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_11, "11") } }
+            };
+        public Db.OsPlatformType PlatformType { get; set; }
+        public Db.OsType OsType { get; set; }
+        public string Name { get; set; }
+
+        public SdSystemIdentify(Db.OsPlatformType platformType, Db.OsType osType, string name)
+        {
+            this.PlatformType = platformType;
+            this.OsType = osType;
+            this.Name = name;
+        }
+
+        public static SdSystemIdentify Find60(string idStr, Db.OsPlatformType platformType, int build)
+        {
+            // Convert.ToInt32 throws on text that is not a number and returns 0 for null; 0 has no
+            // key, so the lookup gives null.
+            int id = Convert.ToInt32(idStr);
+            SdSystemIdentify result = _Dictionary60.TryGetValue(id, out List<SdSystemIdentify> value) ?
+                value.Find(p => { return p.PlatformType == platformType; }) :
+                null;
+
+            // in case build account for Win 11
+            if(result != null && result.OsType == Db.OsType.Windows_10)
+                UpdateForWin11Server2022(result, build);
+            return result;
+        }
+        private static void UpdateForWin11Server2022(SdSystemIdentify sdSystemId, int build)
+        {
+            try
+            {
+                using (Management.ManagementObjectSearcher searcher = new Management.ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
+                {
+                    foreach (Management.ManagementObject queryObj in searcher.Get())
+                    {
+                        // Only client entries are changed; the caption is matched by substring, so
+                        // a missing Caption throws and drops into the fallback below.
+                        if (sdSystemId.PlatformType == Db.OsPlatformType.WIN32NT && queryObj.Properties["Caption"].Value.ToString().Contains("Windows 11"))
+                        {
+                            sdSystemId.OsType = Db.OsType.Windows_11;
+                            sdSystemId.Name = "11";
+                        }
+                    }
+                }
+            }
+            catch
+            {
+                // Fallback when the WMI query fails: a build of 22000 or above is taken to be
+                // Windows 11.
+                if (sdSystemId.PlatformType == Db.OsPlatformType.WIN32NT && build >= 22000)
+                {
+                    sdSystemId.OsType = Db.OsType.Windows_11;
+                    sdSystemId.Name = "11";
+                }
+            }
+        }
+
+        public static SdSystemIdentify Find100(string idStr, Db.OsPlatformType platformType)
+        {
+            int id = Convert.ToInt32(idStr);
+            LogFile.Current.Write($"SdSystemIdentify.Find100 id: {id}, platformType: {platformType}");
+
+            return _Dictionary100.TryGetValue(id, out List<SdSystemIdentify> value) ?
+                value.Find(p => { return p.PlatformType == platformType; }) :
+                null;
+        }
+    }
+}

@@ -1,0 +1,38 @@
+namespace Diag.Collect.Win.LogCmds
+{
+    using System;
+    using System.Windows;
+    using Diag.Collect.LogProd;
+    using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+
+    /// <summary>
+    /// Base for the Windows commands, adding the WPF thread hop needed to update their display
+    /// text.
+    /// </summary>
+    public abstract class LogCmdWin : LogCmd
+    {
+        protected LogCmdWin()
+        {
+        }
+
+        protected LogCmdWin(StageType stage, string purpose)
+            : base(stage, purpose)
+        {
+        }
+
+        protected void UpdateDescription(string description, bool isSilent)
+        {
+            // Silent runs skip the dispatcher call entirely.
+            if (isSilent) return;
+
+            // LogCmdUi is bound to the WPF view, so its Description must be changed on the UI
+            // thread; Invoke blocks until that is done.
+            Application.Current.Dispatcher.Invoke(
+                new Action(
+                    () =>
+                    {
+                        this.LogCmdUi.Description = description;
+                    }));
+        }
+    }
+}

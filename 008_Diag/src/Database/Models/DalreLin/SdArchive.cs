@@ -1,0 +1,43 @@
+using Diag.Database.Models.Win;
+using Diag.Database.Models.FileSystem;
+
+namespace Diag.Database.Models.DalreLin
+{
+    /// <summary>
+    /// Content format of an archived item. Unknown is 0, so it is the default.
+    /// </summary>
+    public enum SdArchiveFormat
+    {
+        Unknown = 0,
+        Binary = 1,
+        Html = 2,
+        Json = 3,
+        Sqlite = 4,
+        Text = 5,
+        Xml = 6,
+    }
+
+    /// <summary>
+    /// Which kind of database record, if any, an archive entry is linked to.
+    /// </summary>
+    public enum SdArchiveDatabaseType
+    {
+        None = 0,
+        FsFile = 1,
+        TraceSession = 2,
+    }
+
+    /// <summary>
+    /// Text encoding of an archived item. Binary marks content that is not text.
+    /// </summary>
+    public enum SdArchiveEncoding
+    {
+        Unknown = 0,
+        Binary = 1,
+        ASCII = 2,
+        ANSI = 3,
+        UTF8 = 4,
+        Unicode = 5,
+        MBCS = 6,
+    }
+}

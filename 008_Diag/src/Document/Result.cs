@@ -1,0 +1,7 @@
+namespace Diag.Document {
+    /// <summary>
+    /// Has no members, so instances carry no data.
+    /// </summary>
+    public class Result {
+    }
+}

@@ -1,0 +1,34 @@
+using System.Text.Json.Serialization;
+using Diag.Database.Models.DalreLin;
+
+namespace Diag.Script
+{
+    /// <summary>
+    /// DbType says how Id is looked up; with SdArchiveNonDb the object is carried in SdArchiveNonDb
+    /// and Id stays null.
+    /// </summary>
+    public class ViewEditorItem : View
+    {
+        public enum IdDbType {
+            FsFile, SdArchiveItem, SdArchiveNonDb, NoLookup
+        }
+        public string Id      { get; set; }
+        public IdDbType DbType  { get; set; }
+        public SdArchiveNonDb SdArchiveNonDb { get; set; }
+        /// <summary>
+        /// Leaves ViewType at its default, so deserialization must supply it.
+        /// </summary>
+        public ViewEditorItem() {
+        }
+
+        public ViewEditorItem(string path, string id, IdDbType dbType) : base(path, SdViewType.EditorItem) {
+            Id     = id;
+            DbType = dbType;
+        }
+
+        public ViewEditorItem(string path, SdArchiveNonDb sdArchiveNonDb) : base(path, SdViewType.EditorItem) {
+            DbType         = IdDbType.SdArchiveNonDb;
+            SdArchiveNonDb = sdArchiveNonDb;
+        }
+    }
+}

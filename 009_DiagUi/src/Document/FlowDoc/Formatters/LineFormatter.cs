@@ -1,0 +1,31 @@
+using Diag.Document;
+using Diag.Ui.Document.FlowDoc.Documents;
+using System.Windows;
+using System.Windows.Documents;
+using System.Windows.Shapes;
+
+namespace Diag.Ui.Document.FlowDoc.Formatters
+{
+	/// <summary>
+	/// Draws a line as a WPF shape inside its own block, appended straight to the document rather
+	/// than to the open block.
+	/// </summary>
+	internal class LineFormatter : ToFlowDocFormatter<Diag.Document.Line>
+	{
+		protected override void OnAdd(Diag.Document.Line element, ToFlowDocSettings flowDocSettings)
+		{
+			BlockUIContainer container = new BlockUIContainer(new System.Windows.Shapes.Line
+			{
+				X1 = element.X1,
+				Y1 = element.Y1,
+				X2 = element.X2,
+				Y2 = element.Y2,
+				Stroke = Converters.ToBrush(element.StrokeColor),
+				StrokeThickness = element.StrokeThickness,
+				Stretch = element.Stretch,
+			});
+
+			flowDocSettings.FlowDocument.Blocks.Add(container);
+		}
+	}
+}

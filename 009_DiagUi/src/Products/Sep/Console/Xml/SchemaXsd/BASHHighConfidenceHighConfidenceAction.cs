@@ -1,0 +1,19 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
+namespace Diag.Ui.Products.Sep.Console.Xml.SchemaXsd
+{
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [XmlTypeAttribute(AnonymousType=true)]
+    public enum BASHHighConfidenceHighConfidenceAction {
+        
+        LOG,
+        
+        QUARANTINE,
+        
+        [XmlEnumAttribute("DELETE ")]
+        DELETE,
+    }
+}

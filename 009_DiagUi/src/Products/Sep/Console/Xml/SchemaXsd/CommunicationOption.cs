@@ -1,0 +1,25 @@
+namespace Diag.Ui.Products.Sep.Console.Xml.SchemaXsd {
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class CommunicationOption : Schema {
+
+        private ObjReference objReferenceField;
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ObjReference ObjReference {
+            get {
+                return this.objReferenceField;
+            }
+            set {
+                this.objReferenceField = value;
+            }
+        }
+    }
+}

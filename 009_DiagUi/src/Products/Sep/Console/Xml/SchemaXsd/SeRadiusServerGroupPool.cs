@@ -1,0 +1,21 @@
+namespace Diag.Ui.Products.Sep.Console.Xml.SchemaXsd {
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class SeRadiusServerGroupPool : Schema {
+        private ObjReference[] objReferenceField;
+
+        [XmlElement("ObjReference", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ObjReference[] ObjReference {
+            get {
+                return this.objReferenceField;
+            }
+            set {
+                this.objReferenceField = value;
+            }
+        }
+    }
+}

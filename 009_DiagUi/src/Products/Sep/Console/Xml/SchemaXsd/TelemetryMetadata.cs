@@ -1,0 +1,27 @@
+namespace Diag.Ui.Products.Sep.Console.Xml.SchemaXsd
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Xml.Serialization;
+
+    [GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [SerializableAttribute()]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+
+    public class TelemetryMetadata : Schema {
+        private TelemetryDataConfigSettings telemetryDataConfigSettingsField;
+
+        [XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public TelemetryDataConfigSettings TelemetryDataConfigSettings {
+            get {
+                return this.telemetryDataConfigSettingsField;
+            }
+            set {
+                this.telemetryDataConfigSettingsField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Seltabex.Ui.CustomControls
+{
+	/// <summary>
+	/// An empty view model lets Spinner be a typed ReactiveUserControl.
+	/// </summary>
+	public class SpinnerVm : ViewModel
+	{
+		public SpinnerVm() { }
+	}
+}
