@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Seltabex.Collect.Win.Api.Registry
+namespace Diag.Collect.Win.Api.Registry
 {
     /// <summary>
     /// Keeps both the raw text and its environment-expanded form; boolean checks match either one.

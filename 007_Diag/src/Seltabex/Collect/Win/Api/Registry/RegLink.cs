@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Seltabex.Collect.Win.Api.Registry
+namespace Diag.Collect.Win.Api.Registry
 {
     /// <summary>
     /// A registry symbolic link; its target text is kept as a string but never reads as a boolean.

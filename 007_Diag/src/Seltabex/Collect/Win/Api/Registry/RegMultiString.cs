@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using Seltabex.Database.Normalized;
 
-namespace Seltabex.Collect.Win.Api.Registry
+namespace Diag.Collect.Win.Api.Registry
 {
 using System.Linq;
     /// <summary>

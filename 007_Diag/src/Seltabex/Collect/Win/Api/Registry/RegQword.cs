@@ -1,6 +1,6 @@
 using System;
 
-namespace Seltabex.Collect.Win.Api.Registry
+namespace Diag.Collect.Win.Api.Registry
 {
     /// <summary>
     /// Holds a registry QWORD as an unsigned 64-bit number; narrower views are taken by truncating

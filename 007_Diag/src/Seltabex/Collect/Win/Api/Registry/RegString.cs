@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 
-namespace Seltabex.Collect.Win.Api.Registry
+namespace Diag.Collect.Win.Api.Registry
 {
     /// <summary>
     /// Holds a registry string decoded as UTF-16LE up to the first NUL.

@@ -7,7 +7,7 @@ using Seltabex.Database.Models.Win;
 
 using Microsoft.Win32;
 
-namespace Seltabex.Collect.Win.Api.Registry
+namespace Diag.Collect.Win.Api.Registry
 {
     /// <summary>
     /// Extension methods that turn RegKey data into cached Realm records.
