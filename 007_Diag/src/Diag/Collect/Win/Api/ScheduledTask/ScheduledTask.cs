@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 using Vanara.PInvoke;
-using static Vanara.PInvoke.Advapi32;
+using static Vanara.PInvoke.AdvApi32;
 using static Vanara.PInvoke.Kernel32;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
