@@ -5,7 +5,15 @@ using System.Windows.Controls;
 
 namespace ReactiveUI
 {
-    public class ReactiveUserControl<TViewModel> : UserControl, IViewFor<TViewModel>
+    /// <summary>
+    /// Non-generic base, so that XAML property elements such as
+    /// &lt;rxui:ReactiveUserControl.Resources&gt; name a type the XAML compiler can find.
+    /// </summary>
+    public class ReactiveUserControl : UserControl
+    {
+    }
+
+    public class ReactiveUserControl<TViewModel> : ReactiveUserControl, IViewFor<TViewModel>
         where TViewModel : class
     {
         public static readonly DependencyProperty ViewModelProperty = DependencyProperty.Register(
