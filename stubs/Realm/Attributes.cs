@@ -3,8 +3,8 @@ using System;
 
 namespace Realms
 {
-    /// <summary>Keeps a member from being trimmed; has no effect here.</summary>
-    [AttributeUsage(AttributeTargets.All)]
+    /// <summary>Keeps a member from being trimmed; has no effect here. Partial classes repeat it on each half.</summary>
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public sealed class PreserveAttribute : Attribute
     {
         public bool AllMembers;
