@@ -105,6 +105,8 @@ namespace Realms
     {
         internal RealmStore Store { get; }
 
+        private Transaction _transaction;
+
         public RealmConfigurationBase Config { get; }
 
         public bool IsClosed { get; private set; }
@@ -136,7 +138,7 @@ namespace Realms
             if (Config.IsReadOnly)
                 throw new RealmInvalidTransactionException("Can't write to a Realm opened read-only: " + Config.DatabasePath);
             Store.BeginWrite();
-            return new Transaction(this);
+            return _transaction = new Transaction(this);
         }
 
         public void Write(Action action)
@@ -211,6 +213,9 @@ namespace Realms
         {
             if (IsClosed)
                 return;
+            // A write left running is rolled back, so the file's write lock is released.
+            if (_transaction?.State == TransactionState.Running)
+                _transaction.Rollback();
             IsClosed = true;
             Store.Close(this);
         }
