@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using Realms.Exceptions;
 
 namespace Realms
@@ -74,7 +75,7 @@ namespace Realms
             Store.SetValue(this, propertyName, value, true);
         }
 
-        protected void RaisePropertyChanged(string propertyName)
+        protected void RaisePropertyChanged([CallerMemberName] string propertyName = null)
         {
             OnPropertyChanged(propertyName);
         }
