@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using SharpCompress.Archives.SevenZip;
 using SharpCompress.Common;
+using SharpCompress.Readers;
 using Diag.Lib;
 
 namespace Diag.Sfx {
@@ -69,7 +70,7 @@ namespace Diag.Sfx {
         }
 
         private static void ExtractAllFrom7z(string source, string targetPath, bool overwriteExistingFiles) {
-            using var archive = SevenZipArchive.Open(source);
+            using var archive = SevenZipArchive.OpenArchive(source);
             using var reader = archive.ExtractAllEntries();
             var opts = new ExtractionOptions { ExtractFullPath = true };
             if (overwriteExistingFiles) opts.Overwrite = true;
