@@ -1,4 +1,4 @@
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using System.IO.Packaging;
 
 namespace Diag

@@ -1,7 +1,7 @@
 using Diag.Archive;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
 using Diag.Script;
 using System;
@@ -49,6 +49,5 @@ namespace Diag
 
         public abstract bool Compress(Sdz3FileDir sdz3FileDir, IDbQueue dbQueue);
 
-        internal abstract string GetGuid(SdOs.PlatformId platformId = SdOs.PlatformId.X64);
     }
 }

@@ -1,6 +1,6 @@
 using Diag.Archive;
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
 using K4os.Compression.LZ4.Streams;
 using System;

@@ -1,4 +1,4 @@
-using Diag.Database.Models.DalreLin.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 
 namespace Diag;
 

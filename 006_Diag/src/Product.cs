@@ -7,8 +7,6 @@ using Diag.Database.Models.DalreLin;
 using Diag.CmdLineCommands;
 using Diag.Lib;
 using Diag.Script;
-using Diag.Script.CmdLines;
-using LogProductFactory = Diag.Tasks.LogProductFactory;
 
 namespace Diag;
 

@@ -3,7 +3,7 @@ using System.Net.Http;
 using System.Text;
 using Diag.Database;
 using Diag.Lib;
-using SdOs;
+using static Diag.SdOs;
 using Diag.Telemetry;
 
 namespace Diag;

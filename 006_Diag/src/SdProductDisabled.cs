@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Realms;
-using SdOs;
+using static Diag.SdOs;
 
 namespace Diag;
 

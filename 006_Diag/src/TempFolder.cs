@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using Diag.Lib;
-using SdOs;
+using static Diag.SdOs;
 
 namespace Diag;
 

@@ -1,5 +1,4 @@
 using System.Data;
-using Diag.Database.Models.Statements;
 using Diag.Script;
 
 namespace Diag.Database

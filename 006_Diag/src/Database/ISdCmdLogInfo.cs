@@ -1,4 +1,4 @@
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Database
 {

@@ -1,11 +1,11 @@
-using Diag.LogFile;
+using static Diag.LogFile;
 using System.Security.Principal;
 using System.Runtime.CompilerServices;
 
 namespace Diag.Lib
 {
 using System;
-using Diag.LogFile;
+using static Diag.LogFile;
 using System.Security.Principal;
 
 

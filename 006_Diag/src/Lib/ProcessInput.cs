@@ -1,13 +1,13 @@
 using System.Diagnostics;
 using System.Collections.Generic;
 using System.Text;
-using Diag.LogFile;
+using static Diag.LogFile;
 using Diag.CmdLineCommands;
 
 namespace Diag.Lib
 {
 using System;
-using Diag.LogFile;
+using static Diag.LogFile;
 using System.Diagnostics;
 
 public sealed class ProcessInput

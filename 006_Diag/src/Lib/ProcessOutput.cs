@@ -4,7 +4,7 @@ using System.Text;
 namespace Diag.Lib
 {
 using System;
-using Diag.LogFile;
+using static Diag.LogFile;
 using System.Diagnostics;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using Diag.LogFile;
+using static Diag.LogFile;
 
 using System;
 using System.Collections.Generic;

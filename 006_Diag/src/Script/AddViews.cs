@@ -1,5 +1,5 @@
 using Diag.Database;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Reports;
 using static Diag.Lib.ExtensionMethods;
 

@@ -1,6 +1,5 @@
 using Diag.Database.Models;
-using Diag.Database.Models.Script;
-using Diag.ProductName;
+using static Diag.ProductName;
 using DynamicData;
 using Realms;
 using System;
@@ -33,7 +32,7 @@ namespace Diag.Script
 
         public abstract string NameSpace { get; }
 
-        protected abstract (Status Status, string CompletedMessage) OnRun(UserData userData, Message message);
+        protected abstract (Status, string message) OnRun(UserData userData, Message message);
 
         protected virtual string InitialTitle => string.Empty;
 

@@ -1,9 +1,8 @@
 using Diag.Database;
 using Diag.Database.Models;
-using Diag.Database.Models.Script;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using DynamicData;
 using Realms;
 using System.Collections.Concurrent;

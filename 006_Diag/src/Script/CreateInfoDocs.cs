@@ -1,7 +1,7 @@
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Document;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Reports;
 using System;
 using System.Collections.Concurrent;

@@ -3,7 +3,6 @@ using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
 using Diag.Document;
 using Diag.Lib;
-using Diag.Sd3;
 using Portable.Xaml;
 using Portable.Xaml.Markup;
 using System;

@@ -1,4 +1,3 @@
-using Diag.Reporting.Reporting;
 
 namespace Diag.Telemetry.Reporting
 {
