@@ -10,7 +10,7 @@ namespace Diag.Lib
   using SdCmdLog = Diag.Database.Models.DalreLin.SdCmdLog;
 
 
-  public static class ExtensionMethods
+  public static partial class ExtensionMethods
   {
     /// <summary>
     /// add a row to a table.

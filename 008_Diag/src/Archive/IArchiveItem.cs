@@ -1,5 +1,5 @@
 using Diag.Database;
-using SdOs;
+using static Diag.SdOs;
 using System.IO.Packaging;
 
 namespace Diag.Archive

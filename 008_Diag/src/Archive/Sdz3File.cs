@@ -11,7 +11,7 @@ using System.Security.AccessControl;
 using Diag.Database;
 using Diag.Lib;
 using K4os.Compression.LZ4.Streams;
-using SdOs = Diag.Lib.SdOs;
+using SdOs = Diag.SdOs;
 
 namespace Diag.Archive
 {

@@ -1,6 +1,5 @@
 using System.CommandLine;
 using System.CommandLine.Parsing;
-using Diag.Common.Log;
 using Diag.Database;
 
 namespace Diag.CmdLineCommands

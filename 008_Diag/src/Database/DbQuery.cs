@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using Diag.Lib;
 using System.Collections.Generic;
 using System.Data;

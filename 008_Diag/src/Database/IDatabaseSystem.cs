@@ -1,5 +1,5 @@
 using System;
-using SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Database
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Diag.Database.Models.DalreLin;
-using Diag.Script.Items;
-using Diag.Script.Extensions;
 
 namespace Diag.Document
 {

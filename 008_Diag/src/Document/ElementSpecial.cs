@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -48,11 +49,40 @@ namespace Diag.Document
     }
 
     [Serializable]
-    public sealed class Chart : Element
+    [Portable.Xaml.Markup.ContentProperty("DataSource")]
+    public class Chart : Element, IBeforeDisplay, IBeforeSerialize
     {
         public ChartKind Kind { get; set; }
         public string Title { get; set; }
         public List<ChartPoint> Points { get; set; } = new List<ChartPoint>();
+
+        private DataTable _DataTable;
+        public DataTable DataTable
+        {
+            get { return this._DataTable; }
+            set
+            {
+                this._DataTable = value;
+                if (this._DataTable != null)
+                {
+                    this._DataTable.RemotingFormat = SerializationFormat.Binary;
+                }
+            }
+        }
+        public DataSource DataSource { get; set; }
+
+        public void BeforeDisplay(ISdFile sdFile)
+        {
+            if (DataTable == null && DataSource != null)
+                DataTable = DataSource.BeforeDisplay(sdFile);
+        }
+
+        public void BeforeSerialize(ISdFile sdFile)
+        {
+            if (DataSource == null || !DataSource.IsCreatedBeforeSerialize) return;
+            DataTable = DataSource.BeforeSerialize(sdFile);
+            DataSource = null;
+        }
 
         public enum ChartKind
         {

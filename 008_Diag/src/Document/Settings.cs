@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using System.Text.ExtensionMethods;
 using Diag.Database;
 
 namespace Diag.Document

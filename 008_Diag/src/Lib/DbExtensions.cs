@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using System.Data;
 using Diag.Database;
 

@@ -1,7 +1,6 @@
 using Diag.Database;
 using Diag.Database.Models.Win;
 using Diag.Database.Models.DalreLin;
-using Diag.Rpt.Win.Dlp.Byoh.Servers;
 using Diag.Script;
 using Realms;
 

@@ -1,5 +1,4 @@
 using Diag.Database;
-using Diag.Database.Models.Dcs;
 using Diag.Database.Models.Network;
 using Diag.Database.Models.Win;
 using Diag.Document;

@@ -1,7 +1,7 @@
+using Diag.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Seltabex.Lib;
 
 namespace Seltabex.Database
 {

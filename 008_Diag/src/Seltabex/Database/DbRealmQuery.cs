@@ -1,3 +1,4 @@
+using Diag.Database;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

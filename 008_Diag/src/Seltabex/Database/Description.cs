@@ -1,5 +1,4 @@
 using System;
-using Seltabex.Lib;
 
 namespace Seltabex.Database
 {

@@ -1,3 +1,4 @@
+using Diag.Database;
 using System.Data;
 
 namespace Seltabex.Database

@@ -1,5 +1,5 @@
 using Diag.Lib;
-using ProductName;
+using static Diag.ProductName;
 using Realms;
 using System;
 

@@ -1,5 +1,6 @@
+using Seltabex.Database;
 using System.Collections.Generic;
-using ProductName;
+using static Diag.ProductName;
 using Diag.Lib;
 
 namespace Diag.Database.Models.DalreLin

@@ -1,4 +1,3 @@
-using Diag.Database.Service;
 using Realms;
 using System;
 

@@ -1,4 +1,3 @@
-using Diag.Database.Service;
 using PropertyChanged;
 using Realms;
 using System;

@@ -1,4 +1,4 @@
-using SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Database.Models.DalreLin
 { 

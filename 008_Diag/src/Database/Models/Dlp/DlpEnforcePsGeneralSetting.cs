@@ -1,6 +1,5 @@
 #pragma warning disable CS8019
 using System.Text.Json.Serialization;
-using Diag.Database.Attributes;
 using MongoDB.Bson;
 using MongoDB.Bson.Serialization.Attributes;
 using Realms;

@@ -19,10 +19,4 @@ namespace Diag.Database.Models.Dlp
             };
         }
     }
-
-    public sealed class DlpEnforcePsPoliciesAssignedToSpecificServers : RealmObject
-    {
-        public string MonitorName { get; set; }
-        public string PolicyGroupName { get; set; }
-    }
 }

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
 using Realms;
-using SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Database.Models.FileSystem
 {
 	[Preserve(AllMembers = true)]
-	public sealed class FsDir : RealmObject
+	public sealed partial class FsDir : RealmObject
 	{
 		/// <summary>
 		/// Used to detect paths that are already redirected, so they are never converted twice.
@@ -42,7 +42,7 @@ namespace Diag.Database.Models.FileSystem
 		[DoNotNotify, Preserve]
 		public string Name { get; set; }
 
-		[DoNotNotify, Preserve]
+		[DoNotNotify, Preserve, Indexed]
 		public string Path { get; set; }
 
 		[DoNotNotify, Preserve, Indexed]

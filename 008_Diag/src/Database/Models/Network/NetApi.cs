@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using Diag.Lib;
 using Realms;
 using System.Collections.Generic;

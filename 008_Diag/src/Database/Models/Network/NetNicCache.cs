@@ -1,4 +1,3 @@
-using Diag.Api.Common.Definitions;
 using Diag.Lib;
 using Realms;
 using System;

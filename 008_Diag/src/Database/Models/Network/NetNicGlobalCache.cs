@@ -1,4 +1,3 @@
-using Diag.Lib.Cache;
 using MongoDB.Bson;
 using PropertyChanged;
 using Realms;

@@ -1,6 +1,5 @@
 using System.Net;
 using System.Net.Sockets;
-using Diag.Lib.Cache;
 using MongoDB.Bson;
 using Realms;
 using IPAddress = System.Net.IPAddress;

@@ -1,6 +1,6 @@
 using Diag.Database;
 using PropertyChanged;
-using ProductName;
+using static Diag.ProductName;
 using Realms;
 
 namespace Diag.Database.Models.Network {

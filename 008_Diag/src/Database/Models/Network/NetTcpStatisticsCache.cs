@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using Realms;
 using PropertyChanged;
 

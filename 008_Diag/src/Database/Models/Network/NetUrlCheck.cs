@@ -1,4 +1,4 @@
-using Diag.Database.Models.DalreLin.SdFact.Enums;
+using static Diag.Database.Models.DalreLin.SdFact.Enums;
 using Diag.Lib;
 using PropertyChanged;
 using Realms;

@@ -1,7 +1,6 @@
 using Realms;
 using PropertyChanged;
 using Diag.Database.Models.Win;
-using Diag.Database.Helpers;
 
 namespace Diag.Database.Models.Os
 {

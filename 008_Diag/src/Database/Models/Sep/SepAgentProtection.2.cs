@@ -10,7 +10,7 @@ namespace Diag.Database.Models.Sep
     /// no field of their own.
     /// </summary>
     [Preserve( AllMembers = true )]
-    public sealed class SepAgentProtection : RealmObject
+    public sealed partial class SepAgentProtection : RealmObject
     {
         #region Enums
         public class Enums
@@ -31,6 +31,7 @@ namespace Diag.Database.Models.Sep
         #region Properties
         [DoNotNotify]
         [Preserve]
+        [PresentationPrimaryKey]
         public string FeatureId
         {
             // Before the object is added to a Realm, the value lives in the private field. Once it

@@ -4,36 +4,8 @@ using System.ComponentModel.DataAnnotations;
 
 namespace Diag.Database.Models.Sep
 {
-    [Preserve(AllMembers = true)]
     public partial class SepAgentProtection : RealmObject
     {
-        #region Properties
-
-        /// <summary>
-        /// FeatureId is marked as the key for presentation, and every string here is Required, so
-        /// none may be null when stored.
-        /// </summary>
-        [PresentationPrimaryKey, PropertyChanged.DoNotNotify]
-        [Required]
-        public string FeatureId { get; set; }
-
-        [Required, PropertyChanged.DoNotNotify]
-        public string FeatureName { get; set; }
-
-        [Required, PropertyChanged.DoNotNotify]
-        public string ProtectionName { get; set; }
-
-        [Required, PropertyChanged.DoNotNotify]
-        public string EnabledStatus { get; set; }
-
-        [Required, PropertyChanged.DoNotNotify]
-        public string EnabledStatusStr { get; set; }
-
-        [Required, PropertyChanged.DoNotNotify]
-        public string Error { get; set; }
-
-        #endregion
-
         partial void InitProperties();
 
         [Preserve]

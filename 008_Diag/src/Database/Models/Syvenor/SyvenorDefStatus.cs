@@ -1,7 +1,6 @@
 namespace Diag.Database.Models.Syvenor {
     using System.Collections.Generic;
-    using ProductName;
-    using Diag.Database.Bsons;
+    using static Diag.ProductName;
     using Diag.Lib;
 
     using PropertyChanged;

@@ -1,9 +1,8 @@
 namespace Diag.Database.Models.Syvenor {
     using System;
     using System.Linq;
-    using Diag.Database.Bsons;
     using Diag.Lib;
-    using ProductName;
+    using static Diag.ProductName;
     using Realms;
     using static SyvenorLicense.Enums;
     using static SyvenorLicense;

@@ -6,7 +6,7 @@ namespace Diag.Database.Models.Win;
 /// </summary>
 [Realms.WovenAttribute(typeof (RealmHelper))]
 [Realms.PreserveAttribute(true, false)]
-public sealed class WinCpu : Realms.RealmObject, Diag.Database.IRealmCloneable<WinCpu>, Diag.Database.IRealmCloneable
+public sealed class WinCpu : Realms.RealmObject, Diag.Database.Models.IRealmCloneable<WinCpu>, Diag.Database.Models.IRealmCloneable
 {
   /// <summary>
   /// Backing fields hold values only while the object is unmanaged; once it is added to a realm,

@@ -1,4 +1,3 @@
-using DiagOps.Cache;
 using PropertyChanged;
 using Realms;
 

@@ -1,5 +1,4 @@
 using System;
-using DiagOps.Cache;
 using PropertyChanged;
 using Realms;
 

@@ -1,4 +1,3 @@
-using Diag.Common;
 using PropertyChanged;
 using Realms;
 

@@ -1,5 +1,4 @@
 using Realms;
-using Diag.Database.Models.Master;
 
 namespace Diag.Database.Models.Win
 {

@@ -11,7 +11,7 @@ namespace Diag.Facts.Dlp.Agent
     using Database.Models.FileSystem;
     using Database.Models.Network;
     using Database.Models.DalreLin;
-    using Database.Models.DalreLin.SdFact;
+    using static Database.Models.DalreLin.SdFact;
     using Database.Models.Win;
 
     using Lib;

@@ -1,3 +1,4 @@
+using Seltabex.Database;
 namespace Diag.Facts.Dlp.Agent
 {
     using System.Collections.Generic;
@@ -6,7 +7,7 @@ namespace Diag.Facts.Dlp.Agent
     using Database;
     using Database.Models.Network;
     using Database.Models.DalreLin;
-    using Database.Models.DalreLin.SdFact;
+    using static Database.Models.DalreLin.SdFact;
     using Database.Models.Win;
 
     using Lib;

@@ -1,7 +1,7 @@
 using Diag.Database;
 using Diag.Database.Models.Dlp;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdFact.Enums;
+using static Diag.Database.Models.DalreLin.SdFact.Enums;
 
 namespace Diag.Facts.Dlp.Enforce
 {

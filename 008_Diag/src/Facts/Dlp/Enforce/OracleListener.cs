@@ -3,7 +3,7 @@ using System.Linq;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
-using Diag.Database.Models.DalreLin.SdFact.Enums;
+using static Diag.Database.Models.DalreLin.SdFact.Enums;
 using Realms;
 
 namespace Diag.Facts.Dlp.Enforce

@@ -3,7 +3,7 @@ using System.Linq;
 using Diag.Database;
 using Diag.Database.Models.Sep;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdFact.Enums;
+using static Diag.Database.Models.DalreLin.SdFact.Enums;
 
 namespace Diag.Facts.Sep.Agent
 {

@@ -10,7 +10,6 @@ using Diag.Database.Models.Win;
 using Diag.Document;
 
 using Diag.Lib;
-using Diag.Rpt.Win.Dlp.Byoh.Servers;
 using Diag.Script;
 
 

@@ -1,9 +1,7 @@
-using Diag.Common;
 using Diag.Database;
 using Diag.Database.Models.Network;
 using Diag.Database.Models.DalreLin;
 using Diag.Document;
-using Diag.Framework;
 using Diag.Lib;
 using Diag.Reports;
 using Diag.Script;

@@ -3,7 +3,6 @@ using Diag.Database.Models.DalreLin;
 using Diag.Document;
 using Diag.Lib;
 using Diag.Script;
-using DiagLib.Core;
 using Realms;
 using System;
 using System.Linq;

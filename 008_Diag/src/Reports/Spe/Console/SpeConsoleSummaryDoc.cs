@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using ProductName = Diag.Lib.ProductName;
+using ProductName = Diag.ProductName;
 using ExtensionMethods = Diag.Lib.ExtensionMethods;
 using System.Xml;
 

@@ -6,7 +6,7 @@ using Diag.Script;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ProductName = Diag.Lib.ProductName;
+using ProductName = Diag.ProductName;
 using System.Data;
 using ExtensionMethods = Diag.Lib.ExtensionMethods;
 using Realms;

@@ -1,3 +1,4 @@
+using Diag.Database;
 using Diag.Database.Models.Dlp;
 using Diag.Database.Models.Network;
 using Diag.Database.Models.DalreLin;

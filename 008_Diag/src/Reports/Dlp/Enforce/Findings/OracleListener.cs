@@ -1,3 +1,4 @@
+using Diag.Database;
 using Diag.Database.Models.Win;
 using Diag.Document;
 using Diag.Lib;

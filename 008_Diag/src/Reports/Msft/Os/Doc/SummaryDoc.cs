@@ -2,15 +2,12 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Net.Sockets;
-using Diag.Common;
 using Diag.Database;
 using Diag.Database.Models.FileSystem;
 using Diag.Database.Models.DalreLin;
 using Diag.Document;
-using Diag.Framework;
 using Diag.Lib;
 using Diag.Reports;
-using Diag.Reports.Msft.Os.Findings.HardDrive;
 using Diag.Script;
 using Realms;
 

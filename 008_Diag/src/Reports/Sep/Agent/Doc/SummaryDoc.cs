@@ -4,7 +4,6 @@ using Diag.Database.Models.DalreLin;
 using Diag.Document;
 using Diag.Lib;
 using Diag.Script;
-using DiagLib.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using Diag.Database;
 using Diag.Database.Models.Sep;
 using Diag.Database.Models.DalreLin;
 using Diag.Document;
-using DiagLib.Core;
 using System.Collections.Generic;
 using System.Linq;
 

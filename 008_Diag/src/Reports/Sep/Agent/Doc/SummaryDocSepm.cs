@@ -3,7 +3,7 @@ using Diag.Database;
 using Diag.Document;
 using Diag.Lib;
 using Diag.Database.Models.DalreLin;
-using SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Reports.Sep.Agent.Doc;
 

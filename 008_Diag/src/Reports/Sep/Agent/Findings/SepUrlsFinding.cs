@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Linq;
-using Diag.Common;
 using Diag.Database;
 using Diag.Database.Models.Network;
 using Diag.Database.Models.DalreLin;

@@ -1,3 +1,4 @@
+using Seltabex.Database.Models.Sep;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,3 @@
-using DiagLib.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using Diag.Database.Models.Win;
 using Diag.Document;
 using Diag.Lib;
 using Diag.Script;
-using Diag.Support;
 using Realms;
 
 namespace Diag.Reports.Wss.Agent.Doc

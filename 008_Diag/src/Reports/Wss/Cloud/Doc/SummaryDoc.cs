@@ -7,7 +7,6 @@ using Diag.Document;
 using Diag.Lib;
 using Diag.Script;
 using Diag.Wss;
-using Diag.Support;
 using Realms;
 
 namespace Diag.Reports.Wss.Cloud.Doc

@@ -1,6 +1,5 @@
 namespace Seltabex.Database.Models.Win
 {
-    using global::Seltabex.Database.Models.Agreegates;
     using PropertyChanged;
     using Realms;
 

@@ -3,7 +3,6 @@ namespace Seltabex.Database.Models.Win
     // @formatter:off
     #region using
 
-    using global::Seltabex.Database.Models.Agreegates;
     using PropertyChanged;
     using Realms;
 

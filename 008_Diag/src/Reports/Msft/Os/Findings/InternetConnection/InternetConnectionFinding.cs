@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Diag.Common;
 using Diag.Database;
 using Diag.Document;
 using Diag.Lib;

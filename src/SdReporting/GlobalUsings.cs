@@ -1,0 +1,8 @@
+// The files of part 008 were written with the SDK's implicit usings; this gives them the same
+// namespaces (the project keeps ImplicitUsings off).
+global using System;
+global using System.Collections.Generic;
+global using System.IO;
+global using System.Linq;
+global using System.Threading;
+global using System.Threading.Tasks;
