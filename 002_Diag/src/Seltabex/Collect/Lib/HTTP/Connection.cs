@@ -1,4 +1,4 @@
-namespace Seltabex.Collect.Lib.HTTP
+namespace Diag.Collect.Lib.HTTP
 {
 	internal class Connection : WinHttpObject
 	{

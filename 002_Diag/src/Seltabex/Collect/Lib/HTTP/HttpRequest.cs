@@ -1,5 +1,5 @@
-using Seltabex.Collect.Lib;
-using Seltabex.Lib;
+using Diag.Collect.Lib;
+using Diag.Lib;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 
-namespace Seltabex.Collect.Lib.HTTP
+namespace Diag.Collect.Lib.HTTP
 {
 	internal class HttpRequest : WinHttpObject
 	{
@@ -83,7 +83,7 @@ namespace Seltabex.Collect.Lib.HTTP
 						| WinHttp.SecurityFlags.IgnoreCertWrongUsage
 						| WinHttp.SecurityFlags.IgnoreCertCNInvalid
 						| WinHttp.SecurityFlags.IgnoreCertDateInvalid;
-					var uflags = Convert.ToUInt32(flags);
+					var uflags = System.Convert.ToUInt32(flags);
 					if (WinHttp.WinHttpSetOption(Handle,
 						WinHttp.Option.SecurityFlags, ref flags, sizeof(uint)))
 					{
@@ -171,7 +171,7 @@ namespace Seltabex.Collect.Lib.HTTP
 								| WinHttp.SecurityFlags.IgnoreCertWrongUsage
 								| WinHttp.SecurityFlags.IgnoreCertCNInvalid
 								| WinHttp.SecurityFlags.IgnoreCertDateInvalid;
-							var uflags = Convert.ToUInt32(flags);
+							var uflags = System.Convert.ToUInt32(flags);
 							if (WinHttp.WinHttpSetOption(Handle,
 								WinHttp.Option.SecurityFlags, ref flags, sizeof(uint)))
 							{
@@ -357,7 +357,7 @@ namespace Seltabex.Collect.Lib.HTTP
 							j += 2;
 						}
 						string val;
-						var name = str.GetString(buffer, i, j - i).TrimEnd('\0').BisectAt(':', true, out val);
+						var name = str.GetString(buffer, i, j - i).TrimEnd('\0').BisectAt(':', false, out val);
 						// A line without ':' (the status line) gives (out val) == null
 						if (val != null)
 						{

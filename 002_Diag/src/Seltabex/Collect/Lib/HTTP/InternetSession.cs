@@ -1,6 +1,6 @@
 using System;
 
-namespace Seltabex.Collect.Lib.HTTP
+namespace Diag.Collect.Lib.HTTP
 {
 	// Make a web request using native methods.
 	//
