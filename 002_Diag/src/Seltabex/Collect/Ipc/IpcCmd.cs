@@ -1,12 +1,12 @@
-using Seltabex.Collect.Ipc.ClientProcess;
-using Seltabex.Collect.Ipc.Jdbc;
-using Seltabex.Collect.Ipc.Server;
-using Seltabex.Lib;
+using Diag.Collect.Ipc.ClientProcess;
+using Diag.Collect.Ipc.Jdbc;
+using Diag.Collect.Ipc.Server;
+using Diag.Lib;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 
-namespace Seltabex.Collect.Ipc
+namespace Diag.Collect.Ipc
 {
 	public abstract class IpcCmd
 	{

@@ -1,8 +1,8 @@
-using Seltabex.Collect.Ipc.ClientProcess;
+using Diag.Collect.Ipc.ClientProcess;
 using System;
 using System.Text;
 
-namespace Seltabex.Collect.Ipc
+namespace Diag.Collect.Ipc
 {
 	[Serializable]
 	public sealed class JavaException : Exception

@@ -21,7 +21,8 @@ namespace Diag.Collect.Ipc.Server
             Stopped,
             Starting,
             Running,
-            Failed
+            Failed,
+            Unknown
         }
 
         #region Constructors

@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 using System.Threading;
 
-namespace Seltabex.Collect.Ipc.Server
+namespace Diag.Collect.Ipc.Server
 {
 	abstract class IpcFormatter
 	{

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System;
 
-namespace Seltabex.Collect.Ipc.Server
+namespace Diag.Collect.Ipc.Server
 {
 	[Serializable]
 	[JsonObject(MemberSerialization.Fields)]

@@ -1,7 +1,7 @@
 using System.Collections.Concurrent;
 using System.IO.Pipes;
 
-namespace Seltabex.Collect.Ipc.Server
+namespace Diag.Collect.Ipc.Server
 {
 	abstract class IpcServer<T> : IpcServer where T : IpcServer, new()
 	{
