@@ -35,7 +35,7 @@ public class LogSession
 
         foreach (var product in products)
         {
-            var debugProdComponent = product.GetLogProduct(userData);
+            var debugProdComponent = product.GetLogProduct(userData, Properties.Current.CmdLine?.FindCommand("sd-s")?.IsPresent == true);
             if (debugProdComponent != null)
             {
                 // A product with an error ends setup at once: it is kept so its error can be
