@@ -112,7 +112,7 @@ namespace Diag.Collect {
             // reports and InfoDocs only. Convert.ToInt64 rounds, so 2.6 s becomes 3.
             stopWatch.Stop();
             TimeSpan ts = stopWatch.Elapsed;
-            var seconds = Convert.ToInt64(ts.TotalSeconds);
+            var seconds = System.Convert.ToInt64(ts.TotalSeconds);
 
             LogFile.Current.Write("InfoDocs completed, waiting for UserData.FlushQueues() to complete.");
             this.UserData.FlushQueues(null);

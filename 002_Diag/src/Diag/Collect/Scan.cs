@@ -55,7 +55,7 @@ namespace Diag.Collect {
             this.LogStop = DateTimeOffset.Now;
             this.Status = status;
             var diff = this.LogStop - this.LogStart;
-            this.LogSeconds = Convert.ToInt64(diff.TotalSeconds);
+            this.LogSeconds = System.Convert.ToInt64(diff.TotalSeconds);
             LogFile.Current.Write($"Stopping Product Logging, which ran for {this.LogSeconds} seconds");
         }
 
@@ -73,7 +73,7 @@ namespace Diag.Collect {
             this.ScanStop = DateTimeOffset.Now;
             this.Status = status;
             var diff = this.ScanStop - this.ScanStart;
-            this.ScanSeconds = Convert.ToInt64(diff.TotalSeconds);
+            this.ScanSeconds = System.Convert.ToInt64(diff.TotalSeconds);
             LogFile.Current.Write($"Stopping scan Id: {this.Id}, which ran for {this.ScanSeconds} seconds");
         }
 

@@ -126,7 +126,7 @@ namespace Diag.Collect {
             Properties.Current.Pid = this.GetPid(rebootCmd);
 
             // If base dir is not set, then set it to the user default
-            Properties.Current.BaseDir = baseDir.IsNullOrEmpty() ? Os.GetDalreLinTemp() : baseDir;
+            Properties.Current.BaseDir = baseDir.IsNullOrEmpty() ? Diag.Lib.Os.GetDalreLinTemp() : baseDir;
             if (!string.IsNullOrEmpty(Properties.Current.BaseDir)) {
                 Properties.Current.PrivateTempDir = new TempFolder(SdFileTempFolder.BuildPath(Properties.Current.BaseDir, Properties.Current.Pid));
                 ((SdFileTempFolder)Properties.Current.PrivateTempDir).Create();

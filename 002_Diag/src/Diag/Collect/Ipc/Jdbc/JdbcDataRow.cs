@@ -52,7 +52,7 @@ namespace Diag.Collect.Ipc.Jdbc
                     // throws there makes the cell DBNull.
                     if (DateTimeOffset.TryParse(value, out var date_time_offset)) return date_time_offset;
                 }
-                return Convert.ChangeType(value, dataType);
+                return System.Convert.ChangeType(value, dataType);
             }
             catch (Exception ex)
             {
