@@ -40,7 +40,7 @@ namespace Diag.Collect {
             Properties.Current.CmdLine = cmdLine;
             // On Unix the console is always shown.
             if (databaseSystem.PlatformId.HasFlag(SdOs.PlatformId.Unix)) {
-                Lib.SdConsole.IsDisplayed = true;
+                Diag.Lib.SdConsole.IsDisplayed = true;
             }
         }
 
@@ -155,10 +155,10 @@ namespace Diag.Collect {
         private void CreateArchive() {
             try {
                 // Add realm file name to version.json file
-                var versionFile = Lib.Json.FromJsonFile<VersionFile>(Path.Combine(Properties.Current.ExecutionDir, "version.json"));
+                var versionFile = Diag.Lib.Json.FromJsonFile<VersionFile>(Path.Combine(Properties.Current.ExecutionDir, "version.json"));
                 var filename = Path.GetFileName(Properties.Current.UserData.DbConfig.DbFilename);
                 versionFile.RealmFile = filename;
-                var text = Lib.Json.ToJsonString<VersionFile>(versionFile);
+                var text = Diag.Lib.Json.ToJsonString<VersionFile>(versionFile);
 
                 // Write version.json to the archive
                 var archive = Properties.Current.UserData.Sdz3File;
