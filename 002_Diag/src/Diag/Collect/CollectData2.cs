@@ -11,7 +11,7 @@ using Diag.Script;
 using Diag.Telemetry;
 using Diag.Telemetry.Reporting;
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdScan.Enums;
+using static Diag.Database.Models.DalreLin.SdScan.Enums;
 
 namespace Diag.Collect {
     /// <summary>

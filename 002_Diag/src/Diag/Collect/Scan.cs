@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using DynamicData;
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdScan.Enums;
+using static Diag.Database.Models.DalreLin.SdScan.Enums;
 
 using Diag.Database.Models.DalreLin;
 

@@ -4,7 +4,7 @@ using System.IO;
 using System.Text.Json;
 using Diag.Archive;
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdScan.Enums;
+using static Diag.Database.Models.DalreLin.SdScan.Enums;
 using Diag.CmdLineCommands;
 
 using Diag.Lib;

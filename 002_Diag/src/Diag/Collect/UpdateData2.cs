@@ -6,7 +6,7 @@ using Diag.Database.Models.FileSystem;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using Realms;
-using SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Collect
 {

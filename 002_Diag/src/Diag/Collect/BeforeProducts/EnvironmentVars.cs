@@ -5,7 +5,7 @@ using Diag.Script;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using static Diag.Database.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.BeforeProducts
 {

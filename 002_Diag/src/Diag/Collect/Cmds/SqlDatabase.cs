@@ -1,5 +1,5 @@
 using Diag.Collect.Ipc.Jdbc;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
 using Diag.Script;
 

@@ -4,8 +4,8 @@ using System.IO;
 using System.Net;
 
 using Diag.Database.Models.Network;
-using Diag.Database.Models.Network.NetUrlCheck.Enums;
-using Diag.Database.Models.DalreLin.SdFact.Enums;
+using static Diag.Database.Models.Network.NetUrlCheck.Enums;
+using static Diag.Database.Models.DalreLin.SdFact.Enums;
 using Diag.Lib;
 
 namespace Diag.Collect.Cmds

@@ -2,8 +2,8 @@ using Diag.Database.Models.Network;
 using System;
 using System.Collections.Generic;
 using System.Net;
-using Diag.Database.Models.Network.NetUrlCheck.Enums;
-using Diag.Database.Models.DalreLin.SdFact.Enums;
+using static Diag.Database.Models.Network.NetUrlCheck.Enums;
+using static Diag.Database.Models.DalreLin.SdFact.Enums;
 
 namespace Diag.Collect.Cmds
 {

@@ -1,7 +1,7 @@
 using Diag.Collect.Ipc.Jdbc;
 using Diag.Collect.Lib;
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
 using Diag.Script;
 

@@ -5,7 +5,7 @@ using Diag.Collect.Scripts;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.LogProd;
 

@@ -4,7 +4,7 @@ using System.IO;
 using Diag.Collect.Scripts;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.LogProd;
 

@@ -5,7 +5,7 @@ using System.Linq;
 using Diag.Database;
 using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
 using Diag.Script;
 

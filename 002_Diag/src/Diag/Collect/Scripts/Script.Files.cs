@@ -8,7 +8,7 @@ using Diag.Collect.Os.FileSystem;
 using Diag.Database;
 using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
 using Diag.Script;
 

@@ -1,5 +1,5 @@
 using Diag.Database.Models.FileSystem;
-using Diag.Database.Models.FileSystem.FsDrive.Enums;
+using static Diag.Database.Models.FileSystem.FsDrive.Enums;
 using Diag.Lib;
 
 using System;

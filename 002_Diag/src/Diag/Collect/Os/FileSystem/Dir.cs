@@ -4,7 +4,7 @@ using System.IO;
 using Diag.Database;
 using Diag.Database.Models.FileSystem;
 using Diag.Lib;
-using SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Collect.Os.FileSystem;
 
