@@ -81,14 +81,14 @@ namespace Diag.Collect.Services
 				LogFile.Current.Write("Run SendProductStatusPing");
 				SendProductStatusPing(products);
 				LogFile.Current.Write("DetectService Fires DetectionCompleted event");
-				DetectionCompleted.Fire(this);
+				DetectionCompleted.Fire(this, EventArgs.Empty);
 			}
 			catch (Exception e)
 			{
 				var msg = "DetectService Fires DetectionCompleted event due to exception";
 				LogFile.Current.Write(e, msg);
 				e.SendTelemetry(new ObjectName().FullName, msg );
-				DetectionCompleted.Fire(this);
+				DetectionCompleted.Fire(this, EventArgs.Empty);
 			}
 
 		}
