@@ -20,7 +20,7 @@ namespace Diag.Collect {
     /// never run after a failure.
     /// </summary>
     public class CollectData2 {
-        public List<Product> Products { get; set; }
+        public List<Diag.Product> Products { get; set; }
 
         public UserData UserData { get; set; }
 

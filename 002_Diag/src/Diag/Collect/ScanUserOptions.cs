@@ -6,9 +6,9 @@ namespace Diag.Collect {
     /// Holds the user's chosen scan and debug products and the thread settings.
     /// </summary>
     public class ScanUserOptions {
-        public List<Product> ScanProdComponents { get; set; } = new List<Product>();
+        public List<Diag.Product> ScanProdComponents { get; set; } = new List<Diag.Product>();
 
-        public List<Product> DebugProdComponents { get; set; } = new List<Product>();
+        public List<Diag.Product> DebugProdComponents { get; set; } = new List<Diag.Product>();
 
         public ConfigConcurrent ConcurrentThreads { get; set; } = new ConfigConcurrent();
     }

@@ -19,7 +19,7 @@ namespace Diag.Collect.Dbs
     {
         public Type DbType { get; set; }
         public string Sql { get; set; }
-        public List<Script.View> Views { get; set; } = new List<Script.View>();
+        public List<Diag.Script.View> Views { get; set; } = new List<Diag.Script.View>();
         public bool IsSensitiveData { get; set; }
         /// <summary>
         /// When null or empty, CreateView returns null and no view is produced.

@@ -11,6 +11,7 @@ using Diag.Database.Models.DalreLin;
 using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
 using Diag.Script;
+using static Diag.SdOs;
 
 namespace Diag.Collect.Scripts
 {

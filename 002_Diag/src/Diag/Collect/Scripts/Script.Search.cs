@@ -7,6 +7,7 @@ using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using Diag.Script;
+using static Diag.SdOs;
 
 namespace Diag.Collect.Scripts
 {
