@@ -11,7 +11,7 @@ using Diag.Script;
 using Diag.Telemetry;
 using Diag.Telemetry.Reporting;
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdScan.Enums;
+using static Diag.Database.Models.DalreLin.SdScan.Enums;
 
 namespace Diag.Collect {
     /// <summary>
@@ -20,7 +20,7 @@ namespace Diag.Collect {
     /// never run after a failure.
     /// </summary>
     public class CollectData2 {
-        public List<Product> Products { get; set; }
+        public List<Diag.Product> Products { get; set; }
 
         public UserData UserData { get; set; }
 
@@ -112,7 +112,7 @@ namespace Diag.Collect {
             // reports and InfoDocs only. Convert.ToInt64 rounds, so 2.6 s becomes 3.
             stopWatch.Stop();
             TimeSpan ts = stopWatch.Elapsed;
-            var seconds = Convert.ToInt64(ts.TotalSeconds);
+            var seconds = System.Convert.ToInt64(ts.TotalSeconds);
 
             LogFile.Current.Write("InfoDocs completed, waiting for UserData.FlushQueues() to complete.");
             this.UserData.FlushQueues(null);
