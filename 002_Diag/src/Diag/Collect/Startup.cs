@@ -4,7 +4,7 @@ using System.IO;
 using System.Text.Json;
 using Diag.Archive;
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdScan.Enums;
+using static Diag.Database.Models.DalreLin.SdScan.Enums;
 using Diag.CmdLineCommands;
 
 using Diag.Lib;
@@ -40,7 +40,7 @@ namespace Diag.Collect {
             Properties.Current.CmdLine = cmdLine;
             // On Unix the console is always shown.
             if (databaseSystem.PlatformId.HasFlag(SdOs.PlatformId.Unix)) {
-                Lib.SdConsole.IsDisplayed = true;
+                Diag.Lib.SdConsole.IsDisplayed = true;
             }
         }
 
@@ -126,7 +126,7 @@ namespace Diag.Collect {
             Properties.Current.Pid = this.GetPid(rebootCmd);
 
             // If base dir is not set, then set it to the user default
-            Properties.Current.BaseDir = baseDir.IsNullOrEmpty() ? Os.GetDalreLinTemp() : baseDir;
+            Properties.Current.BaseDir = baseDir.IsNullOrEmpty() ? Diag.Lib.Os.GetDalreLinTemp() : baseDir;
             if (!string.IsNullOrEmpty(Properties.Current.BaseDir)) {
                 Properties.Current.PrivateTempDir = new TempFolder(SdFileTempFolder.BuildPath(Properties.Current.BaseDir, Properties.Current.Pid));
                 ((SdFileTempFolder)Properties.Current.PrivateTempDir).Create();
@@ -155,10 +155,10 @@ namespace Diag.Collect {
         private void CreateArchive() {
             try {
                 // Add realm file name to version.json file
-                var versionFile = Lib.Json.FromJsonFile<VersionFile>(Path.Combine(Properties.Current.ExecutionDir, "version.json"));
+                var versionFile = Diag.Lib.Json.FromJsonFile<VersionFile>(Path.Combine(Properties.Current.ExecutionDir, "version.json"));
                 var filename = Path.GetFileName(Properties.Current.UserData.DbConfig.DbFilename);
                 versionFile.RealmFile = filename;
-                var text = Lib.Json.ToJsonString<VersionFile>(versionFile);
+                var text = Diag.Lib.Json.ToJsonString<VersionFile>(versionFile);
 
                 // Write version.json to the archive
                 var archive = Properties.Current.UserData.Sdz3File;
