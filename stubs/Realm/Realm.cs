@@ -111,8 +111,6 @@ namespace Realms
 
         public bool IsClosed { get; private set; }
 
-        public bool IsInTransaction => Store.IsInWrite;
-
         public RealmSchema Schema => new RealmSchema(Store.SchemaTypes());
 
         private Realm(RealmConfigurationBase config, RealmStore store)
@@ -120,8 +118,6 @@ namespace Realms
             Config = config;
             Store = store;
         }
-
-        public static Realm GetInstance(string databasePath) => GetInstance(new RealmConfiguration(databasePath));
 
         public static Realm GetInstance(RealmConfigurationBase config = null)
         {
@@ -141,21 +137,6 @@ namespace Realms
             return _transaction = new Transaction(this);
         }
 
-        public void Write(Action action)
-        {
-            using var transaction = BeginWrite();
-            action();
-            transaction.Commit();
-        }
-
-        public T Write<T>(Func<T> function)
-        {
-            using var transaction = BeginWrite();
-            var result = function();
-            transaction.Commit();
-            return result;
-        }
-
         /// <summary>Reads changes another process wrote to the file. True if anything was reloaded.</summary>
         public bool Refresh()
         {
@@ -168,25 +149,6 @@ namespace Realms
             EnsureOpen();
             Store.Add(this, (RealmObjectBase)(object)obj, update);
             return obj;
-        }
-
-        public void Add<T>(IEnumerable<T> objs, bool update = false) where T : IRealmObjectBase
-        {
-            foreach (var obj in objs)
-                Add(obj, update);
-        }
-
-        public void Remove(IRealmObjectBase obj)
-        {
-            EnsureOpen();
-            Store.Remove((RealmObjectBase)obj);
-        }
-
-        public void RemoveAll<T>() where T : IRealmObjectBase
-        {
-            EnsureOpen();
-            foreach (var obj in Store.Snapshot(this, typeof(T)))
-                Store.Remove(obj);
         }
 
         public IQueryable<T> All<T>() where T : IRealmObjectBase

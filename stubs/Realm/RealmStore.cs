@@ -23,14 +23,15 @@ namespace Realms
             public TypeMeta Meta;             // null for a type not known to this process
             public readonly List<RealmObjectBase> Rows = new List<RealmObjectBase>();
             public readonly Dictionary<object, RealmObjectBase> ByKey = new Dictionary<object, RealmObjectBase>();
-            public byte[] Saved;              // the table as last read or written
+            public byte[] Saved;              // a table of a type not known here, as read
+            // Each row as last written; a row handed out or changed since is written again.
+            public readonly Dictionary<RealmObjectBase, byte[]> RowBytes = new Dictionary<RealmObjectBase, byte[]>(ReferenceEqualityComparer.Instance);
         }
 
         public readonly object Sync = new object();
         private readonly string _path;
         private readonly List<Realm> _open = new List<Realm>();
         private Dictionary<string, Table> _tables = new Dictionary<string, Table>();
-        private readonly HashSet<string> _touched = new HashSet<string>();
         private ulong _schemaVersion;
         private long _nextRowId = 1;
         private (long Length, DateTime Written)? _fileStamp;
@@ -40,8 +41,6 @@ namespace Realms
         private bool _loading;
 
         private RealmStore(string path) => _path = path;
-
-        public bool IsInWrite => _writeDepth > 0;
 
         // ---- instances -------------------------------------------------------------------------
 
@@ -191,7 +190,7 @@ namespace Realms
                     throw new RealmException("The object is already managed by another Realm: " + obj.Store._path);
                 if (obj.Removed)
                     throw new RealmException("The object was removed from the Realm.");
-                _touched.Add(obj.GetType().FullName);
+                TableOf(TypeMeta.Of(obj.GetType())).RowBytes.Remove(obj);
                 return;
             }
             var meta = TypeMeta.Of(obj.GetType());
@@ -234,23 +233,6 @@ namespace Realms
             }
             if (hasKey)
                 table.ByKey[key] = obj;
-            _touched.Add(table.Name);
-        }
-
-        public void Remove(RealmObjectBase obj)
-        {
-            lock (Sync)
-            {
-                EnsureWriting();
-                if (obj.Store != this || obj.Removed)
-                    throw new RealmException("The object is not stored in this Realm.");
-                var table = _tables[obj.GetType().FullName];
-                table.Rows.Remove(obj);
-                if (table.Meta.TryGetKey(obj, out var key) && table.ByKey.TryGetValue(key, out var o) && o == obj)
-                    table.ByKey.Remove(key);
-                obj.Removed = true;
-                _touched.Add(table.Name);
-            }
         }
 
         public void SetValue(RealmObjectBase obj, string name, RealmValue value, bool unique)
@@ -279,7 +261,8 @@ namespace Realms
                     }
                 }
                 obj.ManagedValues[name] = newValue;
-                _touched.Add(obj.GetType().FullName);
+                if (!meta.IsEmbedded)
+                    TableOf(meta).RowBytes.Remove(obj);
             }
         }
 
@@ -294,7 +277,7 @@ namespace Realms
                     {
                         // Objects handed out may be changed in place (plain models), so the table
                         // is written again at the next commit.
-                        _touched.Add(table.Name);
+                        table.RowBytes.Clear();
                         rows.AddRange(table.Rows);
                     }
                 foreach (var row in rows)
@@ -311,7 +294,7 @@ namespace Realms
                     return null;
                 if (!table.ByKey.TryGetValue(TypeMeta.NormalizeKey(key), out var obj))
                     return null;
-                _touched.Add(table.Name);
+                table.RowBytes.Remove(obj);
                 obj.BoundRealm = realm;
                 return obj;
             }
@@ -335,7 +318,6 @@ namespace Realms
                     return false;
                 Invalidate();
                 _tables = new Dictionary<string, Table>();
-                _touched.Clear();
                 _schemaVersion = 0;
                 _nextRowId = 1;
                 _fileStamp = stamp;
@@ -368,18 +350,49 @@ namespace Realms
                 stream.Write(bytes, 0, bytes.Length);
                 foreach (var table in _tables.Values)
                 {
-                    if (table.Saved == null || (_touched.Contains(table.Name) && table.Meta != null))
-                        table.Saved = new BsonDocument
-                        {
-                            { "type", table.Name },
-                            { "rows", new BsonArray(table.Rows.Select(r => RowToBson(table.Meta, r))) },
-                        }.ToBson();
-                    stream.Write(table.Saved, 0, table.Saved.Length);
+                    if (table.Meta == null)
+                        stream.Write(table.Saved, 0, table.Saved.Length);
+                    else
+                        WriteTable(stream, table);
                 }
             }
             File.Move(tmp, _path, true);
-            _touched.Clear();
             _fileStamp = StampOf(_path);
+        }
+
+        /// <summary>Writes {type, rows:[…]} as BSON, reusing the bytes of rows unchanged since the last save.</summary>
+        private void WriteTable(Stream stream, Table table)
+        {
+            var rows = new MemoryStream();
+            var cached = new Dictionary<RealmObjectBase, byte[]>(ReferenceEqualityComparer.Instance);
+            for (var i = 0; i < table.Rows.Count; i++)
+            {
+                var row = table.Rows[i];
+                if (!table.RowBytes.TryGetValue(row, out var bytes))
+                    bytes = RowToBson(table.Meta, row).ToBson();
+                cached[row] = bytes;
+                rows.WriteByte(0x03);
+                var index = System.Text.Encoding.ASCII.GetBytes(i.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                rows.Write(index, 0, index.Length);
+                rows.WriteByte(0);
+                rows.Write(bytes, 0, bytes.Length);
+            }
+            table.RowBytes.Clear();
+            foreach (var kv in cached)
+                table.RowBytes[kv.Key] = kv.Value;
+            var name = System.Text.Encoding.UTF8.GetBytes(table.Name);
+            var arrayLength = 4 + (int)rows.Length + 1;
+            var docLength = 4 + (1 + 5 + 4 + name.Length + 1) + (1 + 5 + arrayLength) + 1;
+            var w = new BinaryWriter(stream, System.Text.Encoding.UTF8, true);
+            w.Write(docLength);
+            w.Write((byte)0x02); w.Write("type\0".ToCharArray()); w.Write(name.Length + 1); w.Write(name); w.Write((byte)0);
+            w.Write((byte)0x04); w.Write("rows\0".ToCharArray()); w.Write(arrayLength);
+            rows.Position = 0;
+            w.Flush();
+            rows.CopyTo(stream);
+            w.Write((byte)0);
+            w.Write((byte)0);
+            w.Flush();
         }
 
         private void Load()
