@@ -58,7 +58,7 @@ namespace Realms
         {
             lock (Store.Sync)
             {
-                if (ManagedValues.TryGetValue(propertyName, out var value))
+                if (ManagedValues != null && ManagedValues.TryGetValue(propertyName, out var value))
                     return RealmValue.FromObject(value);
             }
             return RealmValue.FromObject(TypeMeta.Of(GetType()).DefaultOf(propertyName));

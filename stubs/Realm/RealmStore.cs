@@ -206,11 +206,12 @@ namespace Realms
             var values = meta.Props.Select(p => p.Info.GetValue(obj)).ToList();
             obj.Store = this;
             obj.BoundRealm = realm;
-            obj.ManagedValues = new Dictionary<string, object>(StringComparer.Ordinal);
+            obj.ManagedValues = meta.UsesManagedValues ? new Dictionary<string, object>(StringComparer.Ordinal) : null;
             for (var i = 0; i < meta.Props.Count; i++)
             {
                 var p = meta.Props[i];
-                obj.ManagedValues[p.Name] = values[i];
+                if (obj.ManagedValues != null)
+                    obj.ManagedValues[p.Name] = values[i];
                 if (values[i] is RealmObjectBase child && p.Kind == PropKind.Object && !child.IsManaged)
                     AddCore(realm, child, update);
                 if (values[i] is System.Collections.IEnumerable items && p.Kind == PropKind.List && p.ElementKind == PropKind.Object)
@@ -247,7 +248,8 @@ namespace Realms
                 var newValue = type == typeof(object) ? value.Value : value.ToType(type);
                 if (unique && !_loading && !meta.IsEmbedded)
                 {
-                    obj.ManagedValues.TryGetValue(name, out var old);
+                    object old = null;
+                    obj.ManagedValues?.TryGetValue(name, out old);
                     var oldKey = TypeMeta.NormalizeKey(old);
                     var newKey = TypeMeta.NormalizeKey(newValue);
                     if (!Equals(oldKey, newKey))
@@ -260,7 +262,7 @@ namespace Realms
                         table.ByKey[newKey] = obj;
                     }
                 }
-                obj.ManagedValues[name] = newValue;
+                (obj.ManagedValues ??= new Dictionary<string, object>(StringComparer.Ordinal))[name] = newValue;
                 if (!meta.IsEmbedded)
                     TableOf(meta).RowBytes.Remove(obj);
             }
@@ -437,7 +439,7 @@ namespace Realms
                     var obj = table.Meta.CreateInstance();
                     obj.Store = this;
                     obj.RowId = row["_id"].ToInt64();
-                    obj.ManagedValues = new Dictionary<string, object>(StringComparer.Ordinal);
+                    obj.ManagedValues = table.Meta.UsesManagedValues ? new Dictionary<string, object>(StringComparer.Ordinal) : null;
                     table.Rows.Add(obj);
                     byId[(name, obj.RowId)] = obj;
                     pending.Add((table.Meta, obj, row));
@@ -526,11 +528,13 @@ namespace Realms
                     if (bson is BsonArray array)
                         foreach (var item in array)
                             list.Add(FromBson(p.ElementKind, p.ElementType, item, byId));
-                    obj.ManagedValues[p.Name] = list;
+                    if (obj.ManagedValues != null)
+                        obj.ManagedValues[p.Name] = list;
                     continue;
                 }
                 var value = FromBson(p.Kind, p.Info.PropertyType, bson, byId);
-                obj.ManagedValues[p.Name] = value;
+                if (obj.ManagedValues != null)
+                    obj.ManagedValues[p.Name] = value;
                 p.Info.SetValue(obj, value);
             }
         }
@@ -546,7 +550,7 @@ namespace Realms
                     var embeddedMeta = TypeMeta.Of(core);
                     var embedded = embeddedMeta.CreateInstance();
                     embedded.Store = this;
-                    embedded.ManagedValues = new Dictionary<string, object>(StringComparer.Ordinal);
+                    embedded.ManagedValues = embeddedMeta.UsesManagedValues ? new Dictionary<string, object>(StringComparer.Ordinal) : null;
                     FillFromBson(embeddedMeta, embedded, bson.AsBsonDocument, byId);
                     return embedded;
                 case PropKind.Object:

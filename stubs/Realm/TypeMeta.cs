@@ -38,6 +38,8 @@ namespace Realms
         public List<PropMeta> Props { get; } = new List<PropMeta>();
         public Dictionary<string, PropMeta> ByName { get; } = new Dictionary<string, PropMeta>(StringComparer.Ordinal);
         public PropMeta PrimaryKey { get; }
+        /// <summary>Woven, or with a stored property that is not an auto-property: reads through GetValue once managed.</summary>
+        public bool UsesManagedValues { get; }
         private readonly List<FieldInfo> _listFields = new List<FieldInfo>();
 
         private TypeMeta(Type type)
@@ -75,7 +77,9 @@ namespace Realms
                 ByName[p.Name] = p;
                 if (p.IsPrimaryKey)
                     PrimaryKey = p;
+                UsesManagedValues |= BackingField(type, pi.Name) == null;
             }
+            UsesManagedValues |= Helper != null;
         }
 
         public static TypeMeta Of(Type type) => _metas.GetOrAdd(type, t => new TypeMeta(t));
