@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 
-using Seltabex.Database.Normalized;
 
 namespace Diag.Collect.Win.Api.Registry
 {
