@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 
-namespace Seltabex.Collect.Win.Api.FileSystem
+namespace Diag.Collect.Win.Api.FileSystem
 {
 	/// <summary>
 	/// Classifies files first through the shell and then by reading PE headers. When the headers

@@ -8,15 +8,15 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 
-using Seltabex.Collect.Win.Api.Firewall.V1;
-using Seltabex.Collect.Win.Api.Firewall.V2;
+using Diag.Collect.Win.Api.Firewall.V1;
+using Diag.Collect.Win.Api.Firewall.V2;
 
-using Seltabex.Database;
-using Seltabex.Database.Models.Win;
-using Seltabex.Lib;
-using Seltabex.Script;
+using Diag.Database;
+using Diag.Database.Models.Win;
+using Diag.Lib;
+using Diag.Script;
 
-namespace Seltabex.Collect.Win.Api.Firewall
+namespace Diag.Collect.Win.Api.Firewall
 {
 	internal static class Utilities
 	{
@@ -203,7 +203,7 @@ namespace Seltabex.Collect.Win.Api.Firewall
 			catch (Exception) { }
 		}
 
-		public void Store(WindowsFirewall windowsFirewall, Message message, Seltabex.SdOs.PlatformId platformId)
+		public void Store(WindowsFirewall windowsFirewall, Message message, Diag.SdOs.PlatformId platformId)
 		{
 			foreach (Fw1Profile profile in GetAllProfiles())
 				profile.Store(windowsFirewall, message, platformId);
@@ -349,7 +349,7 @@ namespace Seltabex.Collect.Win.Api.Firewall
 		/// Creates a new products collection on every call, so repeated Store calls enumerate it
 		/// again.
 		/// </summary>
-		public static List<Fw2Product> Get3rdPartyFwProducts(Seltabex.SdOs.PlatformId platformId)
+		public static List<Fw2Product> Get3rdPartyFwProducts(Diag.SdOs.PlatformId platformId)
 		{
 
 			INetFwProducts products = WindowsFirewallWithAdvancedSecurity.GetProducts();
@@ -415,7 +415,7 @@ namespace Seltabex.Collect.Win.Api.Firewall
 		/// <summary>
 		/// The list is built once and cached. The platformId passed on later calls is ignored.
 		/// </summary>
-		public List<Fw2Rule> GetRules(Seltabex.SdOs.PlatformId platformId)
+		public List<Fw2Rule> GetRules(Diag.SdOs.PlatformId platformId)
 		{
 			if (m_rules == null)
 			{
@@ -434,7 +434,7 @@ namespace Seltabex.Collect.Win.Api.Firewall
 		/// Cached like GetRules. These rules are marked as service restriction rules so they can be
 		/// told apart once stored.
 		/// </summary>
-		public List<Fw2Rule> GetServiceRestrictionRules(Seltabex.SdOs.PlatformId platformId)
+		public List<Fw2Rule> GetServiceRestrictionRules(Diag.SdOs.PlatformId platformId)
 		{
 			if (m_service_rules == null)
 			{
@@ -452,7 +452,7 @@ namespace Seltabex.Collect.Win.Api.Firewall
 		/// The order is profiles, then products, then rules, then service rules. Each only
 		/// enqueues; nothing is written here.
 		/// </summary>
-		public void Store(WindowsFirewall windowsFirewall, Message message, Seltabex.SdOs.PlatformId platformId)
+		public void Store(WindowsFirewall windowsFirewall, Message message, Diag.SdOs.PlatformId platformId)
 		{
 			var dbName = new ObjectName();
 			foreach (Fw2Profile profile in GetProfiles())
@@ -469,7 +469,7 @@ namespace Seltabex.Collect.Win.Api.Firewall
 
 	public class Fw2Product
 	{
-		internal Fw2Product(INetFwProduct product, Seltabex.SdOs.PlatformId platformId)
+		internal Fw2Product(INetFwProduct product, Diag.SdOs.PlatformId platformId)
 		{
 			// PathToSignedProductExe is dereferenced directly for the hash, so a null path throws
 			// out of the constructor and stops the product listing.
@@ -644,7 +644,7 @@ namespace Seltabex.Collect.Win.Api.Firewall
 
 		private WinFirewall2RuleCache _firewall2Rule = new WinFirewall2RuleCache();
 
-		internal Fw2Rule(INetFwRule rule, Seltabex.SdOs.PlatformId platformId, bool fromServiceRestriction = false)
+		internal Fw2Rule(INetFwRule rule, Diag.SdOs.PlatformId platformId, bool fromServiceRestriction = false)
 		{
 			_firewall2Rule.Action = rule.Action.ToString();
 			_firewall2Rule.File = rule.ApplicationName;

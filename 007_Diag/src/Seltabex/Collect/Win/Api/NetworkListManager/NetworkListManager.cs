@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace Seltabex.Collect.Win.Api.NetworkListManager
+namespace Diag.Collect.Win.Api.NetworkListManager
 {
     /// <summary>
     /// Creates the Windows Network List Manager COM object through its class id.

@@ -1,9 +1,8 @@
 using System;
 using System.IO;
 using System.Text;
-using Seltabex.Lib;
-using Seltabex.Database.Normalized;
-using Seltabex.Database.Models.Win;
+using Diag.Lib;
+using Diag.Database.Models.Win;
 
 using Microsoft.Win32;
 

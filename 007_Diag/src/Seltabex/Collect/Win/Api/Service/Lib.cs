@@ -5,7 +5,7 @@ using System.Security.Permissions;
 using System.Security.Principal;
 using Vanara.PInvoke;
 
-namespace Seltabex.Collect.Win.Api.Service
+namespace Diag.Collect.Win.Api.Service
 {
 	/// <summary>
 	/// Static P/Invoke helpers that read one service's configuration and process status through the

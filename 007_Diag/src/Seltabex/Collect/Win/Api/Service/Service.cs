@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.ServiceProcess;
 using System.Text;
-using Seltabex.Collect.Lib;
-using Seltabex.Database.Models.Win;
-using Seltabex.SdOs;
-using Seltabex.Database;
-using ServiceType = Seltabex.Database.Models.Win.ServiceType;
+using Diag.Collect.Lib;
+using Diag.Database.Models.Win;
+using static Diag.SdOs;
+using Diag.Database;
+using ServiceType = Diag.Database.Models.Win.ServiceType;
 
-namespace Seltabex.Collect.Win.Api.Service
+namespace Diag.Collect.Win.Api.Service
 {
 	/// <summary>
 	/// Builds the cache record for one service, plus one dependency record per related service.
@@ -17,12 +17,12 @@ namespace Seltabex.Collect.Win.Api.Service
 	/// </summary>
 	internal class Service
 	{
-		private readonly Seltabex.Collect.Os.FileSystem.File _file;
+		private readonly Diag.Collect.Os.FileSystem.File _file;
 		private readonly ServiceController _service;
 		private readonly WinServiceCache _osService = new WinServiceCache();
 		private readonly List<WinServiceDependencyCache> _dependencies = new List<WinServiceDependencyCache>();
 
-		public Service(Seltabex.Collect.Os.FileSystem.File file, ServiceController service)
+		public Service(Diag.Collect.Os.FileSystem.File file, ServiceController service)
 		{
 			_file = file;
 			_service = service;

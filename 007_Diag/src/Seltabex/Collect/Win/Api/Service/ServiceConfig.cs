@@ -2,15 +2,15 @@ using System;
 using System.IO;
 using System.ServiceProcess;
 using Microsoft.Win32;
-using Seltabex.Collect.Win.Api.FileSystem;
-using Seltabex.Collect.Win.Api.Registry;
-using Seltabex.Database.Models.Win;
-using Seltabex.Lib;
-using Seltabex.SdOs;
+using Diag.Collect.Win.Api.FileSystem;
+using Diag.Collect.Win.Api.Registry;
+using Diag.Database.Models.Win;
+using Diag.Lib;
+using static Diag.SdOs;
 using ServiceType = System.ServiceProcess.ServiceType;
-using ServiceStartMode = Seltabex.Database.Models.Win.ServiceStartMode;
+using ServiceStartMode = Diag.Database.Models.Win.ServiceStartMode;
 
-namespace Seltabex.Collect.Win.Api.Service
+namespace Diag.Collect.Win.Api.Service
 {
 	/// <summary>
 	/// Fills start mode, tag, logon account, binary path and arguments. It falls back to the
@@ -35,9 +35,9 @@ namespace Seltabex.Collect.Win.Api.Service
 				// The logon account is kept only when the type stored earlier is neither a kernel
 				// nor a file system driver. The comparison uses the names that SetServiceType
 				// wrote.
-				if( winService.ServiceType != Seltabex.Database.Models.Win.ServiceType.Kernel.ToString() )
+				if( winService.ServiceType != Diag.Database.Models.Win.ServiceType.Kernel.ToString() )
 				{
-					if( winService.ServiceType != Seltabex.Database.Models.Win.ServiceType.FileSystemDriver.ToString() )
+					if( winService.ServiceType != Diag.Database.Models.Win.ServiceType.FileSystemDriver.ToString() )
 					{
 						winService.LogonAs = config.lpServiceStartName;
 					}

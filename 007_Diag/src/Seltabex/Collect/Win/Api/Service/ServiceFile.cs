@@ -1,12 +1,12 @@
 using System.ServiceProcess;
 using Microsoft.Win32;
-using Seltabex.Collect.Win.Api.WMI;
-using Seltabex.SdOs;
-using Seltabex.Collect.Lib;
-using Seltabex.Collect.Win.Api.FileSystem;
-using Seltabex.Database.Models.Win;
+using Diag.Collect.Win.Api.Wmi;
+using static Diag.SdOs;
+using Diag.Collect.Lib;
+using Diag.Collect.Win.Api.FileSystem;
+using Diag.Database.Models.Win;
 
-namespace Seltabex.Collect.Win.Api.Service
+namespace Diag.Collect.Win.Api.Service
 {
 	/// <summary>
 	/// Declares no members, so it carries no state or behavior.
