@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.ConstrainedExecution;
 using System.Security.Permissions;
 using Microsoft.Win32.SafeHandles;
-using Diag.Collect.Win.Api.Wmi;
 using Diag.Collect.Win.Api.FileSystem;
 using Diag.Collect.Win.Api.Win32Service;
 

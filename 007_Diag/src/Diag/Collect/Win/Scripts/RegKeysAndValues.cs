@@ -2,7 +2,6 @@ using System;
 using Diag.Collect.Script;
 using Diag.Collect.Win.Api;
 using Diag.Collect.Win.Api.Registry;
-using Diag.Collect.Win.Api.Registry.UserHives;
 using Diag.Database;
 using Diag.Database.Databases;
 using Diag.Database.Models.DalreLin.SdCmdLog;

@@ -1,6 +1,5 @@
 using System.ServiceProcess;
 using Microsoft.Win32;
-using Diag.Collect.Win.Api.Wmi;
 using static Diag.SdOs;
 using Diag.Collect.Lib;
 using Diag.Collect.Win.Api.FileSystem;
