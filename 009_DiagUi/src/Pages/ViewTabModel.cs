@@ -101,6 +101,8 @@ namespace Diag.Ui.Pages
         case nameof(SdViewType.CcDbExplorer):
         case nameof(SdViewType.DeviceExplorer): return new ExplorerTabVm(_userData, sdViewType, viewTreeItem.SdView.GetDataAs<Script.ViewExplorer>(_userData.Version));
         case nameof(SdViewType.DbDataGrid):     return new DataGridTabVm(_userData, viewTreeItem.SdView.GetDataAs<Script.ViewDbDataGrid>(_userData.Version));
+        case nameof(SdViewType.TextFile):
+        case nameof(SdViewType.Unknown):
         case nameof(SdViewType.EditorItem):     return new EditorItemTabVm(_userData, sdViewType, viewTreeItem.SdView.GetDataAs<Script.ViewEditorItem>(_userData.Version));
         case nameof(SdViewType.Facts):          return new FactsTabVm(_userData, viewTreeItem.SdView.GetDataAs<Script.ViewFacts>(_userData.Version));
         case nameof(SdViewType.FlowDocument):   return new FlowDocumentTabVm(_userData.DbConfig, sdViewType, viewTreeItem.SdView.GetDataAs<Script.ViewFlowDocument>(_userData.Version));

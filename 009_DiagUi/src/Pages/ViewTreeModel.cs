@@ -54,7 +54,7 @@ namespace Diag.Ui.Pages
     {
       // Selections that are not view items, such as null or other nodes, open nothing.
       var viewTreeItem = objNewValue as ViewTreeItem;
-      if (viewTreeItem != null)
+      if (viewTreeItem?.SdView != null)
         _viewerPageVm.AddTab(viewTreeItem);
     }
   }

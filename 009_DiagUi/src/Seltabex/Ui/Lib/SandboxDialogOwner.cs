@@ -3,7 +3,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using Seltabex.Sandbox;
+using Diag.Sandbox;
 
 namespace Seltabex.Ui.Lib {
 	public static class SandboxDialogOwner {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Seltabex.Lib;
+using Sandbox = Diag.Sandbox;
 /// <summary> SdFolderBrowserDialog extends the default Vista dialog.  It remembers the last folder used so it can default
 /// to it the next time it is used. </summary>
 

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Windows;
 using Seltabex.Lib;
+using Sandbox = Diag.Sandbox;
 using Microsoft.Win32;
 
 namespace Seltabex.Ui.Lib {
@@ -67,7 +68,7 @@ namespace Seltabex.Ui.Lib {
 				// Only broker failures that carry error text are shown; a plain cancel stays
 				// silent.
 				if(resp != null && !resp.Ok && !resp.Error.IsNullOrEmpty())
-					Dialogs.SdMessageBox.Show(resp.Error);
+					Diag.Ui.Dialogs.SdMessageBox.Show(resp.Error);
 				return string.Empty;
 			}
 
