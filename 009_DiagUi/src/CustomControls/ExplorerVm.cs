@@ -1,3 +1,4 @@
+using Seltabex.Ui.CustomControls;
 using Diag.Database;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Seltabex.Ui.CustomControls;
 using System;
 using System.Data;
 using System.Reactive.Disposables;

@@ -1,3 +1,4 @@
+using Seltabex.Ui.CustomControls;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;

@@ -1,3 +1,5 @@
+using Seltabex.Ui.CustomControls;
+
 namespace Diag.Ui.CustomControls
 {
     public interface ISdDataGridVm

@@ -1,3 +1,4 @@
+using Seltabex.Ui.CustomControls;
 using ReactiveUI.Fody.Helpers;
 using System.Data;
 using System.Reactive.Disposables;

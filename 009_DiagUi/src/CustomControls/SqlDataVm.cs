@@ -1,3 +1,4 @@
+using Seltabex.Ui.CustomControls;
 using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;

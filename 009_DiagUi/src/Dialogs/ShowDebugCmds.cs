@@ -1,3 +1,4 @@
+using Seltabex.Ui.CustomControls;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Script;

@@ -1,3 +1,4 @@
+using Seltabex.Ui.CustomControls;
 using System;
 using System.IO;
 using System.Reactive.Disposables;

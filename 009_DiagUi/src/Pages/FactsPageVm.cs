@@ -1,3 +1,4 @@
+using Seltabex.Ui.CustomControls;
 using System.Reactive.Disposables;
 using System.Windows;
 using Diag.Database;

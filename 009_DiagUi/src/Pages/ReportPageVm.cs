@@ -1,3 +1,4 @@
+using Seltabex.Ui.CustomControls;
 using System.Data;
 using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
