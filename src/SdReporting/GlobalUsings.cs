@@ -6,3 +6,5 @@ global using System.IO;
 global using System.Linq;
 global using System.Threading;
 global using System.Threading.Tasks;
+// Realm's Preserve, not the one MongoDB.Bson also declares, where a file imports both namespaces.
+global using PreserveAttribute = Realms.PreserveAttribute;

@@ -87,7 +87,7 @@ namespace Diag.Database
         /// The serial number and the RSA-encrypted key and IV that EncryptionKey stored in the
         /// database, as the path and query the decryption service takes.
         /// </summary>
-        public string GetUrlParameters(IDbConfig dbConfig)
+        public string GetUrlParameters(IDbFile dbConfig)
         {
             using (var dbReader = dbConfig.GetDbReader())
             {

@@ -1,3 +1,4 @@
+using PropertyChanged;
 using Diag.Lib;
 using Realms;
 using System;

@@ -1,5 +1,6 @@
 #pragma warning disable CS8019
 using System.Text.Json.Serialization;
+using Diag.Database.Attributes;
 using MongoDB.Bson;
 using MongoDB.Bson.Serialization.Attributes;
 using Realms;

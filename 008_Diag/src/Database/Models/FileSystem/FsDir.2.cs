@@ -1,3 +1,4 @@
+using PropertyChanged;
 using System;
 using System.Collections.Generic;
 using Diag.Database.Models.DalreLin;

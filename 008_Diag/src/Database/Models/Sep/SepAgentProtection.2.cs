@@ -200,7 +200,7 @@ namespace Diag.Database.Models.Sep
         /// into storage.
         /// </summary>
         [Preserve( AllMembers = true )]
-        private class RealmHelper : Weaving.IRealmObjectHelper
+        private class RealmHelper : Realms.Weaving.IRealmObjectHelper
         {
             public IRealmObjectBase CreateInstance() => new SepAgentProtection();
 

@@ -327,7 +327,7 @@ namespace Diag.Database.Models.Sep
 
         #region RealmHelper
         [Preserve( AllMembers = true )]
-        private class RealmHelper : Weaving.IRealmObjectHelper
+        private class RealmHelper : Realms.Weaving.IRealmObjectHelper
         {
             public IRealmObjectBase CreateInstance() => new SepAgentSubscription();
 

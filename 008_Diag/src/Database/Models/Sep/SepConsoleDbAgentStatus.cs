@@ -202,7 +202,7 @@ namespace Diag.Database.Models.Sep
 
         #region RealmHelper
         [Preserve( AllMembers = true )]
-        private class RealmHelper : Weaving.IRealmObjectHelper
+        private class RealmHelper : Realms.Weaving.IRealmObjectHelper
         {
             /// <summary>
             /// Realm weaving calls this to get a fresh unmanaged instance of the type.

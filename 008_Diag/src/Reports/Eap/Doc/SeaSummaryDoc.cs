@@ -10,7 +10,6 @@ using Realms;
 using System;
 using System.Diagnostics.Contracts;
 using System.Linq;
-using static Diag.Reports.FindPathsInDb;
 
 namespace Diag.Reports.Eap.Doc;
 

@@ -1,3 +1,4 @@
+using Diag.Database;
 namespace Seltabex.Database.Models.Win
 {
     using PropertyChanged;
