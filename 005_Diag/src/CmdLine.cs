@@ -124,7 +124,7 @@ namespace Diag
         {
             var arg = new StringBuilder();
             foreach (var str in _cmdLineArgs)
-                StringExtensions.AppendDelimited(arg, str, " ");
+                System.Text.ExtensionMethods.AppendDelimited(arg, str, " ");
             return arg.ToString();
         }
 
@@ -145,7 +145,7 @@ namespace Diag
                     continue;
                 }
 
-                StringExtensions.AppendDelimited(arg, AddQuotesIfSpaces(_cmdLineArgs[i++]), " ");
+                System.Text.ExtensionMethods.AppendDelimited(arg, AddQuotesIfSpaces(_cmdLineArgs[i++]), " ");
             }
 
             return arg.ToString();
@@ -331,7 +331,7 @@ namespace Diag
                     args[i - skipNArgs] = "[password]";
                 }
 
-                return StringExtensions.ToDelimitedList(args, " ");
+                return System.ExtensionMethods.ToDelimitedList(args, " ");
             }
         }
     }

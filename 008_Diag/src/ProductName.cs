@@ -44,7 +44,8 @@ namespace Diag
             WssCloud,
             EndpointXDR,
             EndpointDspm,
-            DcsServer
+            DcsServer,
+            Shared
         }
 
         private Dictionary<string, string> _strProductTitleMap = new Dictionary<string, string>();

@@ -13,54 +13,6 @@ namespace Diag.Lib
   public static partial class ExtensionMethods
   {
     /// <summary>
-    /// add a row to a table.
-    /// </summary>
-    /// <param name="dt"></param>
-    /// <param name="items"></param>
-    public static void AddRow(this DataTable dt, params object[] items)
-    {
-      var r = dt.NewRow();
-      int i = 0;
-      foreach (var item in items)
-        r[i++] = item;
-      dt.Rows.Add(r);
-    }
-
-    /// <summary>
-    /// Called from a datatable, this creates a new datatable in which the 'status'
-    /// (the first instance of a datacolumn with a Diag.Document.Status column is used) is orderd by worst to best.
-    /// If 'status' isn't found, the table isn't modified
-    /// and the first Status column isn't set.
-    /// Effectively, this places the folders and documents with the most severe status on top.
-    /// </summary>
-    /// <param name="dt"></param>
-    /// <param name="status"></param>
-    public static DataTable OrderByStatus(this DataTable dt, string name, out Document.Status status)
-    {
-      string colname = null;
-      foreach (DataColumn col in dt.Columns)
-      {
-        if (col.DataType == typeof(Document.Status))
-        {
-          colname = col.ColumnName;
-          break;
-        }
-      }
-      if (colname == null)
-      {
-        status = Document.Status.Unknown;
-        return null;
-      }
-      // Sorting through DefaultView changes dt's view as a side effect.
-      dt.DefaultView.Sort = colname + " DESC"; // want worst documents on top.
-      var res = dt.DefaultView.ToTable(name + "_sortedByStatus");
-      // status is the top row's value, which is the highest after the descending sort; an empty
-      // table gives Unknown.
-      status = (res.Rows.Count == 0) ? Document.Status.Unknown : (Document.Status)res.Rows[0][colname];
-      return res;
-    }
-
-    /// <summary>
     /// Log to the database and the logfile.
     /// </summary>
     /// <param name="e"></param>

@@ -1,3 +1,4 @@
+using Description = Diag.Database.Description;
 using Seltabex.Database;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using System;
 using System.Linq;
 using Diag.Database;

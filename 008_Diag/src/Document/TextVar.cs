@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using System.Reflection;
 using Diag.Database;
 using Diag.Lib;

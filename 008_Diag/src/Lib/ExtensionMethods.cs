@@ -8,6 +8,53 @@ namespace Diag.Lib
     public static partial class ExtensionMethods
     {
         /// <summary>
+        /// Items fill columns in order from 0; more items than columns throws, fewer leave the rest
+        /// at their defaults.
+        /// </summary>
+        public static void AddRow(this DataTable dt, params object[] items)
+        {
+            DataRow row = dt.NewRow();
+            int i = 0;
+            foreach (object item in items)
+            {
+                row[i++] = item;
+            }
+            dt.Rows.Add(row);
+        }
+
+        /// <summary>
+        /// Returns a copy sorted by the first column typed Status, highest first, and reports the
+        /// top row's status as the overall status.
+        /// </summary>
+        public static DataTable OrderByStatus(this DataTable dt, string name, out Document.Status status)
+        {
+            string? statusColumnName = null;
+            foreach (DataColumn? dataColumn in dt.Columns)
+            {
+                if (dataColumn.DataType == typeof(Document.Status))
+                {
+                    statusColumnName = dataColumn.ColumnName;
+                    break;
+                }
+            }
+
+            // With no status column the result is null, not an empty table, so callers must check
+            // status before using it.
+            if (statusColumnName == null)
+            {
+                status = Document.Status.ErrorNoData;
+                return null!;
+            }
+
+            dt.DefaultView.Sort = statusColumnName + " DESC";
+            DataTable dataTable = dt.DefaultView.ToTable(name + "_sortedByStatus");
+            // An empty table counts as no data; otherwise the first row after the descending sort
+            // holds the highest status.
+            status = dataTable.Rows.Count == 0 ? Document.Status.ErrorNoData : (Document.Status)dataTable.Rows[0][statusColumnName];
+            return dataTable;
+        }
+
+        /// <summary>
         /// The single hash instance is not safe for concurrent use, so every hash runs under this
         /// lock.
         /// </summary>

@@ -114,7 +114,7 @@ namespace Diag.Lib
 
         public static JsonSerializerOptions CreateJsonSerializerSettings() => _jsonSerializerOptions;
 
-        public static string ToJsonString<TValue>(TValue value, JsonSerializerOptions? jsonSerializerOptions = null)
+        public static string ToJsonString<TValue>(this TValue value, JsonSerializerOptions? jsonSerializerOptions = null)
         {
             try
             {
@@ -152,7 +152,7 @@ namespace Diag.Lib
             }
         }
 
-        public static T FromJsonString<T>(string str, Version? version = null, JsonSerializerOptions? jsonSerializerOptions = null)
+        public static T FromJsonString<T>(this string str, Version? version = null, JsonSerializerOptions? jsonSerializerOptions = null)
         {
             try
             {
@@ -175,7 +175,7 @@ namespace Diag.Lib
 
         private static bool IsJsonNewtonSoft(Version? version) => false;
 
-        public static object? FromJsonString(string json, Type type, Version? version, JsonSerializerOptions? jsonSerializerOptions = null)
+        public static object? FromJsonString(this string json, Type type, Version? version, JsonSerializerOptions? jsonSerializerOptions = null)
         {
             try
             {

@@ -24,7 +24,7 @@ public static class SdFileLib
     return null;
   }
 
-  public static string RemoveEndingSlash(string path)
+  public static string RemoveEndingSlash(this string path)
   {
     // Only one trailing backslash is removed: "C:\x\\" becomes "C:\x\". Forward slashes are left
     // as they are.

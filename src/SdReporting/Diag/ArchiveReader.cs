@@ -39,6 +39,14 @@ namespace Diag
         }
 
         /// <summary>
+        /// Writes the part into outputStream.
+        /// </summary>
+        public void Read(string archivePath, Stream outputStream, bool isLogged = true)
+        {
+            ReadTo(archivePath, outputStream, isLogged);
+        }
+
+        /// <summary>
         /// Writes the part to destDir under its file name and returns the file's path.
         /// </summary>
         public string Read(string archivePath, string destDir, bool isLogged = true)

@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using System.Linq;
 using Diag.Database;
 using Diag.Database.Models.Network;

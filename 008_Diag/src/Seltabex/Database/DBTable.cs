@@ -1,3 +1,4 @@
+using Diag.Lib;
 using Diag.Database;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Diag;
 using Diag.Database;
 using System;
 using System.Collections.Concurrent;
@@ -319,7 +320,7 @@ namespace Seltabex.Database
 			if (where.IsNullOrEmpty())
 				return dbReader.All<T>();
 			if (isWhereFilter)
-				return CollectionExtensions.Filter<T>(dbReader.All<T>(), where);
+				return Realms.CollectionExtensions.Filter<T>(dbReader.All<T>(), where);
 			// Non-Filter path expectation: "p => predicate"
 			RqlPredicate predicate;
 			try
@@ -335,7 +336,7 @@ namespace Seltabex.Database
 			}
 			LogFile.Current.Write("Translated legacy Where for " + typeof(T).Name + ": [" + where + "] -> [" + predicate.InlineText + "]");
 			// Values are passed as query arguments, not spliced into the text.
-			return CollectionExtensions.Filter<T>(dbReader.All<T>(), predicate.Text, predicate.Arguments);
+			return Realms.CollectionExtensions.Filter<T>(dbReader.All<T>(), predicate.Text, predicate.Arguments);
 		}
 
 		/// <summary>

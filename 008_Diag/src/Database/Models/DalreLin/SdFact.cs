@@ -181,7 +181,8 @@ namespace Diag.Database.Models.DalreLin
             public enum DisplayType
             {
                 Tree,
-                Table
+                Table,
+                Details
             }
 
             /// <summary>

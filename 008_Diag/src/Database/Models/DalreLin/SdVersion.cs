@@ -58,7 +58,7 @@ namespace Diag.Database.Models.DalreLin
         /// <summary>
         /// Parsed from the stored string on every read. Only the string is persisted.
         /// </summary>
-        public ProductName.ProductShortName ProductShortName => ProductShortNameStr.GetEnum<ProductName.ProductShortName>();
+        public ProductName.ProductShortName ProductShortName => Diag.Lib.SdConvert.GetEnum<ProductName.ProductShortName>(ProductShortNameStr);
 
         string _type;
         [DoNotNotify]

@@ -1,4 +1,3 @@
-using Seltabex.Database;
 using Diag.Lib;
 using Realms;
 using System.Collections.Generic;

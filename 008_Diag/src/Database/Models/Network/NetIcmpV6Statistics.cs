@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using Realms;
 
 namespace Diag.Database.Models.Network

@@ -1,4 +1,3 @@
-using Seltabex.Database;
 using Realms;
 using PropertyChanged;
 

@@ -72,7 +72,7 @@ namespace Diag.Database.Models.Syvenor {
     /// Parsed from ProductShortNameStr on every read and never stored, so it always follows the
     /// current string.
     /// </summary>
-    public ProductName.ProductShortName ProductShortName => ProductShortNameStr.GetEnum<ProductName.ProductShortName>();
+    public ProductName.ProductShortName ProductShortName => Diag.Lib.SdConvert.GetEnum<ProductName.ProductShortName>(ProductShortNameStr);
 
     [DoNotNotify]
     [PreserveAttribute]

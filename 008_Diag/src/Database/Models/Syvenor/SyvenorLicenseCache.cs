@@ -53,7 +53,7 @@ namespace Diag.Database.Models.Syvenor {
         public bool IsActive {
             get {
                 switch (LicStatus) {
-                    case LicStatus.Active:
+                    case LicStatus.LicenseValid:
                     case LicStatus.Grace:
                     case LicStatus.SomeAboutToExpire:
                         return true;

@@ -1,3 +1,4 @@
+using Seltabex.Database.Models.Win;
 using PropertyChanged;
 using Realms;
 

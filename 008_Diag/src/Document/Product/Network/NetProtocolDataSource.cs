@@ -1,3 +1,5 @@
+using Description = Diag.Database.Description;
+using Seltabex.Database;
 using System.Data;
 using System.Reflection;
 using Diag.Database;

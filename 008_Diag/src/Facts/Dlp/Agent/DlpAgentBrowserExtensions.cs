@@ -1,3 +1,4 @@
+using Realms;
 namespace Diag.Facts.Dlp.Agent
 {
     using System;

@@ -1,3 +1,4 @@
+using Realms;
 using Seltabex.Database;
 namespace Diag.Facts.Dlp.Agent
 {

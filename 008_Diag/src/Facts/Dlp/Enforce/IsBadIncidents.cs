@@ -5,6 +5,7 @@ using static Diag.Database.Models.DalreLin.SdFact.Enums;
 
 namespace Diag.Facts.Dlp.Enforce
 {
+    using Status = Diag.Database.Models.DalreLin.SdFact.Enums.Status;
     /// <summary>
     /// Maps the stored DlpEnforce.IsBadIncidents variable onto a fact; only the three known values
     /// are recognised.

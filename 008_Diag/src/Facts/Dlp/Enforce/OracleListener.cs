@@ -8,6 +8,7 @@ using Realms;
 
 namespace Diag.Facts.Dlp.Enforce
 {
+    using Status = Diag.Database.Models.DalreLin.SdFact.Enums.Status;
     /// <summary>
     /// Reports the listener as running when any listed Oracle listener service is present in the
     /// collected Windows services.

@@ -5,6 +5,7 @@ using static Diag.Database.Models.DalreLin.SdFact.Enums;
 
 namespace Diag.Facts.Dlp.Enforce
 {
+    using Status = Diag.Database.Models.DalreLin.SdFact.Enums.Status;
     /// <summary>
     /// Reports whether USB Bluetooth transfers are monitored from the enforcement count stored for
     /// the BtwuiExt.exe application.

@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using System;
 using System.Linq;
 using Diag.Database;
@@ -11,6 +12,7 @@ using Realms;
 
 namespace Diag.Facts.Sep.Agent
 {
+    using Status = Diag.Database.Models.DalreLin.SdFact.Enums.Status;
     /// <summary>
     /// Reports whether the agent reaches its manager, choosing the cloud checks or the on-premises
     /// checks from the first SepAgentConfig row; a self-managed or unknown agent produces no

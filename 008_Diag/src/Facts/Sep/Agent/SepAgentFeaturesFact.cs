@@ -7,6 +7,7 @@ using static Diag.Database.Models.DalreLin.SdFact.Enums;
 
 namespace Diag.Facts.Sep.Agent
 {
+    using Status = Diag.Database.Models.DalreLin.SdFact.Enums.Status;
     /// <summary>
     /// Reports which agent protection features are installed and enabled, with required features
     /// turning into errors and optional ones into information.

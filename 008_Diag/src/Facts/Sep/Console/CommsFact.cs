@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using System.Collections.Generic;
 using Diag.Database;
 using Diag.Database.Models.Network;

@@ -1,3 +1,4 @@
+using Realms;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Document;

@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using System;
 using System.Data;
 using System.Linq;

@@ -1,3 +1,4 @@
+using Diag.Database.Models.Sep;
 using Diag.Database;
 using MongoDB.Bson.Serialization.Attributes;
 using MongoDB.Bson;
