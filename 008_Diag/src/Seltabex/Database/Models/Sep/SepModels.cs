@@ -1,3 +1,5 @@
+using Diag.Database.Models.Sep;
+using Diag.Database;
 using MongoDB.Bson.Serialization.Attributes;
 using MongoDB.Bson;
 using Realms;
