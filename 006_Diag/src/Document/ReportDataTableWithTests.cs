@@ -5,6 +5,7 @@ using System.Data;
 namespace Diag.Document
 {
     using Database;
+    using Seltabex.Database;
 
     public sealed class ReportDataTableWithTests : IDisposable
     {

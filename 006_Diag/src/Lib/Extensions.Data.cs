@@ -48,15 +48,15 @@ namespace Diag.Lib
       }
       if (colname == null)
       {
-        status = Document.Status.Unknown;
+        status = Document.Status.ErrorNoData;
         return null;
       }
       // Sorting through DefaultView changes dt's view as a side effect.
       dt.DefaultView.Sort = colname + " DESC"; // want worst documents on top.
       var res = dt.DefaultView.ToTable(name + "_sortedByStatus");
       // status is the top row's value, which is the highest after the descending sort; an empty
-      // table gives Unknown.
-      status = (res.Rows.Count == 0) ? Document.Status.Unknown : (Document.Status)res.Rows[0][colname];
+      // table gives ErrorNoData.
+      status = (res.Rows.Count == 0) ? Document.Status.ErrorNoData : (Document.Status)res.Rows[0][colname];
       return res;
     }
 

@@ -67,7 +67,7 @@ namespace Diag.Script
       _isIndeterminate = this
         .WhenAnyValue(x => x.TotalToCollect)
         .Select(p => p == 0)
-      .ToProperty(this, x => x.IsIndeterminate, false);
+      .ToProperty(this, x => x.IsIndeterminate, initialValue: false);
     }
 
     public void StartTimer()
