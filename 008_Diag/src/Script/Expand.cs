@@ -83,7 +83,7 @@ namespace Diag.Script
 
         private IEnumerable<string> WildCardPath(string path)
         {
-            var (firstPath, secondPath) = path.BisectAt(@"\**\");
+            var (firstPath, secondPath) = path.BisectAt(@"\**\", false);
             var wildCard = string.Empty;
             // If the part before \**\ ends in a wildcard segment, that segment becomes the
             // directory search pattern and its parent is searched.

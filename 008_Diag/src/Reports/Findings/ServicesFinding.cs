@@ -196,7 +196,7 @@ namespace Diag.Reports.Findings
 
         DataTable CreateFindingDt()
         {
-            return Diag.Database.Extensions.CreateDataTable(new List<DbColumn>
+            return Seltabex.Database.Extensions.CreateDataTable(new List<DbColumn>
                 {
                     new DbColumn("Status", typeof(Status)),
                     new DbColumn("Information", typeof(string)),
@@ -207,7 +207,7 @@ namespace Diag.Reports.Findings
 
         DataTable CreateTestDt(string serviceName)
         {
-            return Diag.Database.Extensions.CreateDataTable(new List<DbColumn>
+            return Seltabex.Database.Extensions.CreateDataTable(new List<DbColumn>
                 {
                     new DbColumn("Status", typeof(Status)) {IsEmptyHeader = true},
                     new DbColumn("Information", typeof(string)) {IsEmptyHeader = true}
@@ -244,7 +244,7 @@ namespace Diag.Reports.Findings
         /// </summary>
         DataTable CreateFinalFindingDt()
         {
-            return Diag.Database.Extensions.CreateDataTable(new List<DbColumn>
+            return Seltabex.Database.Extensions.CreateDataTable(new List<DbColumn>
                 {
                     new DbColumn("Status", typeof(Status)),
                     new DbColumn("Information", typeof(Paragraph)) {Width = "600"}

@@ -1,3 +1,4 @@
+using Seltabex.Database;
 using Status = Diag.Document.Status;
 using Diag.Database;
 using Diag.Database.Models.Syvenor;
@@ -281,7 +282,7 @@ namespace Diag.Reports.Syvenor
                 case Document.Status.Ok: return $"Definition '{defName}' has no errors";
                 case Document.Status.ErrorHigh: 
                 case Document.Status.ErrorLow: 
-                case Document.Status.Warning: return $"Definition '{defName}' has errors";
+                case Document.Status.ErrorMedium: return $"Definition '{defName}' has errors";
             }
             return $"Unable to determine the status of definition '{defName}'";
         }

@@ -77,7 +77,7 @@ namespace Diag.Facts.Dlp.Agent
                 State = status,
                 Data = "Version: " + dlpAgent.VersionDotted + ", Service: " + serviceName + ", Status: " + dlpService?.Status,
                 DataSource = "Product and Service",
-                Status = status == "Running" ? Enums.Status.Ok : Enums.Status.Warning
+                Status = status == "Running" ? Enums.Status.Ok : Enums.Status.ErrorWarning
             };
             sdFact.SdFactChecks.Add(factCheck);
         }
@@ -496,7 +496,7 @@ namespace Diag.Facts.Dlp.Agent
             // Example: "Files in the subdirectory 1.2_0 are ContentScript.js is present,
             // background.js is missing, manifest.json is present".
             factCheck.Data = $"Files in the subdirectory {fsDir.Name} are {data}";
-            factCheck.Status = noneAreMissing ? Enums.Status.Warning : Enums.Status.Ok;
+            factCheck.Status = noneAreMissing ? Enums.Status.ErrorWarning : Enums.Status.Ok;
             sdFact.SdFactChecks.Add(factCheck);
         }
 

@@ -1,3 +1,4 @@
+using Status = Diag.Document.Status;
 using System;
 using Diag.Database;
 using Diag.Database.Models.Network;

@@ -1,3 +1,4 @@
+using Status = Diag.Document.Status;
 using Diag.Database.Models.DalreLin;
 using Diag.Document;
 using Diag.Lib;

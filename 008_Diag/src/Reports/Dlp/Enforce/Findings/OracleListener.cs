@@ -1,3 +1,4 @@
+using Status = Diag.Document.Status;
 using Diag.Database;
 using Diag.Database.Models.Win;
 using Diag.Document;

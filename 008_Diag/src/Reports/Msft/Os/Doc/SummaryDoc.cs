@@ -60,7 +60,7 @@ public class SummaryDoc : InfoDoc
     {
         sdDoc.Items.Add(new SectionTitle("System Summary"));
 
-        var table = new Table(new()
+        var table = new Table(new List<TableColumn>()
         {
             new TableColumn("Col1", true),
             new TableColumn("Col2",true){Width = "600"},
@@ -140,7 +140,7 @@ public class SummaryDoc : InfoDoc
 
     private Table CreateOsTable(IDbReader dbReader)
     {
-        var table = new Table(new()
+        var table = new Table(new List<TableColumn>()
         {
             new TableColumn("Col1", true),   
             new TableColumn("Col2", true){Width = "500"}
@@ -191,7 +191,7 @@ public class SummaryDoc : InfoDoc
 
     private void AddIp(bool isIp4, Table table, IDbReader dbReader)
     {
-        var tableRedist =  new Table(new(){new TableColumn("Col1", true), new TableColumn("Col2", true)}){HeaderStyle = HeaderStyle,};
+        var tableRedist =  new Table(new List<TableColumn>(){new TableColumn("Col1", true), new TableColumn("Col2", true)}){HeaderStyle = HeaderStyle,};
         
         // Filters on the enum names as stored strings, so they must match AddressFamily.ToString
         // output.
@@ -218,7 +218,7 @@ public class SummaryDoc : InfoDoc
 
     private void AddDrives(Table table, IDbReader dbReader)
     {
-        var tableDrive = new Table(new()
+        var tableDrive = new Table(new List<TableColumn>()
         {
             new TableColumn("Name", false),
             new TableColumn("Type", false),
@@ -238,7 +238,7 @@ public class SummaryDoc : InfoDoc
 
     private void AddBitLocker(Table table, IDbReader dbReader)
     {
-        var tableDrive = new Table(new()
+        var tableDrive = new Table(new List<TableColumn>()
         {
             new TableColumn("Drive", false),
             new TableColumn("Convert Status", false),
@@ -257,7 +257,7 @@ public class SummaryDoc : InfoDoc
 
     private void AddPageFile(Table table, IDbReader dbReader)
     {
-        var tableDrive = new Table(new()
+        var tableDrive = new Table(new List<TableColumn>()
         {
             new TableColumn("PageFile Path", false),
             new TableColumn("Minimum Size", false),

@@ -1,3 +1,4 @@
+using Status = Diag.Document.Status;
 using Seltabex.Database;
 using System;
 using System.Data;

@@ -1,3 +1,4 @@
+using Status = Diag.Document.Status;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -55,7 +56,7 @@ namespace Diag.Reports.Wss.Cloud.Findings
 
         private DataTable CreateFindingDt()
         {
-            return Diag.Database.Extensions.CreateDataTable(
+            return Seltabex.Database.Extensions.CreateDataTable(
                 new List<DbColumn>
                 {
                     new DbColumn("Status", typeof(Status)),

@@ -1,3 +1,4 @@
+using Status = Diag.Document.Status;
 using System;
 using System.Collections.Generic;
 using Diag.Database;
