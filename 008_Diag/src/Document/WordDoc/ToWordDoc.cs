@@ -16,6 +16,9 @@ using WordText = DocumentFormat.OpenXml.Wordprocessing.Text;
 
 namespace Diag.Document.WordDoc
 {
+	using Paragraph = DocumentFormat.OpenXml.Wordprocessing.Paragraph;
+	using Style = DocumentFormat.OpenXml.Wordprocessing.Style;
+	using Settings = DocumentFormat.OpenXml.Wordprocessing.Settings;
 	/// <summary>
 	/// Top-level document generator: walks the parsed SD model and emits
 	/// a .docx report:

@@ -1,3 +1,4 @@
+using Index = DocumentFormat.OpenXml.Drawing.Charts.Index;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
