@@ -1,3 +1,5 @@
+using Seltabex.Database.Models.Sep;
+using Seltabex.Database.Models.Win;
 using Realms;
 using Realms.Schema;
 using Diag.Database.Models.Win;

@@ -26,6 +26,9 @@ namespace Diag.Database.Models.Syvenor
                                 LicenseExpired = 5,
                                 FutureStartDate = 6,
                                 SomeAboutToExpire = 7,
+                                Perpetual = 8,
+                                NotExpired = 9,
+                                Unlimited = 10,
                         }
                 }
 

@@ -1,4 +1,3 @@
-using Status = Diag.Document.Status;
 using Seltabex.Database;
 using System;
 using System.Data;

@@ -628,7 +628,7 @@ namespace Diag.Reports.Sep.Console.Doc
 				new[] { "Administrator", "Domain", "Days Since Change" },
 				c.Admins.Where(a => a.DaysSinceLogin > 180)
 					.GroupJoin(c.Domains, a => a.DomainId, d => d.Id, (a, dj) => new { a, dj = dj.DefaultIfEmpty() })
-					.SelectMany(a => a.dj, (a, d) => new { a, d })
+					.SelectMany(a => a.dj, (a, d) => new { a = a.a, d })
 					.OrderByDescending(a => a.a.DaysSinceLogin)
 					.Select(a => new[] { a.a.Name, a.d?.Name ?? "", a.a.DaysSinceLogin.ToString() })
 					.ToList()));
