@@ -1,4 +1,4 @@
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Collect.LogProd;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;

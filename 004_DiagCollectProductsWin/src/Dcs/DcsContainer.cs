@@ -1,7 +1,7 @@
 using Diag.Collect.Win.Api.Registry;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using System;
 using System.IO;

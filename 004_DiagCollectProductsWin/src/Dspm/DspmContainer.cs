@@ -3,7 +3,7 @@ using Diag.Collect.Win.Api.Registry;
 using Diag.Collect.Win.Detect;
 using Diag.Database;
 using Diag.Database.Models.Win;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,7 @@ using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Esa

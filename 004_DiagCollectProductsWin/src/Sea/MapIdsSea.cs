@@ -4,7 +4,7 @@ using Diag.Collect.Win.Api.Registry;
 using Diag.Database;
 using Diag.Database.Models.Win;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Database.Models.DalreLin;
 using Microsoft.Win32;
 

@@ -3,7 +3,7 @@ using Diag.Collect.LogProd;
 using Diag.Collect.Products.Win.Sea.LogUi;
 using Diag.Collect.Products.Win.Sea.OptionsUi;
 using Diag.Collect.Win.Detect;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Sea

@@ -10,6 +10,13 @@ namespace Diag.Collect.Products.Win.Sep
 {
     internal static class SepLib
     {
+        // The Cc settings reads of Agent.Collect.CPlusLib.SepLib, reached under this name by the Sep collectors.
+        internal static IEnumerable<Agent.Collect.CPlusLib.Cc.CcPathDto> GetAllCcPaths() => Agent.Collect.CPlusLib.SepLib.GetAllCcPaths();
+        internal static Agent.Collect.CPlusLib.Cc.CcValueDto GetCcValue(string path, string name, Agent.Collect.CPlusLib.Cc.CcDtoHelper.CcValueType ccValueType, bool isCurrentValue = false)
+            => Agent.Collect.CPlusLib.SepLib.GetCcValue(path, name, ccValueType, isCurrentValue);
+        internal static Agent.Collect.CPlusLib.Cc.CcValuesDto GetCcValues(string path) => Agent.Collect.CPlusLib.SepLib.GetCcValues(path);
+        internal static Agent.Collect.CPlusLib.Cc.CcNamesDto GetCcNames(string path) => Agent.Collect.CPlusLib.SepLib.GetCcNames(path);
+
         /// <summary>
         /// Returned paths end with a backslash so callers can append a subkey name directly.
         /// </summary>

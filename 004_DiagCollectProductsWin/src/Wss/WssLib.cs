@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Text.Json;
-using Diag.Collect.Database;
 using Diag.Database;
 using Diag.Database.Models;
 using Diag.Database.Models.Network;
 using Diag.Database.Models.DalreLin;
-using Diag.LogProd.Models;
 using Diag.Lib;
-using Diag.Reports.Network;
 using DatabaseSystem = Diag.Database.DatabaseSystem;
 using MapIdsWssInfo = Diag.Reports.Wss.MapIdsWssInfo;
 

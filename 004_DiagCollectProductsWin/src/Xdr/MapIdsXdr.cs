@@ -2,7 +2,7 @@ using Diag.Collect.Win.Api.Registry;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using Microsoft.Win32;
 using System;

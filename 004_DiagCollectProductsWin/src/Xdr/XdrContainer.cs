@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Diag.Collect.Products.Win.Sep.Blade;
-using Diag.Collect.Products.Win.Xdr.Cmds;
 using Diag.Collect.Win.Detect;
 using Diag.Wss;
 using Diag.Database.Models.DalreLin;

@@ -1,8 +1,7 @@
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
-using Diag.DefComponent.Services;
 using Diag.Script;
-using Diag.SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Collect.Products.Shared.DalreLin
 {

@@ -8,7 +8,7 @@ using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using System.Linq;
 using Diag.Database.Models.Syvenor;
-using Diag.SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Collect.Products.Shared.Syvenor
 {

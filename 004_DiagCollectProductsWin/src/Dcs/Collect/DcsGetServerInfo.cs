@@ -1,9 +1,9 @@
 using Diag.Collect.Win.Api;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
-using Diag.FamilyName;
+using static Diag.FamilyName;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using Microsoft.Win32;
 using System;

@@ -1,10 +1,9 @@
 using System;
 using Diag.Collect.Cmds;
-using Diag.Collect.Testing;
 using Diag.Database;
-using Diag.Database.Models.Network.NetUrlCheck.Enums;
+using static Diag.Database.Models.Network.NetUrlCheck.Enums;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Dlp.Agent

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Database.Models.Win;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using JetBrains.Annotations;
 

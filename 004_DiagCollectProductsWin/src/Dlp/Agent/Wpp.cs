@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Diag.Collect.Win.Lib;
-using Diag.FamilyName;
-using Diag.ProductName;
+using static Diag.FamilyName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Dlp.Agent
 {

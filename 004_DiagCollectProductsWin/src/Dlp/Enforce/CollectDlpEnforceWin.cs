@@ -4,7 +4,7 @@ using Diag.Collect.Win.Detect;
 using Diag.Database;
 using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using Realms;
 using System;

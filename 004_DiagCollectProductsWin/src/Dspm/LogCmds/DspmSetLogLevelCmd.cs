@@ -6,7 +6,7 @@ using Diag.Collect.Win.LogCmds;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Microsoft.Win32;
 using System;
 using System.IO;

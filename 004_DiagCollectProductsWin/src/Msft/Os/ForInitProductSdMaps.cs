@@ -1,6 +1,4 @@
-using Diag.Against.Alvovio.IWsc;
 using Diag.Database;
-using Diag.Database.Models.Enums;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Syvenor;
 using Diag.Database.Models.Win;

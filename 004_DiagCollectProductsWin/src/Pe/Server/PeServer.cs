@@ -1,9 +1,9 @@
 using Diag.Collect.LogProd;
 using Diag.Collect.Products.Win.Pe.Server.LogUi;
-using Diag.Collect.Products.Win.Pe.Server.LogUi.Wpp;
+using static Diag.Collect.Products.Win.Pe.Server.LogUi.Wpp;
 using Diag.Collect.Win.Detect;
 using Diag.Database.Models.DalreLin;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using System;
 

@@ -3,10 +3,8 @@ using Diag.Script;
 using Diag.Lib;
 using Diag.Database.Models.DalreLin;
 using Diag.Collect.Scripts;
-using Diag.FamilyName;
-using Diag.ProductName;
-using Diag.ArchivedFileTag;
-using Diag.Collect.Win.Export;
+using static Diag.FamilyName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Sea.Collect
 {

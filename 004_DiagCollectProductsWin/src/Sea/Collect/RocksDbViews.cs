@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Diag.Script;
 using Diag.Lib;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog;
+using static Diag.Database.Models.DalreLin.SdCmdLog;
 using System.IO;
 
 namespace Diag.Collect.Products.Win.Sea.Collect

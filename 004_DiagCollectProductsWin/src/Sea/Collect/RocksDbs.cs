@@ -7,10 +7,8 @@ using Diag.Lib;
 using Diag.Database.Models.DalreLin;
 using System.IO;
 using Diag.Collect.Scripts;
-using Diag.FamilyName;
-using Diag.ProductName;
-using Diag.ArchivedFileTag;
-using Diag.Collect.Win.Export;
+using static Diag.FamilyName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Sea.Collect
 {

@@ -4,7 +4,7 @@ using System.IO;
 using Diag.Collect.LogProd;
 using Diag.Collect.Products.Win.Wss;
 using Diag.Collect.Win.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;

@@ -4,9 +4,9 @@ using System.Linq;
 using Diag.Collect.Win.Lib;
 using Diag.Collect.Scripts;
 using Diag.Collect.Products.Win.Lib;
-using Diag.FamilyName;
+using static Diag.FamilyName;
 using Diag.Database.Models.DalreLin;
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Sea.LogUi
 {

@@ -11,10 +11,10 @@ using Diag.Database;
 using Diag.Database.Models.Sep;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Reports.Wss;
 using Diag.Script;
-using Diag.SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Collect.Products.Win.Sep.Agent
 {

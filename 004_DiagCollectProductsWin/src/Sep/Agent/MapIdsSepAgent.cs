@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Diag.Collect.Products.Win.Sea;
-using Diag.Collect.Products.Win.Service;
 using Diag.Collect.Products.Win.Wss;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Reports.Wss;
 
 namespace Diag.Collect.Products.Win.Sep.Agent

@@ -8,7 +8,6 @@ using Diag.Collect.Win.Detect;
 using Diag.Lib;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
-using Diag.Scanners;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Sep.Blade

@@ -2,12 +2,11 @@ using System;
 using System.IO;
 
 using Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib;
-using Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Cc.CcDtoHelper;
+using static Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Cc.CcDtoHelper;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Collect.Win.Detect;
 using Diag.Database.Models.Win;
 using Diag.Lib;
-using Diag.Lib.ObjectClasses;
 
 using CCVD = Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Cc.CcValueDto;
 

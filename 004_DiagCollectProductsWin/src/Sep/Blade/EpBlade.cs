@@ -1,11 +1,10 @@
 using System;
 using Diag.Database.Models.DalreLin;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Lib;
 using Diag.Collect.Win.Api.Registry;
 using Microsoft.Win32;
 using Diag.Collect.Win.Detect;
-using Diag.Scanners;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Sep.Blade

@@ -5,8 +5,7 @@ using Diag.Database;
 using Diag.Database.Models.Win;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
-using Diag.ProductName;
-using Diag.Scanners;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Sep.Blade
 {

@@ -6,9 +6,8 @@ using Diag.Collect.Cmds;
 using Diag.Collect.Products.Win.Sep.Agent;
 using Diag.Collect.Products.Win.Sep.Console;
 using Diag.Database;
-using Diag.Database.Models.Network.NetUrlCheck.Enums;
+using static Diag.Database.Models.Network.NetUrlCheck.Enums;
 using Diag.Lib;
-using Diag.Scanners;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Sep.Common

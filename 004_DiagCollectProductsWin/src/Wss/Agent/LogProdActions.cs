@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Diag.Script;
 using Diag.Collect.LogProd;
 using Diag.Collect.Products.Win.Wss.Agent.LogUi;
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Wss.Agent
 {

@@ -4,7 +4,7 @@ using Diag.Database.Models.Win;
 using Diag.Reports.Wss;
 using Microsoft.Win32;
 using System.IO;
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Wss.Agent
 {

@@ -4,7 +4,7 @@ using Diag.Database.Models.DalreLin;
 using Diag.Collect.LogProd;
 using Diag.Collect.Win;
 using Diag.Collect.Products.Win.Wss.Agent.LogUi;
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Wss.Agent
 {

@@ -5,7 +5,7 @@ using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
 using Microsoft.Win32;
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Wss.Blade
 {

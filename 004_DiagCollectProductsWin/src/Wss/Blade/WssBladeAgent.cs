@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Diag.Script;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Wss.Blade
 {

@@ -1,5 +1,5 @@
 using Diag.Reports.Wss;
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Wss.Cloud
 {

@@ -11,7 +11,7 @@ using Diag.Lib;
 using Diag.Script;
 using Diag.Collect.Win.Api;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 
 using Properties = Diag.Properties;
 

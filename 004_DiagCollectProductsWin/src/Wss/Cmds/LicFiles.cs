@@ -8,7 +8,7 @@ using Diag.Script;
 using Diag.Collect.Win.Api;
 using Diag.CmdLineCommands;
 using Diag.Database.Models.Network;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 
 using Properties = Diag.Properties;
 using Diag.Wss;

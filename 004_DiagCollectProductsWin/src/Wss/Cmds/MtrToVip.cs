@@ -6,7 +6,7 @@ using Diag.Lib;
 using Diag.Script;
 using Diag.Collect.Win.Api;
 using Diag.CmdLineCommands;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 
 using Diag.Wss;
 

@@ -6,7 +6,7 @@ using Diag.Lib;
 using Diag.Script;
 
 using Diag.Wss;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 
 namespace Diag.Collect.Products.Win.Wss.Cmds
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using Diag.SdOs;
+using static Diag.SdOs;
 using Diag.Database.Models.Syvenor;
 
 namespace Diag.Collect.Products.Shared.Syvenor.Defs

@@ -1,10 +1,9 @@
 using System;
 using Diag.Collect.LogProd;
-using Diag.Collect.LogProd.CmdSystem;
 using Diag.Collect.Products.Win.Dlp.Agent.LogUi;
 using Diag.Collect.Win.LogCmds;
 using SdStages = Diag.Database.Models.DalreLin.SdLogCmd.Enums.StageType;
-using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 using System.IO;
 using System.Collections.Generic;
 using System.Text;

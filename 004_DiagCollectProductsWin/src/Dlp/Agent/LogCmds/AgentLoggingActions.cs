@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Diag.Collect.LogProd;
 using Diag.Collect.Products.Win.Dlp.Agent.LogUi;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using Diag.Database;
 using Diag.Database.Models.Win;

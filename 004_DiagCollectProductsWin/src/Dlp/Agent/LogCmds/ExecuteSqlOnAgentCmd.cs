@@ -4,7 +4,7 @@ using Diag.CmdLineCommands;
 using Diag.Collect.LogProd;
 using Diag.Collect.Win.LogCmds;
 using Diag.Collect.Win.Api;
-using Diag.Database.Models.DalreLin.SdLogCmd;
+using static Diag.Database.Models.DalreLin.SdLogCmd;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models;
 using Diag.Lib;

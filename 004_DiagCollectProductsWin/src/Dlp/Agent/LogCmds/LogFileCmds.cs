@@ -4,11 +4,9 @@ using Diag.Collect.LogProd;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using SdStages = Diag.Database.Models.DalreLin.SdLogCmd.Enums.StageType;
-using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 using Diag.Collect.Win.Api;
 using Diag.CmdLineCommands;
-using Diag.Collect.CmdSystem;
-using Diag.Collect.LogProd.CmdSystem;
 using System.IO;
 
 namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds

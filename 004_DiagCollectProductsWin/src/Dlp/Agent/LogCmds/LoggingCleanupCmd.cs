@@ -4,7 +4,7 @@ using Diag.Collect.LogProd;
 using Diag.Collect.Win.LogCmds;
 using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdLogCmd;
+using static Diag.Database.Models.DalreLin.SdLogCmd;
 using Diag.Lib;
 
 namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds

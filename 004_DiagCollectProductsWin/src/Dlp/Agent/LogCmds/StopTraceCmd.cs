@@ -2,18 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Diag.Lib;
-using Diag.Database.DbConfig;
+using static Diag.Database.DbConfig;
 using Diag.Database.Models.DalreLin;
 using SdStages = Diag.Database.Models.DalreLin.SdLogCmd.Enums.StageType;
-using Diag.Database.Models.DalreLin.SdCaf.Enums;
 using Diag.Collect.Scripts;
-using Diag.Collect.LogProd.SoftwareExe;
-using Diag.Collect.Products.Common;
 using Diag.Collect.LogProd;
 using Diag.Script;
 using Diag.Collect.Win.LogCmds;
-using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
-using Diag.Collect.LogProd.CmdSystem;
+using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 
 namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
 {

@@ -1,7 +1,6 @@
 using System.Reactive.Disposables;
 using System.Windows;
 using System.Windows.Controls;
-using Diag.Ui.Behaviors;
 using Diag.Ui.Dialogs;
 using JetBrains.Annotations;
 using ReactiveUI;

@@ -1,4 +1,3 @@
-using Diag.Collect.Win.LogUi;
 
 namespace Diag.Collect.Products.Win.Dlp.Agent.LogUi
 {

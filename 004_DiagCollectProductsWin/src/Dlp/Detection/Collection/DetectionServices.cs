@@ -1,6 +1,6 @@
 using System;
 
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Lib;
 using Diag.Database.Models.DalreLin;
 

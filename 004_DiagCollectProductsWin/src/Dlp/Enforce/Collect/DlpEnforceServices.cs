@@ -3,7 +3,7 @@ using Diag.Collect.Win.Api.Service;
 using Diag.Database.Models.Win;
 using Diag.Lib;
 using Diag.Script;
-using Diag.SdOs;
+using static Diag.SdOs;
 using System;
 using System.Collections.Generic;
 

@@ -4,7 +4,7 @@ using Diag.Collect.Lib;
 using Diag.Database.Models.Dlp;
 using Diag.Collect.Products.Shared.Dlp.Enforce;
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
 using Diag.Script;
 using System;

@@ -4,7 +4,7 @@ using System.Xml;
 using System.Xml.Linq;
 using Diag.Collect.LogProd;
 using Diag.Collect.Win.LogCmds;
-using Diag.Database.Models.DalreLin.SdLogCmd;
+using static Diag.Database.Models.DalreLin.SdLogCmd;
 using Diag.Lib;
 
 namespace Diag.Collect.Products.Win.Pe.Console.LogUi

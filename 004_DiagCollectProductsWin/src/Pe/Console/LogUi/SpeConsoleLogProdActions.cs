@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Diag.Collect.LogProd;
-using Diag.Database.Models.DalreLin.SdLogCmd;
+using static Diag.Database.Models.DalreLin.SdLogCmd;
 
 namespace Diag.Collect.Products.Win.Pe.Console.LogUi
 {

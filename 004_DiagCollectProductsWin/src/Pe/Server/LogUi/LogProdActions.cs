@@ -1,6 +1,6 @@
 using Diag.Collect.LogProd;
 using Diag.Collect.Scripts;
-using Diag.ProductName;
+using static Diag.ProductName;
 using System.Collections.Generic;
 
 namespace Diag.Collect.Products.Win.Pe.Server.LogUi {

@@ -1,8 +1,8 @@
 using Diag.Collect.LogProd;
 using Diag.Database.Models.DalreLin;
-using Diag.FamilyName;
+using static Diag.FamilyName;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,6 @@
 using Diag.Collect.LogProd;
 using Diag.Collect.Win.LogCmds;
-using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using System;

@@ -1,11 +1,10 @@
 using Diag.Collect.LogProd;
 using Diag.Collect.Win.LogCmds;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 using Diag.Lib;
 using System;
 using System.IO;
-using Diag.Collect.Products.Win.Proc.Lib;
 
 namespace Diag.Collect.Products.Win.Pe.Server.LogUi {
    /// <summary>

@@ -39,7 +39,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
                     return CmdResult.Ok();
                 }
 
-                CcPathDto[] cc = SepLib.GetAllCcPaths();
+                CcPathDto[] cc = System.Linq.Enumerable.ToArray(SepLib.GetAllCcPaths());
 
                 foreach (CcPathDto p in cc)
                 {

@@ -1,13 +1,12 @@
 using Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib;
 using Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Cc;
-using Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Dat;
 using Diag.Collect.Win.Api;
 using Diag.Database;
 using Diag.Database.Models.Sep;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using Diag.Script;
-using Diag.SdOs;
+using static Diag.SdOs;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Diag.Collect.Cmds.CplusLib;
 using Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Cc;
 using Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib;
 using Diag.Database;

@@ -4,7 +4,6 @@ using Diag.Database;
 using Diag.Database.Models.Sep;
 using Diag.Database.Models.Win;
 using Diag.Lib;
-using Diag.Lib.Extensions.Monitoring;
 using System;
 using System.Collections.Generic;
 

@@ -8,7 +8,6 @@ using Diag.Database.Models.Sep;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
 using Diag.Lib;
-using Diag.Lib.Extensions;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Sep.Agent.Collect

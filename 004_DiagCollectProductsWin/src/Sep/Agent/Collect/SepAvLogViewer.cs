@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.Enums;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Sep.Agent.Collect

@@ -1,7 +1,6 @@
 using System;
 using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.Enums;
 using Diag.Lib;
 using Diag.Script;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using Diag.Collect.Scripts;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.Enums;
 using Diag.Lib;
 using Diag.Script;
 

@@ -8,7 +8,6 @@ using Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions;
 using Diag.Collect.Products.Win.Sep.Agent.Config;
 using Diag.Database.Models;
 using Diag.Database.Models.Sep;
-using Diag.Database.Models.Sep.Enums;
 using Diag.Lib;
 using Diag.Script;
 using Realms;

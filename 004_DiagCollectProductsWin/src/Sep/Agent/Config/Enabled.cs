@@ -1,8 +1,8 @@
 using Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib;
 using Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Cc;
 using Diag.Collect.Win.Api.Registry;
-using Diag.Database.Models.Sep.SepAgentConfig.Enums;
-using Diag.Database.Models.Sep.SepAgentProtection.Enums;
+using static Diag.Database.Models.Sep.SepAgentConfig.Enums;
+using static Diag.Database.Models.Sep.SepAgentProtection.Enums;
 using Diag.Database.Models.Win;
 
 namespace Diag.Collect.Products.Win.Sep.Agent.Config

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Diag.Database.Models.Sep;
-using Diag.Database.Models.Sep.SepAgentFeature.Enums;
+using static Diag.Database.Models.Sep.SepAgentFeature.Enums;
 using Diag.Database.Models.DalreLin;
 
 namespace Diag.Collect.Products.Win.Sep.Agent.Config

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Diag.Collect.Scripts;
 using Diag.Collect.Win.Lib;
 using Diag.Database.Models.DalreLin;
-using Diag.SdOs;
+using static Diag.SdOs;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 

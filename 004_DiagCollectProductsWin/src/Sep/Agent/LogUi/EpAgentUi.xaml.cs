@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Reactive.Disposables;
 using ReactiveUI;
-using Diag.Collect.Shared;
-using Diag.Collect.Win.Shared;
 using Diag.Ui.Dialogs;
 
 namespace Diag.Collect.Products.Win.Sep.Agent.LogUi {

@@ -4,13 +4,13 @@ using Diag.Collect.LogProd;
 using Diag.Collect.Products.Win.Sep.Agent.Config;
 using Diag.Collect.Win.LogCmds;
 using Diag.Collect.Win.Lib;
-using Diag.Collect.Win.Lib.EtwTrace;
+using static Diag.Collect.Win.Lib.EtwTrace;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Collect.Products.Win.Wss;
-using Diag.Database.Models.Sep.SepAgentConfig.Enums;
+using static Diag.Database.Models.Sep.SepAgentConfig.Enums;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 {

@@ -4,11 +4,11 @@ using System.Linq;
 using System.Text;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Collect.Win.Lib;
-using Diag.Collect.Win.Lib.EtwTrace;
-using Diag.Database.Models.Sep.SepAgentConfig.Enums;
+using static Diag.Collect.Win.Lib.EtwTrace;
+using static Diag.Database.Models.Sep.SepAgentConfig.Enums;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
-using Diag.SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 {

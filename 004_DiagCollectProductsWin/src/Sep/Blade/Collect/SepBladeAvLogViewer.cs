@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Diag.Collect.Models;
-using Diag.Database.Models.DalreLin.Enums;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Sep.Blade.Collect;

@@ -1,9 +1,7 @@
 namespace Diag.Collect.Products.Win.Sep.Blade.Collect;
 
-using Diag.Collect.Models;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.Enums;
 using Diag.Script;
 
 /// <summary>

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Diag.Collect.Models;
 using Diag.Collect.Win.Api.Service;
-using Diag.UserData;
+using static Diag.UserData;
 
 namespace Diag.Collect.Products.Win.Sep.Blade.Collect;
 

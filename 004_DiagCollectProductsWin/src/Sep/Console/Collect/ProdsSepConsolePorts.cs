@@ -4,7 +4,7 @@ using Diag.Collect.Win.Api;
 using Diag.Collect.Win.Api.Service;
 using Diag.Database.Models.Network;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Sep.Console.Collect

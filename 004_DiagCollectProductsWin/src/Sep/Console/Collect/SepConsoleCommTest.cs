@@ -2,16 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Net;
-using Diag.Collect.Api;
 using Diag.Collect.Cmds;
 using Diag.Collect.Scripts;
 using Diag.Collect.Win.Api;
-using Diag.Configs;
 using Diag.Database.Models.Network;
-using Diag.Database.Models.Security;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Sep.Console.Collect

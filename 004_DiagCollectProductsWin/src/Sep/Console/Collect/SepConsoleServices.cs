@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Diag.Collect.Win.Api.Service;
-using Diag.Configs;
 using Diag.Lib;
 
 namespace Diag.Collect.Products.Win.Sep.Console.Collect

@@ -1,5 +1,4 @@
 using System;
-using Diag.Collect.Api;
 using Diag.Collect.Cmds;
 using Diag.Collect.Dbs;
 using Diag.Collect.Ipc.Jdbc;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics.CodeAnalysis;
-using Diag.Collect.Api;
 using Diag.Collect.Cmds;
 using Diag.Collect.Dbs;
 using Diag.Collect.Ipc.Jdbc;

@@ -7,7 +7,7 @@ using Diag.Script;
 using System;
 using System.Collections.Generic;
 using static System.ExtensionMethods;
-using Diag.Database.Models.DalreLin.SdCmdLog;
+using static Diag.Database.Models.DalreLin.SdCmdLog;
 using System.Data;
 using static Diag.Lib.ExtensionMethods;
 using LogType = Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType;

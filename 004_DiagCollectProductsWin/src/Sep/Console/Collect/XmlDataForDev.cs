@@ -2,7 +2,7 @@ using Diag.Collect.Ipc.Jdbc;
 using Diag.Database;
 using Diag.Database.Models.Sep;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog;
+using static Diag.Database.Models.DalreLin.SdCmdLog;
 using Diag.Lib;
 using Diag.Script;
 using System;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Diag.Collect.Products.Win.Sep.Console.Stuffs.Dbs;
 
 namespace Diag.Collect.Products.Win.Sep.Console.Database
 {

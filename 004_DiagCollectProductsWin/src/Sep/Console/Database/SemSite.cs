@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Diag.Collect.Dbs;
-using Diag.Collect.Products.Win.Sep.Console.Stuffs.Dbs;
 
 namespace Diag.Collect.Products.Win.Sep.Console.Database
 {

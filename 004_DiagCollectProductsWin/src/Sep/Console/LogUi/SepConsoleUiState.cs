@@ -1,6 +1,5 @@
 using System;
 using Diag;
-using Diag.Collect.Components.Dcps;
 using Diag.Collect.Dbs;
 using Diag.Collect.LogProd;
 using Diag.Collect.Products.Win.Sep.Console.Collect;
@@ -11,7 +10,6 @@ using ProductName = Diag.ProductName;
 using FamilyName = Diag.FamilyName;
 using Diag.Collect.Scripts;
 using Diag.Database.Models.DalreLin;
-using Diag.ServiceInterfaces.ShDcpTransferItems;
 using Diag.Collect.Win.Lib;
 
 namespace Diag.Collect.Products.Win.Sep.Console.LogUi

@@ -6,7 +6,6 @@ using ReactiveUI.Fody.Helpers;
 
 using Diag.Collect.Win.Ui.Controls.Etw;
 using Diag.Ui.Dialogs;
-using Diag.Ui.Extensions;
 
 namespace Diag.Collect.Products.Win.Wss.Agent.LogUi
 {

@@ -1,4 +1,3 @@
-using CollectWin.CPlusLib;
 using System;
 using static Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Cc.CcDtoHelper;
 

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using Diag.Database;
 using Diag.Database.Models.Sep;
-using Diag.Database.Models.Sep.SepAgentConfig.Enums;
+using static Diag.Database.Models.Sep.SepAgentConfig.Enums;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using FileSystemLib = Diag.Collect.Win.Api.FileSystem.Lib;
 

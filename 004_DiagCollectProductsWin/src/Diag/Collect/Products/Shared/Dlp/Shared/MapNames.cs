@@ -1,6 +1,4 @@
-using Diag.Collect.LogProd.LogCmds.Win;
 using Diag.Collect.Product;
-using Diag.Collect.Products.Win.Dlp.Agent.Logging;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Collect.Win.Detect;
 using Diag.Database;
@@ -15,17 +13,8 @@ using Diag.Script;
 using Diag.Database.Models.Win;
 using Diag.Lib;
 using static Diag.Database.Models.DalreLin.SdMap.Enums;
-using static Diag.Collect.Products.Win.Dlp.Shared.DlpRegHelpers;
-using static Diag.Collect.Products.Win.Dlp.Network.Detection.DetectContainer;
-using Diag.Collect.Products.Win.Dlp.Network.Collection;
-using Diag.Collect.Products.Win.Dlp.Shared;
-using Diag.Collect.Products.Shared.Dlp.Network;
 using Diag.Collect.Products.Shared.Dlp.Shared;
-using Diag.Lib.Networking.Netsh.Http;
-using Diag.ProductName;
-using Diag.Collect.Products.Win.Dlp.Network;
-using Diag.Collect.Products.Win.Dlp.Network.Detection;
-using Diag.Collect.Win.Api.Http;
+using static Diag.ProductName;
 using Diag.Collect.Win.Api.Service;
 
 namespace Diag.Collect.Products.Shared.Dlp.Shared
