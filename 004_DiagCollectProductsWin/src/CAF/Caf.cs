@@ -8,7 +8,7 @@ using Diag.Database;
 
 namespace Diag.Collect.Products.Win.CAF
 {
-    public class CAF : Product
+    public class CAF : Diag.Product
     {
         public CAF(SdProduct sdProduct) : base(sdProduct) { }
 

@@ -22,7 +22,7 @@ namespace Diag.Collect.Products.Win.Esa
     /// Product module for the endpoint security agent: maps install folders from the registry into
     /// the configuration database and holds the logging and dump options chosen in its dialogs.
     /// </summary>
-    public class Esa : Product
+    public class Esa : Diag.Product
     {
         internal const string ProductTitle = "Endpoint Security Agent";
         internal static string ShortNameStr => ProductShortName.EndpointServerAgent.ToString();

@@ -12,7 +12,7 @@ namespace Diag.Collect.Products.Win.Sea
     /// Product entry for the agent: registry path mapping, trace logging selection and dump
     /// options.
     /// </summary>
-    public class SeaAgent : Product
+    public class SeaAgent : Diag.Product
     {
         internal const string ProductTitle = "Alvovio Enterprise Agent";
         internal static ProductShortName ShortName => ProductShortName.Sea;

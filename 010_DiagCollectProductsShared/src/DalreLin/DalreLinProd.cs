@@ -9,7 +9,7 @@ namespace Diag.Collect.Products.Shared.DalreLin
 	/// Registers the product with its Windows collection script and its installed-reports script;
 	/// it writes no database entries of its own.
 	/// </summary>
-	public class DalreLinProd : Product
+	public class DalreLinProd : Diag.Product
 	{
 		public override LoadDbWriters InstalledDbWrites => new LoadDbWriters("ProdsShared", "Diag.Collect.Products.Shared.DalreLin.Scripts.CollectionWin.xaml");
 

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace Diag.Collect.Products.Win.Dlp.Detection
 {
-  public class DlpDetectionWin : Product
+  public class DlpDetectionWin : Diag.Product
   {
     public DlpDetectionWin(SdProduct sdProduct) : base(sdProduct)
     {

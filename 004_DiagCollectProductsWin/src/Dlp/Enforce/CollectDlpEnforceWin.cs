@@ -46,7 +46,7 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce
         };
     }
 
-    public class DlpEnforceWin : Product
+    public class DlpEnforceWin : Diag.Product
     {
         DlpEnforceUiState _dlpEnforceUiState;
 

@@ -9,7 +9,7 @@ using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Msft.Os
 {
-    public class MsftOs : Product
+    public class MsftOs : Diag.Product
     {
         public override LoadDbWriters InstalledDbWrites => new LoadDbWriters("ProdsWin", "Diag.Collect.Products.Win.Msft.Os.Collection.xaml");
         public override LoadDbWriters InstalledReports => new LoadDbWriters("ProdsWin", "Diag.Collect.Products.Win.Msft.Os.ReportsInstalled.xaml");

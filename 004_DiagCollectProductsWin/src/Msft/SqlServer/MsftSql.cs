@@ -8,7 +8,7 @@ namespace Diag.Collect.Products.Win.Msft.SqlServer
     /// Database server product; its collection steps come from the embedded collection resource,
     /// and it adds no database entries at start.
     /// </summary>
-    public class MsftSql : Product
+    public class MsftSql : Diag.Product
     {
         public override LoadDbWriters InstalledDbWrites => new LoadDbWriters("ProdsWin", "Diag.Collect.Products.Win.Msft.SqlServer.MsftSqlCollection.xaml");
 

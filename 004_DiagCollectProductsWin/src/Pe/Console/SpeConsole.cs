@@ -11,7 +11,7 @@ namespace Diag.Collect.Products.Win.Pe.Console
     /// Product entry for the management console. Its logging state is null until the user enables
     /// logging or confirms the dialog.
     /// </summary>
-    public class SpeConsole : Product
+    public class SpeConsole : Diag.Product
     {
         private SpeConsoleUiState _speConsoleUiState;
 

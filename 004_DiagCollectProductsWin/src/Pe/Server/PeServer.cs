@@ -9,7 +9,7 @@ using System;
 
 namespace Diag.Collect.Products.Win.Pe.Server
 {
-    public class PeServer : Product
+    public class PeServer : Diag.Product
     {
         private PeServerUiState _peServerUiState;
 

@@ -23,7 +23,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent
     /// scan, records its folders, and keeps the logging choices made in the dialog until log
     /// actions are built.
     /// </summary>
-    public class EpAgent : Product
+    public class EpAgent : Diag.Product
     {
         private bool _isInitBeforeScan;
         private EpAgentUiState _epAgentUiState;
@@ -49,7 +49,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent
             Current = this;
         }
 
-        public override void DisableProducts(UserData userData, List<Product> products)
+        public override void DisableProducts(UserData userData, List<Diag.Product> products)
         {
             if (!SdProduct.IsInstalled) { return; }
 

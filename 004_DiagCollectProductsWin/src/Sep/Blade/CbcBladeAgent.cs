@@ -17,7 +17,7 @@ namespace Diag.Collect.Products.Win.Sep.Blade
 		/// cbc_blade key.
 		/// </summary>
 		[SuppressMessage("ReSharper", "InconsistentNaming")]
-		public class CbcBladeAgent : Product
+		public class CbcBladeAgent : Diag.Product
 		{
 				#region InstalledDbWriters
 

@@ -13,7 +13,7 @@ namespace Diag.Collect.Products.Win.Sep.Blade
 		/// The endpoint protection plug-in product; the most recently built instance is exposed as
 		/// Current.
 		/// </summary>
-		public class EpBlade : Product
+		public class EpBlade : Diag.Product
 		{
 				#region IsBaseView
 

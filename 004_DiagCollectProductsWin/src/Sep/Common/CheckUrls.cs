@@ -313,7 +313,7 @@ namespace Diag.Collect.Products.Win.Sep.Common
 
 				#region Fields
 
-				private Product _product;
+				private Diag.Product _product;
 
 				/// <summary>
 				/// Written without spaces to match a response with all whitespace removed.

@@ -9,7 +9,7 @@ using static Diag.ProductName;
 namespace Diag.Collect.Products.Win.Wss.Agent
 {
     // WssAgentComponent
-    public class WssAgent : Product
+    public class WssAgent : Diag.Product
     {
         /// <summary>
         /// Null while logging is toggled off; GetLogProduct and LogProdActions read it without a
@@ -32,7 +32,7 @@ namespace Diag.Collect.Products.Win.Wss.Agent
         }
 
         // WssAgentComponent
-        public override void DisableProducts(UserData userData, List<Product> products)
+        public override void DisableProducts(UserData userData, List<Diag.Product> products)
         {
             if (!SdProduct.IsInstalled) return;
 

@@ -8,7 +8,7 @@ using static Diag.ProductName;
 namespace Diag.Collect.Products.Win.Wss.Blade
 {
     // WssBladeComponent
-    public class WssBladeAgent : Product
+    public class WssBladeAgent : Diag.Product
     {
         public override LoadDbWriters InstalledDbWrites => new LoadDbWriters("ProdsWin","Diag.Collect.Products.Win.Wss.Blade.WssBladeCollection.xaml");
         public override LoadDbWriters InstalledReports => new LoadDbWriters("ProdsWin","Diag.Collect.Products.Win.Wss.Blade.ReportsInstalled.xaml");
@@ -34,7 +34,7 @@ namespace Diag.Collect.Products.Win.Wss.Blade
         /// <summary>
         /// An installed blade agent hides the agent and cloud products.
         /// </summary>
-        public override void DisableProducts(UserData userData, List<Product> products)
+        public override void DisableProducts(UserData userData, List<Diag.Product> products)
         {
             // WssBladeComponent
             if (!SdProduct.IsInstalled) return;

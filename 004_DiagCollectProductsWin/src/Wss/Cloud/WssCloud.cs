@@ -7,7 +7,7 @@ using Diag.Collect.Products.Win.Wss.Cloud.LogUi;
 
 namespace Diag.Collect.Products.Win.Wss.Cloud
 {
-    internal class WssCloud : Product
+    internal class WssCloud : Diag.Product
     {
         private bool _hasInitDbEntriesRun;
         private WssCloudUiState _wssCloudUiState;
