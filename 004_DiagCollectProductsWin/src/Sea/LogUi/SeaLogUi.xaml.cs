@@ -100,10 +100,10 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
                 this.OneWayBind(ViewModel, vm => vm.ProductTitle, v => v.productTitle.Text).DisposeWith(disposables);
 
                 // The blade panel and its border are shown only when that blade is installed.
-                this.OneWayBind(ViewModel, vm => vm.SeaUiState.IsWssBladeInstalled, v => v.wssBladePanel.Visibility, vmToViewConverter: new ReactiveUI.BooleanToVisibilityTypeConverter()).DisposeWith(disposables);
+                this.OneWayBind(ViewModel, vm => vm.SeaUiState.IsWssBladeInstalled, v => v.wssBladePanel.Visibility, vmToViewConverterOverride: new ReactiveUI.BooleanToVisibilityTypeConverter()).DisposeWith(disposables);
                 this.Bind(ViewModel, vm => vm.SeaUiState.IsWssBladeCaptureNetwork, v => v.wssBladeNetworkTrafficCheckBox.IsChecked).DisposeWith(disposables);
 
-                this.OneWayBind(ViewModel, vm => vm.SeaUiState.IsWssBladeInstalled, v => v.bladeBorder.Visibility, vmToViewConverter: new ReactiveUI.BooleanToVisibilityTypeConverter()).DisposeWith(disposables);
+                this.OneWayBind(ViewModel, vm => vm.SeaUiState.IsWssBladeInstalled, v => v.bladeBorder.Visibility, vmToViewConverterOverride: new ReactiveUI.BooleanToVisibilityTypeConverter()).DisposeWith(disposables);
 
                 this.OneWayBind(ViewModel, vm => vm.EtwVm, v => v.etw.EtwVm).DisposeWith(disposables);
                 this.OneWayBind(ViewModel, vm => vm.SeaUiState.EtwTrace, v => v.etw.EtwTrace).DisposeWith(disposables);

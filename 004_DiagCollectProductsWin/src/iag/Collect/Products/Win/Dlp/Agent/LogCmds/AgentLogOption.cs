@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Diag.Collect.Products.Win.Dlp.Agent.LogUi;
 
-namespace iag.Collect.Products.Win.Dlp.Agent.LogCmds
+namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
 {
     /// <summary>
     /// One row per agent logging option, pairing the agent's current value with the value used
