@@ -3,7 +3,7 @@ using Diag.Collect.LogProd;
 using Diag.Collect.Products.Win.Sea.LogUi;
 using Diag.Collect.Products.Win.Sea.OptionsUi;
 using Diag.Collect.Win.Detect;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Sea
@@ -12,7 +12,7 @@ namespace Diag.Collect.Products.Win.Sea
     /// Product entry for the agent: registry path mapping, trace logging selection and dump
     /// options.
     /// </summary>
-    public class SeaAgent : Product
+    public class SeaAgent : Diag.Product
     {
         internal const string ProductTitle = "Alvovio Enterprise Agent";
         internal static ProductShortName ShortName => ProductShortName.Sea;
