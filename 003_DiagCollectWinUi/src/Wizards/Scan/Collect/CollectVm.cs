@@ -7,7 +7,7 @@ using System.Reactive.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using Diag.Archive.Sdz3File;
+using static Diag.Archive.Sdz3File;
 using Diag.Collect.Lib;
 using Diag.Collect.Win.BeforeProducts;
 using Diag.Collect.Win.Ui.Wizards.ForSupportWizard;

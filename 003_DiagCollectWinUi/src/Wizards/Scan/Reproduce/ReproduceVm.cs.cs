@@ -10,7 +10,7 @@ using Diag.Database.Models.DalreLin.SdLogCmd;
 using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Disposables;
-using Diag.Archive.Sdz3File;
+using static Diag.Archive.Sdz3File;
 using Diag.CmdLineCommands;
 using Diag.Collect.LogProd;
 using Diag.Collect.Win.Lib;

@@ -141,7 +141,7 @@ public class ScanOptionsVm : WizardViewModel {
     }
 
     /// <summary>
-    /// Applies the sd-optional Add/Remove flags to each optional command. Add wins when both are
+    /// Applies the sd-optional Run/NotRun lists to each optional command. Run wins when both are
     /// given, and commands named by neither keep their default.
     /// </summary>
     private void SetOptionalCmdState() {
@@ -149,10 +149,10 @@ public class ScanOptionsVm : WizardViewModel {
         if (sdOptional is null || !sdOptional.IsPresent) return;
 
         foreach (var optionalCmd in _optionalCmds) {
-            if (sdOptional.IsCommandPresent(CmdLineSdOptional.OptionalType.Add, optionalCmd.CommandType)) {
+            if (sdOptional.IsCommandPresent(CmdLineSdOptional.OptionalType.Run, optionalCmd.CommandType)) {
                 optionalCmd.IsChecked = true;
             }
-            else if (sdOptional.IsCommandPresent(CmdLineSdOptional.OptionalType.Remove, optionalCmd.CommandType)) {
+            else if (sdOptional.IsCommandPresent(CmdLineSdOptional.OptionalType.NotRun, optionalCmd.CommandType)) {
                 optionalCmd.IsChecked = false;
             }
         }
