@@ -9,7 +9,7 @@ using Diag.Collect.Win.Ui.Wizards.SaveWizard.SelectSave;
 using Diag.Collect.Win.Ui.Wizards.Scan.ScanOptions;
 using Diag.Collect.Win.Ui.Wizards.Scan.SelectProduct;
 using Diag.Collect.Win.Ui.Wizards.Scan.SelectScan;
-using Diag.FamilyName;
+using static Diag.FamilyName;
 
 namespace Diag.Collect.Win.Ui.Wizards.ForSupportWizard
 {

@@ -14,7 +14,6 @@ using Diag.Collect.Win.Ui.Wizards.ForSupportWizard;
 using Diag.Collect.Win.Ui.Wizards.Scan.ScanOptions;
 using Diag.Collect.Win.Ui.Wizards.Scan.SelectProduct;
 using Diag.Database;
-using Diag.Database.IfDb;
 using Diag.Database.Models.DalreLin;
 using Diag.Lang;
 using Diag.Script;

@@ -12,7 +12,6 @@ using Diag.Collect.Win.Ui.Wizards.ForSupportWizard;
 using Diag.Collect.Win.Ui.Wizards.Scan.ScanOptions;
 using Diag.Collect.Win.Ui.Wizards.Scan.SelectProduct;
 using Diag.Database;
-using Diag.Database.IfDb;
 using static Diag.Database.DbWriteQueue2;
 using Diag.Database.Models.DalreLin;
 using Diag.Lang;

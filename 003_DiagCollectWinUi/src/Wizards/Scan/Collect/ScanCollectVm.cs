@@ -8,7 +8,7 @@ using Diag.Collect.Win.Ui.Pages.HomePage;
 using Diag.Collect.Win.Ui.Wizards.ForSupportWizard;
 using Diag.Collect.Win.Ui.Wizards.Scan.ScanOptions;
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdProduct.Enums;
+using static Diag.Database.Models.DalreLin.SdProduct.Enums;
 using Diag.Lang;
 using Diag.Script;
 using Diag.Telemetry;

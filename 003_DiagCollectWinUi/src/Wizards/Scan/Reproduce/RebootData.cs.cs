@@ -3,7 +3,6 @@ using System.IO;
 using System.Text.Json.Serialization;
 using Diag.Collect.LogProd;
 using Diag.Database;
-using Diag.Database.DbCollect.ToolCmds;
 using Diag.Lib;
 
 namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce;

@@ -8,8 +8,6 @@ using Diag.Collect.Lib;
 using Diag.Collect.Win.Ui.Wizards.ForSupportWizard;
 using Diag.Collect;
 using Diag.Collect.Win.Ui.Wizards.Scan.Reproduce;
-using Diag.Database.DbCommands;
-using Diag.Database.DbCommands.ScanCmds;
 using ReactiveUI.Fody.Helpers;
 using Diag.Lib;
 

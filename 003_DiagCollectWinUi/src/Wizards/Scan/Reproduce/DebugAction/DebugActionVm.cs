@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using ReactiveUI.Fody.Helpers;
 using System.Collections.Generic;
 using System.Reactive.Linq;
-using Diag.Collect.Win.Ui.Pages.Scan;
 using Database = Diag.Database;
 using System.Reactive.Disposables;
 using Diag.Collect.LogProd;
@@ -40,7 +39,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce.DebugAction
         readonly SourceList<LogCmdUi> _logCmdUis = new SourceList<LogCmdUi>();
         public IObservableCollection<LogCmdUi> DebugCmdUis { get; } = new ObservableCollectionExtended<LogCmdUi>();
 
-        public DebugActionVm(ReproduceVm reproduceVm, Diag.UserData userData, SdLogCmdEnums.StageType stage, bool isError)
+        public DebugActionVm(ReproduceVm reproduceVm, Diag.UserData userData, SdLogCmdEnums.StageType stage, bool isError = false)
         {
             _reproduceVm = reproduceVm;
             _userDb = userData;

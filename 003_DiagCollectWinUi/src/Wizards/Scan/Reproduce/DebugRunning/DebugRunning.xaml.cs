@@ -2,7 +2,7 @@ using System.Windows;
 using ReactiveUI;
 using System.Reactive.Disposables;
 using System.Windows.Media.Animation;
-using Diag.Database.Models.DalreLin.SdLogCmd;
+using static Diag.Database.Models.DalreLin.SdLogCmd;
 using Diag.Lib;
 
 namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce.DebugRunning;

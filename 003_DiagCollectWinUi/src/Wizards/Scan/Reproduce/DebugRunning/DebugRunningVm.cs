@@ -4,10 +4,8 @@ using DynamicData;
 using ReactiveUI;
 using System.Windows.Threading;
 using ReactiveUI.Fody.Helpers;
-using Diag.Collect.Win.Ui.Pages.Reboot;
 using System.Diagnostics;
 using System.Reactive.Disposables;
-using Diag.Collect.Win.Ui.Pages.Scan;
 using Diag.Collect.LogProd;
 
 namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce.DebugRunning
