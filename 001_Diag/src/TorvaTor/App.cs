@@ -22,7 +22,7 @@ namespace TorvaTor
     using Diag.Collect.Win.Ui.Wizards.Scan.Collect;
     using Diag.Database.Models.DalreLin;
     using Diag.Lib;
-    using Diag.SdOs;
+    using static Diag.SdOs;
     using Diag.Telemetry;
     using Diag.Ui.Pages;
     using DynamicData;
@@ -144,9 +144,9 @@ namespace TorvaTor
             Splat.Locator.CurrentMutable
                 .Register(() => new SdSecureString(), typeof(ISecureString));
 
-            // The platform value is Win32NT combined by bitwise OR with the detected architecture
+            // The platform value is Ui combined by bitwise OR with the detected architecture
             // flag.
-            var dbSys = new DatabaseSystem(PlatformId.Win32NT | GetPlatformId(), TimeZoneInfo.Local);
+            var dbSys = new DatabaseSystem(PlatformId.Ui | GetPlatformId(), TimeZoneInfo.Local);
             var cmdLine = new CmdLine(e.Args);
             // Shared commands are added before Init, so they are parsed along with the app's own
             // commands.
@@ -182,7 +182,7 @@ namespace TorvaTor
                 : "Diag.Collect.Win.Scripts.DetectWinProducts.xaml";
 
             var userData = Properties.Current.UserData;
-            var encyclopediaScript = Resource.Load<DetectProducts>("TorvaTor", scriptName);
+            var encyclopediaScript = Diag.Lib.Resource.Load<DetectProducts>("TorvaTor", scriptName);
             encyclopediaScript.Init(userData);
             // Detection is started and not awaited, so it runs alongside the rest of startup.
             DetectService.Current.StartAsync(encyclopediaScript, userData);
@@ -261,15 +261,15 @@ namespace TorvaTor
                 var envVarProcArchitecture = Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE", EnvironmentVariableTarget.Machine);
                 if (!envVarProcArchitecture.IsNullOrEmpty() && string.Compare(envVarProcArchitecture, "ARM64", StringComparison.InvariantCultureIgnoreCase) == 0)
                 {
-                    return PlatformId.Win32_Arm64;
+                    return PlatformId.WinArm64;
                 }
-                return SdProcess.IsWow64Process() ? PlatformId.Win32_On_Win64 : PlatformId.Win32_On_Win32;
+                return SdProcess.IsWow64Process() ? PlatformId.Win64 : PlatformId.Win32;
             }
             catch (Exception ex)
             {
                 LogFile.Current.Write(ex);
                 // If detection throws, the code falls back to the 32-bit-on-32-bit value.
-                return PlatformId.Win32_On_Win32;
+                return PlatformId.Win32;
             }
         }
 
@@ -309,7 +309,7 @@ namespace TorvaTor
             if (!userData.IsReboot)
             {
                 var objectName = new ObjectName();
-                var sdVarCacheItem = SdVarCache.Create(ProductName.ProductShortName.SD, "StLibMode", stLibMode, objectName);
+                var sdVarCacheItem = SdVarCache.Create(ProductName.ProductShortName.DalreLin, "StLibMode", stLibMode, objectName);
                 userData.DbConfig.Enqueue(sdVarCacheItem);
             }
             else
