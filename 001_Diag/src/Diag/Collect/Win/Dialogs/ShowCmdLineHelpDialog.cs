@@ -17,7 +17,7 @@ namespace Diag.Collect.Win.Dialogs {
 			// Requires the main window to exist already, because CenterOwner in the XAML places
 			// the dialog relative to it.
 			Owner = Application.Current.MainWindow;
-			Title = Properties.Current.ToolName;
+			Title = Diag.Properties.Current.ToolName;
 			ViewModel = new ShowCmdLineHelpVm();
 
 			// The activation block is empty, so nothing is tied to the window's lifetime.

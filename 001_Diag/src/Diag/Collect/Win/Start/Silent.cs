@@ -6,8 +6,8 @@ using Diag.Collect.Win.BeforeProducts;
 using Diag.CmdLineCommands;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdLogCmd;
-using Diag.Database.Models.DalreLin.SdProductAction;
+using static Diag.Database.Models.DalreLin.SdLogCmd;
+using static Diag.Database.Models.DalreLin.SdProductAction;
 using Diag.Lib;
 using Diag.Script;
 using DynamicData;
@@ -72,7 +72,7 @@ namespace Diag.Collect.Win.Start
         var cfg = new Config(firstRunDbWrites.Id, _total, _userData, this._messageCache, CancellationToken.None, Diag.Lang.LangService.Current.Iso, this.GetProcs());
         firstRunDbWrites.Init(cfg);
 
-        List<Product> detProds = this.GetDetectedProducts();
+        List<Diag.Product> detProds = this.GetDetectedProducts();
 
         CmdLineSdLogging sdLogging = this._cmdLine.FindCommand<CmdLineSdLogging>("sd-logging");
         // Logging runs only when sd-logging is given with a positive minute count; otherwise it
@@ -81,7 +81,7 @@ namespace Diag.Collect.Win.Start
         {
           LogFile.Current.Write("Checking for silent product logging");
           List<string> prodsLogging = this.GetProdsLogging(sdLogging);
-          foreach (Product prod in detProds)
+          foreach (Diag.Product prod in detProds)
           {
             if (prod.HasLoggingUi)
             {
@@ -165,7 +165,7 @@ namespace Diag.Collect.Win.Start
       _isDone = true;
     }
 
-    private string GetProdLoggingName(Product product)
+    private string GetProdLoggingName(Diag.Product product)
     {
       return $"{product.DisplayName}({product.SdProduct.ProductShortName})";
     }
@@ -223,9 +223,9 @@ namespace Diag.Collect.Win.Start
       return new ConfigConcurrent((int)cpu, (int)SdProcessor.Max, (int)cpu);
     }
 
-    private List<Product> GetDetectedProducts()
+    private List<Diag.Product> GetDetectedProducts()
     {
-      var detProds = new List<Product>();
+      var detProds = new List<Diag.Product>();
       detProds.AddRange(this._userData.DbProducts.Products.Items.ToList().FindAll(p => p.SdProduct.IsInstalled && p.IsSelected));
       detProds.AddRange(this._userData.DbProducts.ThirdParties.FindAll(p => p.SdProduct.IsInstalled));
       return detProds;

@@ -1,8 +1,7 @@
 using DynamicData;
 
-using Diag.Collect.Win.Ui.Generic;
 using Diag.Lib;
-using Diag.Properties;
+using static Diag.Properties;
 using Diag.Ui.Services.Menu;
 
 namespace Diag.Collect.Win.Start {
