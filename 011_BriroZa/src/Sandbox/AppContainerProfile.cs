@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using Microsoft.Win32;
-using DiagLogFile = BriroZa.Diag.LogFile;
+using DiagLogFile = Diag.LogFile;
 
 namespace BriroZa.Sandbox
 {
