@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Text;
 using System.Windows;
 using Diag;
-using Diag.LogEntries;
 using Diag.Viewer.Win.Menu;
 using Diag.Lib;
 using System.Text.Json;

@@ -24,21 +24,28 @@ internal static class Program
         if (switches.Has(CmdLineShared.SdInner))
         {
             // The contained viewer checks its own boundaries instead of starting when asked to.
-            return switches.Has(CmdLineShared.SdSandboxSelfTest) ? SandboxSelfTest.Run() : RunViewer();
+            return switches.Has(CmdLineShared.SdSandboxSelfTest)
+                ? SandboxSelfTest.Run()
+                : RunViewer(switches.Value(CmdLineShared.SdBrokerPipe));
         }
 
         if (switches.Has(CmdLineShared.SdNoSandbox) || switches.Has(CmdLineShared.NoSandboxSwitch))
         {
-            return RunViewer();
+            return RunViewer(null);
         }
 
         return SandboxLauncher.RunOuter(args, switches);
     }
 
-    internal static int RunViewer()
+    /// <summary>With a broker pipe, the viewer is contained and ends when its broker does.</summary>
+    internal static int RunViewer(string brokerPipe)
     {
         var app = new App();
         app.InitializeComponent();
+        if (!string.IsNullOrEmpty(brokerPipe))
+        {
+            BrokerLiveness.Watch(brokerPipe, app);
+        }
         return app.Run();
     }
 }
