@@ -135,6 +135,7 @@ internal static class SandboxLauncher
         Diag.Properties.Current.IsViewer = true;
         var cmdLine = new CmdLine(args);
         cmdLine.Commands.AddRange(CmdLineShared.Commands);
+        cmdLine.Init();
         Diag.Properties.Current.CmdLine = cmdLine;
         LogFile.Current.Init(Path.Combine(Os.GetEnvironmentTemp(), $"BriroZa{pid}.log"), cmdLine, false);
     }
