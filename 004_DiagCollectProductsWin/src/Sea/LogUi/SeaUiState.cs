@@ -65,7 +65,7 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 
     public class SeaUiState : LoggingUiState
     {
-        [Reactive] public Win.Lib.EtwTrace EtwTrace { get; set; }
+        [Reactive] public Diag.Collect.Win.Lib.EtwTrace EtwTrace { get; set; }
 
         public bool IsWssBladeInstalled { get; set; }
 
@@ -124,7 +124,7 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 
         private bool CheckIfLogging()
         {
-            if (EtwTrace.Type != Win.Lib.EtwTrace.TraceType.None)
+            if (EtwTrace.Type != Diag.Collect.Win.Lib.EtwTrace.TraceType.None)
             {
                 return true;
             }

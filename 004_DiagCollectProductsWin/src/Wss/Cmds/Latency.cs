@@ -50,7 +50,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
         {
             try
             {
-                CrLicData crLic = Lib.Json.FromJsonString<CrLicData>(json);
+                CrLicData crLic = Diag.Lib.Json.FromJsonString<CrLicData>(json);
                 if(crLic == null)
                 {
                     return this;

@@ -6,7 +6,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
     /// </summary>
     public class NslookupThreatpulse : WssProcess
     {
-        public override string NameSpace => new Lib.ObjectName().Namespace;
+        public override string NameSpace => new Diag.Lib.ObjectName().Namespace;
         protected override string InitialTitle => "Collecting Nslookup client.threatpulse.net output";
         protected override string AppName => "nslookup.exe";
         protected override string Args => "client.threatpulse.net";

@@ -5,7 +5,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
     /// </summary>
     public class VipPing : WssProcess
     {
-        public override string NameSpace => new Lib.ObjectName().Namespace;
+        public override string NameSpace => new Diag.Lib.ObjectName().Namespace;
         protected override string InitialTitle => "Collecting Wss VIP Ping";
         protected override string AppName => "ping.exe";
         /// <summary>

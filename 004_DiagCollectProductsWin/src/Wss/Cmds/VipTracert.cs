@@ -4,7 +4,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
 {
     public class VipTracert : WssProcess
     {
-        public override string NameSpace => new Lib.ObjectName().Namespace;
+        public override string NameSpace => new Diag.Lib.ObjectName().Namespace;
         protected override string InitialTitle => "Collecting Wss VIP Tracert";
         protected override string AppName => "tracert.exe";
         /// <summary>

@@ -5,7 +5,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
     /// </summary>
     public class WssadSettings : WssProcess
     {
-        public override string NameSpace => new Lib.ObjectName().Namespace;
+        public override string NameSpace => new Diag.Lib.ObjectName().Namespace;
         protected override string InitialTitle => "Collecting Wssad Settings";
         protected override string AppName => "wssad.exe";
         protected override string Args => "-s";

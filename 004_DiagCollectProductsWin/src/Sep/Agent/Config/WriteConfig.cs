@@ -108,7 +108,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Config
             List<Feature> features = Feature.Features;
             foreach (CcValueDto s in ccValuesDto.CcValues)
             {
-                SepAgentFeature.Enums.IdType id = Lib.SdConvert.GetEnum<SepAgentFeature.Enums.IdType>(s.Name);
+                SepAgentFeature.Enums.IdType id = Diag.Lib.SdConvert.GetEnum<SepAgentFeature.Enums.IdType>(s.Name);
                 Feature feature = features.Find(p => p.Id == id);
 
                 if (feature == null)

@@ -15,7 +15,7 @@ public class SepBladeAvLogViewer : DbWriteCmd
     private static readonly string ClientUi   = EpBlade.BaseView + @"\Logs\Parsed\Client UI\";
     private static readonly string EsaLogs    = @"Applications\Endpoint Security Agent\Logs";
 
-    public override string NameSpace => new Lib.ObjectName().Namespace;
+    public override string NameSpace => new Diag.Lib.ObjectName().Namespace;
     protected override string InitialTitle => "Creating views for SEP Blade Av logs";
 
     protected override CmdResult OnExecute(UserData userData, Message message)

@@ -11,5 +11,5 @@ public class SepBladePolicies : DbWriteCmd
 {
     protected override string InitialTitle => "Collecting Endpoint Agent Policy";
     
-    public override string NameSpace => new Lib.ObjectName().Namespace;
+    public override string NameSpace => new Diag.Lib.ObjectName().Namespace;
 }

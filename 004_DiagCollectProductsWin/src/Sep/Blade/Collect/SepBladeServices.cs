@@ -23,7 +23,7 @@ public class SepBladeServices: ServicesStatus
         new ServiceVersionCheck("BHDrvx64"),
         new ServiceVersionCheck("IDSVia64")
     };
-    public override string NameSpace => new Lib.ObjectName().Namespace;
+    public override string NameSpace => new Diag.Lib.ObjectName().Namespace;
     protected override string InitialTitle => @"Checking Endpoint Protection Services";
 
     /// <summary>
