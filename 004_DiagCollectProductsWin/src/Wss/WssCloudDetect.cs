@@ -28,7 +28,7 @@ namespace Diag.Collect.Products.Win.Wss
         /// </summary>
         internal Diag.Wss.WssStatus AsWssStatus => Response != null ? Json.FromJsonString<Diag.Wss.WssStatus>(Response, Json.SystemTextJsonVersion) : null;
 
-        public override (bool isDetected, string directory) IsDetected(UserData userData)
+        public override (bool Detected, string Version) IsDetected(UserData userData)
         {
             // Fast path outside the lock once a response is stored; later callers reuse it without
             // another request.

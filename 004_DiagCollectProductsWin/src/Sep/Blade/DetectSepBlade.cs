@@ -20,7 +20,7 @@ namespace Diag.Collect.Products.Win.Sep.Blade
 		{
 				#region IsDetected
 
-				public override (bool IsDetected,
+				public override (bool Detected,
 						string Version) IsDetected(UserData userData)
 				{
 						 (bool IsDetected, string Version) detected = base.IsDetected(userData);

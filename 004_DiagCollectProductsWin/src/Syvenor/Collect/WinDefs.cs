@@ -83,7 +83,7 @@ namespace Diag.Collect.Products.Win.Syvenor.Collect
         {
         }
 
-        public WinDefVersionCheck(string name, string displayName) : base()
+        public WinDefVersionCheck(string name, string displayName = null) : base()
         {
             Name = name;
             DisplayName = displayName;

@@ -167,7 +167,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
                     // of failing.
                     var sepAgentSubscriptionFeatureName = SepAgentSubscription.Enums.FeatureName.Undefined;
                     var valueAsEnum = default(SepAgentSubscription.Enums.FeatureName);
-                    if (SdConvert.TryChangeType(featureName, ref valueAsEnum))
+                    if (SdConvert.TryChangeType(featureName, out valueAsEnum))
                     {
                         sepAgentSubscriptionFeatureName = valueAsEnum;
                     }
@@ -188,7 +188,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
                     if (valueName.TryDword("State", out var state))
                     {
                         var stateType = default(SepAgentSubscription.Enums.StateType);
-                        if (SdConvert.TryChangeType(state, ref stateType))
+                        if (SdConvert.TryChangeType(state, out stateType))
                         {
                             sepAgentSubscription.State = stateType.ToString();
                             sepAgentSubscription.SubscriptionState = stateType == SepAgentSubscription.Enums.StateType.NotFound ? NotSubscribed : Subscribed;
@@ -211,7 +211,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
 
                     var licenseType = default(SepAgentSubscription.Enums.LicenseType);
                     if (valueName.TryDword("Type", out var type) &&
-                        SdConvert.TryChangeType(type, ref licenseType))
+                        SdConvert.TryChangeType(type, out licenseType))
                     {
                         sepAgentSubscription.License = licenseType.ToString();
                     }

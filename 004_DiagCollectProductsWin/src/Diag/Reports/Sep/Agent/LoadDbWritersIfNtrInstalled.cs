@@ -17,7 +17,7 @@ namespace Diag.Reports.Sep.Agent
         /// Ok when the stored SepAgent.IsNtrInstalled flag equals 1; any other value returns Done
         /// with the not-installed message.
         /// </summary>
-        protected override (Status Status, string Error) OnRun(UserData userData, Message message)
+        protected override (Status, string message) OnRun(UserData userData, Message message)
         {
             using (var dbReader = userData.DbFile.GetDbReader())
             {

@@ -87,7 +87,7 @@ namespace Diag.Collect.Products.Shared.Dlp.Shared
                     VerFile = VerFile,
                 };
 
-                if (detector.IsDetected(userData).IsDetected)
+                if (detector.IsDetected(userData).Detected)
                 {
                     serverDir = detector.OutServicesDir;
                     string d = detector.OutVerDir;
