@@ -136,9 +136,9 @@ namespace Diag.Collect.Products.Shared.Syvenor.Defs
 		{
 			switch (type)
 			{
-			case SyvenorDef.Enums.SourceType.DefHubBinary:
+			case SyvenorDef.Enums.SourceType.BinHub:
 				return BinHubSections;
-			case SyvenorDef.Enums.SourceType.DefHubText:
+			case SyvenorDef.Enums.SourceType.TextHub:
 				return TextHubSections;
 			default:
 				return DefSections;
@@ -171,7 +171,7 @@ namespace Diag.Collect.Products.Shared.Syvenor.Defs
 		{
 			if (sourceTypeStr == "CurDefs")
 			{
-				return SyvenorDef.Enums.SourceType.Cur;
+				return SyvenorDef.Enums.SourceType.CurDefs;
 			}
 			return SyvenorDef.Enums.SourceType.Def;
 		}
