@@ -74,7 +74,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib
 
       yield return pathDto;
 
-      using (var names = new CcSettings(path))
+      using (var names = new Cc.CcSettings(path))
       {
         // A node whose child names cannot be read is yielded as a leaf.
         if (names.TryGet() == false)

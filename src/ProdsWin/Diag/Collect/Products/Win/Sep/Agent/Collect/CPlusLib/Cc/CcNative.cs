@@ -53,7 +53,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Cc
                             return string.Empty;
                         var bytes = new byte[BinarySize];
                         Marshal.Copy(Binary, bytes, 0, BinarySize);
-                        return Convert.ToHexString(bytes);
+                        return System.Convert.ToHexString(bytes);
                     default:
                         return string.Empty;
                 }
