@@ -2,6 +2,7 @@ using Diag.Archive;
 using Diag.Database;
 using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
+using Diag.Script;
 using K4os.Compression.LZ4.Streams;
 using System;
 using System.IO;

@@ -13,7 +13,7 @@ namespace Diag
         /// </summary>
         public void Compress(string source, string dest)
         {
-            string zipFile = Path.GetFileName(source.RemoveAllExtensions()) + ".sdz3";
+            string zipFile = Path.GetFileName(SdFileLib.RemoveAllExtensions(source)) + ".sdz3";
 
             using (FileStream fileStream = new FileStream(dest, FileMode.Create))
             using (ZipArchive archive = new ZipArchive(fileStream, ZipArchiveMode.Create))

@@ -45,6 +45,7 @@ namespace Diag
             EndpointXDR,
             EndpointDspm,
             DcsServer,
+            Unknown,
             Shared
         }
 

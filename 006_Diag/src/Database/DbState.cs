@@ -87,10 +87,10 @@ namespace Diag.Database
       var platformId = Properties.Current.DatabaseSystem.PlatformId;
       // The 32-bit flag is tested first, so a platform carrying both flags is recorded as x86, and
       // anything unmatched falls back to x64.
-      if (SdOs.HasOsFlag(platformId, SdOs.PlatformId.Windows32Bit))
+      if (SdOs.HasOsFlag(platformId, SdOs.PlatformId.Win32))
         return "x86";
 
-      if (SdOs.HasOsFlag(platformId, SdOs.PlatformId.WindowsArm64))
+      if (SdOs.HasOsFlag(platformId, SdOs.PlatformId.WinArm64))
         return "Arm64";
 
       return "x64";

@@ -65,7 +65,7 @@ namespace Diag.Document
             dt.Dispose();
             _dataTable.Clear();
             _dataTable.Dispose();
-            status = orderedDt.Rows.Count == 0 ? Status.NoData : (Status)orderedDt.Rows[0][0];
+            status = orderedDt.Rows.Count == 0 ? Status.ErrorNoData : (Status)orderedDt.Rows[0][0];
             return orderedDt;
         }
 

@@ -7,7 +7,7 @@ namespace Diag.Script
         public enum KnownErrorTypes
         {
             Unknown,
-            NoDiskSpace
+            DiskFull
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Diag.Script
     /// Root object of a script resource that LoadXaml loads: it does nothing itself and runs its
     /// Cmds one after another.
     /// </summary>
-    [ContentProperty(nameof(Cmds))]
+    [ContentProperty(nameof(Cmd.Cmds))]
     public class Xaml : Cmd
     {
         public override string NameSpace => new Lib.ObjectName().Namespace;

@@ -276,7 +276,13 @@ namespace Diag.Database.Models.DalreLin
                 SdMapExpansion,
                 SdMapIdNotFound,
                 Sql,
-                Telemetry
+                Telemetry,
+                Exception,
+                Warning,
+                ProgramCatch,
+                CmdUnhandled,
+                CmdCompleted,
+                CmdDuplicate
             };
             #endregion public enums
         }

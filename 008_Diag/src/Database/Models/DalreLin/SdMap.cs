@@ -90,7 +90,8 @@ namespace Diag.Database.Models.DalreLin
                 Other,
                 RegKey,
                 RegValue,
-                View
+                View,
+                Cmd
             }
         }
     }

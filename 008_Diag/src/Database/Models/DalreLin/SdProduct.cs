@@ -12,7 +12,8 @@ namespace Diag.Database.Models.DalreLin
             {
                 Product,
                 Cloud,
-                ThirdParty
+                ThirdParty,
+                Support
             }
         }
 
