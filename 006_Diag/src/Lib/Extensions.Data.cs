@@ -145,7 +145,7 @@ namespace Diag.Lib
       return cache;
     }
 
-    public static void SendTelemetry(this Exception ex, string source, string message)
+    public static void SendTelemetry(this Exception ex, string source = null, string message = null)
     {
       var telemetry = new ExceptionCaught(source, ex, message);
       telemetry.Send();
