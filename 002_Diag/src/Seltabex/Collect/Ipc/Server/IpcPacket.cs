@@ -17,7 +17,9 @@ namespace Diag.Collect.Ipc.Server
 			Started,
 			Timeout,
 			DataSize,
-			Ack
+			Ack,
+			CrossRunSpaceCommand,
+			CleanupRunSpaces
 		}
 
 		internal IpcPacket.CmdType Cmd;
