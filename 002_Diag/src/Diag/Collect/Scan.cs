@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using DynamicData;
 using Diag.Database;
 using static Diag.Database.Models.DalreLin.SdScan.Enums;
 

@@ -40,7 +40,7 @@ namespace Diag.Collect.Convert.FileSystem
             else
             {
                 driveCache.Label = "";
-                driveCache.Format = FormatType.unknown.ToString();
+                driveCache.Format = FormatType.Unknown.ToString();
                 driveCache.AvailableFreeSpaceI = 0;
                 driveCache.AvailableFreeSpace = "0";
                 driveCache.TotalFreeSpaceI = 0;
@@ -88,7 +88,7 @@ namespace Diag.Collect.Convert.FileSystem
         {
             // DriveFormat is read here outside the try, so an exception from this first read is
             // not caught.
-            if (drive.DriveFormat.IsNullOrEmpty()) return FormatType.unknown.ToString();
+            if (drive.DriveFormat.IsNullOrEmpty()) return FormatType.Unknown.ToString();
 
             try
             {
@@ -106,7 +106,7 @@ namespace Diag.Collect.Convert.FileSystem
                 // ignored
             }
 
-            return FormatType.unknown.ToString();
+            return FormatType.Unknown.ToString();
         }
 
         private static long GetFreeSpace(DriveInfo drive)
