@@ -13,6 +13,8 @@ using Diag.Script;
 using Diag.Ui;
 using Diag.Ui.CustomControls;
 using Diag.Ui.Dialogs;
+using Seltabex.Database;
+using Seltabex.Ui.CustomControls;
 using Reproduce = Diag.Collect.Win.Ui.Wizards.Scan.Reproduce;
 
 namespace Diag.Collect.Win.Ui.Dialogs;
