@@ -84,7 +84,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 				stopwatch.Stop();
 				TimeSpan elapsed = stopwatch.Elapsed;
 				// Rounded to whole seconds; 12.6 s gives 13.
-				long num = Convert.ToInt64(elapsed.TotalSeconds);
+				long num = System.Convert.ToInt64(elapsed.TotalSeconds);
 				_userData.FlushQueues(WaitMessages);
 				new TopCmds().Create(num, _userData.DbConfig).Send(0);
 				LogFile.Current.Write("Send telemetry for the scan time.");

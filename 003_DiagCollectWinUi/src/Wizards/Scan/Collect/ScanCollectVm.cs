@@ -131,7 +131,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
                 sw.Stop();
                 var ts = sw.Elapsed;
                 // Whole seconds, rounded, so 90.6 s is sent as 91.
-                var secs = Convert.ToInt64(ts.TotalSeconds);
+                var secs = System.Convert.ToInt64(ts.TotalSeconds);
 
                 LogFile.Current.Write("InfoDocs completed, waiting for UserData.FlushQueues() to complete.");
                 // Telemetry is sent only after every queued write has completed.
@@ -189,7 +189,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
         /// </summary>
         private void RunScan(List<Product> products, bool isCollectors, Dictionary<string, bool> cmdsNotRun)
         {
-            LogFile.Current.Write($"DalreLin Info for ProcessorCount: {Lib.SdProcessor.Count}");
+            LogFile.Current.Write($"DalreLin Info for ProcessorCount: {Diag.Collect.Lib.SdProcessor.Count}");
             // An empty skip list turns off the name lookup entirely.
             var is_use_caching = cmdsNotRun.Any();
 

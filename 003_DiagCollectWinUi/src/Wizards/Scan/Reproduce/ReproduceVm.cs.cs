@@ -123,8 +123,8 @@ public class ReproduceVm : WizardViewModel {
         // Not enabling or disabling
         if (!_isOnCancel) {
             var message =
-                "Have you finished reproducing the issue you are troubleshooting?" + Os.CrLf +
-                Os.CrLf + "If you click \"Yes\", the product logging will be disabled and the data will be collected.";
+                "Have you finished reproducing the issue you are troubleshooting?" + Diag.Lib.Os.CrLf +
+                Diag.Lib.Os.CrLf + "If you click \"Yes\", the product logging will be disabled and the data will be collected.";
 
             // The countdown is paused while the dialog is open so that it cannot expire during the
             // prompt.
@@ -154,7 +154,7 @@ public class ReproduceVm : WizardViewModel {
             return;
         }
 
-        var message = "Are you sure you want to cancel the scan?" + Os.CrLf + Os.CrLf +
+        var message = "Are you sure you want to cancel the scan?" + Diag.Lib.Os.CrLf + Diag.Lib.Os.CrLf +
                       "If you click \"Yes\", the product logging will be disabled.";
 
         CountDownTimer(true);

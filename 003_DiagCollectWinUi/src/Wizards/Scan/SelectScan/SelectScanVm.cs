@@ -136,12 +136,12 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.SelectScan
 
             // Moving on by itself happens only when the sd-skip command is present and has the
             // PreCheck option for check type A, or after a reboot that asks to continue.
-            var cmdLineSdSkip = _properties.CmdLine.FindCommand<CmdLineCommands.CmdLineSdSkip>("sd-skip");
+            var cmdLineSdSkip = _properties.CmdLine.FindCommand<Diag.CmdLineCommands.CmdLineSdSkip>("sd-skip");
             bool sdPreCheckSkip = cmdLineSdSkip?.IsPresent == true &&
-                                  (cmdLineSdSkip?.IsOptionPresent(CmdLineCommands.CmdLineSdSkip.OptionType.PreCheck,
-                                      CmdLineCommands.CmdLineSdSkip.CheckType.A) ?? false);
+                                  (cmdLineSdSkip?.IsOptionPresent(Diag.CmdLineCommands.CmdLineSdSkip.OptionType.PreCheck,
+                                      Diag.CmdLineCommands.CmdLineSdSkip.CheckType.A) ?? false);
             // automatically do next page, we have been rebooted!!
-            if (_userData.RebootState == CmdLineCommands.CmdLineSdReboot.StateType.RequireContinue || sdPreCheckSkip)
+            if (_userData.RebootState == Diag.CmdLineCommands.CmdLineSdReboot.StateType.RequireContinue || sdPreCheckSkip)
             {
                 // This runs after the task list and buttons are set up, so the next page follows
                 // the default task.
