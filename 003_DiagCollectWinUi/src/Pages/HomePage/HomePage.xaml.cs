@@ -132,5 +132,5 @@ public class HomePageVm : PageViewModel
     public IObservableCollection<Button> Buttons { get; } = new ObservableCollectionExtended<Button>();
 
     internal static bool IsScanStarted;
-    private readonly ReactiveCommand<Unit, List<Product>> _command;
+    private readonly ReactiveCommand<Unit, List<Diag.Product>> _command;
 }

@@ -179,9 +179,9 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 			}
 		}
 		protected abstract void OnRunScript();
-		protected void RunInitBeforeScan(List<Product> products)
+		protected void RunInitBeforeScan(List<Diag.Product> products)
 		{
-			foreach (Product product in products)
+			foreach (Diag.Product product in products)
 			{
 				product.InitBeforeScan(_userData);
 			}
@@ -210,26 +210,26 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 			}
 			return result;
 		}
-		protected List<Product> GetProductsToScan()
+		protected List<Diag.Product> GetProductsToScan()
 		{
 			IEnumerable<TreeProdComponent> enumerable = from p in ForSupportWizardDto.FlattenTree()
 				where p.IsChecked == true && p.Product != null
 				select p;
-			List<Product> list = new List<Product>();
+			List<Diag.Product> list = new List<Diag.Product>();
 			foreach (TreeProdComponent item in enumerable)
 			{
 				list.Add(item.Product);
 			}
 			// Installed third-party products are always added, whether or not they were checked in
 			// the tree.
-			list.AddRange(_userData.DbProducts.ThirdParties.FindAll((Product p) => p.SdProduct.IsInstalled));
+			list.AddRange(_userData.DbProducts.ThirdParties.FindAll((Diag.Product p) => p.SdProduct.IsInstalled));
 			return list;
 		}
-		protected void LogProductsToScan(List<Product> products)
+		protected void LogProductsToScan(List<Diag.Product> products)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			StringBuilder stringBuilder2 = new StringBuilder();
-			foreach (Product item in products)
+			foreach (Diag.Product item in products)
 			{
 				(item.SdProduct.ProductType == SdProduct.Enums.ProductType.ThirdParty ? stringBuilder2 : stringBuilder).AppendDelimited(item.SdProduct.ProductShortNameStr + " (" + item.SdProduct.ProductTitle + ")", ", ");
 			}

@@ -36,7 +36,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 			try
 			{
 				IDbConfig dbConfig = _userData.DbConfig;
-				List<Product> productsLogged = GetProductsLogged();
+				List<Diag.Product> productsLogged = GetProductsLogged();
 				// Counters are zeroed before each stage so the progress display counts only that
 				// stage's commands.
 				_total.Zero();
@@ -112,17 +112,17 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 		/// Like GetProductsToScan but keeps only checked products with logging enabled. Installed
 		/// third parties are still always included.
 		/// </summary>
-		protected List<Product> GetProductsLogged()
+		protected List<Diag.Product> GetProductsLogged()
 		{
 			IEnumerable<TreeProdComponent> enumerable = from p in ForSupportWizardDto.FlattenTree()
 				where p.IsChecked == true && p.Product != null && p.Product.IsLoggingEnabled
 				select p;
-			List<Product> list = new List<Product>();
+			List<Diag.Product> list = new List<Diag.Product>();
 			foreach (TreeProdComponent item in enumerable)
 			{
 				list.Add(item.Product);
 			}
-			list.AddRange(_userData.DbProducts.ThirdParties.FindAll((Product p) => p.SdProduct.IsInstalled));
+			list.AddRange(_userData.DbProducts.ThirdParties.FindAll((Diag.Product p) => p.SdProduct.IsInstalled));
 			return list;
 		}
 		private void RunScan()

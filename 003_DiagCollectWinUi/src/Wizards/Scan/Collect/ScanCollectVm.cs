@@ -168,7 +168,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
         /// <summary>
         /// Only products whose type is not NONE are counted and listed in the scan description.
         /// </summary>
-        private void Initialize(List<Product> list)
+        private void Initialize(List<Diag.Product> list)
         {
             var strings = new List<string>();
             foreach (var prod in list)
@@ -187,7 +187,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
         /// Runs one pass over all products: collectors when isCollectors is true, otherwise
         /// reports.
         /// </summary>
-        private void RunScan(List<Product> products, bool isCollectors, Dictionary<string, bool> cmdsNotRun)
+        private void RunScan(List<Diag.Product> products, bool isCollectors, Dictionary<string, bool> cmdsNotRun)
         {
             LogFile.Current.Write($"DalreLin Info for ProcessorCount: {Diag.Collect.Lib.SdProcessor.Count}");
             // An empty skip list turns off the name lookup entirely.
@@ -276,7 +276,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
         /// The install state picks which set of writers is used; products that have no set for that
         /// state contribute nothing.
         /// </summary>
-        private IEnumerable<DbWriteCmd> GetWriters(IEnumerable<Product> products, bool isCollect)
+        private IEnumerable<DbWriteCmd> GetWriters(IEnumerable<Diag.Product> products, bool isCollect)
         {
             foreach (var product in products)
             {

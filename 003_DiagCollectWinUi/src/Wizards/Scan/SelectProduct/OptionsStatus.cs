@@ -39,7 +39,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.SelectProduct
             foreach (var comp in _treeProdComponents.Where(p => p.Product.HasOptionUi))
             {
                 numProductOptions++;
-                if( comp.Product.OptionState != Product.OptionStateType.NotSet )
+                if( comp.Product.OptionState != Diag.Product.OptionStateType.NotSet )
                     numProductOptionsSet++;
             }
 

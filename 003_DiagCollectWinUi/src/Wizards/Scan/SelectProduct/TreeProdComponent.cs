@@ -18,7 +18,7 @@ public partial class TreeProdComponent : ReactiveObject
     public object ViewModel => this;
 
     public ReactiveCommand<Unit, Unit> CheckBoxClickCommand { get; }
-    public Product? Product { get; set; }
+    public Diag.Product? Product { get; set; }
 
     [Reactive]
     public bool? IsChecked { get; set; }
@@ -45,7 +45,7 @@ public partial class TreeProdComponent : ReactiveObject
         TreeName = treeName;
     }
 
-    public TreeProdComponent(Product sdProduct) : this()
+    public TreeProdComponent(Diag.Product sdProduct) : this()
     {
         Product = sdProduct;
         TreeName = sdProduct.DisplayName;
