@@ -1,4 +1,4 @@
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Collect.LogProd;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
@@ -8,7 +8,7 @@ using Diag.Database;
 
 namespace Diag.Collect.Products.Win.CAF
 {
-    public class CAF : Product
+    public class CAF : Diag.Product
     {
         public CAF(SdProduct sdProduct) : base(sdProduct) { }
 

@@ -13,7 +13,7 @@ using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
 using Diag.Lib;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Esa
@@ -22,7 +22,7 @@ namespace Diag.Collect.Products.Win.Esa
     /// Product module for the endpoint security agent: maps install folders from the registry into
     /// the configuration database and holds the logging and dump options chosen in its dialogs.
     /// </summary>
-    public class Esa : Product
+    public class Esa : Diag.Product
     {
         internal const string ProductTitle = "Endpoint Security Agent";
         internal static string ShortNameStr => ProductShortName.EndpointServerAgent.ToString();

@@ -4,7 +4,7 @@ using Diag.Collect.Win.Detect;
 using Diag.Database;
 using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Script;
 using Realms;
 using System;
@@ -46,7 +46,7 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce
         };
     }
 
-    public class DlpEnforceWin : Product
+    public class DlpEnforceWin : Diag.Product
     {
         DlpEnforceUiState _dlpEnforceUiState;
 

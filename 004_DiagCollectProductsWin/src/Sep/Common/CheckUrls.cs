@@ -6,9 +6,8 @@ using Diag.Collect.Cmds;
 using Diag.Collect.Products.Win.Sep.Agent;
 using Diag.Collect.Products.Win.Sep.Console;
 using Diag.Database;
-using Diag.Database.Models.Network.NetUrlCheck.Enums;
+using static Diag.Database.Models.Network.NetUrlCheck.Enums;
 using Diag.Lib;
-using Diag.Scanners;
 using Diag.Script;
 
 namespace Diag.Collect.Products.Win.Sep.Common
@@ -314,7 +313,7 @@ namespace Diag.Collect.Products.Win.Sep.Common
 
 				#region Fields
 
-				private Product _product;
+				private Diag.Product _product;
 
 				/// <summary>
 				/// Written without spaces to match a response with all whitespace removed.

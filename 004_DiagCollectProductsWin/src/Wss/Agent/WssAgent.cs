@@ -4,12 +4,12 @@ using Diag.Database.Models.DalreLin;
 using Diag.Collect.LogProd;
 using Diag.Collect.Win;
 using Diag.Collect.Products.Win.Wss.Agent.LogUi;
-using Diag.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Collect.Products.Win.Wss.Agent
 {
     // WssAgentComponent
-    public class WssAgent : Product
+    public class WssAgent : Diag.Product
     {
         /// <summary>
         /// Null while logging is toggled off; GetLogProduct and LogProdActions read it without a
@@ -32,7 +32,7 @@ namespace Diag.Collect.Products.Win.Wss.Agent
         }
 
         // WssAgentComponent
-        public override void DisableProducts(UserData userData, List<Product> products)
+        public override void DisableProducts(UserData userData, List<Diag.Product> products)
         {
             if (!SdProduct.IsInstalled) return;
 

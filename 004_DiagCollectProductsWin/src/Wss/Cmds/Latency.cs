@@ -11,7 +11,7 @@ using Diag.Lib;
 using Diag.Script;
 using Diag.Collect.Win.Api;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 
 using Properties = Diag.Properties;
 
@@ -50,7 +50,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
         {
             try
             {
-                CrLicData crLic = Lib.Json.FromJsonString<CrLicData>(json);
+                CrLicData crLic = Diag.Lib.Json.FromJsonString<CrLicData>(json);
                 if(crLic == null)
                 {
                     return this;

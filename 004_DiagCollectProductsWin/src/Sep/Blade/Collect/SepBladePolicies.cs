@@ -1,9 +1,7 @@
 namespace Diag.Collect.Products.Win.Sep.Blade.Collect;
 
-using Diag.Collect.Models;
-using Diag.ProductName;
+using static Diag.ProductName;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.Enums;
 using Diag.Script;
 
 /// <summary>
@@ -13,5 +11,5 @@ public class SepBladePolicies : DbWriteCmd
 {
     protected override string InitialTitle => "Collecting Endpoint Agent Policy";
     
-    public override string NameSpace => new Lib.ObjectName().Namespace;
+    public override string NameSpace => new Diag.Lib.ObjectName().Namespace;
 }

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Diag.Collect.Models;
 using Diag.Collect.Win.Api.Service;
-using Diag.UserData;
+using static Diag.UserData;
 
 namespace Diag.Collect.Products.Win.Sep.Blade.Collect;
 
@@ -24,7 +23,7 @@ public class SepBladeServices: ServicesStatus
         new ServiceVersionCheck("BHDrvx64"),
         new ServiceVersionCheck("IDSVia64")
     };
-    public override string NameSpace => new Lib.ObjectName().Namespace;
+    public override string NameSpace => new Diag.Lib.ObjectName().Namespace;
     protected override string InitialTitle => @"Checking Endpoint Protection Services";
 
     /// <summary>
