@@ -22,7 +22,36 @@ namespace Diag.Script
             ClientSystemLog,
             SecurityLog,
             TamperLog,
-            ProcessLog
+            ProcessLog,
+            // Names the viewer's parsers (009) and the collectors (004) use for the same logs.
+            Nothing = None,
+            Av = AvLog,
+            Scan = ScanLog,
+            Risk = RiskLog,
+            SystemVirus = AvSystemLog,
+            Threat = ThreatLog,
+            SystemPtp = PtpSystemLog,
+            Traffic = TrafficLog,
+            Packet = PacketLog,
+            AppHardNotif = NotificationsLog,
+            AppHardOver = OverridesLog,
+            Control = ControlLog,
+            SystemLog = ClientSystemLog,
+            Security = SecurityLog,
+            Tamper = TamperLog,
+            Process = ProcessLog,
+            VirusAndSpywareProtectionScan = ScanLog,
+            VirusAndSpywareProtectionRisk = RiskLog,
+            VirusAndSpywareProtectionSystem = AvSystemLog,
+            ProactiveThreatProtectionThreat = ThreatLog,
+            ProactiveThreatProtectionSystem = PtpSystemLog,
+            NetworkAndHostExploitMitigation = TrafficLog,
+            TrafficPacket = PacketLog,
+            PackageTraffic = PacketLog,
+            ClientManagementSecurity = SecurityLog,
+            ClientManagementSystem = ClientSystemLog,
+            Application = ProcessLog + 1,
+            UserInterface
         }
     }
 }

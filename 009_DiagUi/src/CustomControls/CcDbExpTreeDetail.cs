@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Diag.Database;
 using Diag.Database.Models.Sep;
-using Diag.Foundation;
 using DynamicData;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;

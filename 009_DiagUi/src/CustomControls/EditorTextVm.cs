@@ -9,7 +9,6 @@ using System.Text;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Diag.Database.Models.DalreLin;
-using Diag.Foundation;
 using Diag.Lib;
 using DynamicData;
 using DynamicData.Binding;

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Diag.Ui.Pages;
 using DynamicData.Binding;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using ReactiveUI;
 
 namespace Diag.Ui.CustomControls

@@ -21,6 +21,7 @@ using Diag.Ui.Services;
 using DynamicData;
 using DynamicData.Binding;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 

@@ -5,7 +5,6 @@ using System.Data;
 using System.Reactive;
 using System.Reactive.Disposables;
 using DynamicData.Kernel;
-using Diag.Ui.DataAccess;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System.Reactive.Concurrency;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Diag.QueryLang;
-using Diag.Ui.DataAccess;
 
 namespace Diag.Ui.CustomControls
 {

@@ -12,7 +12,6 @@ using System.Windows.Documents;
 using System.Windows.Shapes;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Utils;
 using Diag.Lib;
 using Diag.Ui.Dialogs;
 using Diag.Ui.Lib;

@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Diag.Ui.Dialogs;
-using Diag.Ui.ExtensionMethods;
 using ReactiveUI;
 using Splat;
 

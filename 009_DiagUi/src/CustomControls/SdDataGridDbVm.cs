@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using Diag.Ui.Dialogs;
 using System.Collections.ObjectModel;
 using ReactiveUI;
+using Seltabex.Ui.CustomControls;
 using ReactiveUI.Fody.Helpers;
 
 namespace Diag.Ui.CustomControls

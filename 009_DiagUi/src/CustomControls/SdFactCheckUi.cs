@@ -6,6 +6,7 @@ using System.Text;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
+using Seltabex.Database;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 

@@ -3,7 +3,6 @@ using Diag.Database.Models.Sep;
 using Diag.Script;
 using Diag.Ui.Products.Sep.Console.Policy;
 using Realms;
-using Shared;
 using System;
 using System.Data;
 

@@ -2,6 +2,8 @@ using System;
 using System.Text.Json.Serialization;
 using Diag.Lib;
 using Diag.Ui.Lib;
+using Diag.Database;
+using Seltabex.Ui.Lib;
 
 namespace Diag.Ui.Dialogs
 {

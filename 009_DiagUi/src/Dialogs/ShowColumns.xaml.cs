@@ -73,7 +73,7 @@ namespace Diag.Ui.Dialogs
         {
             // Works on copies of the columns, so the DbColumn objects are untouched until the
             // caller reads the results back.
-            _items = Lib.SourceListLib<ViewDataGridColumnUi>.CreateFromList(ViewDataGridColumnUi.Create(columns));
+            _items = Seltabex.Ui.Lib.SourceListLib<ViewDataGridColumnUi>.CreateFromList(ViewDataGridColumnUi.Create(columns));
             _view = view;
 
             CloseOkCmd = ReactiveCommand.Create((Unit p) =>

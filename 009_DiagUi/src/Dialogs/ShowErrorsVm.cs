@@ -22,7 +22,7 @@ namespace Diag.Ui.Dialogs
     public class ShowErrorsVm : ViewModel
     {
         [Reactive]
-        public Diag.Ui.CustomControls.SdDataGridVm SdDataGridVm { get; set; }
+        public Seltabex.Ui.CustomControls.SdDataGridVm SdDataGridVm { get; set; }
 
         public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> OkCmd { get; set; }
 

@@ -1,10 +1,10 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using Diag.CrmLib;
 using Diag.Database;
 using Diag.Lib;
 using Diag.Ui.Dialogs;
+using Seltabex.Ui.Lib;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 

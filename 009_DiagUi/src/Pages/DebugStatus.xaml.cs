@@ -6,7 +6,6 @@ using System.Windows.Threading;
 using Diag.Lib;
 using Diag.Ui.Dialogs;
 using ReactiveUI;
-using SdSharedUi;
 using UserControl = System.Windows.Controls.UserControl;
 
 namespace Diag.Ui.Pages

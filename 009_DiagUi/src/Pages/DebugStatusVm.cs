@@ -9,7 +9,6 @@ using DynamicData.Binding;
 using Realms;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
-using SdSharedUi;
 
 namespace Diag.Ui.Pages
 {

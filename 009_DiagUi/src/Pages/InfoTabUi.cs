@@ -1,6 +1,5 @@
 using Diag.Document;
 using Diag.Ui.Document.FlowDoc;
-using Diag.Utility;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System;

@@ -1,6 +1,5 @@
 using System.Reactive.Disposables;
 using ReactiveUI;
-using SdSharedUi;
 using UserControl=System.Windows.Controls.UserControl;
 
 namespace Diag.Ui.Pages

@@ -10,7 +10,6 @@ using DynamicData;
 using DynamicData.Binding;
 using Realms;
 using ReactiveUI;
-using SdSharedUi;
 
 namespace Diag.Ui.Pages
 {

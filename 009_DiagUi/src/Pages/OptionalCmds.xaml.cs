@@ -1,6 +1,5 @@
 using System.Reactive.Disposables;
 using ReactiveUI;
-using SdSharedUi;
 
 namespace Diag.Ui.Pages
 {

@@ -1,11 +1,9 @@
 using System;
-using Diag.Ui.Providers;
 using ReactiveUI;
 using System.Reactive.Disposables;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Diag.TranslationNs;
 using System.Data;
 
 namespace Diag.Ui.Pages

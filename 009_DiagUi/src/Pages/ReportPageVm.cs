@@ -6,8 +6,6 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Windows;
 using Diag.Database;
-using Diag.TranslationNs;
-using Diag.Ui.Controls;
 using Diag.Ui.CustomControls;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;

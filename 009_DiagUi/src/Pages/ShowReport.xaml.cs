@@ -4,9 +4,7 @@ using System.Reactive.Disposables;
 using System.Windows;
 
 
-using Diag.TranslationNs;
 
-using Diag.Ui.Providers;
 using System.Windows.Controls;
 
 namespace Diag.Ui.Pages

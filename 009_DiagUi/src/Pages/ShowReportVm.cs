@@ -1,4 +1,3 @@
-using Diag.Ui.Controls;
 using System.Data;
 using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
@@ -10,9 +9,7 @@ using ReactiveUI.Fody.Helpers;
 using Diag.Database;
 using System.Windows;
 
-using Diag.TranslationNs;
 
-using Diag.Ui.Providers;
 
 namespace Diag.Ui.Pages
 {

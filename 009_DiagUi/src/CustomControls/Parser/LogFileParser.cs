@@ -3,7 +3,6 @@ using System.Data;
 using Diag.Database;
 using Diag.Script;
 using Diag.Ui.CustomControls.Parser.SepAgent;
-using ProductName;
 
 namespace Diag.Ui.CustomControls.Parser
 {

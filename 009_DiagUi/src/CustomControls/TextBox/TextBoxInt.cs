@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using System.Windows;
+using Seltabex.Ui.CustomControls.TextBox;
 using System.Windows.Controls;
 
 namespace Diag.Ui.CustomControls.TextBox

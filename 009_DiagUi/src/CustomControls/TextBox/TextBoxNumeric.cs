@@ -1,4 +1,5 @@
 using System.Windows;
+using Seltabex.Ui.CustomControls.TextBox;
 
 namespace Diag.Ui.CustomControls.TextBox
 {

@@ -14,6 +14,8 @@ namespace Diag.Ui.CustomControls.Parser.SepAgent
     {
         protected const string DateColumn = @"Date";
         protected const string EventColumn = @"Event";
+        protected const byte CrChar = 0x0D;
+        protected const byte LfChar = 0x0A;
 
         private byte[] data;
         protected int count;

@@ -1,6 +1,6 @@
 using Diag.Database.Models.DalreLin;
 using Diag.Script;
-using Diag.Ui.Annotations;
+using JetBrains.Annotations;
 using System;
 using System.Data;
 

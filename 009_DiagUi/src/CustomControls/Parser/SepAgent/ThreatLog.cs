@@ -4,9 +4,8 @@ using System.IO;
 
 using Diag.Lib;
 
-using static Av.AvEvents;
-using EventId = Av.AvEvents.EventId;
-using static Av.AvMessageCodes;
+using static Diag.Ui.CustomControls.Parser.SepAgent.AvEvents;
+using EventId = Diag.Ui.CustomControls.Parser.SepAgent.AvEvents.EventId;
 
 namespace Diag.Ui.CustomControls.Parser.SepAgent
 {

@@ -1,11 +1,10 @@
 using System;
 using System.Data;
 
-using Av;
 
 using Diag.Lib;
 
-using static Av.ProductName;
+using static Diag.ProductName;
 
 namespace Diag.Ui.CustomControls.Parser.SepAgent
 {

@@ -19,14 +19,14 @@ namespace Diag.Ui.Document.FlowDoc.Formatters
             toBlock.BorderThickness = fromBlock.BorderThickness.ToThickness();
             toBlock.BreakColumnBefore = fromBlock.BreakColumnBefore;
             toBlock.BreakPageBefore = fromBlock.BreakPageBefore;
-            toBlock.ClearFloaters = fromBlock.ClearFloaters;
-            toBlock.FlowDirection = fromBlock.FlowDirection;
+            toBlock.ClearFloaters = (WrapDirection)fromBlock.ClearFloaters;
+            toBlock.FlowDirection = (FlowDirection)fromBlock.FlowDirection;
             toBlock.IsHyphenationEnabled = fromBlock.IsHyphenationEnabled;
             toBlock.LineHeight = fromBlock.LineHeight;
-            toBlock.LineStackingStrategy = fromBlock.LineStackingStrategy;
+            toBlock.LineStackingStrategy = (LineStackingStrategy)fromBlock.LineStackingStrategy;
             toBlock.Margin = fromBlock.Margin.ToThickness();
             toBlock.Padding = fromBlock.Padding.ToThickness();
-            toBlock.TextAlignment = fromBlock.TextAlignment;
+            toBlock.TextAlignment = fromBlock.TextAlignment.ConvertTo();
         }
     }
 }

@@ -1,5 +1,4 @@
 using Diag.Document;
-using z = Diag.Document.Extensions;
 
 namespace Diag.Ui.Document.FlowDoc.Formatters
 {

@@ -3,7 +3,6 @@ using Diag.Ui.Document.FlowDoc.Documents;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Documents;
-using z = Diag.Document.Extensions;
 
 namespace Diag.Ui.Document.FlowDoc.Formatters
 {

@@ -1,6 +1,5 @@
 using Diag.Document;
 using System.Windows.Documents;
-using z = Diag.Document.Extensions;
 
 namespace Diag.Ui.Document.FlowDoc.Formatters
 {

@@ -26,7 +26,7 @@ namespace Diag.Ui.Document.FlowDoc.Formatters
 					double firstRowValue = firstRow ? 1 : 0;
 					double firstColumnValue = firstCell ? 1 : 0;
 					cell.BorderBrush = System.Windows.Media.Brushes.Black;
-					cell.BorderThickness = new Thickness(firstColumnValue, firstRowValue, 1, 1);
+					cell.BorderThickness = new System.Windows.Thickness(firstColumnValue, firstRowValue, 1, 1);
 
 					if (rowNum < 0)
 					{

@@ -1,5 +1,4 @@
 using Diag.Document;
-using Diag.Sd;
 using System.Windows.Documents;
 
 namespace Diag.Ui.Document.FlowDoc.Formatters

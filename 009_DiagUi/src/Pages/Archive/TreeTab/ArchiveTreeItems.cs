@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO.Compression;
 using System.Linq;
-using Diag.Database.Models.Dbo;
 using DynamicData;
 using DynamicData.Binding;
 using ReactiveUI;

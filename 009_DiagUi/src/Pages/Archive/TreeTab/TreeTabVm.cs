@@ -12,7 +12,6 @@ using ReactiveUI.Fody.Helpers;
 using Diag.Database.Models.DalreLin;
 using Diag.Ui.Dialogs;
 using Diag.Ui.Lib;
-using Diag.Ui.Lib.Extensions;
 using Realms;
 
 namespace Diag.Ui.Pages.Archive.TreeTab

@@ -1,3 +1,5 @@
+using Diag.Ui;
+
 namespace Seltabex.Ui.CustomControls
 {
 	/// <summary>

@@ -1,7 +1,7 @@
 using System.Data;
 using System.IO;
 using System.Text;
-using Seltabex.Lib;
+using Diag.Lib;
 
 namespace Seltabex.Ui.Lib {
 	public static class DataTableCsvExtensions {

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using Diag.Sandbox;
+using Diag;
 
 namespace Seltabex.Ui.Lib {
 	public static class SandboxDialogOwner {

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Seltabex.Lib;
+using Diag.Lib;
 using Sandbox = Diag.Sandbox;
 /// <summary> SdFolderBrowserDialog extends the default Vista dialog.  It remembers the last folder used so it can default
 /// to it the next time it is used. </summary>

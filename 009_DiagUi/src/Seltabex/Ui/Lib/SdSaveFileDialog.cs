@@ -1,6 +1,7 @@
+using System;
 using System.IO;
 using System.Windows;
-using Seltabex.Lib;
+using Diag.Lib;
 using Sandbox = Diag.Sandbox;
 using Microsoft.Win32;
 

@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Security;
-using Seltabex.Lib;
+using Diag.Lib;
+using Diag.Ui.Lib;
 
 namespace Seltabex.Ui.Lib {
 	/// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
@@ -105,7 +106,7 @@ namespace Seltabex.Ui.CustomControls.TextBox
 			{
 				if (propertyInfo != null)
 					dataItem = propertyInfo.GetValue(dataItem, null);
-				string propertyName = path.BisectAt('.', true, ref path);
+				string propertyName = path.BisectAt('.', false, out path);
 				if (dataItem != null)
 					propertyInfo = dataItem.GetType().GetProperty(propertyName);
 			}

@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Controls;
 using Diag.Ui.Dialogs;
 using ReactiveUI;
