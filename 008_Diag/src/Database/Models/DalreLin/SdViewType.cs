@@ -3,7 +3,8 @@ using static Diag.SdOs;
 namespace Diag.Database.Models.DalreLin
 { 
     /// <summary>
-    /// Selects the viewer used for an item. The numbering runs 0 to 20 with no gaps.
+    /// Selects the viewer used for an item. The numbering runs 0 to 23 with no gaps; the names
+    /// at the end are other names for explorer kinds.
     /// </summary>
     public enum SdViewType
     {
@@ -34,5 +35,23 @@ namespace Diag.Database.Models.DalreLin
         SepConsoleDbXml = 18,
         SepConsolePolicy = 19,
         SqlExplorer = 20,
+
+        /// <summary>
+        /// A collected file shown in the editor, and an item of unknown kind (also shown in the
+        /// editor).
+        /// </summary>
+        TextFile = 21,
+        Unknown = 22,
+        /// <summary>
+        /// An explorer kind with no tree of its own.
+        /// </summary>
+        Uninstall = 23,
+
+        // The explorer view's names for its kinds.
+        DirDef = DefExplorer,
+        Computer = DirExplorer,
+        CcDb = CcDbExplorer,
+        Device = DeviceExplorer,
+        Registry = RegExplorer,
     }
 }
