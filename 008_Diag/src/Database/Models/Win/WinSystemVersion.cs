@@ -46,6 +46,39 @@ namespace Diag.Database.Models.Win
         Native = (1 << 0),
         Wow64 = (1 << 1),
         Both = (Native | Wow64),
+
+        // Names the callers use for the same views.
+        None = 0,
+        OsDefault = None,
+        Disabled = Native,
+        Win = Native,
+        Win64 = Native,
+        x64 = Native,
+        Key64 = Native,
+        KeyWow64_64 = Native,
+        Bit64 = Native,
+        Bits64 = Native,
+        Sys64 = Native,
+        Only64 = Native,
+        System32 = Native,
+        Native64Bit = Native,
+        IsWin64Normal = Native,
+        Redirect64 = Native,
+        Enabled = Wow64,
+        Win32 = Wow64,
+        Bit32 = Wow64,
+        LocalMachine_32 = Wow64,
+        Sys32Redirected = Wow64,
+        Standard32bitOr64bit = Both,
+        w3264 = Both,
+        WowNative = Both,
+        IsWin64Share = Both,
+        Default_64BitDefault_32Bit = Both,
+
+        /// <summary>
+        /// The file system as the process sees it, without a native path pass.
+        /// </summary>
+        LogicalFileSystem = (1 << 2),
     }
 
     /// <summary>
