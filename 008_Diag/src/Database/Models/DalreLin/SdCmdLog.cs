@@ -282,7 +282,26 @@ namespace Diag.Database.Models.DalreLin
                 ProgramCatch,
                 CmdUnhandled,
                 CmdCompleted,
-                CmdDuplicate
+                CmdDuplicate,
+                Collect,
+                Parse,
+                Denied,
+                DirOrFileExpand,
+                BestPractice,
+                // Names the callers use for the same types.
+                Collection = Collect,
+                SepParsingError = Parse,
+                Access = Denied,
+                FromDirNotExist = NotFoundDir,
+                FromFileNotExist = NotFoundFile,
+                ERR = Error,
+                Fail = Error,
+                EXCEPTION = Exception,
+                INFORMATION = Info,
+                Information = Info,
+                WRN = Warning,
+                Verbose = Log,
+                NotSupported = NotRunForOs,
             };
             #endregion public enums
         }

@@ -223,7 +223,18 @@ namespace Diag.Database.Models.DalreLin
                 Ok,
                 Reboot,
                 SkippedOnError,
-                SkippedNotEnabled
+                SkippedNotEnabled,
+                // Names the callers use for the same statuses.
+                Unknown = NotRun,
+                None = NotRun,
+                Success = Ok,
+                Completed = Ok,
+                Pass = Ok,
+                NoError = Ok,
+                Executed = ErrorContinue,
+                PassWithErrors = ErrorContinue,
+                Skipped = SkippedNotEnabled,
+                Blocked = SkippedOnError,
             }
         }
         #endregion

@@ -91,7 +91,10 @@ namespace Diag.Database.Models.DalreLin
                 RegKey,
                 RegValue,
                 View,
-                Cmd
+                Cmd,
+                RegKeyKnown,
+                User,
+                Setting,
             }
         }
     }

@@ -17,6 +17,11 @@ namespace Diag.Database.Models.DalreLin {
         Canceled,
         Error,
         Completed,
+        // Names the callers use for the same statuses.
+        Starting = Running,
+        Stopped = Canceled,
+        Complete = Completed,
+        Done = Completed,
       }
     }
 
