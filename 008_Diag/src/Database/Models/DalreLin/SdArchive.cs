@@ -15,6 +15,24 @@ namespace Diag.Database.Models.DalreLin
         Sqlite = 4,
         Text = 5,
         Xml = 6,
+        Zip = 7,
+        SevenZip = 8,
+        TarBz2 = 9,
+        SyvenorSasGzip = 10,
+        Sql = 11,
+        // Names the callers use for the same formats.
+        Bin = Binary,
+        Raw = Binary,
+        File = Binary,
+        BinaryDataGzFile = Binary,
+        Hex = Binary,
+        AsText = Text,
+        PlainText = Text,
+        TextFile = Text,
+        Text7 = Text,
+        TXT = Text,
+        HTML = Html,
+        XML = Xml,
     }
 
     /// <summary>
@@ -25,6 +43,11 @@ namespace Diag.Database.Models.DalreLin
         None = 0,
         FsFile = 1,
         TraceSession = 2,
+        Text = 3,
+        SdArchive = 4,
+        // Names the callers use for the same types.
+        NA = None,
+        FileSystem = FsFile,
     }
 
     /// <summary>
@@ -39,5 +62,12 @@ namespace Diag.Database.Models.DalreLin
         UTF8 = 4,
         Unicode = 5,
         MBCS = 6,
+        Europ = 7,
+        // Names the callers use for the same encodings.
+        Auto = Unknown,
+        Ascii = ASCII,
+        AsciiNoBom = ASCII,
+        Ansi = ANSI,
+        Utf8 = UTF8,
     }
 }
