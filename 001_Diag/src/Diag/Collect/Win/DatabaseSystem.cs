@@ -1,5 +1,5 @@
 using Diag.Database;
-using Diag.SdOs;
+using static Diag.SdOs;
 using System;
 
 namespace Diag.Collect.Win

@@ -1,9 +1,9 @@
 using Diag.CmdLineCommands;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
-using Diag.SdOs;
+using static Diag.SdOs;
 using Diag.Script;
 using System;
 using System.IO;

@@ -1,6 +1,6 @@
 using Diag.Database;
 using Diag.Database.Models.Network;
-using Diag.Database.Models.Network.NetIpRoute.Enums;
+using static Diag.Database.Models.Network.NetIpRoute.Enums;
 using Diag.Lib;
 using Diag.Script;
 using System;

@@ -1,6 +1,6 @@
 using Diag.Collect.Win.Api.Firewall;
 using Diag.Database.Models.Network;
-using Diag.LogFile;
+using static Diag.LogFile;
 using Diag.Reports.Msft.Os.Findings.InternetConnection;
 using Diag.Script;
 using System;

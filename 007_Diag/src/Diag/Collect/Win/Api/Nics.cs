@@ -9,7 +9,6 @@ using Diag.Database.Models.Network;
 using Diag.Lib;
 using Diag.Reports.Msft.Os.Findings.InternetConnection;
 using Diag.Script;
-using Diag.UserDataCollection;
 
 namespace Diag.Collect.Win.Api
 {

@@ -1,4 +1,5 @@
 using System;
+using static Diag.Database.Models.Win.WinProcessFileOpen.Enums;
 
 namespace Diag.Collect.Win.Api
 {

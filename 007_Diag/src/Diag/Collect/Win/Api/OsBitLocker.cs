@@ -6,6 +6,7 @@ using System.Management;
 
 namespace Diag.Collect.Win.Api
 {
+    using Script = Diag.Script;
     /// <summary>
     /// Writes one FsDriveBitLockerCache row per Win32_EncryptableVolume instance; per-volume method
     /// failures fall back to placeholder text instead of aborting the run.

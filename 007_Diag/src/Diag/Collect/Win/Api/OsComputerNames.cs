@@ -6,6 +6,7 @@ using static Vanara.PInvoke.Kernel32;
 
 namespace Diag.Collect.Win.Api
 {
+    using Script = Diag.Script;
     public class OsComputerNames : Script.DbWriteCmd
     {
         public override string NameSpace { get => new ObjectName().Namespace; }

@@ -1,6 +1,5 @@
 using Diag.Database;
-using Diag.Database.Interface;
-using Diag.Database.Models.DalreLin.SdCmdLog;
+using static Diag.Database.Models.DalreLin.SdCmdLog;
 using Diag.Database.Models.Win;
 using Diag.Lib;
 using Diag.Script;

@@ -10,7 +10,6 @@ using Diag.Collect.Scripts;
 using Diag.Database.Models.Win;
 using Diag.Script;
 using Diag.Lib;
-using Diag.Database.Models.Win.Extensions;
 using Diag.Collect.Win.Api.Registry;
 using Microsoft.Win32;
 using System.Text;

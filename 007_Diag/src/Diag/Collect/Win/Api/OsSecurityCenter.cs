@@ -3,7 +3,7 @@ using System.Management;
 using System.ServiceProcess;
 using Diag.Database;
 using Diag.Database.Models.Win;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
 using Diag.Script;
 using Vanara.PInvoke;

@@ -1,7 +1,6 @@
 using Diag.Collect.Lib;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Database;
-using Diag.Database.IEnums;
 using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Win;
@@ -19,6 +18,7 @@ using Status = Diag.Script.Status;
 
 namespace Diag.Collect.Win.Api
 {
+    using Script = Diag.Script;
     /// <summary>
     /// Collects the OS identity record, the BIOS variables and culture data for this machine, then
     /// writes them through the database queue.

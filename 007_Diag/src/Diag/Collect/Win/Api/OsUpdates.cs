@@ -9,6 +9,7 @@ using Status = Diag.Script.Status;
 
 namespace Diag.Collect.Win.Api
 {
+    using Script = Diag.Script;
     public class OsUpdates : DbWriteCmd
     {
         #region Properties

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Runtime.InteropServices;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Script;
 using Diag.Lib;
 using Diag.Database;

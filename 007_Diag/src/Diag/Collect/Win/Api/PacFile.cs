@@ -5,7 +5,6 @@ using System.Net;
 using Diag.Database;
 using Diag.Lib;
 using Diag.Script;
-using Diag.UserDataCollection;
 
 namespace Diag.Collect.Win.Api
 {

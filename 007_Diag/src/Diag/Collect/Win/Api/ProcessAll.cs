@@ -7,7 +7,6 @@ using System.Management;
 using System.Security.Permissions;
 using System.Text;
 using System.Threading.Tasks;
-using SdReporting;
 using Diag.Collect.Os.FileSystem;
 using Diag.Collect.Win.Api.FileSystem;
 using Diag.Database;
@@ -15,7 +14,7 @@ using Diag.Database.Models.Win;
 using Diag.Lib;
 using Diag.Collect.Lib;
 using Diag.Script;
-using Diag.SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Collect.Win.Api;
 

@@ -3,7 +3,6 @@ using Diag.Database;
 using Diag.Lib;
 using Diag.Script;
 using Diag.Database.Models.DalreLin;
-using Diag.Code.Exceptions;
 using System;
 using Diag.CmdLineCommands;
 

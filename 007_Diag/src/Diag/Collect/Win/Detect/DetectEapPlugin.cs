@@ -5,7 +5,7 @@ using Diag.Collect.Win.Api.FileSystem;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Database.Models.Win;
 using Diag.Lib;
-using Diag.SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Collect.Win.Detect
 {

@@ -1,7 +1,7 @@
 using System;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Lib;
-using Diag.SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Collect.Win.Detect
 {

@@ -4,7 +4,7 @@ using System.IO;
 using Diag.Collect.Win.Api.FileSystem;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Lib;
-using Diag.SdOs;
+using static Diag.SdOs;
 
 namespace Diag.Collect.Win.Detect
 {

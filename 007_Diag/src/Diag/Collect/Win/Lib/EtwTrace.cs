@@ -2,7 +2,7 @@ using System.Text;
 using Diag.Collect.LogProd;
 using Diag.Collect.Scripts;
 using Diag.Collect.Win.LogCmds;
-using Diag.ProductName;
+using static Diag.ProductName;
 using System.Collections.Generic;
 
 namespace Diag.Collect.Win.Lib

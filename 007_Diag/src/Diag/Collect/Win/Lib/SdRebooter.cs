@@ -10,7 +10,6 @@ using Diag.Lib;
 using Diag.Collect.Win.Api;
 using Diag.CmdLineCommands;
 using Diag.Collect.Win.Api.FileSystem;
-using Diag.Collect.Win.Api.Services;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Collect.Win.Api.ScheduledTask;
 using FileSystemLib = Diag.Collect.Win.Api.FileSystem.Lib;

@@ -4,7 +4,7 @@ namespace Diag.Collect.Win.LogCmds
     using Diag.Collect.LogProd;
     using Diag.Collect.Win.Api.Logging;
     using Diag.Database.Models.DalreLin;
-    using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+    using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
     using Diag.Lib;
 
     /// <summary>

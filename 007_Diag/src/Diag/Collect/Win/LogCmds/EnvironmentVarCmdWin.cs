@@ -1,7 +1,7 @@
 using System;
 using System.Text.Json.Serialization;
 using Diag.Collect.LogProd;
-using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 using Diag.Lib;
 
 namespace Diag.Collect.Win.LogCmds

@@ -6,7 +6,7 @@ using Diag.Collect.LogProd;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Collect.Win.Lib;
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 using Diag.Lib;
 using static Vanara.PInvoke.AdvApi32;
 

@@ -4,7 +4,7 @@ using System.Text.Json.Serialization;
 using Diag.Collect.LogProd;
 using Diag.Collect.Scripts;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 using Vanara.PInvoke;
 using static Vanara.PInvoke.AdvApi32;
 using Directory = System.IO.Directory;

@@ -6,7 +6,7 @@ namespace Diag.Collect.Win.LogCmds
     using Diag.Collect.LogProd;
     using Diag.Collect.Win.Lib;
     using Diag.Database.Models.DalreLin;
-    using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+    using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
     using Diag.Lib;
 
     [SdJsonDerivedType(typeof(EtwTraceCmd), nameof(EtwTraceCmd), typeof(ILogCmd))]

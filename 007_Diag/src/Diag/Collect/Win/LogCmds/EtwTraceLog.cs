@@ -5,7 +5,7 @@ using System.Text.Json.Serialization;
 using Diag.Collect.LogProd;
 using Diag.Collect.Win.LogCmds;
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 using Diag.Lib;
 using Vanara.PInvoke;
 using static Vanara.PInvoke.AdvApi32;

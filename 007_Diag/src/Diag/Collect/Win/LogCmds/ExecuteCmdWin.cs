@@ -6,7 +6,7 @@ namespace Diag.Collect.Win.LogCmds
     using Diag.Collect.Win.Api;
     using Diag.Database;
     using Diag.Database.Models.DalreLin;
-    using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+    using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
     using Diag.Lib;
 
     /// <summary>

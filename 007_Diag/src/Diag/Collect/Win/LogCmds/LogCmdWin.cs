@@ -3,7 +3,7 @@ namespace Diag.Collect.Win.LogCmds
     using System;
     using System.Windows;
     using Diag.Collect.LogProd;
-    using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+    using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 
     /// <summary>
     /// Base for the Windows commands, adding the WPF thread hop needed to update their display

@@ -4,7 +4,7 @@ namespace Diag.Collect.Win.LogCmds
     using System.ServiceProcess;
     using Diag.Collect.LogProd;
     using Diag.Database.Models.DalreLin;
-    using Diag.Database.Models.DalreLin.SdLogCmd.Enums;
+    using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
     using Diag.Lib;
 
     [SdJsonDerivedType(typeof(ServiceCommandCmd), nameof(ServiceCommandCmd), typeof(ILogCmd))]

@@ -1,18 +1,13 @@
 using System.Data.SqlTypes;
-using Diag.Database.Databases;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Database.Models.Win;
 using Diag.Lib;
 using Diag.Script;
 using Diag.Collect.Scripts;
 using Diag.Collect.Script;
-using Diag.Collect.Script.PcAnywhere;
-using Diag.Collect.Script.SepBase;
-using Diag.Collect.Script.SepBase.SepCloud;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Database;
-using Diag.Lib.AppInfo;
-using Diag.Database.Models.DalreLin.SdCmdLog;
+using static Diag.Database.Models.DalreLin.SdCmdLog;
 
 namespace Diag.Collect.Win.Scripts
 {

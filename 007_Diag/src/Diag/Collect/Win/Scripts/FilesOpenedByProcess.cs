@@ -2,10 +2,9 @@ using System;
 using System.Diagnostics;
 using System.Security.Principal;
 using Diag.Database.Models.DalreLin;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Database.Models.Win;
 using Diag.Lib;
-using Diag.Lib.Ssh;
 using Diag.Script;
 using Diag.Collect.Win.Api;
 

@@ -2,13 +2,11 @@ using System.Collections.Generic;
 using Diag.Collect.Script;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Database;
-using Diag.Database.Databases;
 using Diag.Database.Models.Win;
 using Diag.Lib;
 using Diag.Script;
-using Diag.Database.Models.DalreLin.SdCmdLog;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
-using Diag.Collect.Script.SepBase;
+using static Diag.Database.Models.DalreLin.SdCmdLog;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Collect.Win.Lib;
 
 namespace Diag.Collect.Win.Scripts

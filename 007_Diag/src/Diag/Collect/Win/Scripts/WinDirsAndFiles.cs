@@ -3,7 +3,6 @@ using Diag.Collect.Scripts;
 using Diag.Collect.Win.Api.FileSystem;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
-using Diag.LibEd.Archives;
 
 namespace Diag.Collect.Win.Scripts
 {

@@ -2,7 +2,7 @@ using Diag.Collect.Win.Api.Firewall.V1;
 using Diag.Database.Models.Win;
 using Diag.Script;
 
-using Diag.SdOs;
+using static Diag.SdOs;
 using System;
 using System.Collections.Generic;
 

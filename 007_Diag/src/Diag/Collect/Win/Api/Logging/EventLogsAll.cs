@@ -1,6 +1,6 @@
 using Diag.Database;
-using Diag.Database.Models.DalreLin.SdCmdLog;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Database.Models.Win;
 using Diag.Lib;
 using Diag.Script;
@@ -14,6 +14,7 @@ using System.Threading.Tasks;
 
 namespace Diag.Collect.Win.Api.Logging
 {
+    using Script = Diag.Script;
     public class EventLogsAll : DbWriteCmd
     {
         public override string NameSpace { get { return new Lib.ObjectName().Namespace; } }

@@ -1,7 +1,7 @@
 using Diag.Collect.Win.Api.Logging;
 using Diag.Database;
 using Diag.Database.Models.Win;
-using Diag.Database.Models.DalreLin.SdCmdLog;
+using static Diag.Database.Models.DalreLin.SdCmdLog;
 using Diag.Lib;
 using Microsoft.Win32;
 using System;

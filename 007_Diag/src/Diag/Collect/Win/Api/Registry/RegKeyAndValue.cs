@@ -6,7 +6,7 @@ using System.Text;
 using Diag.Database;
 using Diag.Database.Models.Win;
 using Diag.Script;
-using Diag.SdOs;
+using static Diag.SdOs;
 using Microsoft.Win32;
 using static Diag.Lib.ExtensionMethods;
 

@@ -9,6 +9,7 @@ using System.Runtime.CompilerServices;
 
 namespace Diag.Collect.Win.Api.ScheduledTask
 {
+    using Script = Diag.Script;
     #region Use of COM API: task scheduler
 
     /// <summary>

@@ -2,7 +2,7 @@ using Diag.Collect.Os.FileSystem;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
-using Diag.SdOs;
+using static Diag.SdOs;
 using Diag.Script;
 using System;
 using System.Linq;

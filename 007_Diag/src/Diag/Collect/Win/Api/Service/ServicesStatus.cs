@@ -1,11 +1,9 @@
 using Diag.Collect.Lib;
-using Diag.Collect.Os.Service;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Document;
 using Diag.Lib;
 using Diag.Script;
-using Diag.SdOs.Os.ErrorCode;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +13,7 @@ using Status = Diag.Document.Status;
 
 namespace Diag.Collect.Win.Api.Service
 {
+    using Script = Diag.Script;
     /// <summary>
     /// Checks the services listed in ServiceVersionChecks that apply to the installed product
     /// version, and writes one SdServiceStatusCache per applicable service.

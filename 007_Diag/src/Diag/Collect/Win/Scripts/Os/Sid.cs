@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
-using Diag.Collect.Os.WindowsUser;
-using Diag.Database.Databases;
+using Diag.Database;
 using Diag.Database.Models.Win;
 
 namespace Diag.Collect.Win.Scripts.Os
