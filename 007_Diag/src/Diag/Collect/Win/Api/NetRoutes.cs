@@ -182,7 +182,7 @@ namespace Diag.Collect.Win.Api
         {
             try
             {
-                return Convert.ToInt32(item[index]);
+                return System.Convert.ToInt32(item[index]);
             }
             catch
             {

@@ -6,6 +6,7 @@ using static Diag.Database.Models.Network.NetWsaProtocol.Enums;
 using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
 using Diag.Script;
+using static Diag.Script.CmdResult;
 using Vanara.InteropServices;
 using Vanara.PInvoke;
 

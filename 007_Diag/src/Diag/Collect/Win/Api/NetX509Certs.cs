@@ -4,6 +4,7 @@ using System.Security.Cryptography.X509Certificates;
 using Diag.Database.Models.Network;
 using Diag.Lib;
 using Diag.Script;
+using static Diag.Script.CmdResult;
 
 namespace Diag.Collect.Win.Api {
   /// <summary>

@@ -62,8 +62,8 @@ namespace Diag.Collect.Win.Api
             var dataSource = CreateDataSource();
             // Only the first NetNicGlobal record is used; with none stored, every row still
             // appears with a null value.
-            NetNicGlobal netNicGlobal = readOnlyRealm
-                .All<NetNicGlobal>()
+            Diag.Database.Models.Network.NetNicGlobal netNicGlobal = readOnlyRealm
+                .All<Diag.Database.Models.Network.NetNicGlobal>()
                 .FirstOrDefault();
             dataSource.Rows.Add(new Document.Row() { "Host Name", netNicGlobal?.HostName });
             // The label and the property differ here and on the DNS suffix row below; what is

@@ -2,6 +2,7 @@ using Diag.Collect.Win.Api.Firewall;
 using Diag.Database.Models.Network;
 using static Diag.LogFile;
 using Diag.Reports.Msft.Os.Findings.InternetConnection;
+using Diag.Lib;
 using Diag.Script;
 using System;
 using System.Collections.Generic;
@@ -12,6 +13,7 @@ using System.Net.Sockets;
 
 namespace Diag.Collect.Win.Api
 {
+    using Lib = Diag.Lib;
     public static class NicIpsStatic
     {
         /// <summary>
@@ -53,7 +55,7 @@ namespace Diag.Collect.Win.Api
             }
             catch (Exception exc)
             {
-                Lib.Log.Write(exc);
+                LogFile.Current.Write(exc);
                 exc.SendTelemetry(new Lib.ObjectName().FullName);
                 return null;
             }

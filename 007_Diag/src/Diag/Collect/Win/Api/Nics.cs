@@ -12,6 +12,7 @@ using Diag.Script;
 
 namespace Diag.Collect.Win.Api
 {
+    using Lib = Diag.Lib;
     /// <summary>
     /// Collect info about the nics and ips assigned to each nic.
     /// </summary>
@@ -105,7 +106,7 @@ namespace Diag.Collect.Win.Api
             {
                 // Any failure while reading the network list leaves the map partly or fully empty,
                 // and the caller treats missing adapters as profile 0.
-                NetworkListManager.NetworkListManager networkListManager = NetworkListManager.NetworkListManager.GetInstance();
+                NetworkListManager.INetworkListManager networkListManager = NetworkListManager.NetworkListManager.GetInstance();
                 foreach (INetworkConnection connection in networkListManager.GetNetworkConnections())
                 {
                     // The key is written in braces and upper case so it matches

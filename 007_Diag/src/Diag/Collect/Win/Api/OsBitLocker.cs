@@ -3,6 +3,7 @@ using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using System;
 using System.Management;
+using System.Text;
 
 namespace Diag.Collect.Win.Api
 {
@@ -117,7 +118,7 @@ namespace Diag.Collect.Win.Api
                 // The value returned by InvokeMethod is the method's return code; the out value is
                 // written into parms[0].
                 if (manageObject.InvokeMethod(methodName, parms).ToString() != "0") { return ifError; }
-                return IntToEnum<T>(Convert.ToInt32(parms[0]));
+                return IntToEnum<T>(System.Convert.ToInt32(parms[0]));
             }
             catch (Exception) { return ifError; }
         }
@@ -172,7 +173,7 @@ namespace Diag.Collect.Win.Api
         {
             // A failed read yields 0, so GetItem maps an unreadable property to the enum member
             // with value 0, or to a bare number if there is none.
-            try { return Convert.ToInt32(item[index]); }
+            try { return System.Convert.ToInt32(item[index]); }
             catch (Exception) { return 0; }
         }
 

@@ -23,18 +23,18 @@ namespace Diag.Collect.Win.Api
                 // not treated as an error.
                 foreach (COMPUTER_NAME_FORMAT val in Enum.GetValues(typeof(COMPUTER_NAME_FORMAT)))
                 {
-                    if (GetComputerNameEx(val, ref buf))
+                    if (GetComputerNameEx(val, out buf))
                     {
                         // Id combines the product with the format name, so each format gets its
                         // own variable, and all of them share the "ComputerName" group.
                         var sdObject = new SdVarCache
                         {
-                            Id = SdVar.CreateId(ProductName.ProductShortName.Microsoft, val.ToString()),
-                            ProductShortNameStr = ProductName.ProductShortName.Microsoft.ToString(),
+                            Id = SdVar.CreateId(ProductName.ProductShortName.MsftOs, val.ToString()),
+                            ProductShortNameStr = ProductName.ProductShortName.MsftOs.ToString(),
                             Name = val.ToString(),
                             Value = buf,
                             ValueType = SdVar.Enums.VarType.String.ToString(),
-                            GroupType = SdVar.CreateId(ProductName.ProductShortName.Microsoft, "ComputerName"),
+                            GroupType = SdVar.CreateId(ProductName.ProductShortName.MsftOs, "ComputerName"),
                             Source = NameSpace
                         };
                         Enqueue(sdObject, message);

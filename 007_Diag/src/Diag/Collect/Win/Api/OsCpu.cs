@@ -30,7 +30,7 @@ namespace Diag.Collect.Win.Api
 				var winCpu = CreateWinCpu();
 				// Features also sets the thread and core fields on winCpu, so it must run before
 				// the CPU record is queued.
-				Features(userData.DbConfig.Database().PlatformId, winCpu, message);
+				Features(userData.DbConfig.PlatformId, winCpu, message);
 				Enqueue(winCpu, message);
 
 				return CmdResult.Ok();

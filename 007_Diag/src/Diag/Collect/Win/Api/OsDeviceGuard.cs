@@ -13,6 +13,7 @@ namespace Diag.Collect.Win.Api
     /// </summary>
     public class OsDeviceGuard : DbWriteCmd
     {
+        const Diag.ProductName.ProductShortName _productShortName = Diag.ProductName.ProductShortName.MsftOs;
         uint[] _securityServicesRunning;
         uint _virtualizationBasedSecurityStatus;
         uint _usermodeCodeIntegrityPolicyEnforcementStatus;

@@ -276,19 +276,19 @@ namespace Diag.Collect.Win.Api
                             {
                                 ver = $"{vs.Build}";
                                 sdSysID = SdSystemIdentify.Find100(ver,
-                                    sdSystem.PlatformType.GetEnumItem<OsPlatformType>());
+                                    SdConvert.GetEnumItem<OsPlatformType>(sdSystem.PlatformType));
                             }
                             else
                             {
                                 sdSysID = SdSystemIdentify.Find60(ver,
-                                    sdSystem.PlatformType.GetEnumItem<OsPlatformType>(),
+                                    SdConvert.GetEnumItem<OsPlatformType>(sdSystem.PlatformType),
                                     vs.Build);
                             }
                         }
                         else
                         {
                             sdSysID = SdSystemIdentify.Find60(ver,
-                                sdSystem.PlatformType.GetEnumItem<OsPlatformType>(),
+                                SdConvert.GetEnumItem<OsPlatformType>(sdSystem.PlatformType),
                                 vs.Build);
                         }
                         if (sdSysID != null)
@@ -684,8 +684,8 @@ namespace Diag.Collect.Win.Api
 
             try
             {
-                var objService = new EnttTelemetry(Properties.Current.Product, 
-                    Properties.Current.Version, "");
+                var objService = new EnttTelemetry(Diag.Telemetry.Properties.Current.Product, 
+                    Diag.Telemetry.Properties.Current.Version, "");
                 var entResponseTimestamp = objService.GetResponseTimestampUTC();
                 isEntCedInvalid = entResponseTimestamp.IsNullOrEmpty();
                 message.CheckCancellation();

@@ -467,15 +467,15 @@ internal class ProcessAll
                         // The idle process reports no usable CPU times, so these fields return 0
                         // for it.
                         if (process.Id == 0) return 0;
-                        // Convert.ToInt64 rounds to the nearest whole second, with ties going to
+                        // System.Convert.ToInt64 rounds to the nearest whole second, with ties going to
                         // even. For example, 2.5 s is stored as 2 and 3.5 s as 4.
-                        return Convert.ToInt64(process.TotalProcessorTime.TotalSeconds);
+                        return System.Convert.ToInt64(process.TotalProcessorTime.TotalSeconds);
                     case ProcessLong.UserProcessorTimeSecs:
                         if (process.Id == 0) return 0;
-                        return Convert.ToInt64(process.UserProcessorTime.TotalSeconds);
+                        return System.Convert.ToInt64(process.UserProcessorTime.TotalSeconds);
                     case ProcessLong.PrivilegedProcessorTimeSecs:
                         if (process.Id == 0) return 0;
-                        return Convert.ToInt64(process.PrivilegedProcessorTime.TotalSeconds);
+                        return System.Convert.ToInt64(process.PrivilegedProcessorTime.TotalSeconds);
                 }
             }
             catch (InvalidOperationException ex)
@@ -792,11 +792,11 @@ internal class ProcessAll
                 switch (processThreadItem)
                 {
                     case ProcessThreadItem.TotalProcessorTimeSecs:
-                        return Convert.ToInt64(processThread.TotalProcessorTime.TotalSeconds);
+                        return System.Convert.ToInt64(processThread.TotalProcessorTime.TotalSeconds);
                     case ProcessThreadItem.UserProcessorTimeSecs:
-                        return Convert.ToInt64(processThread.UserProcessorTime.TotalSeconds);
+                        return System.Convert.ToInt64(processThread.UserProcessorTime.TotalSeconds);
                     case ProcessThreadItem.PrivilegedProcessorTimeSecs:
-                        return Convert.ToInt64(processThread.PrivilegedProcessorTime.TotalSeconds);
+                        return System.Convert.ToInt64(processThread.PrivilegedProcessorTime.TotalSeconds);
                 }
             }
             catch (InvalidOperationException ex)

@@ -54,9 +54,9 @@ namespace Diag.Collect.Win.Api
 
         public static SdSystemIdentify Find60(string idStr, Db.OsPlatformType platformType, int build)
         {
-            // Convert.ToInt32 throws on text that is not a number and returns 0 for null; 0 has no
+            // System.Convert.ToInt32 throws on text that is not a number and returns 0 for null; 0 has no
             // key, so the lookup gives null.
-            int id = Convert.ToInt32(idStr);
+            int id = System.Convert.ToInt32(idStr);
             SdSystemIdentify result = _Dictionary60.TryGetValue(id, out List<SdSystemIdentify> value) ?
                 value.Find(p => { return p.PlatformType == platformType; }) :
                 null;
@@ -98,7 +98,7 @@ namespace Diag.Collect.Win.Api
 
         public static SdSystemIdentify Find100(string idStr, Db.OsPlatformType platformType)
         {
-            int id = Convert.ToInt32(idStr);
+            int id = System.Convert.ToInt32(idStr);
             LogFile.Current.Write($"SdSystemIdentify.Find100 id: {id}, platformType: {platformType}");
 
             return _Dictionary100.TryGetValue(id, out List<SdSystemIdentify> value) ?

@@ -30,7 +30,7 @@ namespace Diag.Collect.Win.Lib
             catch (Exception e)
             {
                 var m = "name: '" + name + "', guid: '" + guid + "'";
-                e.Write(m);
+                LogFile.Current.Write(e, m);
                 e.SendTelemetry(new ObjectName().FullName, m);
             }
         }

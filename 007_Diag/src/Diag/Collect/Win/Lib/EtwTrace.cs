@@ -68,7 +68,7 @@ namespace Diag.Collect.Win.Lib
             {
                 var disabled = "WPP Logging was not enabled";
                 var key = $"{productShortName}.Wpp.Disabled";
-                logActions.Add(new LogAction(productShortName, key, disabled));
+                logActions.Add(new LogAction(productShortName, key, disabled, null));
                 return;
             }
 

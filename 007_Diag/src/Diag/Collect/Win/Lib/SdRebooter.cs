@@ -11,6 +11,7 @@ using Diag.Collect.Win.Api;
 using Diag.CmdLineCommands;
 using Diag.Collect.Win.Api.FileSystem;
 using Diag.Collect.Win.Api.Registry;
+using Diag.Database.Models.Win;
 using Diag.Collect.Win.Api.ScheduledTask;
 using FileSystemLib = Diag.Collect.Win.Api.FileSystem.Lib;
 
@@ -385,7 +386,7 @@ namespace Diag.Collect.Win.Lib
             }
             catch (Exception e)
             {
-                e.Write();
+                LogFile.Current.Write(e);
                 e.SendTelemetry(new ObjectName().FullName);
             }
 
@@ -442,7 +443,7 @@ namespace Diag.Collect.Win.Lib
             }
             catch (Exception e)
             {
-                e.Write();
+                LogFile.Current.Write(e);
                 e.SendTelemetry(new ObjectName().FullName);
             }
 

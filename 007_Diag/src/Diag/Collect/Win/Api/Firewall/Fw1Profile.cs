@@ -1,5 +1,6 @@
 using Diag.Collect.Win.Api.Firewall.V1;
 using Diag.Database.Models.Win;
+using Seltabex.Database.Models.Win;
 using Diag.Script;
 
 using static Diag.SdOs;

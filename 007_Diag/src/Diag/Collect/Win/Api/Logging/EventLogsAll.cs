@@ -15,6 +15,7 @@ using System.Threading.Tasks;
 namespace Diag.Collect.Win.Api.Logging
 {
     using Script = Diag.Script;
+    using Lib = Diag.Lib;
     public class EventLogsAll : DbWriteCmd
     {
         public override string NameSpace { get { return new Lib.ObjectName().Namespace; } }

@@ -201,6 +201,8 @@ namespace Diag.Collect.Win.Api.ScheduledTask
         IRegisteredTask RegisterTaskDefinition([MarshalAs(UnmanagedType.BStr)] string path,
             [MarshalAs(UnmanagedType.Interface)] ITaskDefinition pDefinition, TaskCreation flags, object userId,
             object password, TaskLogonType logonType, object sddl);
+
+        void DeleteTask([MarshalAs(UnmanagedType.BStr)] string path, int flags);
     }
 
     [ComImport, Guid("79184A66-8664-423F-97F1-637356A5D812"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
