@@ -70,7 +70,7 @@ public sealed class Properties
             sb.AppendDelimited("Console", delimiter);
         }
 
-        if (platformId.HasFlag(PlatformId.WinUi))
+        if (platformId.HasFlag(PlatformId.Ui))
         {
             sb.AppendDelimited("Ui", delimiter);
         }

@@ -64,7 +64,7 @@ public sealed class UserData : ISdFile
     public SdFileType SdFileType { get; set; }
     public string Source { get; }
     public string? SourceExtracted { get; private set; }
-    public bool IsSourceExtracted => SourceExtracted.IsNotNullOrEmpty();
+    public bool IsSourceExtracted => !SourceExtracted.IsNullOrEmpty();
     public ProductName ProductName { get; } = new ProductName();
     public SdMaps SdMaps { get; } = new SdMaps();
     public string TraceSessionsDir => PrivateTemp!.TraceSessionsDir!;
@@ -261,7 +261,7 @@ public sealed class UserData : ISdFile
 
             var isExtracted = WasSourceExtracted();
             var filename = isExtracted ? SourceExtracted : Source;
-            var dir = new Sdz3FileDir(ArchiveDir, PlatformId.Ui);
+            var dir = new Sdz3FileDir(ArchiveDir, SdOs.PlatformId.Ui);
             Sdz3File = new Sdz3File(filename!, dir, isExtracted);
 
             Sdz3File.Open(Sdz3File.ModeType.Read);

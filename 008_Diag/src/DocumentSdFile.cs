@@ -32,5 +32,12 @@ namespace Diag
         DatabaseFile = 1,
         ArchiveFiles = 2,
         DatabaseAndArchiveFiles = 3,
+
+        // The names UserData uses: no type asked for, a database file alone, an archive opened
+        // without its database, and an archive with its database.
+        NotSet = BasedOnArchive,
+        Realm = DatabaseFile,
+        ArchiveReadOnly = ArchiveFiles,
+        ArchiveReadWrite = DatabaseAndArchiveFiles,
     }
 }

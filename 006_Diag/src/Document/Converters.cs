@@ -6,11 +6,11 @@ namespace Diag.Document
         {
             switch (status)
             {
-                case Status.Error: return "Error";
-                case Status.Severe:
-                case Status.Warning: return "Warning";
+                case Status.ErrorHigh: return "Error";
+                case Status.ErrorMedium:
+                case Status.ErrorLow: return "Warning";
                 case Status.Information: return "Information";
-                case Status.OK: return "OK";
+                case Status.Ok: return "OK";
             }
             return "No Data";
         }

@@ -18,9 +18,9 @@ namespace Diag.Document
     {
         public TestSdb()
         {
-            StatusIfRows = Status.Warning;
-            StatusIfNoRows = Status.OK;
-            StatusIfException = Status.NoData;
+            StatusIfRows = Status.ErrorLow;
+            StatusIfNoRows = Status.Ok;
+            StatusIfException = Status.ErrorNoData;
             TitleIfException = "NoData_LT";
             IsStatusOnly = false;
         }

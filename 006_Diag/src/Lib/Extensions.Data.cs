@@ -21,10 +21,21 @@ namespace Diag.Lib
     /// <param name="type"></param>
     /// <param name="isMessageOnly"></param>
     /// <param name="message"></param>
-    public static void LogDatabase(this Exception e, Database.ISdCmdLogInfo sdCmdLogInfo, ObjectName source, SdCmdLog.Enums.LogType type, string message = null, bool isMessageOnly = false)
+    public static void LogDatabase(this Exception e, Database.ISdCmdLogInfo sdCmdLogInfo, ObjectName source, SdCmdLog.Enums.LogType type = SdCmdLog.Enums.LogType.Exception, string message = null, bool isMessageOnly = false)
     {
       e.LogDatabase(sdCmdLogInfo, source.FullName, type, message,isMessageOnly);
     }
+    /// <summary>
+    /// The context text is logged as the message of an Exception entry.
+    /// </summary>
+    public static void LogDatabase(this Exception e, Database.ISdCmdLogInfo sdCmdLogInfo, ObjectName source, string context)
+      => e.LogDatabase(sdCmdLogInfo, source, SdCmdLog.Enums.LogType.Exception, context);
+    /// <summary>
+    /// Without a source the entry names the type of sdCmdLogInfo; without sdCmdLogInfo only the log
+    /// file and telemetry are written.
+    /// </summary>
+    public static void LogDatabase(this Exception e, Database.ISdCmdLogInfo sdCmdLogInfo = null)
+      => e.LogDatabase(sdCmdLogInfo, new ObjectName(sdCmdLogInfo), SdCmdLog.Enums.LogType.Exception);
     /// <summary>
     /// The log file and telemetry are always written; the database queue is filled only when
     /// sdCmdLogInfo is not null.
@@ -90,7 +101,7 @@ namespace Diag.Lib
       return cache;
     }
 
-    public static SdCmdLogCache CreateLogEntry(this Exception ex, Cmd cmd, ObjectName source, SdCmdLog.Enums.LogType type, string message, bool isMessageOnly = false)
+    public static SdCmdLogCache CreateLogEntry(this Exception ex, Cmd cmd, ObjectName source, SdCmdLog.Enums.LogType type, string message = null, bool isMessageOnly = false)
     {
       return ex.CreateLogEntry(cmd, source.FullName, type, message, isMessageOnly);
     }
@@ -118,7 +129,7 @@ namespace Diag.Lib
       // cmd is non-null at this point, so the ?? fallbacks only cover null members.
       cache.SdCmdId = cmd?.CmdId ?? string.Empty;
       cache.ScanId = cmd?.ScanId ?? 0;
-      cache.ProductShortNameStr = cmd?.ProductShortName.ToString() ?? ProductName.ProductShortName.VELRIRA.ToString();
+      cache.ProductShortNameStr = cmd?.ProductShortName.ToString() ?? ProductName.ProductShortName.DalreLin.ToString();
       return cache;
     }
 

@@ -120,7 +120,7 @@ namespace Diag.Script
                 {
                     Id = CmdId,
                     Created = completed,
-                    StatusStr = SdCmd.Enums.Status.Complete.ToString(),
+                    StatusStr = SdCmd.Enums.Status.Completed.ToString(),
                     CompletedMessage = completedMessage,
                     CompletedStatus = result,
                     Seconds = (long)completed.Subtract(Message.Started).TotalSeconds,

@@ -59,7 +59,7 @@ namespace Diag.Script
             if (cmd.ForOs.HasOsFlag(Properties.Current.DatabaseSystem.PlatformId))
                 return QueueCmd(UserData.DbConfig, cmd);
             SdCmdLogCache warning = SdCmdLogCreate.Create(cmd, new Lib.ObjectName().Method,
-                SdCmdLog.Enums.LogType.NotSupported, 
+                SdCmdLog.Enums.LogType.NotRunForOs, 
                 $"PlatformId: {Properties.PlatformIdToStr(Properties.Current.DatabaseSystem.PlatformId)}" +
                 $", TimeZoneId: {Properties.Current.DatabaseSystem.TimeZoneId}" +
                 $", ForOs: {Properties.PlatformIdToStr(cmd.ForOs)}") ;

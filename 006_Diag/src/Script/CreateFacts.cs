@@ -32,7 +32,7 @@ namespace Diag.Script
                 // The product action is enqueued before any fact runs, even when FactCreators is
                 // empty.
                 SdProductActionCache productAction = new SdProductActionCache(
-                    this.ProductShortName, SdProductAction.Enums.ActionType.SolutionExpertResults);
+                    this.ProductShortName, SdProductAction.Enums.ActionType.Facts);
                 userData.DbConfig.Enqueue(productAction);
 
                 foreach (FactCreator factCreator in FactCreators)

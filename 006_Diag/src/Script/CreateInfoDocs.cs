@@ -58,8 +58,8 @@ namespace Diag.Script
 
                     try
                     {
-                        // Only documents whose Execute reports Complete are archived and enqueued.
-                        if (report.Execute(userData).Status == Status.Complete)
+                        // Only documents whose Execute reports Ok are archived and enqueued.
+                        if (report.Execute(userData).Status == Status.Ok)
                         {
                             ArchiveText archive = ScriptLib.Serialize(report.SdDoc, userData, 
                                 report.SdInfoTab?.ArchivePath, Display.All);

@@ -2,7 +2,9 @@ using Diag.Database;
 using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
 using Diag.Document;
+using Diag.Family;
 using Diag.Lib;
+using DynamicData;
 using Portable.Xaml;
 using Portable.Xaml.Markup;
 using System;
@@ -210,7 +212,7 @@ namespace Diag.Script
         NameSpace = this.NameSpace,
         ProductShortNameStr = ProductShortName.ToString(),
         ScanId = ScanId,
-        StatusStr = SdCmd.Enums.Status.Progress.ToString(),
+        StatusStr = SdCmd.Enums.Status.Running.ToString(),
         Unique = this.Unique.ToString(),
         Source = this.Source,
         QueueOrder = this.QueueOrder,
@@ -240,7 +242,7 @@ namespace Diag.Script
       var item = new SdCmdCompletedCache {
         Id = SdCmdId,
         Created = now,
-        StatusStr = SdCmd.Enums.Status.Complete.ToString(),
+        StatusStr = SdCmd.Enums.Status.Completed.ToString(),
         CompletedMessage = cmdResult.Message,
         CompletedStatus = cmdResult.Status.ToString(),
         Seconds = secs
@@ -516,7 +518,7 @@ namespace Diag.Script
         var logItem = e.CreateLogEntry(this, new ObjectName(), SdCmdLog.Enums.LogType.Exception,
           $"XamlFile: {xaml?.XamlFile}, ProductShortName: {xaml?.ProductShortName}");
         userData.DbConfig.Enqueue(logItem);
-        return (Status.ErrorException, e.Message);
+        return (Status.ErrorExceptionReported, e.Message);
       }
       return (Status.Ok, string.Empty);
     }

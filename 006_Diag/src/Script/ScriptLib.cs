@@ -14,14 +14,14 @@ namespace Diag.Script
 {
   public static class ScriptLib
   {
-    public static void SerializeAndArchive(SdDoc sdDoc, UserData userData, string archivePath, Display display)
+    public static void SerializeAndArchive(this SdDoc sdDoc, ISdFile sdFile, string archivePath, Display display)
     {
       // Unlike Serialize, this also writes the item to the user's Sdz3 archive; display is unused
       // in both methods.
       var text = Json.ToJsonString(sdDoc);
       var stream = new MemoryStream(Encoding.UTF8.GetBytes(text));
       var item = new ArchiveText(archivePath, stream);
-      userData.Sdz3File.Write(item);
+      ((UserData)sdFile).Sdz3File.Write(item);
     }
     public static ArchiveText Serialize(SdDoc sdDoc, UserData userData, string archivePath, Display display)
     {

@@ -261,7 +261,7 @@ namespace Diag.Archive
         /// [W]rites to sdz3.
         /// </summary>
         /// <param name="item">The item.</param>
-        public void Write(IArchiveItem item, IDbQueue dbQueue)
+        public void Write(IArchiveItem item, IDbQueue dbQueue = null)
         {
             if (Mode != ModeType.Write)
             {

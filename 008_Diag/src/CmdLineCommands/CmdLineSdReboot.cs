@@ -8,7 +8,10 @@ namespace Diag.CmdLineCommands
         public enum StateType
         {
             NoReboot,
-            ProdLogging
+            ProdLogging,
+            // No sd-reboot command given (UserData.IsReboot is false); 002's Startup names it DontClean.
+            NotUsed,
+            DontClean = NotUsed,
         }
 
         public Symbol HelpSymbol { get; set; }

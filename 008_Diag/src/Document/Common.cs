@@ -92,6 +92,11 @@ namespace Diag.Document
         /// The Document bit is separate from the three review statuses.
         /// </summary>
         Document = 1 << 3, // 8
+
+        /// <summary>
+        /// A product's info tab document (DbWriteCmd InfoTab).
+        /// </summary>
+        ProductInfoTab = 1 << 4, // 16
     }
 
     public enum FlowDirection

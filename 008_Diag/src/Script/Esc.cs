@@ -29,7 +29,14 @@ namespace Diag.Script
   {
     Namespace,
     NamespaceAndName,
-    NamespaceAndNameAndComponent
+    NamespaceAndNameAndComponent,
+    // The namespace alone: Cmd's None, DbWriteCmd's NameSpaceCount.
+    None,
+    NameSpaceCount = None,
+    // The names DbWriteCmd and Cmd give the other two.
+    Name = NamespaceAndName,
+    NameSpaceName = NamespaceAndName,
+    NameSpaceNameProduct = NamespaceAndNameAndComponent,
   }
 }
 

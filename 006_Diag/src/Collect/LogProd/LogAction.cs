@@ -59,7 +59,7 @@ namespace Diag.Collect.LogProd
         public void CreateLogAfterInitError(LogCmdStatus cmdStatus)
         {
             foreach (var logCmd in LogCmds) logCmd.LogCmdCreateLog(cmdStatus);
-            if (cmdStatus.Status == SdLogCmd.Enums.StatusType.Unknown) cmdStatus.Status = SdLogCmd.Enums.StatusType.Skipped;
+            if (cmdStatus.Status == SdLogCmd.Enums.StatusType.NotRun) cmdStatus.Status = SdLogCmd.Enums.StatusType.SkippedOnError;
         }
 
         /// <summary>

@@ -39,10 +39,10 @@ namespace Diag.Collect.LogProd
         }
 
         /// <summary>
-        /// Counts Executed as well as Error, unlike IsError, which checks Error alone.
+        /// Counts ErrorContinue as well as Error, unlike IsError, which checks Error alone.
         /// </summary>
         public bool LogHasErrors => LogStatus.Exists(p =>
-            p.Status == SdLogCmd.Enums.StatusType.Error || p.Status == SdLogCmd.Enums.StatusType.Executed);
+            p.Status == SdLogCmd.Enums.StatusType.Error || p.Status == SdLogCmd.Enums.StatusType.ErrorContinue);
 
 
         /// <summary>

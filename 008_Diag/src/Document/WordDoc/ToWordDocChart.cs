@@ -129,7 +129,7 @@ namespace Diag.Document.WordDoc
             // Axis ids 111111111 and 222222222 must match the AxisId and CrossingAxis values on
             // both axes below. Changing one without the others leaves the bar chart pointing at an
             // axis that does not exist.
-            var barChart = new BarChart(
+            var barChart = new DocumentFormat.OpenXml.Drawing.Charts.BarChart(
                 new BarDirection  { Val = BarDirectionValues.Column },
                 new BarGrouping   { Val = BarGroupingValues.Clustered },
                 series,
