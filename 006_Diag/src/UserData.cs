@@ -155,7 +155,7 @@ public sealed class UserData : ISdFile
     /// The database is always deleted; the archive file only when flagged for deletion on exit,
     /// retrying once per second up to secsForDelete times.
     /// </summary>
-    public void Delete(int secsForDelete)
+    public void Delete(int secsForDelete = 10)
     {
         LogFile.Current.Write($"Sdz3File.IsDeletedOnExit: {Sdz3File!.IsDeletedOnExit}");
         if (Sdz3File!.IsDeletedOnExit)
@@ -188,7 +188,7 @@ public sealed class UserData : ISdFile
     /// <summary>
     /// Closes the archive before flushing pending database writes, then flushes the log.
     /// </summary>
-    public void FlushQueues(DbWriteQueue2.ItemsWaiting itemsWaiting)
+    public void FlushQueues(DbWriteQueue2.ItemsWaiting itemsWaiting = null)
     {
         LogFile.Current.Write("Starting...");
         Sdz3File!.Close();

@@ -59,7 +59,7 @@ namespace Diag.Script
 
         // A non-empty command id is appended before serialization, so it appears in the cached
         // JSON; calling this twice adds the id twice.
-        public SdViewCache AsSdView(string sdCmdId) {
+        public SdViewCache AsSdView(string sdCmdId = null) {
             if (!System.ExtensionMethods.IsNullOrEmpty(sdCmdId)) {
                 ErrorCmdIds.Add(sdCmdId);
             }
