@@ -41,7 +41,7 @@ namespace Diag.Collect.Products.Win.Dcs
             }
             catch (Exception e)
             {
-                LogFile.Current.Write(e, doDebugBreak: false);
+                LogFile.Current.Write(e);
             }
         }
     }
@@ -99,7 +99,7 @@ namespace Diag.Collect.Products.Win.Dcs
             }
             catch (Exception ex)
             {
-                LogFile.Current.Write(ex, doDebugBreak: false);
+                LogFile.Current.Write(ex);
             }
 
             userData.DbConfig.Enqueue(new SdMapCache(ViewBase, @"Applications\Data Center Security Server\Other Data", Source));

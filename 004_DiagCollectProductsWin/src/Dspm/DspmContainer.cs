@@ -46,7 +46,7 @@ namespace Diag.Collect.Products.Win.Dspm
             }
             catch (Exception e)
             {
-                LogFile.Current.Write(e, doDebugBreak: false);
+                LogFile.Current.Write(e);
             }
         }
         /// <summary>
@@ -122,7 +122,7 @@ namespace Diag.Collect.Products.Win.Dspm
             }
             catch (Exception e)
             {
-                LogFile.Current.Write(e, doDebugBreak: false);
+                LogFile.Current.Write(e);
             }
             
             userData.DbConfig.Enqueue(new SdMapCache(ViewBase, @"Applications\Data Security\Other Data", Source));

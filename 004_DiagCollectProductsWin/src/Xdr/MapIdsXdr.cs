@@ -35,7 +35,7 @@ namespace Diag.Collect.Products.Win.Xdr
 			}
 			catch (Exception e)
 			{
-				LogFile.Current.Write(e, doDebugBreak: false);
+				LogFile.Current.Write(e);
 			}
 
 			userData.DbConfig.Enqueue(new SdMapCache("EndpointXDR.View.Base", @"Applications\Endpoint Security\Other Data", Source));

@@ -37,6 +37,13 @@ namespace Diag.Script
     Name = NamespaceAndName,
     NameSpaceName = NamespaceAndName,
     NameSpaceNameProduct = NamespaceAndNameAndComponent,
+    // Names 004/010 commands give; the switches in Cmd and DbWriteCmd take them by default as the namespace alone.
+    Item0 = None,
+    NoOverlap = None,
+    PerDataSet = None,
+    TestGroup = None,
+    ProcessUnique = None,
+    Execute = None,
   }
 }
 

@@ -103,7 +103,7 @@ namespace Diag.Collect.Products.Win.Dcs.Collect
             catch (Exception ex)
             {
                 ex.LogDatabase(this, new ObjectName());
-                return CmdResult.ErrorExceptionReported(ex.Message, doDebugBreak: false);
+                return CmdResult.ErrorExceptionReported(ex.Message);
             }
         }
 

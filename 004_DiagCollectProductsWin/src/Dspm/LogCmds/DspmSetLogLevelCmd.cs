@@ -85,7 +85,7 @@ namespace Diag.Collect.Products.Win.Dspm.LogCmds
 			}
 			catch (Exception ex)
 			{
-				LogFile.Current.Write(ex, doDebugBreak: false);
+				LogFile.Current.Write(ex);
 				cmdStatus.Status = SdLogCmd.Enums.StatusType.Error;
 				cmdStatus.Error = ex.Message;
 			}

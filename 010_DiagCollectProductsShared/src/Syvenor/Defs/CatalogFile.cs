@@ -165,7 +165,7 @@ namespace Diag.Collect.Products.Shared.Syvenor.Defs
 		}
 
 		/// <summary>
-		/// Any string other than "CurDefs" maps to Def, including null.
+		/// Any string other than "CurDefs" maps to LastDefs, including null.
 		/// </summary>
 		private SyvenorDef.Enums.SourceType Convert(string sourceTypeStr)
 		{
@@ -173,7 +173,7 @@ namespace Diag.Collect.Products.Shared.Syvenor.Defs
 			{
 				return SyvenorDef.Enums.SourceType.CurDefs;
 			}
-			return SyvenorDef.Enums.SourceType.Def;
+			return SyvenorDef.Enums.SourceType.LastDefs;
 		}
 	}
 

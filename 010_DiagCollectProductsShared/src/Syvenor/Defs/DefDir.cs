@@ -312,7 +312,7 @@ namespace Diag.Collect.Products.Shared.Syvenor.Defs
             }
             catch (Exception ex)
             {
-                syvenorDef.FileHashStatus = SyvenorDefFile.Enums.ShaStatus.Exception.ToString();
+                syvenorDef.FileHashStatus = SyvenorDefFile.Enums.ShaStatus.ExceptionDuringHashing.ToString();
                 syvenorDef.FileHash = "Exception: " + ex.Message;
                 LogFile.Current.Write(ex);
             }
@@ -335,7 +335,7 @@ namespace Diag.Collect.Products.Shared.Syvenor.Defs
                 }
                 syvenorDef.FileHash = sb.ToString();
             }
-            syvenorDef.FileHashStatus = syvenorDef.FileHash == grdSha ? SyvenorDefFile.Enums.ShaStatus.Equal.ToString() : SyvenorDefFile.Enums.ShaStatus.Unequal.ToString();
+            syvenorDef.FileHashStatus = syvenorDef.FileHash == grdSha ? SyvenorDefFile.Enums.ShaStatus.Equal.ToString() : SyvenorDefFile.Enums.ShaStatus.NotEqual.ToString();
         }
 
         private void AddGrdInfo(SyvenorDefFileCache syvenorDef)

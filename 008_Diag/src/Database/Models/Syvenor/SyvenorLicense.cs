@@ -29,6 +29,15 @@ namespace Diag.Database.Models.Syvenor
                                 Perpetual = 8,
                                 NotExpired = 9,
                                 Unlimited = 10,
+                                // The names 010 SyvenorLicenses sets and ranks.
+                                Valid = LicenseValid,
+                                NearExpiration = LicenseAboutToExpire,
+                                NearGracePeriod = Grace,
+                                Expired = LicenseExpired,
+                                NotStarted = FutureStartDate,
+                                Mixed = SomeAboutToExpire,
+                                Revoked = 11,
+                                AllPastExpiration = 12,
                         }
                 }
 

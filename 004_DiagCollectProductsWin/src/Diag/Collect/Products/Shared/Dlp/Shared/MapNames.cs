@@ -66,7 +66,7 @@ namespace Diag.Collect.Products.Shared.Dlp.Shared
             }
             catch (Exception e)
             {
-                LogFile.Current.Write(e, doDebugBreak: false);
+                LogFile.Current.Write(e);
             }
 
             return dicMapNames;
