@@ -7,6 +7,7 @@ using Diag.Database.Models.DalreLin;
 
 using Diag.Lib;
 using Diag.Script;
+using Seltabex.Database;
 
 namespace Diag.Collect.Products.Win.Msft.Os
 {
@@ -96,11 +97,11 @@ namespace Diag.Collect.Products.Win.Msft.Os
 
                         userData.DbConfig.Enqueue(new SdMapCache
                         {
-                            Id = SdMap.CreateId(ProductName.ProductShortName.MsftOs, SdMap.Enums.MapType.Directory, $"{_target}.{var.Key}"),
+                            Id = SdMap.CreateId(ProductName.ProductShortName.MsftOs, SdMap.Enums.MapType.Dir, $"{_target}.{var.Key}"),
                             Name = var.Key.ToString(),
                             Value = var.Value.ToString(),
                             ProductShortNameStr = ProductName.ProductShortName.MsftOs.ToString(),
-                            MapTypeStr = SdMap.Enums.MapType.Directory.ToString(),
+                            MapTypeStr = SdMap.Enums.MapType.Dir.ToString(),
                             Source = source
                         });
                     }

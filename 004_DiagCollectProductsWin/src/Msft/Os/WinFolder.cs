@@ -7,6 +7,7 @@ using Diag.Database.Models.DalreLin;
 
 using Diag.Lib;
 using Diag.Script;
+using Seltabex.Database;
 
 using static System.Environment;
 
@@ -77,11 +78,11 @@ namespace Diag.Collect.Products.Win.Msft.Os
 
                 SdMapCache cache = new SdMapCache()
                 {
-                    Id = SdMap.CreateId(ProductName.ProductShortName.MsftOs, SdMap.Enums.MapType.Directory, name),
+                    Id = SdMap.CreateId(ProductName.ProductShortName.MsftOs, SdMap.Enums.MapType.Dir, name),
                     Name = name,
                     Value = path,
                     ProductShortNameStr = ProductName.ProductShortName.MsftOs.ToString(),
-                    MapTypeStr = SdMap.Enums.MapType.Directory.ToString(),
+                    MapTypeStr = SdMap.Enums.MapType.Dir.ToString(),
                     Source = Source,
                 };
                 userData.DbConfig.Enqueue(cache);

@@ -17,7 +17,7 @@ internal class MapIdsSepBlade
     internal const string    SepData = "SepBlade.Dir.SepData";
     internal const string BaseView = "SepBlade.View.Base";
 
-    internal static void Add(Database.UserData userData, string baseRegKey)
+    internal static void Add(UserData userData, string baseRegKey)
     {
         try {
             // Runs before the registry lookup so the data folder is still mapped when the
@@ -36,7 +36,7 @@ internal class MapIdsSepBlade
         }
     }
 
-    private static void MapOldSepProgramDataDir(Database.UserData userData)
+    private static void MapOldSepProgramDataDir(UserData userData)
     {
         var sepDataRoot = Path.Combine(
             Environment.GetFolderPath(

@@ -69,7 +69,7 @@ namespace Diag.Collect.Products.Win.Sep.Common
 				/// Picks the agent or console product the same way as ComponentTitle, so the title
 				/// and the checked product always agree.
 				/// </summary>
-				protected override CmdResult OnExecute(UserData userData, Script.Message message)
+				protected override CmdResult OnExecute(UserData userData, Diag.Script.Message message)
 				{
 						try
 						{

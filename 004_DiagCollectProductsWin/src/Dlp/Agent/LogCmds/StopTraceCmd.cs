@@ -14,7 +14,7 @@ using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
 {
     /// <summary> after stopping a trace: add the trace file to the archive </summary>
-    public class StopTraceCmd : Collect.Win.LogCmds.ExecuteCmdWin
+    public class StopTraceCmd : Diag.Collect.Win.LogCmds.ExecuteCmdWin
     {
         public StopTraceCmd(ProcessInput processInput, string traceFile) : base(processInput, SdStages.Start, "Stop tracing") 
         {

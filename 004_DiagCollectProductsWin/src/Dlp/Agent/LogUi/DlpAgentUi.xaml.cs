@@ -6,7 +6,7 @@ using JetBrains.Annotations;
 using ReactiveUI;
 using static System.Windows.MessageBoxImage;
 using static System.Windows.MessageBoxResult;
-using static Diag.Properties.Current;
+using static Diag.Properties;
 
 namespace Diag.Collect.Products.Win.Dlp.Agent.LogUi
 {
@@ -25,7 +25,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogUi
             InitializeComponent();
 
             Owner = Application.Current.MainWindow;
-            Title = ToolName;
+            Title = Current.ToolName;
             ViewModel = new DlpAgentUiVm(this);
 
             // Bindings exist only while the window is activated. The disposables release them on

@@ -21,7 +21,7 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce.Collect
   {
 
     private UserData _userData;
-    private Script.Message _message;
+    private Diag.Script.Message _message;
     private EnforceSql _enforceSql;
 
  
@@ -222,7 +222,7 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce.Collect
        { 27, "Alvovio Protection Center Registration" }
     };
 
-    public EnforceSqlPermissions(UserData userData, Script.Message message, EnforceSql enforceSql)
+    public EnforceSqlPermissions(UserData userData, Diag.Script.Message message, EnforceSql enforceSql)
     {
       _userData = userData;
       _message = message;

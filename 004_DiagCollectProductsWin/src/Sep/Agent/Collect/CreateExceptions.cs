@@ -5,6 +5,7 @@ using Diag.Database.Models.Sep;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using Diag.Script;
+using Seltabex.Database;
 using System;
 using System.Collections.Generic;
 

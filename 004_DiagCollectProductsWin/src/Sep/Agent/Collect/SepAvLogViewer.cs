@@ -157,7 +157,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
         {
             return new ViewLogFiles
             {
-                ViewType = SdViewType.SdMsgP,
+                ViewType = SdViewType.LogFileParser,
                 Path = path,
                 ProductShortName = ProductShortName.Sep,
                 LogType = logType.ToString(),

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Diag.Lib;
 using static Diag.ProductName;
 using Diag.Script;
+using Diag.Database.Models.DalreLin;
 
 namespace Diag.Collect.Products.Win.Sep.Blade.Collect;
 
@@ -91,7 +92,7 @@ public class SepBladeAvLogViewer : DbWriteCmd
     /// </summary>
     private ViewLogFiles CreateViewLogFiles(List<LogFileSource> sources, SepAgentLog.LogType logType, string path) {
         return new ViewLogFiles {
-            ViewType = SdViewType.TableHtmlParse,
+            ViewType = SdViewType.LogFileParser,
             Path = path,
             ProductShortName = ProductShortName.SepBlade,
             LogType = logType.ToString(),

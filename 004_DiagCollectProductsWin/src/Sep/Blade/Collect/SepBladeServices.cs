@@ -30,7 +30,7 @@ public class SepBladeServices: ServicesStatus
     /// Arm64 gets the m64/arm64 drivers; any other platform gets the x64 set. Common services are
     /// always added after the platform set.
     /// </summary>
-    protected override void UpdateVersionChecks(Database.UserData userData, Version productVersion)
+    protected override void UpdateVersionChecks(UserData userData, Version productVersion)
     {
         var platformId = userData.DbConfig!.PlatformId;
         if (platformId.HasFlag(SdOs.PlatformId.Arm64))
@@ -44,7 +44,7 @@ public class SepBladeServices: ServicesStatus
             ServiceVersionChecks.Add(new ServiceVersionCheck("SepBladeFirewall"));
     }
 
-    private bool IsFirewallPresent(Database.UserData userData)
+    private bool IsFirewallPresent(UserData userData)
     {
         try {
             // If the Esa.Dir.BaseDefinitions mapping is missing or Path.Combine throws, the catch

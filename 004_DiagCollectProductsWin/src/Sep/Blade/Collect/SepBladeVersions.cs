@@ -7,6 +7,7 @@ using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using Diag.Script;
+using static Diag.Script.CmdResult;
 
 namespace Diag.Collect.Products.Win.Sep.Blade.Collect
 {
@@ -55,7 +56,7 @@ namespace Diag.Collect.Products.Win.Sep.Blade.Collect
                 // Any other failure is written to the diagnostic database and then returned as an
                 // error result.
                 ex.LogDatabase(this);
-                return ErrorException(ex);
+                return ErrorExceptionReported(ex.Message);
             }
         }
 

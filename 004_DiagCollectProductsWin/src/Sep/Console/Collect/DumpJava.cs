@@ -17,7 +17,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.Collect
     /// Runs the console's data-collector batch file, then archives the newest Java heap dump and
     /// thread dump it leaves under tomcat\logs.
     /// </summary>
-    public class DumpJava : Script.DbWriteCmd
+    public class DumpJava : Diag.Script.DbWriteCmd
     {
         public override string NameSpace => new ObjectName().Namespace;
         protected override string InitialTitle => "Dumping Endpoint Protection Console's Java Memory and Thread";

@@ -17,7 +17,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.Collect
     /// Calls the client communication page on every local IP address using the HTTP port from
     /// conf.properties, and queues one URL-check record per address.
     /// </summary>
-    public class SepConsoleCommTest : Script.DbWriteCmd
+    public class SepConsoleCommTest : Diag.Script.DbWriteCmd
     {
         public override string NameSpace => new ObjectName().Namespace;
         protected override string InitialTitle => "Testing Endpoint Protection Console communication connections";

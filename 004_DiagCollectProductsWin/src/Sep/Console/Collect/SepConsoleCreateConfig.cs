@@ -17,7 +17,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.Collect
     /// Records the database product name, version and embedded flag from the site XML, plus whether
     /// the server is enrolled in the cloud, as one config record.
     /// </summary>
-    public class SepConsoleCreateConfig : Script.DbWriteCmd
+    public class SepConsoleCreateConfig : Diag.Script.DbWriteCmd
     {
         public override string NameSpace => new ObjectName().Namespace;
         protected override string InitialTitle => "Creating Endpoint Protection Console configuration";

@@ -17,7 +17,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.Collect
     /// <summary>
     /// Collects recent audit-log rows and the identity-map rows, and adds a grid view for each.
     /// </summary>
-    public class SepmSqlForDevInCode : Script.DbWriteCmd
+    public class SepmSqlForDevInCode : Diag.Script.DbWriteCmd
     {
         
         public override string NameSpace => new ObjectName().Namespace;

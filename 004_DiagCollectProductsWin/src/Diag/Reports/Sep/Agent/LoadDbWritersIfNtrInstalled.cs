@@ -14,7 +14,7 @@ namespace Diag.Reports.Sep.Agent
         }
 
         /// <summary>
-        /// Ok when the stored SepAgent.IsNtrInstalled flag equals 1; any other value returns Done
+        /// Ok when the stored SepAgent.IsNtrInstalled flag equals 1; any other value returns Skipped
         /// with the not-installed message.
         /// </summary>
         protected override (Status, string message) OnRun(UserData userData, Message message)
@@ -28,7 +28,7 @@ namespace Diag.Reports.Sep.Agent
                 }
                 else
                 {
-                    return (Status.Done, "NTR is not installed");
+                    return (Status.Skipped, "NTR is not installed");
                 }
             }
         }
