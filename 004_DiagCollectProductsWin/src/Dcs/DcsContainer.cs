@@ -103,7 +103,7 @@ namespace Diag.Collect.Products.Win.Dcs
             }
 
             userData.DbConfig.Enqueue(new SdMapCache(ViewBase, @"Applications\Data Center Security Server\Other Data", Source));
-            userData.DbConfig.Enqueue(new SdMapCache(InfoShortName, ProductShortName.DataCenterSecurity.ToString(), Source));
+            userData.DbConfig.Enqueue(new SdMapCache(InfoShortName, ProductShortName.DcsServer.ToString(), Source));
         }
     }
 }

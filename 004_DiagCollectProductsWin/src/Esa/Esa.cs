@@ -25,8 +25,8 @@ namespace Diag.Collect.Products.Win.Esa
     public class Esa : Diag.Product
     {
         internal const string ProductTitle = "Endpoint Security Agent";
-        internal static string ShortNameStr => ProductShortName.EndpointServerAgent.ToString();
-        internal static ProductShortName ShortName => ProductShortName.EndpointServerAgent;
+        internal static string ShortNameStr => ProductShortName.Esa.ToString();
+        internal static ProductShortName ShortName => ProductShortName.Esa;
 
         /// <summary>
         /// Static, so the dump choice is shared by every instance and kept for the whole process;
@@ -241,7 +241,7 @@ namespace Diag.Collect.Products.Win.Esa
                     }
                 }
 
-                userData.DbConfig.Enqueue(new SdMapCache($"{ProductShortName.EndpointServerAgent}.{SdMap.Enums.MapType.RegKey}.Base", baseRegKey, Source));
+                userData.DbConfig.Enqueue(new SdMapCache($"{ProductShortName.Esa}.{SdMap.Enums.MapType.RegKey}.Base", baseRegKey, Source));
             }
             catch (Exception ex)
             {
@@ -272,7 +272,7 @@ namespace Diag.Collect.Products.Win.Esa
 
         static void AddSdMapDir(UserData userData, string name, string valueStr)
         {
-            userData.DbConfig.Enqueue(new SdMapCache($"{ProductShortName.EndpointServerAgent}.Dir.{name}", valueStr, Source));
+            userData.DbConfig.Enqueue(new SdMapCache($"{ProductShortName.Esa}.Dir.{name}", valueStr, Source));
         }
 
         /// <summary>

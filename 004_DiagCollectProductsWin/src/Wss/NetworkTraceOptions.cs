@@ -10,9 +10,9 @@ namespace Diag.Collect.Products.Win.Wss
         public ProductName.ProductShortName ShortName { get; set; }
         public string Purpose { get; set; }
         public string ExeFile { get; set; }
-        public bool IsSepAgent => ShortName == ProductName.ProductShortName.Sep;
+        public bool IsSepAgent => ShortName == ProductName.ProductShortName.SepAgent;
         public bool IsWssAgent => ShortName == ProductName.ProductShortName.Wss;
-        public bool IsWssBlade => ShortName == ProductName.ProductShortName.PelvetroDlpBlade;
+        public bool IsWssBlade => ShortName == ProductName.ProductShortName.WssBlade;
         public bool IsWssCloud => ShortName == ProductName.ProductShortName.WssCloud;
         /// <summary>
         /// WssCloud is excluded, so a cloud-only session records just the netsh trace.

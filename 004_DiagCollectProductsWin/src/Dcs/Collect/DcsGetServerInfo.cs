@@ -271,7 +271,7 @@ namespace Diag.Collect.Products.Win.Dcs.Collect
         {
             try
             {
-                var archiveFile = new ArchiveFile(zipFilePath, ProductShortName.DataCenterSecurity, "FileSystem", false);
+                var archiveFile = new ArchiveFile(zipFilePath, ProductShortName.DcsServer, "FileSystem", false);
 
                 try
                 {
@@ -297,8 +297,8 @@ namespace Diag.Collect.Products.Win.Dcs.Collect
                     Path = Path.GetDirectoryName(zipFilePath),
                     Name = Path.GetFileName(zipFilePath),
                     Extension = Path.GetExtension(zipFilePath),
-                    ProductShortNameStr = ProductShortName.DataCenterSecurity.ToString(),
-                    FamilyShortNameStr = FamilyShortName.WindowsNT.ToString(),
+                    ProductShortNameStr = ProductShortName.DcsServer.ToString(),
+                    FamilyShortNameStr = FamilyShortName.Dcs.ToString(),
                     Source = CreateUniqueName(),
                 };
 

@@ -101,7 +101,7 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce
             bool localOracleExists;
             using (var dbr = userData.DbConfig.GetDbReader())
             {
-                localOracleExists = SdProduct.Find(dbr, ProductShortName.DlpEnforceOracle) != null;
+                localOracleExists = SdProduct.Find(dbr, ProductShortName.OracleDb) != null;
             }
 
             ui.ViewModel.JdbcSettingsDotNet = EnforceJdbcSettings.Current.JdbcSettingsDotNet;
@@ -147,7 +147,7 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce
                 }
                 else
                 {
-                    var sdVarCache = SdVarCache.Create(ProductShortName.DlpEnforceWin, @"CollectOracleFiles", collectOracleFiles, new ObjectName(), null);
+                    var sdVarCache = SdVarCache.Create(ProductShortName.DlpEnforce, @"CollectOracleFiles", collectOracleFiles, new ObjectName(), null);
                     userData.DbConfig.Enqueue(sdVarCache);
                     DbWrite.Add(userData.DbConfig, false);
                 }

@@ -111,7 +111,7 @@ namespace Diag.Collect.Products.Win.Pe.Server
         {
             // Versions from 9.0 upward count as version 9, since CompareTo returns a value of 0 or
             // more for equal or greater.
-            var version = userData.DbProducts.GetVersion(ProductShortName.AlvovioSCS);
+            var version = userData.DbProducts.GetVersion(ProductShortName.SpeServer);
             var v9 = new Version("9.0");
             return version.CompareTo(v9) >= 0;
         }

@@ -109,7 +109,7 @@ namespace Diag.Collect.Products.Win.Sea.Collect
                     Name = Path.GetFileName(filePath),
                     Extension = Path.GetExtension(filePath),
                     ProductShortNameStr = ProductName.ProductShortName.AlvovioEndpointSecurity.ToString(),
-                    FamilyShortNameStr = FamilyName.FamilyShortName.Sed.ToString(),
+                    FamilyShortNameStr = FamilyName.FamilyShortName.Sea.ToString(),
                     Source = CreateUniqueName()
                 };
                 Enqueue(sdArchiveCache);

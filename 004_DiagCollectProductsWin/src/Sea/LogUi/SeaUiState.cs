@@ -31,7 +31,7 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
             var list = new List<LogAction>();
 
             // The ETW trace is registered under the Sep short name and title, not Sea.
-            _seaUiState.EtwTrace.AddLogActions(list, ProductShortName.Sep, userData.ProductName.GetProductTitle(ProductShortName.Sep));
+            _seaUiState.EtwTrace.AddLogActions(list, ProductShortName.SepAgent, userData.ProductName.GetProductTitle(ProductShortName.SepAgent));
             // Network capture is added only when the blade is installed and the capture was
             // chosen.
             if (_seaUiState.IsWssBladeInstalled && _seaUiState.IsWssBladeCaptureNetwork)

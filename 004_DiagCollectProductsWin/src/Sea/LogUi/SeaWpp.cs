@@ -27,7 +27,7 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 			Diag.Collect.Win.Lib.EtwTrace etwTrace = new Diag.Collect.Win.Lib.EtwTrace
 			{
 				ProductShortName = Diag.ProductName.ProductShortName.Esa ,
-				ArchiveSubDir = Diag.FamilyName.FamilyShortName.Endpoint.ToString(),
+				ArchiveSubDir = Diag.FamilyName.FamilyShortName.Sea.ToString(),
 				Type = Diag.Collect.Win.Lib.EtwTrace.TraceType.File,
 				EtwGuids = FromFile(userData),
 				Level = Diag.Collect.Win.Lib.EtwTrace.TraceLevelType.Verbose,

@@ -53,7 +53,7 @@ namespace Diag.Collect.Products.Win.Sep.Common
 				{
 						get
 						{
-								if (ProductShortName == ProductName.ProductShortName.AlvovioAgent)
+								if (ProductShortName == ProductName.ProductShortName.SepAgent)
 								{
 										return EpAgent.Current.SdProduct.ProductTitle;
 								}
@@ -73,7 +73,7 @@ namespace Diag.Collect.Products.Win.Sep.Common
 				{
 						try
 						{
-								if (ProductShortName == ProductName.ProductShortName.AlvovioAgent)
+								if (ProductShortName == ProductName.ProductShortName.SepAgent)
 								{
 										_product = EpAgent.Current;
 								}
@@ -129,11 +129,11 @@ namespace Diag.Collect.Products.Win.Sep.Common
 						{
 								List<ProductName.ProductShortName> agent = new List<ProductName.ProductShortName>
 								{
-										ProductName.ProductShortName.AlvovioAgent
+										ProductName.ProductShortName.SepAgent
 								};
 								List<ProductName.ProductShortName> console = new List<ProductName.ProductShortName>
 								{
-										ProductName.ProductShortName.AlvovioConsole
+										ProductName.ProductShortName.SepConsole
 								};
 								// Agent and console together, for services both products depend
 								// on.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Diag.Script;
-using Diag.Lib;
+using System;
 using Diag.Collect.LogProd;
 using Diag.Collect.Products.Win.Wss.Cloud.LogUi;
 using static Diag.ProductName;

@@ -47,7 +47,7 @@ namespace Diag.Collect.Products.Win.Wss.WebSecurity
                 {
                     ProductName.ProductShortName.Wss.ToString(),
                     ProductName.ProductShortName.WssCloud.ToString(),
-                    ProductName.ProductShortName.PelvetroDlpBlade.ToString()
+                    ProductName.ProductShortName.WssBlade.ToString()
                 };
 
                 DoNotDisplay(userData.DbConfig, shortNames, products);

@@ -17,7 +17,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
         internal AgentLoggingActions(DlpAgentUiState dlpAgentUiState)
         {
             _dlpAgentUiState = dlpAgentUiState;
-            _productShortName = ProductShortName.Dlp;
+            _productShortName = ProductShortName.DlpAgent;
         }
 
         /// <summary>

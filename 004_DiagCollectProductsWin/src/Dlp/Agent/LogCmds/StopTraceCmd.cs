@@ -24,7 +24,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
         /// <summary>
         /// Trace files are stored under this folder inside the archive.
         /// </summary>
-        static string ArchiveDir = $"TraceSessions\\{Diag.ProductName.ProductShortName.Dlp}";
+        static string ArchiveDir = $"TraceSessions\\{Diag.ProductName.ProductShortName.DlpAgent}";
         static List<string> TraceGroups = new List<string> { "DlpAgent.TraceSession" };
 
         string _traceFile;
@@ -61,9 +61,9 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
             var javaFilesArchive = new ArchiveCmdFiles(
                 Diag.Database.Models.DalreLin.SdArchiveFormat.SevenZip, file, ArchiveDir)
             {
-                ProductShortName = Diag.ProductName.ProductShortName.Dlp,
+                ProductShortName = Diag.ProductName.ProductShortName.DlpAgent,
                 Groups = TraceGroups,
-                Name = $"{Diag.ProductName.ProductShortName.Dlp}.{fileEx}"
+                Name = $"{Diag.ProductName.ProductShortName.DlpAgent}.{fileEx}"
             };
             cmdStatus.DbWriteCmds.Add(javaFilesArchive);
         }

@@ -30,8 +30,8 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce.Collect
                     badIncidents = Directory.EnumerateFiles(pathToIncidents, "*.bad", SearchOption.AllDirectories).Any() == true ? "BadIncidents" : "Incidents";
                 }
                 // The result is queued as a cached variable for later steps rather than returned.
-                // It is written under the Endpoint product short name.
-                var sdVarCache = SdVarCache.Create("DlpEnforce.IsBadIncidents", ProductName.ProductShortName.Endpoint, badIncidents, new ObjectName());
+                // It is written under the DlpEnforce product short name.
+                var sdVarCache = SdVarCache.Create("DlpEnforce.IsBadIncidents", ProductName.ProductShortName.DlpEnforce, badIncidents, new ObjectName());
                 Enqueue(sdVarCache);
                 return CmdResult.Ok();
             }

@@ -27,18 +27,18 @@ namespace Diag.Collect.Products.Win.Pe.Console.LogUi
             if (!_speConsoleUiState.IsDebugLogging)
             {
                 const string title = "Disable Logging";
-                var workspace = $"{ProductName.ProductShortName.Con}.Disabled";
+                var workspace = $"{ProductName.ProductShortName.SpeConsole}.Disabled";
                 var file = SpeConsoleLogFile.Create(Enums.StageType.Disable, title, userData);
                 actionCmds.Add(file);
-                actions.Add(new LogAction(ProductName.ProductShortName.Con, workspace, title, actionCmds));
+                actions.Add(new LogAction(ProductName.ProductShortName.SpeConsole, workspace, title, actionCmds));
                 return actions;
             }
             const string title1 = "Logging";
-            var workspace1 = $"{ProductName.ProductShortName.Con}.Logging";
+            var workspace1 = $"{ProductName.ProductShortName.SpeConsole}.Logging";
             // The Enable flag is what OnLogRun checks to select the debug path.
             var file1 = SpeConsoleLogFile.Create(Enums.StageType.Enable | Enums.StageType.Debug, title1, userData);
             actionCmds.Add(file1);
-            actions.Add(new LogAction(ProductName.ProductShortName.Con, workspace1, title1, actionCmds));
+            actions.Add(new LogAction(ProductName.ProductShortName.SpeConsole, workspace1, title1, actionCmds));
             return actions;
         }
     }

@@ -23,12 +23,12 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi {
 
          // The group must be added before the view is built, because the view is given the same
          // ArchiveGroups collection.
-         _peServerUiState.EtwTrace.ArchiveGroups.Add($"{ProductShortName.Spe}.Wpp");
+         _peServerUiState.EtwTrace.ArchiveGroups.Add($"{ProductShortName.SpeServer}.Wpp");
          _peServerUiState.EtwTrace.Views.Add(new ViewByGroups(@"Applications\Protection Engine\Server\Files\Product Logging\Trace Session", Database.Models.DalreLin.SdViewType.All,
             _peServerUiState.EtwTrace.ArchiveGroups));
          // Trace actions go into the result ahead of the CSAPI actions, so they come first in the
          // returned list.
-         _peServerUiState.EtwTrace.AddLogActions(result, ProductShortName.Spe, _peServerUiState.ComponentTitle);
+         _peServerUiState.EtwTrace.AddLogActions(result, ProductShortName.SpeServer, _peServerUiState.ComponentTitle);
 
          // Csapi 
          if (_peServerUiState.IsV9) {

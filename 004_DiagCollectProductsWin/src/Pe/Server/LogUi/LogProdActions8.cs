@@ -41,9 +41,9 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             if (!_peServerUiState.IsCsapiEnabled)
             {
                 var logActionName = $"Disable {logName} Logging";
-                var logGuid = $"{ProductShortName.AlvovioSCS}.CSAPI.Disabled";
+                var logGuid = $"{ProductShortName.SpeServer}.CSAPI.Disabled";
 
-                logActions.Add(new LogAction(ProductName.ProductShortName.AlvovioSCS, logGuid, logActionName, cmds));
+                logActions.Add(new LogAction(ProductName.ProductShortName.SpeServer, logGuid, logActionName, cmds));
                 return;
             }
 
@@ -69,9 +69,9 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             cmds.Add(CreateArchiveDir(dir));
 
             var logActionName2 = $"{logName} logging";
-            var logGuid2 = $"{ProductShortName.AlvovioSCS}.{logName}";
+            var logGuid2 = $"{ProductShortName.SpeServer}.{logName}";
 
-            logActions.Add(new LogAction(ProductName.ProductShortName.AlvovioSCS, logGuid2, logActionName2, cmds));
+            logActions.Add(new LogAction(ProductName.ProductShortName.SpeServer, logGuid2, logActionName2, cmds));
         }
 
         ILogCmd CreateEnviornVar(string varName, string varValue)
@@ -94,10 +94,10 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
 
         ILogCmd CreateArchiveDir(string dir)
         {
-            var archiveDir = $@"{Def.Dir.TraceSessions}\{FamilyShortName.Sed}";
+            var archiveDir = $@"{Def.Dir.TraceSessions}\{FamilyShortName.Spe}";
             var view = new ViewArchiveGroups
             {
-                Groups = new List<string>{$"{ProductShortName.AlvovioSCS}.CsapiTrace"},
+                Groups = new List<string>{$"{ProductShortName.SpeServer}.CsapiTrace"},
                 ViewType = SdViewType.File,
                 Path = @"Applications\Protection Engine\Server\Files\Product Logging\CSAPI"
             }.AsSdView();
@@ -107,8 +107,8 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
                 ArchiveFormat = SdArchiveFormat.SyvenorSasGzip,
                 Dir = dir,
                 ArchiveDir = archiveDir,
-                ArchiveGroups = new List<string> { $"{ProductShortName.AlvovioSCS}.CSapiTrace"},
-                ProductShortName = ProductName.ProductShortName.AlvovioSCS,
+                ArchiveGroups = new List<string> { $"{ProductShortName.SpeServer}.CSapiTrace"},
+                ProductShortName = ProductName.ProductShortName.SpeServer,
                 RealmObjects = new List<Database.IRealmObjectCache> { view }
             };
         }

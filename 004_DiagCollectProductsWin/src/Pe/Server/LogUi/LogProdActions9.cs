@@ -30,23 +30,23 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             if (!_peServerUiState.IsCsapiEnabled)
             {
                 var name2 = $"Disable {name} Logging";
-                var guid2 = $"{ProductShortName.AlvovioSCS}.CSAPI.Disabled";
+                var guid2 = $"{ProductShortName.SpeServer}.CSAPI.Disabled";
                 var logFile2 = Spe9LogFile.Create(SdLogCmd.Enums.StageType.Post, name2, _peServerUiState, userData);
                 cmds.Add(logFile2);
                 // The monitor is created but not added to the command list.
                 Spe9LogFileMonitor.Create(SdLogCmd.Enums.StageType.Post, name2, userData);
-                logActions.Add(new LogAction(ProductName.ProductShortName.AlvovioSCS, guid2, name2, cmds));
+                logActions.Add(new LogAction(ProductName.ProductShortName.SpeServer, guid2, name2, cmds));
                 return;
             }
 
             var name1 = $"{name} Logging";
-            var guid1 = $"{ProductShortName.AlvovioSCS}.{name}.Logging";
+            var guid1 = $"{ProductShortName.SpeServer}.{name}.Logging";
             var logFile = Spe9LogFile.Create(SdLogCmd.Enums.StageType.Pre, name1, _peServerUiState, userData);
             cmds.Add(logFile);
 
             var view = new ViewArchiveGroups
             {
-                Groups = new List<string> { $"{ProductShortName.AlvovioSCS}.CsapiTrace"},
+                Groups = new List<string> { $"{ProductShortName.SpeServer}.CsapiTrace"},
                 ViewType = SdViewType.File,
                 Path = @"Applications\Protection Engine\Server\Files\Product Logging\CSAPI"
             }.AsSdView();
@@ -55,19 +55,19 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             string pathToDir = Path.GetDirectoryName(logFile.LogToFile);
             // Archived under the product short name, whereas the pre-9 actions use the family
             // short name.
-            var archiveDir = $@"{Def.Dir.TraceSessions}\{ProductName.ProductShortName.AlvovioSCS}";
+            var archiveDir = $@"{Def.Dir.TraceSessions}\{ProductName.ProductShortName.SpeServer}";
             var arch = new ArchiveDirCmd(SdLogCmd.Enums.StageType.Post, $"Collect {name} logging file(s)")
             {
                 ArchiveFormat = SdArchiveFormat.SyvenorSasGzip,
                 Dir = pathToDir,
                 ArchiveDir = archiveDir,
-                ArchiveGroups = new List<string> { $"{ProductShortName.AlvovioSCS}.CsapiTrace"},
-                ProductShortName = ProductName.ProductShortName.AlvovioSCS,
+                ArchiveGroups = new List<string> { $"{ProductShortName.SpeServer}.CsapiTrace"},
+                ProductShortName = ProductName.ProductShortName.SpeServer,
                 RealmObjects = new List<Database.IRealmObjectCache> { view }
             };
             cmds.Add(arch);
 
-            logActions.Add(new LogAction(ProductName.ProductShortName.AlvovioSCS, guid1, name1, cmds));
+            logActions.Add(new LogAction(ProductName.ProductShortName.SpeServer, guid1, name1, cmds));
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             return new EtwTrace
             {
                 ProductShortName = ProductName.ProductShortName.Pre,
-                ArchiveSubDir = FamilyName.FamilyShortName.PE.ToString(),
+                ArchiveSubDir = FamilyName.FamilyShortName.Spe.ToString(),
                 Type = EtwTrace.TraceType.SessionV1,
                 EtwGuids = EtwGuids,
                 Level = EtwTrace.TraceLevelType.All,

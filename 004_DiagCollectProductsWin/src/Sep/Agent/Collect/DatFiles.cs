@@ -180,8 +180,8 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
                 Path = sepConfigDir,
                 Name = fileOnly,
                 Extension = Path.GetExtension(file),
-                ProductShortNameStr = ProductName.ProductShortName.SEP.ToString(),
-                FamilyShortNameStr = FamilyName.FamilyShortName.EP.ToString(),
+                ProductShortNameStr = ProductName.ProductShortName.SepAgent.ToString(),
+                FamilyShortNameStr = FamilyName.FamilyShortName.Sep.ToString(),
                 Source = _uniqueName
             };
 
@@ -349,11 +349,11 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             }
             catch {}
             string Name = "EnableAutoLocationSwitching";
-            var cache = SdVarCache.Create(ProductName.ProductShortName.SEP, Name, Value, new ObjectName());
+            var cache = SdVarCache.Create(ProductName.ProductShortName.SepAgent, Name, Value, new ObjectName());
             _datFiles.Enqueue(cache);
 
             string strValue = Value == "1" ? "Enabled" : "Disabled";
-            cache = SdVarCache.Create(ProductName.ProductShortName.SEP, Name + "Str", strValue, new ObjectName());
+            cache = SdVarCache.Create(ProductName.ProductShortName.SepAgent, Name + "Str", strValue, new ObjectName());
             _datFiles.Enqueue(cache);
         }
     }

@@ -55,7 +55,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
 
             // Every check, including those added conditionally, is filtered against this one
             // product version.
-            var productVersion = VersionCheck.ToRuVersion(userData.DbProducts.GetDottedVersion(ProductName.ProductShortName.SEPAgent));
+            var productVersion = VersionCheck.ToRuVersion(userData.DbProducts.GetDottedVersion(ProductName.ProductShortName.SepAgent));
 
             foreach (var wdVersion in _versionChecks)
             {

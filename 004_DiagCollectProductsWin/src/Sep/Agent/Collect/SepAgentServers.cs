@@ -82,7 +82,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             SdServerCache sdServer = new SdServerCache()
             {
                 Group = "SepAgent.Manager",
-                ProductShortNameStr = ProductName.ProductShortName.SEPAgent.ToString(),
+                ProductShortNameStr = ProductName.ProductShortName.SepAgent.ToString(),
                 ServerType = "SEPM",
             };
 
@@ -103,7 +103,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             if (url == null)
                 return CmdResult.Error("Unable to create uri", true);
 
-            var productsToTest = new List<ProductName.ProductShortName>() { ProductName.ProductShortName.SEPAgent };
+            var productsToTest = new List<ProductName.ProductShortName>() { ProductName.ProductShortName.SepAgent };
             // The probe passes only when the response body contains the expected text, and
             // certificate errors are ignored so that self-signed manager certificates can still be
             // reached.
@@ -113,7 +113,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             {
                 IgnoreCertificate = true
             };
-            manager.Test(ProductName.ProductShortName.SEPAgent);
+            manager.Test(ProductName.ProductShortName.SepAgent);
             manager.Group = "SepAgent.Managers";
             userData.DbConfig.Enqueue(manager.CreateNetUrlCheck());
             Enqueue(sdServer);

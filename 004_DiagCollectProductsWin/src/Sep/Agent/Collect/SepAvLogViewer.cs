@@ -159,7 +159,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             {
                 ViewType = SdViewType.LogFileParser,
                 Path = path,
-                ProductShortName = ProductShortName.Sep,
+                ProductShortName = ProductShortName.SepAgent,
                 LogType = logType.ToString(),
                 Sources = sources
             };

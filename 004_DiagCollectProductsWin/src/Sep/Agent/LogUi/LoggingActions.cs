@@ -34,7 +34,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 		{
 			_epAgentUiState = epAgentUiState;
 			_clientType = clientType;
-			_productShortName = ProductShortName.Sep;
+			_productShortName = ProductShortName.SepAgent;
 		}
 
 		/// <summary>
@@ -101,7 +101,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 			string purpose = "Network trace and PCAP logging";
 			NetworkTraceOptions options = new NetworkTraceOptions
 			{
-				ShortName = ProductShortName.Sep,
+				ShortName = ProductShortName.SepAgent,
 				Purpose = purpose,
 				ExeFile = exeFile
 			};

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Diag.Lib;
+using System;
 using Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Cc;
 
 namespace Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib

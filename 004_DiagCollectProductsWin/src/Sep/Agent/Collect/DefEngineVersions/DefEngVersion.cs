@@ -208,7 +208,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
     /// </summary>
     protected override bool IsValidPath(DbWriteCmd dbWrite, out string path)
     {
-      return dbWrite.UserData.SdMaps.TryFindValue(SdMap.CreateId(ProductShortName.SEP, SdMap.Enums.MapType.Dir,Path),out path) &&
+      return dbWrite.UserData.SdMaps.TryFindValue(SdMap.CreateId(ProductShortName.SepAgent, SdMap.Enums.MapType.Dir,Path),out path) &&
              FileSystemLib.IsDirectoryExist(path, IsDisableWow64);
     }
   }
