@@ -26,10 +26,10 @@ namespace Diag.Collect.Products.Win.Wss
                 SdViewCache baseView = new ViewArchiveGroups
                 {
                     Groups = new List<string>{Names.WssTraceSession},
-                    ViewType = SdViewType.Variable,
+                    ViewType = SdViewType.ArchiveGroups,
                     Path = path
                 }.AsSdView();
-                Enqueue(baseView.AsIRealmObjectCache());
+                Enqueue(baseView);
                 return CmdResult.Ok();
             }
             catch(System.Exception ex)

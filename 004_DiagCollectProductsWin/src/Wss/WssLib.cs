@@ -5,6 +5,7 @@ using Diag.Database.Models;
 using Diag.Database.Models.Network;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
+using System;
 using DatabaseSystem = Diag.Database.IDatabaseSystem;
 using MapIdsWssInfo = Diag.Reports.Wss.MapIdsWssInfo;
 

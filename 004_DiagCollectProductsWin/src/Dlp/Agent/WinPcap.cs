@@ -51,7 +51,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent
                 var sdView = new ViewArchiveGroups
                              {
                                  Groups = pcaps,
-                                 ViewType = SdViewType.Text,
+                                 ViewType = SdViewType.ArchiveGroups,
                                  Path = "Applications\\Data Loss Prevention\\Agent\\Files\\Pcap Log"
                              }.AsSdView();
 

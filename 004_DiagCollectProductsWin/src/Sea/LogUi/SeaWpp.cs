@@ -41,7 +41,7 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 				{
 					new Diag.Collect.Scripts.ViewByGroups
 					{
-						ViewType =  Diag.Database.Models.DalreLin.SdViewType.Events,
+						ViewType =  Diag.Database.Models.DalreLin.SdViewType.ArchiveGroups,
 						Path = "Applications\\Endpoint Security Agent\\Files\\Product Logging\\Trace Session",
 						Groups = new List<string>
 						{

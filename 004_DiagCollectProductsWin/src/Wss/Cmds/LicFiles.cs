@@ -49,7 +49,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
                 // Only required for the Non-WPF Web Interface and CLI mode.
                 // Not needed otherwise since calls are already made to set group membership
                 // for command menus and the main collect advanced page.
-                SdViewCache vc = new ViewArchiveGroups { Groups = new List<string> { WssConfigGroup }, ViewType = SdViewType.Files, Path = filePath }.AsSdView();
+                SdViewCache vc = new ViewArchiveGroups { Groups = new List<string> { WssConfigGroup }, ViewType = SdViewType.ArchiveGroups, Path = filePath }.AsSdView();
                 // Registers the Files view and group up front, so the group exists even when no
                 // license file is found.
                 Enqueue(vc as IRealmObjectCache);
@@ -74,7 +74,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
             }
             catch (Exception ex)
             {
-                LogFile.Current.Write(ex, doNotLock: false);
+                LogFile.Current.Write(ex);
                 ex.LogDatabase(this, new ObjectName());
                 return CmdResult.ErrorExceptionReported(ex.Message);
             }
@@ -117,7 +117,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
             }
             catch (Exception ex)
             {
-                LogFile.Current.Write(ex, doNotLock: false);
+                LogFile.Current.Write(ex);
                 ex.LogDatabase(this, new ObjectName());
             }
         }

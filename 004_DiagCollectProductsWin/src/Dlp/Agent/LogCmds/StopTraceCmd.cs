@@ -43,7 +43,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
                 AddToArchive(cmdStatus, _traceFile);
                 // The view lists the same group the archive entry is tagged with, so both must use
                 // TraceGroups.
-                var view = new ViewArchiveGroups() { Groups = TraceGroups, ViewType = Database.Models.DalreLin.SdViewType.Folder, Path = @"Applications\Data Loss Prevention\Agent\Files\Product Logging\Trace Session" };
+                var view = new ViewArchiveGroups() { Groups = TraceGroups, ViewType = Database.Models.DalreLin.SdViewType.ArchiveGroups, Path = @"Applications\Data Loss Prevention\Agent\Files\Product Logging\Trace Session" };
                 var sdView = view.AsSdView();
                 cmdStatus.RealmObjects.Add(sdView);
             }

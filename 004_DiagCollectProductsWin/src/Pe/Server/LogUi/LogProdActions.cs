@@ -24,7 +24,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi {
          // The group must be added before the view is built, because the view is given the same
          // ArchiveGroups collection.
          _peServerUiState.EtwTrace.ArchiveGroups.Add($"{ProductShortName.SpeServer}.Wpp");
-         _peServerUiState.EtwTrace.Views.Add(new ViewByGroups(@"Applications\Protection Engine\Server\Files\Product Logging\Trace Session", Database.Models.DalreLin.SdViewType.All,
+         _peServerUiState.EtwTrace.Views.Add(new ViewByGroups(@"Applications\Protection Engine\Server\Files\Product Logging\Trace Session", Database.Models.DalreLin.SdViewType.ArchiveGroups,
             _peServerUiState.EtwTrace.ArchiveGroups));
          // Trace actions go into the result ahead of the CSAPI actions, so they come first in the
          // returned list.

@@ -47,7 +47,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             var view = new ViewArchiveGroups
             {
                 Groups = new List<string> { $"{ProductShortName.SpeServer}.CsapiTrace"},
-                ViewType = SdViewType.File,
+                ViewType = SdViewType.ArchiveGroups,
                 Path = @"Applications\Protection Engine\Server\Files\Product Logging\CSAPI"
             }.AsSdView();
 

@@ -26,7 +26,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
         {
             // An empty ViewPath falls back to the agent's base view.
             string viewPath = ViewPath.IsNullOrEmpty() ? EpAgent.BaseView : ViewPath;
-            Enqueue(new ViewCcDbExplorer($"{viewPath}\\Cc Settings").AsSdView());
+            Enqueue(new ViewCcDbExplorer($"{viewPath}\\Cc Settings", null).AsSdView());
 
             try
             {

@@ -271,7 +271,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             {
                 var view = new ViewDbDataGrid(@"Applications\Endpoint Protection\Agent\Cloud Policies\Json")
                 {
-                    DbQuery = new Database.DbRealmQuery(typeof(Database.Models.Sep.SepAgentCloudPolicy))
+                    DbQuery = new Seltabex.Database.DbRealmQuery(typeof(Database.Models.Sep.SepAgentCloudPolicy))
                     {
                         Columns = new List<Database.DbColumn>
                         {

@@ -49,7 +49,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
                 {
                     new ViewByGroups
                     {
-                        ViewType =  SdViewType.Product,
+                        ViewType =  SdViewType.ArchiveGroups,
                         Path = EpAgent.BaseView + @"\Files\Product Logging\Trace Session",
                         Groups = new List<string> { traceSessionSection }
                     }

@@ -155,7 +155,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.Collect
                 var viewMeta = new ViewSepConsoleDbXml
                 {
                     Path = $@"Applications\Endpoint Protection\Console\Database\{id1}",
-                    ViewType = SdViewType.SepConsoleCiFalse,
+                    ViewType = SdViewType.SepConsoleDbXml,
                     GroupNames = new List<string> { groupName }
                 }.AsSdView(SdCmdId);
                 Enqueue(viewMeta);

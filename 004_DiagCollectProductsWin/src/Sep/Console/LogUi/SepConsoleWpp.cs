@@ -35,7 +35,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.LogUi
 				{
 					new ViewByGroups()
 					{
-						ViewType = SdViewType.ByGroups,
+						ViewType = SdViewType.ArchiveGroups,
 						Path = @"Applications\Endpoint Protection\Console\Files\Product Logging\Trace Session",
 						Groups = new List<string>() { SepConsoleTraceSession }
 					}

@@ -86,7 +86,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
         if (TryDefinitionRootPath(dbWrite.UserData, out path) == false)
           return false;
 
-        var definfoPath = Path.Combine(path, "definfo.dat");
+        var definfoPath = System.IO.Path.Combine(path, "definfo.dat");
         if (File.Exists(definfoPath) == false)
           return false;
 
@@ -104,7 +104,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
 
             // The CurDefs value is taken as a folder name relative to the definition root, for
             // example root plus "20240101.003".
-            path = Path.Combine(path, split[1]);
+            path = System.IO.Path.Combine(path, split[1]);
 
             return true;
           }
@@ -150,7 +150,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
         if (TryDefinitionRootPath(dbWrite.UserData, out var defPath) == false)
           return false;
 
-        var definfoPath = Path.Combine(defPath, "definfo.dat");
+        var definfoPath = System.IO.Path.Combine(defPath, "definfo.dat");
 
         if (File.Exists(definfoPath) == false)
         {
@@ -234,7 +234,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
     {
       // Driver files are always looked up in the system drivers folder, whatever path the entry
       // was built with.
-      path = Path.Combine(Environment.SystemDirectory, "drivers");
+      path = System.IO.Path.Combine(Environment.SystemDirectory, "drivers");
       return Directory.Exists(path);
     }
   }
