@@ -166,7 +166,7 @@ namespace Diag.Collect.Scripts
         internal static string EndMessage(int expandsCount, string dir, List<string> expandDir) =>
             expandsCount == 0
                 ? $"Dir was not expanded from '{dir}'"
-                : $"Dir was expanded to: '{expandDir.ToDelimitedList()}' from: '{dir}' ";
+                : $"Dir was expanded to: '{expandDir.ToDelimitedList(",")}' from: '{dir}' ";
     }
     
     // Collect.Script.DirsAndFilesIfNotAlvovio

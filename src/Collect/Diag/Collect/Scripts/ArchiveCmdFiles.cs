@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Diag.Database.Models;
 using Diag.Database.Models.DalreLin;
 using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
@@ -22,7 +23,7 @@ namespace Diag.Collect.Scripts
         public new List<ViewArchiveFiles> Views { get; set; } = new List<ViewArchiveFiles>();
 
         public override string NameSpace => new ObjectName().Namespace;
-        public override Unique Unique => Unique.Cmd;
+        public override Unique Unique => Unique.NameSpaceNameProduct;
 
         public ArchiveCmdFiles(SdArchiveFormat archiveFormat, string file, string archiveDir)
         {
