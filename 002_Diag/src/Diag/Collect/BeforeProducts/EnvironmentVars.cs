@@ -2,6 +2,7 @@ using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using Diag.Script;
+using Seltabex.Database;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,7 +25,7 @@ namespace Diag.Collect.BeforeProducts
         };
 
         public override string NameSpace => new ObjectName().Namespace;
-        static private string GroupType = string.Format("{0}.Var", ProductShortName.Sd);
+        static private string GroupType = string.Format("{0}.Var", ProductShortName.DalreLin);
 
         static View View => new ViewDbDataGrid(@"OS\Variables")
         {
@@ -96,8 +97,8 @@ namespace Diag.Collect.BeforeProducts
                             var name = string.Format("{0}.User.LoggedOn", target);
                             var sdVar = new SdVarCache()
                             {
-                                Id = SdVar.CreateId(ProductShortName.Sd, name),
-                                ProductShortNameStr = ProductShortName.Sd.ToString(),
+                                Id = SdVar.CreateId(ProductShortName.DalreLin, name),
+                                ProductShortNameStr = ProductShortName.DalreLin.ToString(),
                                 Name = name,
                                 Value = $@"{domain}\{username}",
                                 ValueType = "String",
@@ -121,8 +122,8 @@ namespace Diag.Collect.BeforeProducts
 
                     var sdVarCache = new SdVarCache()
                     {
-                        Id = SdVar.CreateId(ProductShortName.Sd, envVarName),
-                        ProductShortNameStr = ProductShortName.Sd.ToString(),
+                        Id = SdVar.CreateId(ProductShortName.DalreLin, envVarName),
+                        ProductShortNameStr = ProductShortName.DalreLin.ToString(),
                         Name = envVarName,
                         Value = envVar.Value.ToString(),
                         ValueType = "String",

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Diag.Script;
+using Seltabex.Database;
 
 namespace Diag.Collect.Dbs
 {
@@ -65,8 +66,8 @@ namespace Diag.Collect.Dbs
             foreach (var propertyName in propertyNames)
             {
                 // Each column header is derived from the property name, and every column is
-                // flagged as a key.
-                dbColumns.Add(new DbColumn(propertyName, propertyName.PascalCaseToWords(), isKey: true));
+                // visible.
+                dbColumns.Add(new DbColumn(propertyName, propertyName.PascalCaseToWords(), true));
             }
 
             var results = new DbRealmQuery(DbType, dbColumns);

@@ -30,7 +30,7 @@ public class LogSession
     {
         LogProducts = new List<LogProduct>();
 
-        IEnumerable<Product> products = userData.DbProducts.Products.Items.Where(p =>
+        IEnumerable<Diag.Product> products = userData.DbProducts.Products.Items.Where(p =>
             p.IsLoggingEnabled && p.IsSelected);
 
         foreach (var product in products)
