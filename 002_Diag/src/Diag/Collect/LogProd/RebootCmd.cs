@@ -15,7 +15,7 @@ public class RebootCmd : LogCmd, IHasSdJsonDerivedType
     /// </summary>
     public override bool IsRebootStageNeeded => true;
 
-    public RebootCmd(string purpose) : base(SdLogCmd.Enums.StageType.Preboot, purpose)
+    public RebootCmd(string purpose) : base(SdLogCmd.Enums.StageType.PreReboot, purpose)
     {
     }
 
