@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using DynamicData;
 using Diag.Collect.Win.Ui.Wizards.Scan.DetectProducts;
 using Diag.Collect.Win.Ui.Wizards.Scan.Collect;
 using Diag.Database.Models.Win;

@@ -246,7 +246,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 			runDbWrites.Init(config);
 			_waitingMessage = new Message(string.Empty, config.CancellationToken);
 			runDbWrites.Enqueue(BeforeProductScan.Collectors);
-			runDbWrites.Run(isUserAction: false);
+			runDbWrites.Run(false);
 		}
 		/// <summary>
 		/// On the first call for a type, count is taken as the number collected. On later calls,

@@ -145,7 +145,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 				}
 				LogSession.Current.DbWrites.Clear();
 			}
-			runDbWrites.Run(isUserAction: false);
+			runDbWrites.Run(false);
 		}
 	}
 }

@@ -8,7 +8,7 @@ using Diag.Collect.Win.Ui.Pages.HomePage;
 using Diag.Collect.Win.Ui.Wizards.ForSupportWizard;
 using Diag.Collect.Win.Ui.Wizards.Scan.ScanOptions;
 using Diag.Database;
-using static Diag.Database.Models.DalreLin.SdProduct.Enums;
+using ProductType = Diag.Database.Models.DalreLin.SdProduct.Enums.ProductType;
 using Diag.Lang;
 using Diag.Script;
 using Diag.Telemetry;

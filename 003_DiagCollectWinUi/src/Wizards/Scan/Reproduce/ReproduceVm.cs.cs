@@ -15,7 +15,7 @@ using Diag.CmdLineCommands;
 using Diag.Collect.LogProd;
 using Diag.Collect.Win.Lib;
 using Diag.Database;
-using static Diag.Database.Models.DalreLin.SdScan.Enums;
+using StatusType = Diag.Database.Models.DalreLin.SdScan.Enums.StatusType;
 using Diag.Lib;
 using Diag.Ui.Dialogs;
 
