@@ -92,9 +92,9 @@ public partial class App
     // Returning null for every other name leaves normal resolution failure in place.
     AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
 
-    Properties.Current.IsViewer = true;
+    Diag.Properties.Current.IsViewer = true;
     Diag.Telemetry.Properties.Current.Product = "brileroviewer";
-    Properties.Current.AppTitle = Properties.Current.ToolName;
+    Diag.Properties.Current.AppTitle = Diag.Properties.Current.ToolName;
 
     MenuService.Current.Items.AddRange(ViewerFileMenu.Create());
     MenuService.Current.Items.AddRange(ViewerHelpMenu.Create());
@@ -103,7 +103,7 @@ public partial class App
     // sent.
     SetBaseAndPrivateTempDirs(e.Args);
     
-    new Run(Run.EditionType.BrileRoViewer).Send();
+    new Diag.Telemetry.Reporting.Run(Diag.Telemetry.Reporting.Run.EditionType.BrileRoViewer).Send();
 
     base.OnStartup(e);
   }
@@ -125,12 +125,12 @@ public partial class App
       EnttTelemetry.use_debug_server = true;
     }
 
-    Properties.Current.CmdLine = cmdLine;
+    Diag.Properties.Current.CmdLine = cmdLine;
 
     var baseDir = ResolveBaseDir(cmdLine);
-    Properties.Current.BaseDir = baseDir;
-    Properties.Current.PrivateTempDir = new TempFolder(SdFileTempFolder.BuildPath(baseDir, progPid));
-    Properties.Current.PrivateTempDir.Create();
+    Diag.Properties.Current.BaseDir = baseDir;
+    Diag.Properties.Current.PrivateTempDir = new TempFolder(SdFileTempFolder.BuildPath(baseDir, progPid));
+    Diag.Properties.Current.PrivateTempDir.Create();
 
     // The process id keeps the log names of concurrent instances apart, e.g. pid 4321 gives
     // "BriroZa4321.log" in the base folder.
