@@ -92,6 +92,14 @@ namespace Diag.Document
         /// The Document bit is separate from the three review statuses.
         /// </summary>
         Document = 1 << 3, // 8
+
+        /// <summary>
+        /// Display options of the on-screen viewer: status values in tables shown as their
+        /// break/fix text, and the condensed form of the info tabs. DisplayMax shows everything.
+        /// </summary>
+        StatusSymbols = 1 << 4, // 16
+        Condensed = 1 << 5, // 32
+        DisplayMax = All,
     }
 
     public enum FlowDirection
@@ -170,6 +178,10 @@ namespace Diag.Document
 
         WordDocument = (1 << 0),
         FlowDocument = (1 << 1),
+        /// <summary>
+        /// The viewer's screen output, which is the FlowDocument.
+        /// </summary>
+        Screen = FlowDocument,
     }
 
     [Flags]
@@ -201,6 +213,10 @@ namespace Diag.Document
         ErrorHigh = 9,
         ErrorExceptionNotReported = 10,
         ErrorExceptionReported = 11,
+        /// <summary>
+        /// Left out by a filter; the viewer shows nothing for it.
+        /// </summary>
+        Filtered = 12,
     }
 
     public enum Stretch

@@ -10,7 +10,14 @@ namespace Diag.Script
     public class ViewEditorItem : View
     {
         public enum IdDbType {
-            FsFile, SdArchiveItem, SdArchiveNonDb, NoLookup
+            FsFile, SdArchiveItem, SdArchiveNonDb, NoLookup,
+            /// <summary>
+            /// Id is the item's path in the archive, with no database record behind it.
+            /// </summary>
+            ArchivePath,
+            // The viewer's names for the first two.
+            FsArchive = FsFile,
+            SdArchive = SdArchiveItem
         }
         public string Id      { get; set; }
         public IdDbType DbType  { get; set; }
@@ -21,7 +28,7 @@ namespace Diag.Script
         public ViewEditorItem() {
         }
 
-        public ViewEditorItem(string path, string id, IdDbType dbType) : base(path, SdViewType.EditorItem) {
+        public ViewEditorItem(string path, string id, IdDbType dbType = IdDbType.SdArchiveItem) : base(path, SdViewType.EditorItem) {
             Id     = id;
             DbType = dbType;
         }

@@ -224,7 +224,7 @@ namespace Diag.Ui.CustomControls
             if (explorerPath.Contains('%'))
             {
                 FromSdMap.Init(UserData, false);
-                IReadOnlyList<string> results = new FromSdMap().From(_viewExplorer.ExplorerPath);
+                IEnumerable<string> results = new FromSdMap().From(_viewExplorer.ExplorerPath);
                 explorerPath = results.FirstOrDefault();
             }
 

@@ -15,6 +15,7 @@ using DynamicData;
 using DynamicData.Binding;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
+using Seltabex.Ui.Lib;
 using static Diag.Database.Models.DalreLin.SdFact.Enums;
 
 namespace Diag.Ui.CustomControls

@@ -40,7 +40,7 @@ namespace Diag.Ui.CustomControls
             // DisplayMax comes from the statically imported Display class.
             sdDoc.BeforeDisplay(Properties.Current.UserData, DisplayMax);
             var convert = new ToFlowDoc(sdDoc, user);
-            FlowDocument = convert.Create();
+            FlowDocument = convert.Create(DisplayMax);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Diag.Ui.CustomControls
                     ViewModel,
                     vm => vm.IsInfoTabsVisible,
                     v => v.infoTabsBorder.Visibility,
-                    hint: BooleanToVisibilityHint.None)
+                    conversionHint: BooleanToVisibilityHint.None)
                     .DisposeWith(disposables);
 
                 this.OneWayBind(

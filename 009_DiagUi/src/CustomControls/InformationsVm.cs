@@ -41,7 +41,7 @@ namespace Diag.Ui.CustomControls
 
         [Reactive] public bool IsInfoTabsVisible { get; set; }
 
-        [Reactive] public FlowDocument FlowDocument { get; set; }
+        [Reactive] public System.Windows.Documents.FlowDocument FlowDocument { get; set; }
 
         public ReactiveCommand<InfoTabUi, Unit> InfoTabUiClickCmd { get; set; }
 

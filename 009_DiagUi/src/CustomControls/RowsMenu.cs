@@ -18,6 +18,7 @@ using Diag.Ui.Lib;
 using ReactiveUI;
 using Realms;
 using Realms.Exceptions;
+using Seltabex.Ui.Lib;
 
 namespace Diag.Ui.CustomControls
 {

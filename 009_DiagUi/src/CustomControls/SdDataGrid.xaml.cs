@@ -11,6 +11,7 @@ using System.Windows.Markup;
 using System.Windows.Threading;
 using DynamicData.Binding;
 using ReactiveUI;
+using Seltabex.Ui.CustomControls;
 using static System.String;
 
 namespace Diag.Ui.CustomControls

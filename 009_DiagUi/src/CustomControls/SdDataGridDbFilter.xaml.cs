@@ -1,4 +1,4 @@
-using Diag.Properties;
+using static Diag.Properties;
 using Diag.Ui.Dialogs;
 using ReactiveUI;
 using System;

@@ -107,7 +107,7 @@ namespace Diag.Ui.CustomControls
             HeaderMenus = new SdDataGridDbHeaderMenus(this);
 
             // Дополняем коллекцию, отображаемую в статус-строке.
-            StatusItems.AddRange(SdDataGridStatus.GridStatusItem);
+            ListEx.AddRange(StatusItems, SdDataGridStatus.GridStatusItem);
         }
 
         /// <summary>

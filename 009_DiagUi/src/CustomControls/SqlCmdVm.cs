@@ -5,6 +5,7 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
+using DynamicData.Binding;
 
 namespace Diag.Ui.CustomControls;
 

@@ -2,6 +2,7 @@ using System;
 using Diag.Lib;
 using Diag.Sandbox;
 using Diag.Ui.Lib;
+using Seltabex.Ui.Lib;
 
 namespace Diag.Ui.Dialogs
 {

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Reactive.Disposables;
 using System.Windows;
+using Seltabex.Database;
 
 namespace Diag.Ui.Dialogs
 {

@@ -8,6 +8,7 @@ using System.Windows.Interop;
 using Diag.Lib;
 using Diag.Ui.Lib;
 using ReactiveUI;
+using Diag.Database;
 using CoreWebView2InitializationCompletedEventArgs = Microsoft.Web.WebView2.Core.CoreWebView2InitializationCompletedEventArgs;
 using CoreWebView2NavigationCompletedEventArgs = Microsoft.Web.WebView2.Core.CoreWebView2NavigationCompletedEventArgs;
 using WebView2 = Microsoft.Web.WebView2.Wpf.WebView2;

@@ -5,6 +5,7 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Diag.Ui.Lib;
 using System.Windows;
+using Diag.Database;
 
 namespace Diag.Ui.Dialogs
 {

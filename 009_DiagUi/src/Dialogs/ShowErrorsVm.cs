@@ -13,6 +13,7 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System.Collections.Generic;
 using System.Text;
+using Seltabex.Database;
 
 namespace Diag.Ui.Dialogs
 {

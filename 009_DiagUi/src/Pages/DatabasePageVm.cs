@@ -13,6 +13,7 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Diag.Ui.CustomControls;
 using Realms.Sync;
+using Seltabex.Database;
 
 namespace Diag.Ui.Pages
 {

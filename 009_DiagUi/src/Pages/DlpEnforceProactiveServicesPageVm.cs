@@ -14,6 +14,7 @@ using Diag.Ui.Dialogs;
 using Diag.Ui.Lib;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
+using Seltabex.Ui.Lib;
 
 namespace Diag.Ui.Pages
 {

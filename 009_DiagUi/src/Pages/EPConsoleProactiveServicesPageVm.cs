@@ -13,6 +13,7 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Documents;
+using Seltabex.Ui.Lib;
 
 namespace Diag.Ui.Pages;
 
@@ -68,7 +69,7 @@ public class EPConsoleProactiveServicesPageVm : PageViewModel
                     // There aren't any to process from this file
                     return;
                 }
-                _infoTabUi = new InfoTabUi(sdInfoTab);
+                _infoTabUi = new InfoTabUi(sdInfoTab, null);
                 // The flow document is a WPF object, so it must be created on the UI thread that
                 // will display it.
                 Scheduler.Schedule(RxApp.MainThreadScheduler, () =>

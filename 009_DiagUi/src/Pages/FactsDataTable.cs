@@ -8,6 +8,7 @@ using Diag.Lib;
 using Diag.Ui.Lib;
 using Diag.Script;
 using Realms;
+using Seltabex.Database;
 
 namespace Diag.Ui.Pages
 {

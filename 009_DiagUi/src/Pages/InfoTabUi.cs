@@ -7,6 +7,7 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Documents;
+using Paragraph = System.Windows.Documents.Paragraph;
 
 namespace Diag.Ui.Pages
 {

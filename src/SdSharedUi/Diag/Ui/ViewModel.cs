@@ -17,6 +17,12 @@ namespace Diag.Ui
         /// </summary>
         public bool HasBeenActivated { get; private set; }
 
+        /// <summary>
+        /// Set by a view model once its data is loaded, so a later activation reuses it instead of
+        /// loading again.
+        /// </summary>
+        public bool IsValidData { get; set; }
+
         protected ViewModel()
         {
             this.WhenActivated(disposables =>

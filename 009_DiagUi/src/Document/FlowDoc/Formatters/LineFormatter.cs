@@ -22,7 +22,7 @@ namespace Diag.Ui.Document.FlowDoc.Formatters
 				Y2 = element.Y2,
 				Stroke = Converters.ToBrush(element.StrokeColor),
 				StrokeThickness = element.StrokeThickness,
-				Stretch = element.Stretch,
+				Stretch = (System.Windows.Media.Stretch)element.Stretch,
 			});
 
 			flowDocSettings.FlowDocument.Blocks.Add(container);

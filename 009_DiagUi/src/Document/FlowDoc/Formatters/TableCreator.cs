@@ -3,6 +3,7 @@ using Diag.Ui.Document.FlowDoc.Documents;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Documents;
+using Thickness = System.Windows.Thickness;
 
 namespace Diag.Ui.Document.FlowDoc.Formatters
 {

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Documents;
+using Thickness = System.Windows.Thickness;
 
 namespace Diag.Ui.Document.FlowDoc.Formatters
 {

@@ -11,6 +11,7 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Diag.Ui.Dialogs;
 using Ookii.Dialogs.Wpf;
+using Seltabex.Ui.Lib;
 
 namespace Diag.Ui.Pages.Archive.ProductTab
 {

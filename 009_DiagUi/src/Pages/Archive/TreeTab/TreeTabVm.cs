@@ -13,6 +13,7 @@ using Diag.Database.Models.DalreLin;
 using Diag.Ui.Dialogs;
 using Diag.Ui.Lib;
 using Realms;
+using Seltabex.Ui.Lib;
 
 namespace Diag.Ui.Pages.Archive.TreeTab
 {

@@ -12,7 +12,13 @@ using System.Windows;
 using System.Windows.Controls;
 using Seltabex.Database;
 using Seltabex.QueryLang;
-using Seltabex.Ui.Dialogs;
+using Diag;
+using Diag.Database;
+using Diag.QueryLang;
+using Diag.Ui;
+using Diag.Ui.CustomControls;
+using Diag.Ui.Dialogs;
+using Diag.Ui.Lib;
 using Seltabex.Ui.Lib;
 using DynamicData;
 using DynamicData.Binding;
@@ -83,12 +89,12 @@ namespace Seltabex.Ui.CustomControls
 			_rowsMenu = new RowsMenu(this, createDataTable);
 			ContextMenuItems = (new ObservableCollectionExtended<MenuItem>(_rowsMenu.Create()));
 			HeaderMenus = new HeaderMenus(this);
-			StatusItems.AddRange(SdDataGridStatus.GridStatusItem);
+			ListEx.AddRange(StatusItems, SdDataGridStatus.GridStatusItem);
 
 			Queries = new ObservableCollectionExtended<Query>();
 			_queries = new SourceList<Query>();
-			DecryptUi = new DecryptUi(Seltabex.Properties.Current.UserData?.DecryptionKey);
-			UserData = Seltabex.Properties.Current.UserData;
+			DecryptUi = new DecryptUi(Diag.Properties.Current.UserData?.DecryptionKey);
+			UserData = Diag.Properties.Current.UserData;
 			RowHeight = GetRowHeight();
 			if (createDataTable != null) {
 				DecryptUi.IsDisplayedDataEncrypted = createDataTable.HasEncryptedColumns;
@@ -112,7 +118,7 @@ namespace Seltabex.Ui.CustomControls
             dataGridTemplateColumn.Header = "Due Date";
             DataColumn dataColumn = DataTable.Columns[index];
             DbColumn dbColumn = DataColumnExtendedParameter.GetDbColumn(dataColumn);
-            DataTemplate dataTemplate = DataColumnExtendedParameter.GetDataTemplate(dataColumn);
+            DataTemplate dataTemplate = DataColumnExtendedParameter.GetDataTemplate(dataColumn) as DataTemplate;
             // Columns with their own data template are swapped for the image-with-icon template
             // column, keeping header and sort path.
             if (dataTemplate != null)
@@ -191,7 +197,7 @@ namespace Seltabex.Ui.CustomControls
 				}).DisposeWith(disposables);
 
 			if(_createDataTable?.HasEncryptedColumns ?? false) {
-				DecryptUi.DecryptionService(Seltabex.Properties.Current.UserData);
+				DecryptUi.DecryptionService(Diag.Properties.Current.UserData);
 			}
 
 			// The table is loaded off the UI thread; the spinner stays visible until

@@ -1,5 +1,6 @@
 using System;
 using Diag.Database;
+using Diag.Database.Models.DalreLin;
 using Diag.Script;
 using Diag.Ui.CustomControls;
 using Seltabex.Ui.CustomControls;
