@@ -97,6 +97,14 @@ namespace Diag.Document
         /// A product's info tab document (DbWriteCmd InfoTab).
         /// </summary>
         ProductInfoTab = 1 << 4, // 16
+
+        /// <summary>
+        /// Display options of the on-screen viewer: status values in tables shown as their
+        /// break/fix text, and the condensed form of the info tabs. DisplayMax shows everything.
+        /// </summary>
+        StatusSymbols = 1 << 5, // 32
+        Condensed = 1 << 6, // 64
+        DisplayMax = All,
     }
 
     public enum FlowDirection
@@ -175,6 +183,10 @@ namespace Diag.Document
 
         WordDocument = (1 << 0),
         FlowDocument = (1 << 1),
+        /// <summary>
+        /// The viewer's screen output, which is the FlowDocument.
+        /// </summary>
+        Screen = FlowDocument,
     }
 
     [Flags]
@@ -206,6 +218,10 @@ namespace Diag.Document
         ErrorHigh = 9,
         ErrorExceptionNotReported = 10,
         ErrorExceptionReported = 11,
+        /// <summary>
+        /// Left out by a filter; the viewer shows nothing for it.
+        /// </summary>
+        Filtered = 12,
     }
 
     public enum Stretch
