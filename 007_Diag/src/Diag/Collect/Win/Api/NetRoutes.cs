@@ -1,6 +1,6 @@
 using Diag.Database;
 using Diag.Database.Models.Network;
-using Diag.Database.Models.Network.NetIpRoute.Enums;
+using static Diag.Database.Models.Network.NetIpRoute.Enums;
 using Diag.Lib;
 using Diag.Script;
 using System;
@@ -182,7 +182,7 @@ namespace Diag.Collect.Win.Api
         {
             try
             {
-                return Convert.ToInt32(item[index]);
+                return System.Convert.ToInt32(item[index]);
             }
             catch
             {

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using Diag.Database;
 using Diag.Database.Models.Network;
-using Diag.Database.Models.Network.NetWsaProtocol.Enums;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.Network.NetWsaProtocol.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Lib;
 using Diag.Script;
+using static Diag.Script.CmdResult;
 using Vanara.InteropServices;
 using Vanara.PInvoke;
 

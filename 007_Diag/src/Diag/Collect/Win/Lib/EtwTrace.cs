@@ -2,7 +2,7 @@ using System.Text;
 using Diag.Collect.LogProd;
 using Diag.Collect.Scripts;
 using Diag.Collect.Win.LogCmds;
-using Diag.ProductName;
+using static Diag.ProductName;
 using System.Collections.Generic;
 
 namespace Diag.Collect.Win.Lib
@@ -68,7 +68,7 @@ namespace Diag.Collect.Win.Lib
             {
                 var disabled = "WPP Logging was not enabled";
                 var key = $"{productShortName}.Wpp.Disabled";
-                logActions.Add(new LogAction(productShortName, key, disabled));
+                logActions.Add(new LogAction(productShortName, key, disabled, null));
                 return;
             }
 
