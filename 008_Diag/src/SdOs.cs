@@ -20,15 +20,6 @@ namespace Diag
             Linux = 16,
             Mac = 32,
             WinArm64 = 64,
-            // Names the callers use for the same platforms.
-            amd64 = Win64,
-            Win64Bit = Win64,
-            AllWindows64 = Win64,
-            Arm64 = WinArm64,
-            ArmBit = WinArm64,
-            Windows = Win,
-            WindowsAll = Win,
-            AllWindows = Win,
         }
 
 

@@ -288,20 +288,6 @@ namespace Diag.Database.Models.DalreLin
                 Denied,
                 DirOrFileExpand,
                 BestPractice,
-                // Names the callers use for the same types.
-                Collection = Collect,
-                SepParsingError = Parse,
-                Access = Denied,
-                FromDirNotExist = NotFoundDir,
-                FromFileNotExist = NotFoundFile,
-                ERR = Error,
-                Fail = Error,
-                EXCEPTION = Exception,
-                INFORMATION = Info,
-                Information = Info,
-                WRN = Warning,
-                Verbose = Log,
-                NotSupported = NotRunForOs,
             };
             #endregion public enums
         }

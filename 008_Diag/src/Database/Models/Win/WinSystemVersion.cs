@@ -47,7 +47,8 @@ namespace Diag.Database.Models.Win
         Wow64 = (1 << 1),
         Both = (Native | Wow64),
 
-        // Names the callers use for the same views.
+        // Names the callers use for the same views. ToString() of a value with several names
+        // gives any one of them (the stored WinRegKey.OsRedirection text is not read back).
         None = 0,
         OsDefault = None,
         Disabled = Native,
