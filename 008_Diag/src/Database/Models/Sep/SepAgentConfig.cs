@@ -84,6 +84,15 @@ public sealed class SepAgentConfig : RealmObject
             /// matches ClientAny alone.
             /// </summary>
             ClientAny = Client32 | Client32OnOs64 | Client64,
+            // Names the callers use for the same client kinds.
+            X86 = Client32,
+            WinServer32Bit = Client32,
+            X86On64 = Client32OnOs64,
+            WinClient = Client32OnOs64,
+            Managed32For64BitWindows = Client32OnOs64,
+            X64 = Client64,
+            WinServer64Bit = Client64,
+            EnterpriseProduct64Bit = Client64,
         }
     }
     #endregion

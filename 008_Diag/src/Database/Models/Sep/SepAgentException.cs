@@ -72,7 +72,10 @@ namespace Diag.Database.Models.Sep
                 TerminateProcess,
 
                 // ReSharper disable once InconsistentNaming
-                Unknown
+                Unknown,
+                // Names the callers use for the same actions.
+                Terminate = TerminateProcess,
+                UnknownValue = Unknown,
             }
 
             /// <summary>
@@ -93,14 +96,17 @@ namespace Diag.Database.Models.Sep
 
                 FileName,
 
-                UrlDomain
+                UrlDomain,
+                // Name the callers use for the same type.
+                DnsHost = DnsHostFile,
             }
 
             public enum OwnerType
             {
                 Admin,
 
-                User
+                User,
+                System,
             }
 
             /// <summary>
@@ -118,7 +124,12 @@ namespace Diag.Database.Models.Sep
                 TamperProtection,
 
                 // ReSharper disable once InconsistentNaming
-                Unknown
+                Unknown,
+                Sonar,
+                // Names the callers use for the same technologies.
+                DnsHostFileChange = DnsHostFile,
+                SecurityRiskScans = Risk,
+                UnknownValue = Unknown,
             }
         }
         // ReSharper restore UnusedMember.Global

@@ -23,6 +23,12 @@ namespace Diag.Database.Models.Sep
                 Error,
                 Enabled,
                 Disabled,
+                NeedsAttention,
+                NotApplicable,
+                // Names the callers use for the same states.
+                Good = Enabled,
+                NotEnabled = Disabled,
+                NotAvailable = AvailableInLaterVersion,
             }
         }
         #endregion

@@ -26,7 +26,8 @@ namespace Diag.Database.Models.Syvenor {
         Usage = 4,
         TextHub = 5,
         Present = 6,
-        DefInfoNotPresent = 7
+        DefInfoNotPresent = 7,
+        Def = 8,
       }
     }
 

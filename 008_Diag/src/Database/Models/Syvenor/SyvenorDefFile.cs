@@ -19,7 +19,10 @@ namespace Diag.Database.Models.Syvenor
         FileNotPresent,
         NotEqual,
         Equal,
-        ExceptionDuringHashing
+        ExceptionDuringHashing,
+        // Names the callers use for the same states.
+        Unequal = NotEqual,
+        Exception = ExceptionDuringHashing,
       }
     }
 

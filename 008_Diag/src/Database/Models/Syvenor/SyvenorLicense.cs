@@ -29,6 +29,15 @@ namespace Diag.Database.Models.Syvenor
                                 Perpetual = 8,
                                 NotExpired = 9,
                                 Unlimited = 10,
+                                Revoked = 11,
+                                AllPastExpiration = 12,
+                                Mixed = 13,
+                                // Names the license merge uses for the same states.
+                                Valid = LicenseValid,
+                                NearExpiration = LicenseAboutToExpire,
+                                NearGracePeriod = Grace,
+                                Expired = LicenseExpired,
+                                NotStarted = FutureStartDate,
                         }
                 }
 
