@@ -23,13 +23,44 @@ namespace Diag.Script
     ErrorNotEnoughInfo,
     ErrorExceptionReported,
     ErrorExceptionNotReported,
+    // Names the callers use for the same statuses.
+    Cancelled = Canceled,
+    OK = Ok,
+    Done = Ok,
+    Success = Ok,
+    DoneWithNotes = Ok,
+    DoneWithIssues = Error,
+    ErrorException = ErrorExceptionReported,
+    ExceptionThrown = ErrorExceptionReported,
   }
 
   public enum Unique
   {
     Namespace,
     NamespaceAndName,
-    NamespaceAndNameAndComponent
+    NamespaceAndNameAndComponent,
+    // Kinds the commands name that the id builders treat by their default rule.
+    None,
+    Cmd,
+    DatabaseFile,
+    Enabled,
+    Execute,
+    Global,
+    Item0,
+    NoOverlap,
+    Object,
+    OnlyOneCmdWriteEach,
+    PerDataSet,
+    ProcessUnique,
+    TestGroup,
+    Unique,
+    // Names the id builders use for the same kinds.
+    NameSpaceCount = Namespace,
+    NameSpaceName = NamespaceAndName,
+    Name = NamespaceAndName,
+    NameSpaceNameProduct = NamespaceAndNameAndComponent,
+    ComponentAndDatabaseFile = NamespaceAndNameAndComponent,
+    Application = NamespaceAndNameAndComponent,
   }
 }
 
