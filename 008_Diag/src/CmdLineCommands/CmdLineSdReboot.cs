@@ -8,7 +8,10 @@ namespace Diag.CmdLineCommands
         public enum StateType
         {
             NoReboot,
-            ProdLogging
+            ProdLogging,
+            // Names the callers use for a run without the reboot command.
+            DontClean = NoReboot,
+            NotUsed = NoReboot,
         }
 
         public Symbol HelpSymbol { get; set; }

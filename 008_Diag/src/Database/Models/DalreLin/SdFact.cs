@@ -198,7 +198,10 @@ namespace Diag.Database.Models.DalreLin
                 Ok,
                 ErrorNoData,
                 ErrorWarning,
-                Error
+                Error,
+                // Names the url checkers use for a failed check.
+                Fail = Error,
+                Exception = Error,
             }
         }
     }

@@ -80,7 +80,19 @@ namespace Diag.Database.Models.Network
                 Equal,
                 Contains,
                 StartsWith,
-                Status
+                Status,
+                // Names the url checkers use for the same checks.
+                equal = Equal,
+                ResponseEquals = Equal,
+                contains = Contains,
+                TextContains = Contains,
+                StringInResult = Contains,
+                byText = Contains,
+                ResponseTrimmedEquals = Contains,
+                startsWith = StartsWith,
+                statusCode = Status,
+                StatusCode = Status,
+                RetriveUrl = Status,
             }
         }
         public Enums.CheckByType CheckBy => SdConvert.GetEnum<Enums.CheckByType>(CheckByStr);
