@@ -64,7 +64,7 @@ public sealed class UserData : ISdFile
     public SdFileType SdFileType { get; set; }
     public string Source { get; }
     public string? SourceExtracted { get; private set; }
-    public bool IsSourceExtracted => SourceExtracted.IsNotNullOrEmpty();
+    public bool IsSourceExtracted => !SourceExtracted.IsNullOrEmpty();
     public ProductName ProductName { get; } = new ProductName();
     public SdMaps SdMaps { get; } = new SdMaps();
     public string TraceSessionsDir => PrivateTemp!.TraceSessionsDir!;
@@ -155,7 +155,7 @@ public sealed class UserData : ISdFile
     /// The database is always deleted; the archive file only when flagged for deletion on exit,
     /// retrying once per second up to secsForDelete times.
     /// </summary>
-    public void Delete(int secsForDelete)
+    public void Delete(int secsForDelete = 10)
     {
         LogFile.Current.Write($"Sdz3File.IsDeletedOnExit: {Sdz3File!.IsDeletedOnExit}");
         if (Sdz3File!.IsDeletedOnExit)
@@ -188,7 +188,7 @@ public sealed class UserData : ISdFile
     /// <summary>
     /// Closes the archive before flushing pending database writes, then flushes the log.
     /// </summary>
-    public void FlushQueues(DbWriteQueue2.ItemsWaiting itemsWaiting)
+    public void FlushQueues(DbWriteQueue2.ItemsWaiting itemsWaiting = null)
     {
         LogFile.Current.Write("Starting...");
         Sdz3File!.Close();
@@ -261,7 +261,7 @@ public sealed class UserData : ISdFile
 
             var isExtracted = WasSourceExtracted();
             var filename = isExtracted ? SourceExtracted : Source;
-            var dir = new Sdz3FileDir(ArchiveDir, PlatformId.Ui);
+            var dir = new Sdz3FileDir(ArchiveDir, SdOs.PlatformId.Ui);
             Sdz3File = new Sdz3File(filename!, dir, isExtracted);
 
             Sdz3File.Open(Sdz3File.ModeType.Read);

@@ -9,9 +9,9 @@ namespace Diag.CmdLineCommands
         {
             NoReboot,
             ProdLogging,
-            // Names the callers use for a run without the reboot command.
-            DontClean = NoReboot,
-            NotUsed = NoReboot,
+            // No sd-reboot command given (UserData.IsReboot is false); 002's Startup names it DontClean.
+            NotUsed,
+            DontClean = NotUsed,
         }
 
         public Symbol HelpSymbol { get; set; }

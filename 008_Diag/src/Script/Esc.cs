@@ -39,8 +39,14 @@ namespace Diag.Script
     Namespace,
     NamespaceAndName,
     NamespaceAndNameAndComponent,
-    // Kinds the commands name that the id builders treat by their default rule.
+    // The namespace alone: Cmd's None, DbWriteCmd's NameSpaceCount.
     None,
+    NameSpaceCount = None,
+    // The names DbWriteCmd and Cmd give the other two.
+    Name = NamespaceAndName,
+    NameSpaceName = NamespaceAndName,
+    NameSpaceNameProduct = NamespaceAndNameAndComponent,
+    // Kinds the commands name that the id builders treat by their default rule.
     Cmd,
     DatabaseFile,
     Enabled,
@@ -54,11 +60,6 @@ namespace Diag.Script
     ProcessUnique,
     TestGroup,
     Unique,
-    // Names the id builders use for the same kinds.
-    NameSpaceCount = Namespace,
-    NameSpaceName = NamespaceAndName,
-    Name = NamespaceAndName,
-    NameSpaceNameProduct = NamespaceAndNameAndComponent,
     ComponentAndDatabaseFile = NamespaceAndNameAndComponent,
     Application = NamespaceAndNameAndComponent,
   }
