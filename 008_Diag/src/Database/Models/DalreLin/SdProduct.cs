@@ -13,7 +13,10 @@ namespace Diag.Database.Models.DalreLin
                 Product,
                 Cloud,
                 ThirdParty,
-                Support
+                Support,
+                // Names the callers use for the same kinds.
+                ThirdPartyAV = ThirdParty,
+                BaseEngine = Support,
             }
         }
 

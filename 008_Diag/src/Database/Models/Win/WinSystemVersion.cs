@@ -35,7 +35,11 @@ namespace Diag.Database.Models.Win
     public enum OsPlatformType
     {
         Workstation = 0,
-        Server = 1
+        Server = 1,
+        // Names the callers use for the same platforms.
+        Client = Workstation,
+        WIN32NT = Workstation,
+        NT = Server,
     }
 
     /// <summary>
@@ -83,7 +87,7 @@ namespace Diag.Database.Models.Win
     }
 
     /// <summary>
-    /// The values are grouped by family: Windows from 1 to 30, OsX at 100, Linux and RHEL from 200.
+    /// The values are grouped by family: Windows from 1 to 38, OsX at 100, Linux and RHEL from 200.
     /// New Windows versions must stay below 100 to keep the groups apart.
     /// </summary>
     public enum OsType
@@ -120,6 +124,18 @@ namespace Diag.Database.Models.Win
         Win11 = 28,
         Win2022 = 29,
         Win2025 = 30,
+
+        /// <summary>
+        /// Editions a system can change to (OsTypeChange), kept in the Windows group.
+        /// </summary>
+        Win81EmbeddedOrEmbeddedIndustryE = 31,
+        Win81EmbeddedIndustryAutomotive = 32,
+        Win10Enterprise = 33,
+        Win10EnterpriseG = 34,
+        Win10EnterpriseN = 35,
+        Win10EnterpriseGn = 36,
+        Win10IotCore = 37,
+        Win10IotCoreCommercial = 38,
 
         /// <summary>
         /// The gaps between families leave room to add versions without renumbering.
