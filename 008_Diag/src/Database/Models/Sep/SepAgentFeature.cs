@@ -15,7 +15,9 @@ namespace Diag.Database.Models.Sep
         {
             /// <summary>
             /// Member names must match the stored Id strings, since IdType parses Id by name and
-            /// the database query compares Id with idType.ToString().
+            /// the database query compares Id with idType.ToString(). The agent's raw feature ids
+            /// and the collectors' feature names stand for the same value; a value with several
+            /// names is written and queried under the one its ToString() gives.
             /// </summary>
             public enum IdType
             {
@@ -37,6 +39,35 @@ namespace Diag.Database.Models.Sep
                 PTPMain,
                 SAVMain,
                 TruScan,
+                Asr,
+                Peer2PeerContent,
+                SaepFdSAEP,
+                // The feature names the agent collectors use for the ids above.
+                ThreatDefenseForActiveDirectory = ADDefense,
+                ThreatDefenceForActiveDirectory = ADDefense,
+                ApplicationHardening = AppHardening,
+                CoreFiles = Core,
+                PartOfCoreFiles = LANG1033,
+                ApplicationAndDeviceControl = DCMain,
+                ApplicationControl = DCMain,
+                AdvancedDownloadProtection = Download,
+                Insight_DownloadProtection = Download,
+                IntrusionPrevention = ITPMain,
+                IntrusionProtection = ITPMain,
+                NetworkAndHostExploitMitigation = NTPMain,
+                Exploit_StackProtection = NTPMain,
+                WebAndCloudAccessProtection = NTR,
+                Insight_CloudAndWebAccessProtection = NTR,
+                OutlookScanner = OutlookSnapin,
+                MicrosoftOutlookScanner = OutlookSnapin,
+                ProactiveThreatProtection = PTPMain,
+                VirusSpywareBasicDownloadProtection = SAVMain,
+                AutoProtectFileSystem = SAVMain,
+                AntiMalwareScan_AntiVirus = SAVMain,
+                DownloadScan_AntiVirus = SAVMain,
+                Sonar = TruScan,
+                Behavior_Sonar = TruScan,
+                BehaviorAndRansomwareProtection = TruScan,
             }
         }
 

@@ -88,6 +88,7 @@ namespace Diag.Database.Models.Sep
                 /// name map.
                 /// </summary>
                 APP_LAST_UNKNOWN = 999999,
+                Undefined,
             }
             public enum LicenseType
             {
@@ -102,6 +103,8 @@ namespace Diag.Database.Models.Sep
             {
                 NotEntitled = 0,
                 Entitled = 1,
+                // Name the subscription reader uses for a state that is not entitled.
+                NotFound = NotEntitled,
             }
         }
         #endregion
