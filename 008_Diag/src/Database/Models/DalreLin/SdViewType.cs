@@ -3,8 +3,7 @@ using static Diag.SdOs;
 namespace Diag.Database.Models.DalreLin
 { 
     /// <summary>
-    /// Selects the viewer used for an item. The numbering runs 0 to 23 with no gaps. No value has
-    /// a second name: SdView.Type stores ToString(), which the viewer switches on by name.
+    /// Selects the viewer used for an item. The numbering runs 0 to 23 with no gaps.
     /// </summary>
     public enum SdViewType
     {
