@@ -139,7 +139,7 @@ namespace Diag.Collect.Win.Api
             {
                 string netsh = Path.Combine(Environment.SystemDirectory, "netsh.exe");
 
-                var collectArgs = CmdLineCommands.CmdLineSdExe.GetFromCmdLine(Properties.Current.CmdLine);
+                var collectArgs = Diag.CmdLineCommands.CmdLineSdExe.GetFromCmdLine(Properties.Current.CmdLine);
 
                 using (var execute = new Execute(ProcessInput.CreateCollectProcess(netsh, "interface ipv6 show route verbose", collectArgs)))
                 {

@@ -636,6 +636,11 @@ namespace Diag.Collect.Win.Api
                 }
             }
 
+            internal WinTrustData(string fileName)
+                : this(WinTrustDataChoice.File, new WinTrustFileInfo().MarshalOut(fileName))
+            {
+            }
+
             internal WinTrustData(WintrustCatalogInfo wci)
                 : this(WinTrustDataChoice.Catalog, wci.MarshalOut())
             {

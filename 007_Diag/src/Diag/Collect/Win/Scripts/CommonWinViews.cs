@@ -25,7 +25,7 @@ namespace Diag.Collect.Win.Scripts
         {
             // The view is tagged with this command's id through AsSdView, so it is recorded
             // against this command.
-            Enqueue(new ViewRegExplorer(@"Registry Explorer\All").AsSdView(SdCmdId), message);
+            Enqueue(new ViewRegExplorer(@"Registry Explorer\All", null).AsSdView(SdCmdId), message);
 
             return CmdResult.Ok();
         }

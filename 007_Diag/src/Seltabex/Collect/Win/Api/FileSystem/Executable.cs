@@ -37,7 +37,7 @@ namespace Diag.Collect.Win.Api.FileSystem
 			string pszPath, uint dwFileAttributes,
 			IntPtr psfi, uint cbFileInfo, uint uFlags);
 
-		public static bool IsExecutable(string file, bool disableWow64)
+		public static bool IsExecutable(string file, bool disableWow64 = false)
 		{
 			return IsExecutableFileType(file, disableWow64) != ExecutableFileType.NotExecutable;
 		}

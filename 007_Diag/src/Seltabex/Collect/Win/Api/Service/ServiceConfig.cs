@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.ServiceProcess;
 using Microsoft.Win32;
+using Diag.Collect.Lib;
 using Diag.Collect.Win.Api.FileSystem;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Database.Models.Win;
@@ -191,12 +192,12 @@ namespace Diag.Collect.Win.Api.Service
 				// rewrite throws, the path is kept as it was.
 				if (serviceImagePath.StartsWith(@"\systemroot\", StringComparison.OrdinalIgnoreCase))
 				{
-					serviceImagePath = SdPath.CorrectApiPathSpec(serviceImagePath);
+					serviceImagePath = SdPath.CleanPath(serviceImagePath);
 				}
 				else if (!Path.IsPathRooted(serviceImagePath))
 				{
 					// Not sure if this is OK for documentation
-					serviceImagePath = SdPath.CorrectApiPathSpec(serviceImagePath);
+					serviceImagePath = SdPath.CleanPath(serviceImagePath);
 				}
 			}
 			catch
