@@ -63,8 +63,6 @@ namespace Diag.Collect.Win.Api.Registry
                     return "hkey_current_config";
                 case RegistryHive.CurrentUser:
                     return "hkey_current_user";
-                case RegistryHive.DynData:
-                    return "hkey_dyn_data";
                 case RegistryHive.LocalMachine:
                     return "hkey_local_machine";
                 case RegistryHive.PerformanceData:
