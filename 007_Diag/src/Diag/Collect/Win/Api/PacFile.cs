@@ -2,7 +2,10 @@ using System;
 using System.IO;
 using System.Net;
 
+using Diag.Collect.Win.Api.Registry;
 using Diag.Database;
+using Diag.Database.Models.DalreLin;
+using Diag.Database.Models.Win;
 using Diag.Lib;
 using Diag.Script;
 
@@ -23,6 +26,47 @@ namespace Diag.Collect.Win.Api
         protected override string InitialTitle => "Collecting PAC File";
         //The path of the view
         public string ViewPath { get; set; } = null;
+
+        /// <summary>
+        /// Reads the PAC file URL (AutoConfigURL of the user's Internet Settings), fetches the
+        /// script and archives it as text, with a view when ViewPath is set. Runs once per process;
+        /// no URL means nothing to collect.
+        /// </summary>
+        protected override CmdResult OnExecute(UserData userData, Message message)
+        {
+            if (_isCollected) return CmdResult.Ok();
+            _isCollected = true;
+
+            using (var key = RegKey.Open(OsRedirection.Native, @"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Internet Settings"))
+            {
+                var url = key.IsValid ? key.GetValueAsString("AutoConfigURL") : null;
+                if (url.IsNullOrEmpty()) return CmdResult.Ok();
+
+                var text = GetPacFile(url);
+                var item = new ArchiveText(ArchivePath, text);
+                userData.Sdz3File.Write(item, this);
+                var id = item.PathInArchive.Sha256OsId(userData.DbConfig.PlatformId);
+                Enqueue(new SdArchiveCache
+                {
+                    Id = id,
+                    ArchivePath = ArchivePath,
+                    DatabaseTypeStr = SdArchiveDatabaseType.None.ToString(),
+                    DatabaseTypeId = string.Empty,
+                    DirId = string.Empty,
+                    EncodingTypeStr = SdArchiveEncoding.UTF8.ToString(),
+                    FormatTypeStr = SdArchiveFormat.Text.ToString(),
+                    FsFileCreated = DateTimeOffset.Now,
+                    FsFileModified = DateTimeOffset.Now,
+                    FsFileSize = text.Length,
+                    Source = url
+                }, message);
+
+                if (ViewPath != null)
+                    Enqueue(new ViewEditorItem(ViewPath, id, ViewEditorItem.IdDbType.SdArchiveItem).AsSdView(SdCmdId), message);
+            }
+
+            return CmdResult.Ok();
+        }
         /// <summary>
         /// Get the textual version of the Pac File script.
         /// </summary>

@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Text;
+using Diag.Collect.Scripts;
+using Diag.Collect.Win.Api.FileSystem;
 using Diag.Database;
 using Diag.Database.Models.Win;
 using Diag.Lib;
 using Diag.Script;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 
 namespace Diag.Collect.Win.Api.Registry
 {
@@ -23,6 +26,47 @@ namespace Diag.Collect.Win.Api.Registry
         public List<Expand> DirExpands { get; set; } = new List<Expand>();
         public string File { get; set; }
         public OsRedirection OsRedirection { get; set; }
+
+        /// <summary>
+        /// Reads File in every expanded Dir: a missing file, or one without the PReg signature, is
+        /// skipped. The native view is read with WOW64 file redirection off.
+        /// </summary>
+        protected override CmdResult OnExecute(UserData userData, Message message)
+        {
+            try
+            {
+                var platformId = userData.DbConfig.PlatformId;
+                foreach (var dir in DirsAndFiles.ExpandDir(this, DirExpands, Dir))
+                {
+                    message.CheckCancellation();
+                    var path = Path.Combine(dir, File);
+                    using (new DisableWow64(OsRedirection.HasFlag(OsRedirection.Native)))
+                    {
+                        if (!System.IO.File.Exists(path)) continue;
+
+                        using (var reader = new BinaryReader(System.IO.File.OpenRead(path), Encoding.Unicode))
+                        {
+                            if (reader.ReadUInt32() != SIGNATURE) continue;
+                            reader.ReadUInt32(); // version
+                            var sourceId = path.Sha256OsId(platformId);
+                            while (reader.BaseStream.Position < reader.BaseStream.Length)
+                                ReadValue(reader, path, sourceId);
+                        }
+                    }
+                }
+
+                return CmdResult.Ok();
+            }
+            catch (OperationCanceledException)
+            {
+                return CmdResult.Canceled();
+            }
+            catch (Exception e)
+            {
+                e.LogDatabase(this, new ObjectName(), LogType.Exception);
+                return CmdResult.ErrorExceptionReported(e.Message);
+            }
+        }
 
         private void ReadValue(BinaryReader reader, string source, string sourceId)
         {
