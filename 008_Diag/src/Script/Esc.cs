@@ -23,6 +23,15 @@ namespace Diag.Script
     ErrorNotEnoughInfo,
     ErrorExceptionReported,
     ErrorExceptionNotReported,
+    // Names the callers use for the same statuses.
+    Cancelled = Canceled,
+    OK = Ok,
+    Done = Ok,
+    Success = Ok,
+    DoneWithNotes = Ok,
+    DoneWithIssues = Error,
+    ErrorException = ErrorExceptionReported,
+    ExceptionThrown = ErrorExceptionReported,
   }
 
   public enum Unique
@@ -37,13 +46,22 @@ namespace Diag.Script
     Name = NamespaceAndName,
     NameSpaceName = NamespaceAndName,
     NameSpaceNameProduct = NamespaceAndNameAndComponent,
-    // Names 004/010 commands give; the switches in Cmd and DbWriteCmd take them by default as the namespace alone.
-    Item0 = None,
-    NoOverlap = None,
-    PerDataSet = None,
-    TestGroup = None,
-    ProcessUnique = None,
-    Execute = None,
+    // Kinds the commands name that the id builders treat by their default rule.
+    Cmd,
+    DatabaseFile,
+    Enabled,
+    Execute,
+    Global,
+    Item0,
+    NoOverlap,
+    Object,
+    OnlyOneCmdWriteEach,
+    PerDataSet,
+    ProcessUnique,
+    TestGroup,
+    Unique,
+    ComponentAndDatabaseFile = NamespaceAndNameAndComponent,
+    Application = NamespaceAndNameAndComponent,
   }
 }
 
