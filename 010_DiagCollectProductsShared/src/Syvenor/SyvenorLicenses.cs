@@ -119,7 +119,7 @@ namespace Diag.Collect.Products.Shared.Syvenor
 				string xmlStr = File.ReadAllText(file);
 				// The file is archived before parsing, so a file with malformed XML is still kept
 				// in the archive.
-				string archiveId = ArchiveFile.AddFromSystem(userData.Sdz3File, base.ProductShortName, file, PlatformId.WindowsAll);
+				string archiveId = ArchiveFile.AddFromSystem(userData.Sdz3File, base.ProductShortName, file, PlatformId.Win);
 				XmlDocument xmlDoc = new XmlDocument();
 				// A null resolver stops the document from fetching external DTDs or entities while
 				// it loads.

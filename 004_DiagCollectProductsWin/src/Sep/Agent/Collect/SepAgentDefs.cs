@@ -66,7 +66,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
 
         private void AddChecks(UserData userData)
         {
-            bool isArm = userData.DbConfig.PlatformId.HasFlag(SdOs.PlatformId.ArmBit);
+            bool isArm = userData.DbConfig.PlatformId.HasFlag(SdOs.PlatformId.WinArm64);
             _versionChecks.AddRange(_allDefs);
             if (!isArm)
                 _versionChecks.AddRange(_allNotArmDefs);

@@ -103,7 +103,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             ServiceVersionChecks.AddRange(_versionedServices);
             var platformId = userData.DbConfig.PlatformId;
             // SysPlant and SyDvCtrl are expected only on non-ARM64 platforms.
-            if (!platformId.HasFlag(SdOs.PlatformId.Arm64))
+            if (!platformId.HasFlag(SdOs.PlatformId.WinArm64))
             {
                 ServiceVersionChecks.Add(new ServiceVersionCheck("SysPlant"));
                 ServiceVersionChecks.Add(new ServiceVersionCheck("SyDvCtrl"));
@@ -133,7 +133,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
         /// </summary>
         private void AddServicesByOs(SdOs.PlatformId platformId, Version productVersion)
         {
-            if (platformId.HasFlag(SdOs.PlatformId.Arm64))
+            if (platformId.HasFlag(SdOs.PlatformId.WinArm64))
             {
                 ServiceVersionChecks.AddRange(_arm64Services);
             }
@@ -148,7 +148,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
 
             // SepLpsService is expected only off ARM64 and from 14.2.2000; its own range further
             // caps it at 14.3.8000.
-            if (!platformId.HasFlag(SdOs.PlatformId.Arm64) && productVersion.CompareTo(new Version(14, 2, 2000)) >= 0)
+            if (!platformId.HasFlag(SdOs.PlatformId.WinArm64) && productVersion.CompareTo(new Version(14, 2, 2000)) >= 0)
             {
                 ServiceVersionChecks.Add(new ServiceVersionCheck("SepLpsService", "14.2.2000", "14.3.8000"));
             }

@@ -33,7 +33,7 @@ public class SepBladeServices: ServicesStatus
     protected override void UpdateVersionChecks(UserData userData, Version productVersion)
     {
         var platformId = userData.DbConfig!.PlatformId;
-        if (platformId.HasFlag(SdOs.PlatformId.Arm64))
+        if (platformId.HasFlag(SdOs.PlatformId.WinArm64))
             ServiceVersionChecks.AddRange(_arm64Services);
         else 
             ServiceVersionChecks.AddRange(_win64Services);
