@@ -49,7 +49,7 @@ namespace Diag.Collect.Products.Win.Wss
         /// </summary>
         public List<ILogCmd> CreateCmds()
         {
-            var cmdLineSdExe = CmdLineCommands.CmdLineSdExe.GetFromCmdLine(Properties.Current.CmdLine);
+            var cmdLineSdExe = Diag.CmdLineCommands.CmdLineSdExe.GetFromCmdLine(Properties.Current.CmdLine);
             List<ILogCmd> cmds = new List<ILogCmd>();
 
             if(Options.IsPcapCmd)
@@ -100,7 +100,7 @@ namespace Diag.Collect.Products.Win.Wss
             return cmds;
         }
 
-        private ILogCmd SetPcapPath(CmdLineCommands.CmdLineSdExe cmdLineSdExe)
+        private ILogCmd SetPcapPath(Diag.CmdLineCommands.CmdLineSdExe cmdLineSdExe)
         {
             LogFile.Current.Write($"NetworkTrace.SetPcapPath Options.IsSepAgent: {Options.IsSepAgent}, Options.ExeDir: {Options.ExeFile}");
             // Points the agent's capture at TunnelTrace, the file ConvertTraceCmd later archives.
@@ -120,13 +120,13 @@ namespace Diag.Collect.Products.Win.Wss
             return new ServiceCommandCmd("wssad", control, collectType, title);
         }
 
-        private ILogCmd StartTrace(CmdLineCommands.CmdLineSdExe cmdLineSdExe)
+        private ILogCmd StartTrace(Diag.CmdLineCommands.CmdLineSdExe cmdLineSdExe)
         {
             string args = $"trace start capture=yes report=disabled traceFile=\"{EtlFile}\"";
             return new ExecuteCmdWin(ProcessInput.CreateCollectProcess(_netshExe, args, cmdLineSdExe), EnumsSdLogCmd.StageType.EnableDebugging, "Start tracing");
         }
 
-        private ILogCmd StopTrace(ILogCmd startTrace, CmdLineCommands.CmdLineSdExe cmdLineSdExe)
+        private ILogCmd StopTrace(ILogCmd startTrace, Diag.CmdLineCommands.CmdLineSdExe cmdLineSdExe)
         {
             string args = $"trace stop";
             ExecuteCmdWin cmd = new ExecuteCmdWin(ProcessInput.CreateCollectProcess(_netshExe, args, cmdLineSdExe), EnumsSdLogCmd.StageType.CollectEnd, "Stop tracing");
@@ -134,14 +134,14 @@ namespace Diag.Collect.Products.Win.Wss
             return cmd;
         }
 
-        private ILogCmd ConvertEtlToPcapng(CmdLineCommands.CmdLineSdExe cmdLineSdExe)
+        private ILogCmd ConvertEtlToPcapng(Diag.CmdLineCommands.CmdLineSdExe cmdLineSdExe)
         {
             string exe = Path.Combine(_executionDir, "etl2pcapng.exe");
             string args = $"\"{EtlFile}\" \"{PcapngFile}\"";
             return new ConvertTraceCmd(ProcessInput.CreateCollectProcess(exe, args, cmdLineSdExe), this);
         }
 
-        private ILogCmd PcapSepAgent(bool isEnable, CmdLineCommands.CmdLineSdExe cmdLineSdExe)
+        private ILogCmd PcapSepAgent(bool isEnable, Diag.CmdLineCommands.CmdLineSdExe cmdLineSdExe)
         {
             string args1 = isEnable
                 ? $"-enable -pcap"

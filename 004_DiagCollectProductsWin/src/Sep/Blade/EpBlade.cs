@@ -23,9 +23,9 @@ namespace Diag.Collect.Products.Win.Sep.Blade
 
 				#region ShortName
 
-				internal static string ShortNameStr => ProductShortName.AlvovioEpSysHelper.ToString();
+				internal static string ShortNameStr => ProductShortName.SepBlade.ToString();
 
-				internal static ProductShortName ShortName => ProductShortName.AlvovioEpSysHelper;
+				internal static ProductShortName ShortName => ProductShortName.SepBlade;
 
 				#endregion
 

@@ -74,7 +74,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
             }
             catch (Exception e)
             {
-                e.LogDatabase(this, new ObjectName(), SdCmdLog.Enums.LogType.Collection);
+                e.LogDatabase(this, new ObjectName(), SdCmdLog.Enums.LogType.Collect);
                 return CmdResult.ErrorExceptionReported(e.Message);
             }
         }

@@ -8,6 +8,7 @@ using Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions;
 using Diag.Collect.Products.Win.Sep.Agent.Config;
 using Diag.Database.Models;
 using Diag.Database.Models.Sep;
+using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using Diag.Script;
 using Realms;
@@ -40,7 +41,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
                 // log is written and the command still succeeds.
                 if (StLibC.Current == null)
                 {
-                    Enqueue(SdCmdLogCreate.Create(this, new ObjectName(), SdCmdLog.Enums.LogType.Information, $"Unable to load correct StLibCx Dll"));
+                    Enqueue(SdCmdLogCreate.Create(this, new ObjectName(), SdCmdLog.Enums.LogType.Info, $"Unable to load correct StLibCx Dll"));
                     return CmdResult.Ok();
                 }
 

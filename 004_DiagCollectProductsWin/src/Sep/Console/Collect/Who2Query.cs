@@ -4,6 +4,7 @@ using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Sep;
 using Diag.Lib;
 using Diag.Script;
+using Seltabex.Database;
 using System;
 using System.Collections.Generic;
 using static System.ExtensionMethods;

@@ -139,7 +139,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.Collect
                     Type = type,
                     GroupName = groupName,
                     Date = epoch,
-                    ArchivePath = $@"Documents/{nameof(ProductName.ProductShortName.Ep)}/DatabaseXml/{fileName}"
+                    ArchivePath = $@"Documents/{nameof(ProductName.ProductShortName.SepConsole)}/DatabaseXml/{fileName}"
                 };
 
                 //Archive

@@ -58,7 +58,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
       }
       catch (Exception ex)
       {
-        ex.LogDatabase(dbWrite, new ObjectName(), LogType.SepParsingError);
+        ex.LogDatabase(dbWrite, new ObjectName(), LogType.Parse);
       }
     }
   }
@@ -114,7 +114,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
       }
       catch (Exception ex)
       {
-        ex.LogDatabase(dbWrite, new ObjectName(), LogType.SepParsingError);
+        ex.LogDatabase(dbWrite, new ObjectName(), LogType.Parse);
 
         // The out parameter must be assigned on every path, so the failure path resets it to
         // empty.
@@ -182,7 +182,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
       }
       catch (Exception ex)
       {
-        ex.LogDatabase(dbWrite, new ObjectName(), LogType.SepParsingError);
+        ex.LogDatabase(dbWrite, new ObjectName(), LogType.Parse);
 
         version = string.Empty;
         return false;

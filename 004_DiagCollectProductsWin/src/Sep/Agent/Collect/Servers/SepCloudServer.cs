@@ -47,7 +47,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.Servers
         private SdServerCache Create() => new SdServerCache()
         {
             Group = Group,
-            ProductShortNameStr = Diag.ProductName.ProductShortName.AlvovioEndpointProtection.ToString(),
+            ProductShortNameStr = Diag.ProductName.ProductShortName.SepAgent.ToString(),
             ServerType = Type,
         };
         private void SetCloudStatus(SdServerCache sdServer)
