@@ -12,4 +12,7 @@ public class SepBladePolicies : DbWriteCmd
     protected override string InitialTitle => "Collecting Endpoint Agent Policy";
     
     public override string NameSpace => new Diag.Lib.ObjectName().Namespace;
+
+    // Nothing to collect here: DbWriteCmd enqueues the Views the script gives after this returns.
+    protected override CmdResult OnExecute(UserData userData, Message message) => CmdResult.Ok();
 }
