@@ -65,7 +65,7 @@ namespace Diag.Collect.Products.Win.Esa
                 LogFile.Current.Write(ex);
             }
 
-            OptionState = OptionStateType.OptionsDefault;
+            OptionState = OptionStateType.Default;
         }
 
         public override void InitForSelect(UserData userData)
@@ -80,7 +80,7 @@ namespace Diag.Collect.Products.Win.Esa
 
             _esaUiState = CreateSeaUiState(userData);
             IsLoggingEnabled = _esaUiState.IsLoggingEnabled;
-            OptionState = OptionStateType.OptionsDefault;
+            OptionState = OptionStateType.Default;
         }
 
         public override void LogSilent(UserData userData)
@@ -153,12 +153,12 @@ namespace Diag.Collect.Products.Win.Esa
                 ui.ViewModel.IsMiniDmp = false;
             }
 
-            // Options only change, and the state only becomes OptionsOn, when the dialog returns
+            // Options only change, and the state only becomes Set, when the dialog returns
             // true.
             if (ui.ShowDialog() != true) return;
             IsMiniDmp = ui.ViewModel.IsMiniDmp;
             IsEdrRocksDbCollected = ui.ViewModel.IsEdrRocksDbCollected;
-            OptionState = OptionStateType.OptionsOn;
+            OptionState = OptionStateType.Set;
         }
 
         SeaUiState CreateSeaUiState(UserData userData)
@@ -283,8 +283,8 @@ namespace Diag.Collect.Products.Win.Esa
         static string ResolvePath(Dictionary<string, string> paths, string path)
         {
             if (!path.Contains(@"%")) return path;
-            var (_, s1) = path.BisectAt(@"%");
-            var (s0, s2) = s1.BisectAt(@"%");
+            var (_, s1) = path.BisectAt(@"%", false);
+            var (s0, s2) = s1.BisectAt(@"%", false);
             var pathId = ResolveKey(paths, s0);
             return $"{pathId}{s2}";
         }

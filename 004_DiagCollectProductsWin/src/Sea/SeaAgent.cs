@@ -149,7 +149,7 @@ namespace Diag.Collect.Products.Win.Sea
 
             // Only the mini flag is read back; full dump is simply its opposite.
             IsMiniDmp = optionsUi.ViewModel.IsMiniDmp;
-            OptionState = OptionStateType.Custom;
+            OptionState = OptionStateType.Set;
         }
 
         private SeaUiState CreateSeaUiState(UserData userData)

@@ -118,7 +118,7 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce
 
             if (ui.ShowDialog() != true) return;
 
-            OptionState = OptionStateType.OptionsOn;
+            OptionState = OptionStateType.Set;
             _dlpEnforceUiState = ui.ViewModel.DlpEnforceUiState;
             // The password and the valid-connection flag are copied into the shared JDBC settings
             // only when the database is used and the connection tested valid.

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Diag.Script;
 using Diag.Collect.LogProd;

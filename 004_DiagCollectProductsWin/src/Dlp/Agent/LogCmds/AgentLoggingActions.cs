@@ -3,6 +3,7 @@ using Diag.Collect.LogProd;
 using Diag.Collect.Products.Win.Dlp.Agent.LogUi;
 using static Diag.ProductName;
 using Diag.Script;
+using Seltabex.Database;
 using Diag.Database;
 using Diag.Database.Models.Win;
 using Diag.Collect.Win.LogCmds;

@@ -6,6 +6,7 @@ using Diag.Collect.LogProd;
 using Diag.Collect.Win.LogCmds;
 using static Diag.Database.Models.DalreLin.SdLogCmd;
 using Diag.Lib;
+using Diag.Database.Models.DalreLin;
 
 namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
 {

@@ -1,6 +1,7 @@
 using Diag.Collect.LogProd;
 using Diag.Collect.Scripts;
 using static Diag.ProductName;
+using System;
 using System.Collections.Generic;
 
 namespace Diag.Collect.Products.Win.Pe.Server.LogUi {
@@ -24,8 +25,8 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi {
          // The group must be added before the view is built, because the view is given the same
          // ArchiveGroups collection.
          _peServerUiState.EtwTrace.ArchiveGroups.Add($"{ProductShortName.SpeServer}.Wpp");
-         _peServerUiState.EtwTrace.Views.Add(new ViewByGroups(@"Applications\Protection Engine\Server\Files\Product Logging\Trace Session", Database.Models.DalreLin.SdViewType.ArchiveGroups,
-            _peServerUiState.EtwTrace.ArchiveGroups));
+         _peServerUiState.EtwTrace.Views.Add(new ViewByGroups { Path = @"Applications\Protection Engine\Server\Files\Product Logging\Trace Session", ViewType = Database.Models.DalreLin.SdViewType.ArchiveGroups,
+            Groups = _peServerUiState.EtwTrace.ArchiveGroups });
          // Trace actions go into the result ahead of the CSAPI actions, so they come first in the
          // returned list.
          _peServerUiState.EtwTrace.AddLogActions(result, ProductShortName.SpeServer, _peServerUiState.ComponentTitle);

@@ -6,6 +6,7 @@ using Diag.Database.Models.Sep;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using Diag.Script;
+using Seltabex.Ui.Lib;
 using static Diag.SdOs;
 using System;
 using System.Collections.Generic;

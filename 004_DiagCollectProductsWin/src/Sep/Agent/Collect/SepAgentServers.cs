@@ -133,7 +133,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             }
             catch (Exception exc)
             {
-                Console.WriteLine(exc);
+                System.Console.WriteLine(exc);
             }
 
             return null;

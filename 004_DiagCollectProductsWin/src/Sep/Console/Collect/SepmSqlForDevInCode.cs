@@ -11,6 +11,8 @@ using Diag.Database.Models.Sep;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using Diag.Script;
+using Seltabex.Database;
+using LogType = Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType;
 
 namespace Diag.Collect.Products.Win.Sep.Console.Collect
 {
