@@ -58,23 +58,23 @@ namespace Diag.Collect {
 
         private static List<OsDir> _windowsDirs = new List<OsDir> {
             // OSM_COMMON_PROGRAMFILES
-            new OsDir(SdOs.PlatformId.AllWindows, "%MsftOs.Dir.CommonProgramFiles%\\Alvovio Shared\\"),
+            new OsDir(SdOs.PlatformId.Win, "%MsftOs.Dir.CommonProgramFiles%\\Alvovio Shared\\"),
 
             // OSM_COMMON_PROGRAMFILES_X86
-            new OsDir(SdOs.PlatformId.AllWindows64, "%MsftOs.Dir.CommonProgramFilesX86%\\Alvovio Shared\\"),
+            new OsDir(SdOs.PlatformId.Win64, "%MsftOs.Dir.CommonProgramFilesX86%\\Alvovio Shared\\"),
 
             // OSM_PROGRAMFILES
-            new OsDir(SdOs.PlatformId.AllWindows, "%MsftOs.Dir.ProgramFiles%\\Alvovio\\"),
+            new OsDir(SdOs.PlatformId.Win, "%MsftOs.Dir.ProgramFiles%\\Alvovio\\"),
 
             // OSM_PROGRAMFILES_X86
-            new OsDir(SdOs.PlatformId.AllWindows64, "%MsftOs.Dir.ProgramFilesX86%\\Alvovio\\"),
+            new OsDir(SdOs.PlatformId.Win64, "%MsftOs.Dir.ProgramFilesX86%\\Alvovio\\"),
 
             // OSM_COMMON_APPDATA
-            new OsDir(SdOs.PlatformId.AllWindows, "%MsftOs.Dir.CommonApplicationData%\\Alvovio\\"),
+            new OsDir(SdOs.PlatformId.Win, "%MsftOs.Dir.CommonApplicationData%\\Alvovio\\"),
 
             // OSM_LOCAL_APPDATA
-            new OsDir(SdOs.PlatformId.AllWindows, "%MsftOs.Dir.LocalApplicationData%\\Alvovio\\"),
-            new OsDir(SdOs.PlatformId.AllWindows64, "%MsftOs.Dir.LocalApplicationData%\\LocalLow\\Alvovio\\"),
+            new OsDir(SdOs.PlatformId.Win, "%MsftOs.Dir.LocalApplicationData%\\Alvovio\\"),
+            new OsDir(SdOs.PlatformId.Win64, "%MsftOs.Dir.LocalApplicationData%\\LocalLow\\Alvovio\\"),
         };
 
         /// <summary>
