@@ -1,9 +1,10 @@
-// Missing piece: schema element FwNetworkInterfaceTrigger, held by TriggerCondition.FwNetworkInterfaceTrigger.
-// No member of it is read; it carries only its place in the schema.
+// Missing piece: schema element FwNetworkInterfaceTrigger, the network adapters a rule applies to, by reference.
 namespace Diag.Ui.Products.Sep.Console.Xml.SchemaXsd
 {
     [System.Serializable]
     public class FwNetworkInterfaceTrigger : Schema
     {
+        [System.Xml.Serialization.XmlElement("ObjReference", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ObjReference[] ObjReference { get; set; }
     }
 }

@@ -1,9 +1,14 @@
-// Missing piece: schema element FwScreenSaverTrigger, held by TriggerCondition.FwScreenSaverTrigger.
-// No member of it is read; it carries only its place in the schema.
+// Missing piece: schema element FwScreenSaverTrigger, whether a rule applies with the screen saver on or off;
+// ScreenSaverOnSpecified tells whether the attribute was present.
 namespace Diag.Ui.Products.Sep.Console.Xml.SchemaXsd
 {
     [System.Serializable]
     public class FwScreenSaverTrigger : Schema
     {
+        [System.Xml.Serialization.XmlAttribute]
+        public bool ScreenSaverOn { get; set; }
+
+        [System.Xml.Serialization.XmlIgnore]
+        public bool ScreenSaverOnSpecified { get; set; }
     }
 }

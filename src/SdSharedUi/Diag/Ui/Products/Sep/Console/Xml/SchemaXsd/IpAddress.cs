@@ -1,9 +1,10 @@
-// Missing piece: schema element IpAddress, held by DatabaseState.IpAddress; ExternalNicInfo.IpAddress; InternalNicInfo.IpAddress; NetworkACL.IpAddress; SemServerState.IpAddress.
-// No member of it is read; it carries only its place in the schema.
+// Missing piece: schema element IpAddress, an IP address held as the element's text.
 namespace Diag.Ui.Products.Sep.Console.Xml.SchemaXsd
 {
     [System.Serializable]
     public class IpAddress : Schema
     {
+        [System.Xml.Serialization.XmlText]
+        public string Value { get; set; }
     }
 }

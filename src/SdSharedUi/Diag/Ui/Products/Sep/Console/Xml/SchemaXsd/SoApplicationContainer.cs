@@ -1,9 +1,10 @@
-// Missing piece: schema element SoApplicationContainer, held by FwApplicationTrigger.SoApplicationContainer.
-// No member of it is read; it carries only its place in the schema.
+// Missing piece: schema element SoApplicationContainer, the executables an application trigger matches.
 namespace Diag.Ui.Products.Sep.Console.Xml.SchemaXsd
 {
     [System.Serializable]
     public class SoApplicationContainer : Schema
     {
+        [System.Xml.Serialization.XmlElement("Executable", Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Executable[] Executable { get; set; }
     }
 }
