@@ -39,7 +39,7 @@ namespace Diag.Collect {
 
             Properties.Current.CmdLine = cmdLine;
             // On Unix the console is always shown.
-            if (databaseSystem.PlatformId.HasFlag(SdOs.PlatformId.Unix)) {
+            if (databaseSystem.PlatformId.IsOsSystemUnix()) {
                 Diag.Lib.SdConsole.IsDisplayed = true;
             }
         }

@@ -57,7 +57,7 @@ namespace Diag.Collect
 					{
 						f.IsArchived = true;
 						f.IsArchiveError = sdArchive.IsArchiveError;
-						Add(f);
+						Add(f, true);
 					}
 					else
 					{
@@ -84,7 +84,7 @@ namespace Diag.Collect
 				}
 
 				sdArchive.IsDbUpdated = true;
-				Add(sdArchive);
+				Add(sdArchive, true);
 			}
 		}
 
@@ -150,7 +150,7 @@ namespace Diag.Collect
 
 				if (sdCmd == null)
 				{
-					Add(sdCmdCompleted);
+					Add(sdCmdCompleted, true);
 					continue;
 				}
 
@@ -160,8 +160,8 @@ namespace Diag.Collect
 				sdCmd.CompletedMessage = sdCmdCompleted.CompletedMessage;
 				sdCmd.CompletedStatus = sdCmdCompleted.CompletedStatus;
 
-				Add(sdCmd);
-				Add(sdCmdCompleted);
+				Add(sdCmd, true);
+				Add(sdCmdCompleted, true);
 			}
 
 		}

@@ -48,7 +48,7 @@ public class ArchiveFilesCmd : LogCmd, IHasSdJsonDerivedType
         {
             LogFile.Current.Write(e);
             e.SendTelemetry(new ObjectName().FullName);
-            cmdStatus.Status = SdLogCmd.Enums.StatusType.Failed;
+            cmdStatus.Status = SdLogCmd.Enums.StatusType.Error;
             cmdStatus.Error = e.Message;
         }
     }

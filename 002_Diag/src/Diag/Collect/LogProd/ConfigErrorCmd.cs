@@ -25,7 +25,7 @@ public class ConfigErrorCmd : LogCmd, IHasSdJsonDerivedType
         Error = error;
         Change = change;
         // Marks the stage failed at creation, so the error shows without running anything.
-        LogStatus.Add(new LogCmdStageStatus(debugStage, SdLogCmd.Enums.StatusType.Failed));
+        LogStatus.Add(new LogCmdStageStatus(debugStage, SdLogCmd.Enums.StatusType.Error));
     }
 
     public override void LogCmdCreateLog(LogCmdStatus cmdStatus)
@@ -34,10 +34,10 @@ public class ConfigErrorCmd : LogCmd, IHasSdJsonDerivedType
         sdLogCmd.Purpose = LogPurpose;
         sdLogCmd.Change = Change;
         sdLogCmd.Output = Error;
-        sdLogCmd.StatusStr = SdLogCmd.Enums.StatusType.Failed.ToString();
+        sdLogCmd.StatusStr = SdLogCmd.Enums.StatusType.Error.ToString();
         // Copies the error onto the shared status so the whole run reads as failed.
         cmdStatus.Error = Error;
-        cmdStatus.Status = SdLogCmd.Enums.StatusType.Failed;
+        cmdStatus.Status = SdLogCmd.Enums.StatusType.Error;
         cmdStatus.RealmObjects.Add(sdLogCmd);
     }
 

@@ -37,7 +37,7 @@ public class WaitCmd : LogCmd, IHasSdJsonDerivedType
         catch (Exception e)
         {
             LogFile.Current.Write(e);
-            cmdStatus.Status = SdLogCmd.Enums.StatusType.Failed;
+            cmdStatus.Status = SdLogCmd.Enums.StatusType.Error;
             cmdStatus.Error = e.Message;
         }
     }

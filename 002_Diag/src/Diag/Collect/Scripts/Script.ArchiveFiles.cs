@@ -105,7 +105,7 @@ namespace Diag.Collect.Scripts
                         {
                             if (!Directory.Exists(dir))
                             {
-                                SdCmdLogCache log = SdCmdLogCreate.Create(this, NameSpace, LogType.FromDirNotExist, dir);
+                                SdCmdLogCache log = SdCmdLogCreate.Create(this, NameSpace, LogType.NotFoundDir, dir);
                                 Enqueue(log);
                             }
                             else
@@ -136,7 +136,7 @@ namespace Diag.Collect.Scripts
                             }
                             else
                             {
-                                SdCmdLogCache log = SdCmdLogCreate.Create(this, NameSpace, LogType.FromFileNotExist,
+                                SdCmdLogCache log = SdCmdLogCreate.Create(this, NameSpace, LogType.NotFoundFile,
                                     expandedFile);
                                 Enqueue(log);
                             }

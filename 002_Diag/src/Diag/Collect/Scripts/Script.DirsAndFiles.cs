@@ -63,7 +63,7 @@ namespace Diag.Collect.Scripts
                 // The native pass runs only when it is requested and the platform is 64-bit
                 // Windows.
                 if (redirect.HasFlag(Database.Models.Win.OsRedirection.Native64Bit) &&
-                    dbConfig.PlatformId.HasFlag(PlatformId.Win64Bit))
+                    dbConfig.PlatformId.HasFlag(PlatformId.Win64))
                 {
                     string nativePath = Database.Models.FileSystem.FsDir.NativePath(dbConfig.PlatformId,
                         Database.Models.Win.OsRedirection.Native64Bit, dirExpand);
@@ -204,7 +204,7 @@ namespace Diag.Collect.Scripts
                 };
 
                 if (redirect.HasFlag(Database.Models.Win.OsRedirection.Native64Bit) &&
-                    dbConfig.PlatformId.HasFlag(PlatformId.Win64Bit))
+                    dbConfig.PlatformId.HasFlag(PlatformId.Win64))
                 {
                     string nativePath = Database.Models.FileSystem.FsDir.NativePath(dbConfig.PlatformId,
                         Database.Models.Win.OsRedirection.Native64Bit, dirExpand);

@@ -58,7 +58,7 @@ namespace Diag.Collect.Scripts
                 };
 
                 if (redirect.HasFlag(Database.Models.Win.OsRedirection.Native64Bit) &&
-                    dbConfig.PlatformId.HasFlag(PlatformId.Win64Bit))
+                    dbConfig.PlatformId.HasFlag(PlatformId.Win64))
                 {
                     string nativePath = Database.Models.FileSystem.FsDir.NativePath(dbConfig.PlatformId, Database.Models.Win.OsRedirection.Native64Bit, dirExpand);
                     if (nativePath != dirExpand)
@@ -105,7 +105,7 @@ namespace Diag.Collect.Scripts
                 // directories still run.
                 if (!Directory.Exists(nativePath))
                 {
-                    SdCmdLogCache log = SdCmdLogCreate.Create(this, NameSpace, LogType.FromDirNotExist, nativePath);
+                    SdCmdLogCache log = SdCmdLogCreate.Create(this, NameSpace, LogType.NotFoundDir, nativePath);
                     Enqueue(log);
                     return CmdResult.Ok();
                 }

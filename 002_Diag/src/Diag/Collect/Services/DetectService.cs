@@ -210,7 +210,7 @@ namespace Diag.Collect.Services
 					{
 						ShortName = p.SdProduct.ProductShortNameStr,
 						Status    =  p.SdProduct.IsInstalled ? Diag.Telemetry.ProductStatus.Installed : Diag.Telemetry.ProductStatus.NotInstalled,
-						ProdType  =  p.SdProduct.ProductType == SdProduct.Enums.ProductType.ThirdPartyAV ? Diag.Telemetry.ProductType.ThirdParty : Diag.Telemetry.ProductType.Licensed2,
+						ProdType  =  p.SdProduct.ProductType == SdProduct.Enums.ProductType.ThirdPartyAV ? Diag.Telemetry.ProductType.ThirdParty : Diag.Telemetry.ProductType.AlvovioProduct,
 						Version = p.SdProduct.VersionDotted
 					};
 
