@@ -58,7 +58,7 @@ namespace Diag.Database
       }
     }
 
-    public void Run(bool isSingeThread = false)
+    public void Run(bool isSingleThread = false)
     {
       var dbWrites = new ConcurrentQueue<DbWriteCmd>();
       // Highest QueueOrder first; in parallel mode this is only the start order, not the
@@ -69,10 +69,10 @@ namespace Diag.Database
       }
 
       LogFile.Current.Write(
-        $"DalreLin Info for isSingeThread: {isSingeThread}, Initial: {Config.ConfigConcurrent.Initial}, Max: {Config.ConfigConcurrent.Max}");
+        $"DalreLin Info for isSingleThread: {isSingleThread}, Initial: {Config.ConfigConcurrent.Initial}, Max: {Config.ConfigConcurrent.Max}");
       // Concurrency settings of 1 and 1 mean single-threaded, even when the caller did not ask for
       // it.
-      if ((isSingeThread) || (Config.ConfigConcurrent.Initial == 1 && Config.ConfigConcurrent.Max == 1))
+      if ((isSingleThread) || (Config.ConfigConcurrent.Initial == 1 && Config.ConfigConcurrent.Max == 1))
         RunSingleThread(dbWrites);
       else
         Run(dbWrites);

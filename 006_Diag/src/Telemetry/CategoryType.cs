@@ -6,5 +6,7 @@ namespace Diag.Telemetry
     public enum CategoryType
     {
         Unknown = 0,
+        Scan = 1,
+        Usage = 2,
     }
 }

@@ -12,5 +12,6 @@ namespace Diag.Telemetry
         ProductLogging = 4,
         ProductLoggingOnly = 5,
         RebootForDebug = 6,
+        Scan = 7,
     }
 }
