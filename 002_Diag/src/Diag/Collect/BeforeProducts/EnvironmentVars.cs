@@ -42,7 +42,7 @@ namespace Diag.Collect.BeforeProducts
 
         protected override CmdResult OnExecute(UserData userData, Message message)
         {
-            var isWin = SdOs.HasOsFlag(userData.DbConfig.PlatformId, SdOs.PlatformId.Windows);
+            var isWin = SdOs.HasOsFlag(userData.DbConfig.PlatformId, SdOs.PlatformId.Win);
             var ret = Write(message, isWin);
 
             // The view is queued even when writing was canceled.
