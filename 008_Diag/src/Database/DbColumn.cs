@@ -47,7 +47,7 @@ public class DbColumn
   /// <summary>
   /// Visibility and its default start out equal, so a new column is in its default state.
   /// </summary>
-  public DbColumn(string propertyName, string header, bool isVisible)
+  public DbColumn(string propertyName, string header, bool isVisible = true)
   {
     PropertyName = propertyName;
     Header = header;

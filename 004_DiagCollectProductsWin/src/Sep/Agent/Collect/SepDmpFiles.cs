@@ -73,7 +73,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             }
             catch (Exception ex)
             {
-                ex.LogDatabase(this, String.Empty);
+                ex.LogDatabase(this);
             }
         }
     }
