@@ -43,7 +43,7 @@ namespace Diag.Collect.Products.Win.Dlp.Detection.Collection
       
       
        // The Services variable is always queued, even when it is empty.
-       Enqueue(SdVarCache.Create(ProductShortName.DLP, "Services", serList));
+       Enqueue(SdVarCache.Create(ProductShortName.DlpDetection, "Services", serList, new ObjectName()));
 
 
     }

@@ -5,6 +5,7 @@ using Diag.Collect.Ipc.Jdbc;
 using Diag.Collect.Scripts;
 using Diag.Lib;
 using Diag.Script;
+using LogType = Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType;
 
 namespace Diag.Collect.Products.Win.Sep.Console.Collect
 {

@@ -81,7 +81,7 @@ namespace Diag.Collect.Products.Win.Wss.Agent.Collect
                 {
                     defaultSettingString = value; // Something nicer to display
                 }
-                Enqueue(SdVarCache.Create(ProductName.ProductShortName.WssAgent, "OperationMode", defaultSettingString));
+                Enqueue(SdVarCache.Create(ProductName.ProductShortName.WssAgent, "OperationMode", defaultSettingString, new ObjectName()));
             }
             catch (Exception ex)
             {
