@@ -22,7 +22,8 @@ namespace Diag.QueryLang
         public enum LogicalType
         {
             And, // use "And" when combining this query to a previous query.
-            Or // use "Or" when combining this query to a previous query.
+            Or, // use "Or" when combining this query to a previous query.
+            none // no operator chosen: the query is not combined with a previous one.
         }
 
         public LogicalType Logical { get; set; }

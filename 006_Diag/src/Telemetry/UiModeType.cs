@@ -7,5 +7,10 @@ namespace Diag.Telemetry
     {
         Ui = 0,
         Silent = 1,
+        // How the user came to the action: a scan started by click, a logging collection, a
+        // file opened into the report viewer.
+        Click = 2,
+        Collect = 3,
+        FileToReport = 4,
     }
 }

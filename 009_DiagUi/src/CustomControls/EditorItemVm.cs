@@ -99,14 +99,14 @@ namespace Diag.Ui.CustomControls
                     file = _userData.ArchiveReader.Read(dbSdArchive.ArchivePath, _userData.PrivateTemp.ArchiveDir);
                 }
 
-                // Any format other than Html or Sql, including unknown ones, falls through to the
+                // Any format other than Html or Sqlite, including unknown ones, falls through to the
                 // text editor.
                 switch (dbSdArchive.Format)
                 {
                     case SdArchiveFormat.Html:
                         EditorViewModel = new EditorHtmlVm(file);
                         break;
-                    case SdArchiveFormat.Sql:
+                    case SdArchiveFormat.Sqlite:
                         EditorViewModel = new EditorSqlVm(file);
                         break;
                     default:

@@ -169,7 +169,7 @@ namespace Diag.Ui.CustomControls
 			{
 				// In hex mode the reported encoding is the detected one, although the dump itself
 				// does not use it.
-				if (format == SdArchiveFormat.Hex)
+				if (format == SdArchiveFormat.Binary)
 				{
 					TextDocument = new TextDocument(HexDump.Create(fs));
 					FileEncoding = encoding;

@@ -163,7 +163,7 @@ namespace Diag.Ui.CustomControls
             // Builds the root node for the view type; null means nothing is shown.
             switch (_viewType)
             {
-                case SdViewType.DirDef:
+                case SdViewType.DefExplorer:
                     ViewDefExplorer? viewDefExplorer = _viewExplorer as ViewDefExplorer;
                     if (viewDefExplorer != null)
                     {
@@ -181,11 +181,11 @@ namespace Diag.Ui.CustomControls
                     }
                     return null;
 
-                case SdViewType.Computer:
+                case SdViewType.DirExplorer:
                     return new DirExpTreeItem(new FsDir { Name = "Computer" })
                         .FillTopLevel(dbReader, userData);
 
-                case SdViewType.CcDb:
+                case SdViewType.CcDbExplorer:
                     // Client database data is marked encrypted before its root is filled so the
                     // status bar shows it.
                     DecryptUi.IsDisplayedDataEncrypted = true;
@@ -193,12 +193,12 @@ namespace Diag.Ui.CustomControls
                     return new CcDbExpTreeItem(new SepAgentCcPath {Name = "Root"})
                         .FillTopLevel(dbReader, userData);
 
-                case SdViewType.Device:
+                case SdViewType.DeviceExplorer:
                     return new DeviceExpTreeItem(new WinHwClass { Name = "Computer" })
                         .FillTopLevel(dbReader, userData);
                 case SdViewType.Uninstall:
                     break;
-                case SdViewType.Registry:
+                case SdViewType.RegExplorer:
                     return new RegExpTreeItem(
                             new WinRegKey
                             {
@@ -235,11 +235,11 @@ namespace Diag.Ui.CustomControls
 
             switch (_viewExplorer.ViewType)
             {
-                case SdViewType.DirDef:
+                case SdViewType.DefExplorer:
                     return DirExplorer(explorerPath);
-                case SdViewType.Computer:
+                case SdViewType.DirExplorer:
                     return DirExplorer(explorerPath);
-                case SdViewType.Registry:
+                case SdViewType.RegExplorer:
                     return RegExplorer(explorerPath);
                 default:
                     return new List<string>();

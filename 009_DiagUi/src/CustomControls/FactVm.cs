@@ -84,7 +84,7 @@ namespace Diag.Ui.CustomControls
                 _textDoc.AppendLine("Recommend" + "\t" + sdFact.Recommendation);
             }
 
-            IsTreeView = _sdFact.DisplayType == DisplayType.TreeView;
+            IsTreeView = _sdFact.DisplayType == DisplayType.Tree;
             if (IsTreeView)
             {
                 // A check with table JSON gets the table-carrying subclass so its table can be
@@ -128,7 +128,7 @@ namespace Diag.Ui.CustomControls
         {
             // Recomputed on each activation so the view mode matches the fact's current
             // DisplayType.
-            IsTreeView = _sdFact.DisplayType == DisplayType.TreeView;
+            IsTreeView = _sdFact.DisplayType == DisplayType.Tree;
 
             // Higher status values sort first, ties by fact text ascending; 50 and 25 are the item
             // counts above which a change is applied as a full reset rather than item by item.

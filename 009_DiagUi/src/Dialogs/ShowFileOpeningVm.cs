@@ -106,7 +106,7 @@ namespace Diag.Ui.Dialogs {
 					File,
 					Properties.Current.PrivateTempDir,
 					Properties.Current.ExecutionDir,
-					CmdLineSdReboot.StateType.UnInstalled
+					CmdLineSdReboot.StateType.NoReboot
 				).OpenArchiveForRead( _sdFileType );
 
 				// An unknown file type still closes the dialog with true; callers tell this case

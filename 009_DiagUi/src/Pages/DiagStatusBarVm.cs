@@ -60,7 +60,7 @@ namespace Diag.Ui.Pages
 
             var uiActionProducts = new UiActionProducts();
             uiActionProducts.Mode = UiModeType.FileToReport;
-            uiActionProducts.Activity = UiActivityType.FileOpen;
+            uiActionProducts.Activity = UiActivityType.OpenFile;
             uiActionProducts.Products = ProductsScannedForPings.Create(userData.DbConfig);
             // Each opened file sends a usage ping listing the products found in the database
             // config.

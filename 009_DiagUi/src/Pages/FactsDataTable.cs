@@ -74,8 +74,8 @@ namespace Diag.Ui.Pages
         /// <summary>Get SdFact rows.</summary>
         private IQueryable<SdFact> GetSdFacts(IDbReader dbReader)
         {
-            // A null view or an Undetermined product means every fact is shown with no filter.
-            if (_viewFacts != null && _viewFacts.ProductShortName != ProductName.ProductShortName.Undetermined)
+            // A null view or a None product means every fact is shown with no filter.
+            if (_viewFacts != null && _viewFacts.ProductShortName != ProductName.ProductShortName.None)
             {
                 return dbReader.All<SdFact>().Filter("ProductShortNameStr == $0", _viewFacts.ProductShortName.ToString());
             }

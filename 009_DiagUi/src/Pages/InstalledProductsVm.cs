@@ -179,19 +179,19 @@ namespace Diag.Ui.Pages
         private static readonly List<SdProductAction.Enums.ActionType> _orderedActionTypes =
             new List<SdProductAction.Enums.ActionType>()
             {
-                SdProductAction.Enums.ActionType.Data,
+                SdProductAction.Enums.ActionType.DataStandard,
                 SdProductAction.Enums.ActionType.Facts,
                 SdProductAction.Enums.ActionType.ProductLogging,
-                SdProductAction.Enums.ActionType.AdvancedReports
+                SdProductAction.Enums.ActionType.ReportsConfigReview
             };
         
         private static readonly Dictionary<SdProductAction.Enums.ActionType, string> _mapActionToStr =
             new Dictionary<SdProductAction.Enums.ActionType, string>()
             {
-                {SdProductAction.Enums.ActionType.Data, "Data"},
+                {SdProductAction.Enums.ActionType.DataStandard, "Data"},
                 {SdProductAction.Enums.ActionType.Facts, "Facts"},
                 {SdProductAction.Enums.ActionType.ProductLogging, "Product Logging"},
-                {SdProductAction.Enums.ActionType.AdvancedReports, "Advanced Reports"}
+                {SdProductAction.Enums.ActionType.ReportsConfigReview, "Advanced Reports"}
             };
 
         /// <summary>

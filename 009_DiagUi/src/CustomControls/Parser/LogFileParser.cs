@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using Diag.Database;
 using Diag.Script;
+using static Diag.ProductName;
 using Diag.Ui.CustomControls.Parser.SepAgent;
 
 namespace Diag.Ui.CustomControls.Parser
@@ -46,9 +47,8 @@ namespace Diag.Ui.CustomControls.Parser
         {
             switch (productShortName)
             {
-                case ProductShortName.SESC_WIN:
-                case ProductShortName.SCSP_WIN:
-                case ProductShortName.SCSP_LN:
+                case ProductShortName.SepAgent:
+                case ProductShortName.SepBlade:
                     return true;
             }
 

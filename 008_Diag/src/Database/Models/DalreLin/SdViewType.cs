@@ -3,8 +3,7 @@ using static Diag.SdOs;
 namespace Diag.Database.Models.DalreLin
 { 
     /// <summary>
-    /// Selects the viewer used for an item. The numbering runs 0 to 23 with no gaps; the names
-    /// at the end are other names for explorer kinds.
+    /// Selects the viewer used for an item. The numbering runs 0 to 23 with no gaps.
     /// </summary>
     public enum SdViewType
     {
@@ -46,12 +45,5 @@ namespace Diag.Database.Models.DalreLin
         /// An explorer kind with no tree of its own.
         /// </summary>
         Uninstall = 23,
-
-        // The explorer view's names for its kinds.
-        DirDef = DefExplorer,
-        Computer = DirExplorer,
-        CcDb = CcDbExplorer,
-        Device = DeviceExplorer,
-        Registry = RegExplorer,
     }
 }

@@ -469,7 +469,7 @@ namespace Diag.Ui.CustomControls.Parser.SepAgent
                 Encoding encoding = Encoding.Default;
                 // Decodes as UTF-8 when the detector reports UTF-8, and with the system default
                 // code page otherwise.
-                if (SdEncoding.Detect(data, (int)pos, (int)len) == Diag.Database.Models.DalreLin.SdArchiveEncoding.Utf8)
+                if (SdEncoding.Detect(data, (int)pos, (int)len) == Diag.Database.Models.DalreLin.SdArchiveEncoding.UTF8)
                     encoding = Encoding.UTF8;
                 var ret = encoding.GetString(data, (int)pos, (int)len);
                 pos = string_end;
@@ -503,12 +503,12 @@ namespace Diag.Ui.CustomControls.Parser.SepAgent
             var binary_data_encoding = SdEncoding.Detect(data, (int)pos, (int)n_bytes - 1);
             switch (binary_data_encoding)
             {
-                case Diag.Database.Models.DalreLin.SdArchiveEncoding.Ascii:
-                case Diag.Database.Models.DalreLin.SdArchiveEncoding.Ansi:
-                case Diag.Database.Models.DalreLin.SdArchiveEncoding.Europ:
+                case Diag.Database.Models.DalreLin.SdArchiveEncoding.ASCII:
+                case Diag.Database.Models.DalreLin.SdArchiveEncoding.ANSI:
+                case Diag.Database.Models.DalreLin.SdArchiveEncoding.MBCS:
                     return ReadDataString(ref pos, limit_pos, n_bytes, Encoding.Default);
 
-                case Diag.Database.Models.DalreLin.SdArchiveEncoding.Utf8:
+                case Diag.Database.Models.DalreLin.SdArchiveEncoding.UTF8:
                     return ReadDataString(ref pos, limit_pos, n_bytes, Encoding.UTF8);
 
                 default:

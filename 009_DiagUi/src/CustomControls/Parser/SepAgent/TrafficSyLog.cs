@@ -18,9 +18,9 @@ namespace Diag.Ui.CustomControls.Parser.SepAgent
         {
             CreateCommonDataTable(name);
 
-            // The SES layout has its own columns; other products get only Severity, Message and
+            // The SEP agent layout has its own columns; other products get only Severity, Message and
             // Count, and AddNextLogEntry must fill matching columns.
-            if(ProductShortName == ProductShortName.SES)
+            if(ProductShortName == ProductShortName.SepAgent)
             {
                 DataTable.Columns.Add(SdDataColumn.Create(typeof(string), "Action", true));
                 DataTable.Columns.Add(SdDataColumn.Create(typeof(string), "Severity", true));
@@ -120,9 +120,9 @@ namespace Diag.Ui.CustomControls.Parser.SepAgent
                     user = ReadString(ref position, recordMaxPosition, false, true);
                     domain = ReadString(ref position, recordMaxPosition, true, true);
 
-                    // The IPv6 pair is read only for SES records that have one more tab-separated
+                    // The IPv6 pair is read only for SEP agent records that have one more tab-separated
                     // block.
-                    if(ProductShortName == ProductShortName.SES && WasTab(position))
+                    if(ProductShortName == ProductShortName.SepAgent && WasTab(position))
                     {
                         _ = ReadHexUint(ref position, recordMaxPosition);
                         _ = ReadHexUint(ref position, recordMaxPosition); // Always 0xFFFFFFFF
@@ -147,7 +147,7 @@ namespace Diag.Ui.CustomControls.Parser.SepAgent
                 // The two low bits are cleared before conversion; for example, 0x13 becomes 0x10.
                 row["Severity"] = ConvertSecuritySeverity(severity & 0xFFFFFFFC);
 
-                if(ProductShortName == ProductShortName.SES)
+                if(ProductShortName == ProductShortName.SepAgent)
                 {
                     row["Action"] = ToBoolean(blocked, "Blocked", "Allowed");
                     row["Severity"] = ConvertSecuritySeverity(severity & 0xFFFFFFFC);

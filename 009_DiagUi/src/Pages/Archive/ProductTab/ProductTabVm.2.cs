@@ -61,7 +61,7 @@ namespace Diag.Ui.Pages.Archive.ProductTab
         /// </summary>
         private static readonly List<ProductArchive> _installedProducts = new List<ProductArchive>
         {
-            new ProductArchive(ProductName.ProductShortName.EAP)
+            new ProductArchive(ProductName.ProductShortName.Sea)
             {
                 ProductExtracts = new List<ProductExtract>
                 {
