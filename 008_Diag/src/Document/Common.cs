@@ -94,11 +94,16 @@ namespace Diag.Document
         Document = 1 << 3, // 8
 
         /// <summary>
+        /// A product's info tab document (DbWriteCmd InfoTab).
+        /// </summary>
+        ProductInfoTab = 1 << 4, // 16
+
+        /// <summary>
         /// Display options of the on-screen viewer: status values in tables shown as their
         /// break/fix text, and the condensed form of the info tabs. DisplayMax shows everything.
         /// </summary>
-        StatusSymbols = 1 << 4, // 16
-        Condensed = 1 << 5, // 32
+        StatusSymbols = 1 << 5, // 32
+        Condensed = 1 << 6, // 64
         DisplayMax = All,
     }
 

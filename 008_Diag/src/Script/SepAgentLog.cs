@@ -23,9 +23,11 @@ namespace Diag.Script
             SecurityLog,
             TamperLog,
             ProcessLog,
-            // Names the viewer's parsers (009) and the collectors (004) use for the same logs.
+            UserInterface,
+            // Names the callers use for the same logs.
             Nothing = None,
             Av = AvLog,
+            Application = AvLog,
             Scan = ScanLog,
             Risk = RiskLog,
             SystemVirus = AvSystemLog,
@@ -36,10 +38,10 @@ namespace Diag.Script
             AppHardNotif = NotificationsLog,
             AppHardOver = OverridesLog,
             Control = ControlLog,
-            SystemLog = ClientSystemLog,
             Security = SecurityLog,
             Tamper = TamperLog,
             Process = ProcessLog,
+            SystemLog = ClientSystemLog,
             VirusAndSpywareProtectionScan = ScanLog,
             VirusAndSpywareProtectionRisk = RiskLog,
             VirusAndSpywareProtectionSystem = AvSystemLog,
@@ -50,8 +52,6 @@ namespace Diag.Script
             PackageTraffic = PacketLog,
             ClientManagementSecurity = SecurityLog,
             ClientManagementSystem = ClientSystemLog,
-            Application = ProcessLog + 1,
-            UserInterface
         }
     }
 }

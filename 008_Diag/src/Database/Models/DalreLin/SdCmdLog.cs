@@ -282,7 +282,12 @@ namespace Diag.Database.Models.DalreLin
                 ProgramCatch,
                 CmdUnhandled,
                 CmdCompleted,
-                CmdDuplicate
+                CmdDuplicate,
+                Collect,
+                Parse,
+                Denied,
+                DirOrFileExpand,
+                BestPractice,
             };
             #endregion public enums
         }

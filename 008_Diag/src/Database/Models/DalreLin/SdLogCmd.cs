@@ -204,6 +204,8 @@ namespace Diag.Database.Models.DalreLin
                 DoPreReboot = PreReboot | Enable,
                 DoPostReboot = PostReboot | Enable,
                 DoDisable = PostReboot | Disable,
+                // The enabling bit under the name the debug wizard tests for it.
+                UpdateCollectConfig = Enable,
             }
 
             /// <summary>
@@ -223,7 +225,18 @@ namespace Diag.Database.Models.DalreLin
                 Ok,
                 Reboot,
                 SkippedOnError,
-                SkippedNotEnabled
+                SkippedNotEnabled,
+                // Names the callers use for the same statuses.
+                Unknown = NotRun,
+                None = NotRun,
+                Success = Ok,
+                Completed = Ok,
+                Pass = Ok,
+                NoError = Ok,
+                Executed = ErrorContinue,
+                PassWithErrors = ErrorContinue,
+                Skipped = SkippedNotEnabled,
+                Blocked = SkippedOnError,
             }
         }
         #endregion

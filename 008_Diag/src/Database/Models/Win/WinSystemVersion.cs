@@ -35,7 +35,11 @@ namespace Diag.Database.Models.Win
     public enum OsPlatformType
     {
         Workstation = 0,
-        Server = 1
+        Server = 1,
+        // Names the callers use for the same platforms.
+        Client = Workstation,
+        WIN32NT = Workstation,
+        NT = Server,
     }
 
     /// <summary>
@@ -46,10 +50,44 @@ namespace Diag.Database.Models.Win
         Native = (1 << 0),
         Wow64 = (1 << 1),
         Both = (Native | Wow64),
+
+        // Names the callers use for the same views. ToString() of a value with several names
+        // gives any one of them (the stored WinRegKey.OsRedirection text is not read back).
+        None = 0,
+        OsDefault = None,
+        Disabled = Native,
+        Win = Native,
+        Win64 = Native,
+        x64 = Native,
+        Key64 = Native,
+        KeyWow64_64 = Native,
+        Bit64 = Native,
+        Bits64 = Native,
+        Sys64 = Native,
+        Only64 = Native,
+        System32 = Native,
+        Native64Bit = Native,
+        IsWin64Normal = Native,
+        Redirect64 = Native,
+        Enabled = Wow64,
+        Win32 = Wow64,
+        Bit32 = Wow64,
+        LocalMachine_32 = Wow64,
+        Sys32Redirected = Wow64,
+        Standard32bitOr64bit = Both,
+        w3264 = Both,
+        WowNative = Both,
+        IsWin64Share = Both,
+        Default_64BitDefault_32Bit = Both,
+
+        /// <summary>
+        /// The file system as the process sees it, without a native path pass.
+        /// </summary>
+        LogicalFileSystem = (1 << 2),
     }
 
     /// <summary>
-    /// The values are grouped by family: Windows from 1 to 30, OsX at 100, Linux and RHEL from 200.
+    /// The values are grouped by family: Windows from 1 to 38, OsX at 100, Linux and RHEL from 200.
     /// New Windows versions must stay below 100 to keep the groups apart.
     /// </summary>
     public enum OsType
@@ -86,6 +124,18 @@ namespace Diag.Database.Models.Win
         Win11 = 28,
         Win2022 = 29,
         Win2025 = 30,
+
+        /// <summary>
+        /// Editions a system can change to (OsTypeChange), kept in the Windows group.
+        /// </summary>
+        Win81EmbeddedOrEmbeddedIndustryE = 31,
+        Win81EmbeddedIndustryAutomotive = 32,
+        Win10Enterprise = 33,
+        Win10EnterpriseG = 34,
+        Win10EnterpriseN = 35,
+        Win10EnterpriseGn = 36,
+        Win10IotCore = 37,
+        Win10IotCoreCommercial = 38,
 
         /// <summary>
         /// The gaps between families leave room to add versions without renumbering.

@@ -1,6 +1,6 @@
 using Diag.Database;
 using Diag.Database.Models.Network;
-using Diag.Database.Models.Network.NetIpRoute.Enums;
+using static Diag.Database.Models.Network.NetIpRoute.Enums;
 using Diag.Lib;
 using Diag.Script;
 using System;
@@ -139,7 +139,7 @@ namespace Diag.Collect.Win.Api
             {
                 string netsh = Path.Combine(Environment.SystemDirectory, "netsh.exe");
 
-                var collectArgs = CmdLineCommands.CmdLineSdExe.GetFromCmdLine(Properties.Current.CmdLine);
+                var collectArgs = Diag.CmdLineCommands.CmdLineSdExe.GetFromCmdLine(Properties.Current.CmdLine);
 
                 using (var execute = new Execute(ProcessInput.CreateCollectProcess(netsh, "interface ipv6 show route verbose", collectArgs)))
                 {
@@ -182,7 +182,7 @@ namespace Diag.Collect.Win.Api
         {
             try
             {
-                return Convert.ToInt32(item[index]);
+                return System.Convert.ToInt32(item[index]);
             }
             catch
             {

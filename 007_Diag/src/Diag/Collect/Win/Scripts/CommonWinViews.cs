@@ -1,18 +1,13 @@
 using System.Data.SqlTypes;
-using Diag.Database.Databases;
-using Diag.Database.Models.DalreLin.SdCmdLog.Enums;
+using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Database.Models.Win;
 using Diag.Lib;
 using Diag.Script;
 using Diag.Collect.Scripts;
 using Diag.Collect.Script;
-using Diag.Collect.Script.PcAnywhere;
-using Diag.Collect.Script.SepBase;
-using Diag.Collect.Script.SepBase.SepCloud;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Database;
-using Diag.Lib.AppInfo;
-using Diag.Database.Models.DalreLin.SdCmdLog;
+using static Diag.Database.Models.DalreLin.SdCmdLog;
 
 namespace Diag.Collect.Win.Scripts
 {
@@ -30,7 +25,7 @@ namespace Diag.Collect.Win.Scripts
         {
             // The view is tagged with this command's id through AsSdView, so it is recorded
             // against this command.
-            Enqueue(new ViewRegExplorer(@"Registry Explorer\All").AsSdView(SdCmdId), message);
+            Enqueue(new ViewRegExplorer(@"Registry Explorer\All", null).AsSdView(SdCmdId), message);
 
             return CmdResult.Ok();
         }

@@ -6,7 +6,7 @@ using System.Text;
 using Diag.Database;
 using Diag.Database.Models.Win;
 using Diag.Script;
-using Diag.SdOs;
+using static Diag.SdOs;
 using Microsoft.Win32;
 using static Diag.Lib.ExtensionMethods;
 
@@ -63,8 +63,6 @@ namespace Diag.Collect.Win.Api.Registry
                     return "hkey_current_config";
                 case RegistryHive.CurrentUser:
                     return "hkey_current_user";
-                case RegistryHive.DynData:
-                    return "hkey_dyn_data";
                 case RegistryHive.LocalMachine:
                     return "hkey_local_machine";
                 case RegistryHive.PerformanceData:
