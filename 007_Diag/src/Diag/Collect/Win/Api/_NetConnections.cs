@@ -37,21 +37,21 @@ namespace Diag.Collect.Win.Api
         /// </summary>
         public NetConnections Run(DbWriteCmd dbWriteCmd, Message message)
         {
-            Status = Status.OK;
+            Status = Status.Ok;
 
             GetTcp4(dbWriteCmd, message);
             
-            if (Status == Status.OK)
+            if (Status == Status.Ok)
                 GetTcp6(dbWriteCmd, message);
 
-            if (Status == Status.OK)
+            if (Status == Status.Ok)
                 GetUdp4(dbWriteCmd, message);
 
-            if (Status == Status.OK)
+            if (Status == Status.Ok)
                 GetUdp6(dbWriteCmd, message);
 
-            if (Status == Status.OK)
-                Status = Status.ERROR;
+            if (Status == Status.Ok)
+                Status = Status.Error;
 
             return this;
         }
@@ -97,7 +97,7 @@ namespace Diag.Collect.Win.Api
             }
             catch (OperationCanceledException)
             {
-                Status = Status.ABORTED;
+                Status = Status.Canceled;
             }
         }
 
@@ -141,7 +141,7 @@ namespace Diag.Collect.Win.Api
             }
             catch (OperationCanceledException)
             {
-                Status = Status.ABORTED;
+                Status = Status.Canceled;
             }
         }
 
@@ -179,7 +179,7 @@ namespace Diag.Collect.Win.Api
             }
             catch (OperationCanceledException)
             {
-                Status = Status.ABORTED;
+                Status = Status.Canceled;
             }
         }
 
@@ -216,7 +216,7 @@ namespace Diag.Collect.Win.Api
             }
             catch (OperationCanceledException)
             {
-                Status = Status.ABORTED;
+                Status = Status.Canceled;
             }
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Database.Models.Win;
 using System.IO;

@@ -43,7 +43,7 @@ namespace Diag.Collect.Win.Api.Logging
             Script.Status status = InsertFromGetEventLogs(message, out List<string> logsProcessed);
             // The second pass runs only if the first was not cancelled. Any other outcome of the
             // first pass still lets it run.
-            if (status != Script.Status.cancel)
+            if (status != Script.Status.Canceled)
                 status = InsertFromEventLogReader(message, logsProcessed);
 
             return new Script.CmdResult(status);
@@ -125,16 +125,16 @@ namespace Diag.Collect.Win.Api.Logging
                                 }
                             });
                 }
-                catch (OperationCanceledException) { ToRealmObject.Clear(); return Script.Status.cancel; }
+                catch (OperationCanceledException) { ToRealmObject.Clear(); return Script.Status.Canceled; }
                 catch (Exception ex)
                 {
                     ex.LogDatabase(this, objectName, LogType.Warning, string.Empty);
                 }
             }
-            catch (OperationCanceledException) { ToRealmObject.Clear(); return Script.Status.cancel; }
+            catch (OperationCanceledException) { ToRealmObject.Clear(); return Script.Status.Canceled; }
 
             ToRealmObject.Clear();
-            return Script.Status.ok;
+            return Script.Status.Ok;
         }
 
         private Script.Status InsertFromEventLogReader(Script.Message message, List<string> logsProcessed)
@@ -189,16 +189,16 @@ namespace Diag.Collect.Win.Api.Logging
                                          }
                                      }));
                 }
-                catch (OperationCanceledException) { ToRealmObject.Clear(); return Script.Status.cancel; }
+                catch (OperationCanceledException) { ToRealmObject.Clear(); return Script.Status.Canceled; }
                 catch (Exception ex)
                 {
                     ex.LogDatabase(this, objectName, LogType.Warning, string.Empty);
                 }
             }
-            catch (OperationCanceledException) { ToRealmObject.Clear(); return Script.Status.cancel; }
+            catch (OperationCanceledException) { ToRealmObject.Clear(); return Script.Status.Canceled; }
 
             ToRealmObject.Clear();
-            return Script.Status.ok;
+            return Script.Status.Ok;
         }
 
         private int GetTotal(EventLog[] logs, DateTime minDateTime)

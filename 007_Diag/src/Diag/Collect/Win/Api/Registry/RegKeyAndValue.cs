@@ -222,8 +222,8 @@ namespace Diag.Collect.Win.Api.Registry
             }
             // Cancelled wins. Otherwise a single real result is preferred over Skipped, and when
             // both views give different real results the 64-bit one is used.
-            if (resultX86 == Status.Cancelled || resultX64 == Status.Cancelled)
-                return Status.Cancelled;
+            if (resultX86 == Status.Canceled || resultX64 == Status.Canceled)
+                return Status.Canceled;
             if (resultX64 == resultX86)
                 return resultX64;
             if (resultX64 == Status.Skipped)
@@ -234,8 +234,8 @@ namespace Diag.Collect.Win.Api.Registry
         private Status CollectKeyValue(string key, string value, OsRedirection osRedirection, Message message, PlatformId platformId)
         {
             var dbPath = WinRegKey.GetDbPath(OsPlatformId, osRedirection, key);
-            if (CollectKey(dbPath, message, platformId) == Status.Cancelled)
-                return Status.Cancelled;
+            if (CollectKey(dbPath, message, platformId) == Status.Canceled)
+                return Status.Canceled;
             // The value id is the unhashed path, while key ids are hashed, so the two kinds never
             // collide in the shared set.
             var valueId = Path.Combine(dbPath, value);
@@ -273,7 +273,7 @@ namespace Diag.Collect.Win.Api.Registry
             catch (OperationCanceledException)
             {
                 // Only cancellation is caught here. Open failures propagate to the caller.
-                return Status.Cancelled;
+                return Status.Canceled;
             }
             return Status.Skipped;
         }
@@ -336,9 +336,9 @@ namespace Diag.Collect.Win.Api.Registry
             {
                 resultX64 = Collect(OsRedirection.Disabled);
             }
-            if (resultX86 == Status.Cancelled || resultX64 == Status.Cancelled)
+            if (resultX86 == Status.Canceled || resultX64 == Status.Canceled)
             {
-                Status = Status.Cancelled;
+                Status = Status.Canceled;
                 return this;
             }
             // When the two views differ and the 64-bit result is not Skipped, Status keeps its
@@ -388,7 +388,7 @@ namespace Diag.Collect.Win.Api.Registry
             }
             catch (OperationCanceledException)
             {
-                return Status.Cancelled;
+                return Status.Canceled;
             }
             return Status.Skipped;
         }
@@ -421,8 +421,8 @@ namespace Diag.Collect.Win.Api.Registry
                             _message.CheckCancellation();
                             // Recursion depth follows the registry depth. Cancellation from any
                             // level is passed straight up.
-                            if (Collect($@"{keyPath}\" + subKey, osRedirection) == Status.Cancelled)
-                                return Status.Cancelled;
+                            if (Collect($@"{keyPath}\" + subKey, osRedirection) == Status.Canceled)
+                                return Status.Canceled;
                         }
                     }
                     // A non-empty ValuesOnly list replaces enumerating all values. Names that are
@@ -445,7 +445,7 @@ namespace Diag.Collect.Win.Api.Registry
             }
             catch (OperationCanceledException)
             {
-                return Status.Cancelled;
+                return Status.Canceled;
             }
             catch (Exception)
             {
