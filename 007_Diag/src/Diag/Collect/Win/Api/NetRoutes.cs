@@ -21,18 +21,18 @@ namespace Diag.Collect.Win.Api
             { RoutingProtocolType.Other, "Other"},
             { RoutingProtocolType.Local, "Local"},
             { RoutingProtocolType.Interface, "Interface"},
-            { RoutingProtocolType.NetworkManagement, "Static (Network management)"},
-            { RoutingProtocolType.IcmpRedirect, "ICMP redirect"},
-            { RoutingProtocolType.Egp, "EGP"},
-            { RoutingProtocolType.Ggp, "GGP"},
+            { RoutingProtocolType.StaticNetworkManagement, "Static (Network management)"},
+            { RoutingProtocolType.ICMPRedirect, "ICMP redirect"},
+            { RoutingProtocolType.EGP, "EGP"},
+            { RoutingProtocolType.GGP, "GGP"},
             { RoutingProtocolType.Hellospeak, "Hellospeak"},
-            { RoutingProtocolType.Rip, "RIP"},
-            { RoutingProtocolType.IsIs, "IS-IS"},
-            { RoutingProtocolType.EsIs, "ES-IS"},
-            { RoutingProtocolType.Cisco, "IGRP/EIGRP"},
-            { RoutingProtocolType.Bbn, "BBN"},
-            { RoutingProtocolType.Ospf, "OSPF"},
-            { RoutingProtocolType.Bgp, "BGP"},
+            { RoutingProtocolType.RIP, "RIP"},
+            { RoutingProtocolType.IS_IS, "IS-IS"},
+            { RoutingProtocolType.ES_IS, "ES-IS"},
+            { RoutingProtocolType.IGRP, "IGRP/EIGRP"},
+            { RoutingProtocolType.BBN, "BBN"},
+            { RoutingProtocolType.OSPF, "OSPF"},
+            { RoutingProtocolType.BGP, "BGP"},
         };
 
         public List<NetIpRouteCache> IpV4NetIpRoutes { get; } = new List<NetIpRouteCache>();
@@ -329,7 +329,7 @@ namespace Diag.Collect.Win.Api
                 return str;
             }
 
-            return RoutingProtocolType.Internal.ToString();
+            return "Internal";
         }
     }
 }

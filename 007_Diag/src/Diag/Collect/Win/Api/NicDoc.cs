@@ -110,7 +110,7 @@ namespace Diag.Collect.Win.Api
             AddIP4(readOnlyRealm, dataSource, netNic);
             AddNicServer(readOnlyRealm, dataSource, Database.Models.Network.IpType.Gateway, netNic.Id, "Gateway");
             AddNicServer(readOnlyRealm, dataSource, Database.Models.Network.IpType.DHCP, netNic.Id, "DHCP Server");
-            AddNicServer(readOnlyRealm, dataSource, Database.Models.Network.IpType.WINS, netNic.Id, "WINS Server");
+            AddNicServer(readOnlyRealm, dataSource, Database.Models.Network.IpType.Wins, netNic.Id, "WINS Server");
             AddNicServer(readOnlyRealm, dataSource, Database.Models.Network.IpType.DNS, netNic.Id, "DNS Server");
             // The suffix shown at the top is repeated here only when it is non-empty.
             if (!netNic.DnsSuffix.IsNullOrEmpty())
@@ -138,7 +138,7 @@ namespace Diag.Collect.Win.Api
             foreach (var ip in readOnlyRealm
                 .All<NetNicIp>()
                 .Where(p => p.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork
-                && p.IpType == Database.Models.Network.IpType.Ip
+                && p.IpType == Database.Models.Network.IpType.NicIP
                 && p.Id.StartsWith(netNic.Id)))
             {
                 isAdded = true;

@@ -105,7 +105,7 @@ namespace Diag.Collect.Win.Api
                 // The id "<nicId>.<index>" follows enumeration order, so the same address may get
                 // a different id on a later run.
                 string id = nic.Id + "." + i.ToString();
-                WriteIpAddress(id, nic.Id, Database.Models.Network.IpType.Ip, uniIp.Address);
+                WriteIpAddress(id, nic.Id, Database.Models.Network.IpType.NicIP, uniIp.Address);
                 // The arguments are nic id then address id, matching the parameters (id = NicId,
                 // nicIpId = NicIpId) despite their names.
                 WriteNicIpAddress(nic.Id, id, uniIp);
@@ -123,7 +123,7 @@ namespace Diag.Collect.Win.Api
                 WriteIpAddress(nic.Id, nic.Id, Database.Models.Network.IpType.Gateway, gateway.Address);
             }
 
-            WriteNicServerAddresses(nic.Id, Database.Models.Network.IpType.WINS, properties.WinsServersAddresses);
+            WriteNicServerAddresses(nic.Id, Database.Models.Network.IpType.Wins, properties.WinsServersAddresses);
             WriteNicServerAddresses(nic.Id, Database.Models.Network.IpType.DHCP, properties.DhcpServerAddresses);
             WriteNicServerAddresses(nic.Id, Database.Models.Network.IpType.DNS, properties.DnsAddresses);
 
@@ -139,7 +139,7 @@ namespace Diag.Collect.Win.Api
                         return;
                     }
                     break;
-                case Database.Models.Network.IpType.WINS:
+                case Database.Models.Network.IpType.Wins:
                     if (address.ToString().Equals("0.0.0.0"))
                     {
                         return;

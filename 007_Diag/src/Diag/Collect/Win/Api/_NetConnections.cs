@@ -70,8 +70,8 @@ namespace Diag.Collect.Win.Api
                 if (rows == null)
                     return;
 
-                string protocol = Protocol.TCP4.ToString();
-                int protocolI = (int)Protocol.TCP4;
+                string protocol = Protocol.TCP.ToString();
+                int protocolI = (int)Protocol.TCP;
                 foreach (var row in rows)
                 {
                     // Cancellation is checked once per row. The catch below turns it into ABORTED,
@@ -113,8 +113,8 @@ namespace Diag.Collect.Win.Api
                 if (rows == null)
                     return;
 
-                string protocol = Protocol.TCP6.ToString();
-                int protocolI = (int)Protocol.TCP6;
+                string protocol = Protocol.TCPv6.ToString();
+                int protocolI = (int)Protocol.TCPv6;
                 foreach (var row in rows)
                 {
                     message.CheckCancellation();
@@ -157,8 +157,8 @@ namespace Diag.Collect.Win.Api
                 if (rows == null)
                     return;
 
-                string protocol = Protocol.UDP4.ToString();
-                int protocolI = (int)Protocol.UDP4;
+                string protocol = Protocol.UDP.ToString();
+                int protocolI = (int)Protocol.UDP;
                 foreach (var row in rows)
                 {
                     message.CheckCancellation();
@@ -195,8 +195,8 @@ namespace Diag.Collect.Win.Api
                 if (rows == null)
                     return;
 
-                string protocol = Protocol.UDP6.ToString();
-                int protocolI = (int)Protocol.UDP6;
+                string protocol = Protocol.UDPv6.ToString();
+                int protocolI = (int)Protocol.UDPv6;
                 foreach (var row in rows)
                 {
                     message.CheckCancellation();
