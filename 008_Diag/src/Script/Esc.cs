@@ -23,6 +23,15 @@ namespace Diag.Script
     ErrorNotEnoughInfo,
     ErrorExceptionReported,
     ErrorExceptionNotReported,
+    // Names the callers use for the same statuses.
+    Cancelled = Canceled,
+    OK = Ok,
+    Done = Ok,
+    Success = Ok,
+    DoneWithNotes = Ok,
+    DoneWithIssues = Error,
+    ErrorException = ErrorExceptionReported,
+    ExceptionThrown = ErrorExceptionReported,
   }
 
   public enum Unique
@@ -37,6 +46,22 @@ namespace Diag.Script
     Name = NamespaceAndName,
     NameSpaceName = NamespaceAndName,
     NameSpaceNameProduct = NamespaceAndNameAndComponent,
+    // Kinds the commands name that the id builders treat by their default rule.
+    Cmd,
+    DatabaseFile,
+    Enabled,
+    Execute,
+    Global,
+    Item0,
+    NoOverlap,
+    Object,
+    OnlyOneCmdWriteEach,
+    PerDataSet,
+    ProcessUnique,
+    TestGroup,
+    Unique,
+    ComponentAndDatabaseFile = NamespaceAndNameAndComponent,
+    Application = NamespaceAndNameAndComponent,
   }
 }
 
