@@ -48,7 +48,7 @@ namespace Diag.Collect.Win.Api
             }
             catch (Exception ex)
             {
-                ex.LogDatabase(this, new ObjectName(), LogType.EXCEPTION, logInProgress: false);
+                ex.LogDatabase(this, new ObjectName(), LogType.Exception, logInProgress: false);
                 return CmdResult.ErrorExceptionReported(ex.Message);
             }
         }

@@ -118,7 +118,7 @@ namespace Diag.Collect.Win.Api
                         // in the target type SidTypeUser, SidTypeGroup, SidTypeWellKnownGroup or SidTypeComputer"
                         // Looks like this happens for privilages like [Access this computer from the network] containing only computer (this PC) as working machine
                         // still a machine is not in any other category so we skip it completly and log only as Information
-                        LogType type = ex.HResult == -2147024809 ? LogType.INFORMATION : LogType.EXCEPTION;
+                        LogType type = ex.HResult == -2147024809 ? LogType.Info : LogType.Exception;
                         // The known lookup HResult is logged as information only, and every other
                         // ArgumentException as an exception. In both cases this right is skipped.
                         ex.LogDatabase(this, new ObjectName(), type,
@@ -128,13 +128,13 @@ namespace Diag.Collect.Win.Api
                     {
                         // Unlike the other handlers, this one logs with the full object name and
                         // logInProgress set to true.
-                        ex.LogDatabase(this, new ObjectName().FullName, LogType.EXCEPTION,
+                        ex.LogDatabase(this, new ObjectName().FullName, LogType.Exception,
                             $"OsLsaUserRights.OnExecute NativeErrorCode: {ex.NativeErrorCode}, privilege: {pair.Key}, Description: {pair.Value}",
                             logInProgress: true);
                     }
                     catch (Exception ex)
                     {
-                        ex.LogDatabase(this, new ObjectName(), LogType.EXCEPTION,
+                        ex.LogDatabase(this, new ObjectName(), LogType.Exception,
                             $"privilege: {pair.Key}, Description: {pair.Value}", logInProgress: false);
                     }
                 }
@@ -147,7 +147,7 @@ namespace Diag.Collect.Win.Api
             }
             catch (Exception ex)
             {
-                ex.LogDatabase(this, new ObjectName(), LogType.EXCEPTION, logInProgress: false);
+                ex.LogDatabase(this, new ObjectName(), LogType.Exception, logInProgress: false);
                 return CmdResult.ErrorExceptionReported(ex.Message);
             }
         }

@@ -128,7 +128,7 @@ namespace Diag.Collect.Win.Api
 
                 // An empty expansion is only logged here, because SpecialFiles alone can still
                 // select processes.
-                if (dirs.Count == 0) { LogDatabase.Write(this, SdCmdId, Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType.ERR, $"Unable to expand a valid directory. Dirs.Count = {dirs.Count}");}
+                if (dirs.Count == 0) { LogDatabase.Write(this, SdCmdId, Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType.Error, $"Unable to expand a valid directory. Dirs.Count = {dirs.Count}");}
                 if (dirs.Count == 0 && SpecialFiles.Count == 0) { return CmdResult.Error("Unable to expand a valid directory and no special files.");}
 
                 // Lower-cased and given a trailing backslash so the prefix test is
@@ -137,7 +137,7 @@ namespace Diag.Collect.Win.Api
                 if (path.IsNullOrEmpty() && SpecialFiles.Count == 0) { return CmdResult.Error("No path after expansion and no special files.");}
                 
                 MinidumpType flags          = GetMinidumpFlags();
-                LogDatabase.Write(this, SdCmdId, Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType.ERR, $"Using flags: {flags}");
+                LogDatabase.Write(this, SdCmdId, Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType.Error, $"Using flags: {flags}");
                 
                 // One snapshot is taken up front; processes started later are not seen, and ones
                 // that exit meanwhile fail inside their own try block.
@@ -193,14 +193,14 @@ namespace Diag.Collect.Win.Api
                         catch (Exception ex2)
                         {
                             var fs2 = $"OsMiniDumps.OnExecute trying to run dump for ProcessId: {currentProcessId}, ProcessName: {currentProcessName}, file: {currentFile}";
-                            ex2.LogDatabase(this, NameSpace, Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType.WRN, fs2, true);
+                            ex2.LogDatabase(this, NameSpace, Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType.Warning, fs2, true);
                         }
                     }
                     catch (OperationCanceledException) { throw; }
                     catch (Exception ex)
                     {
                         var fs = $"OsMiniDumps.OnExecute {nameof(isDumpInProcess)}: {isDumpInProcess}, {nameof(IsMiniDmp)}: {IsMiniDmp}, ProcessId: {currentProcessId}, ProcessName: {currentProcessName}, file: {currentFile}";
-                        ex.LogDatabase(this, NameSpace, Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType.WRN, fs, true);                        
+                        ex.LogDatabase(this, NameSpace, Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType.Warning, fs, true);                        
                     }
                 }
 
