@@ -212,7 +212,7 @@ namespace Diag.Collect.Win.Api.Registry
             // The redirected 32-bit view exists only on amd64 systems, so elsewhere it stays
             // Skipped.
             if (osRedirection.HasFlag(OsRedirection.Enabled) &&
-                OsPlatformId.HasFlag(PlatformId.amd64))
+                OsPlatformId.HasFlag(PlatformId.Win64))
             {
                 resultX86 = CollectKeyValue(key, value, OsRedirection.Enabled, message, platformId);
             }
@@ -328,7 +328,7 @@ namespace Diag.Collect.Win.Api.Registry
             var resultX86 = Status.Skipped;
             var resultX64 = Status.Skipped;
             if (OsRedirection.HasFlag(OsRedirection.Enabled) &&
-                _osPlatformId.HasFlag(PlatformId.amd64))
+                _osPlatformId.HasFlag(PlatformId.Win64))
             {
                 resultX86 = Collect(OsRedirection.Enabled);
             }
