@@ -81,7 +81,7 @@ internal class ProcessAll
                         var errorMessage =
                             $"From ProcessAll.Run, id: {process.Id}, ProcessName: {process.ProcessName}";
                         LogFile.Current.Write(ex, errorMessage);
-                        ex.LogDatabase(_systemConnections, objectName, Database.Models.DalreLin.SdCmdLog.Enums.LogType.Fail,
+                        ex.LogDatabase(_systemConnections, objectName, Database.Models.DalreLin.SdCmdLog.Enums.LogType.Error,
                             errorMessage);
                     }
                 }
@@ -92,11 +92,11 @@ internal class ProcessAll
                 this.Status = Status.Canceled;
             }
 
-            // A Status set before Run, or Canceled above, is left unchanged. Only NotRun becomes
-            // Success.
-            if (this.Status != Status.NotRun) return this;
+            // A Status set before Run, or Canceled above, is left unchanged. Only Running (the
+            // initial value) becomes Ok.
+            if (this.Status != Status.Running) return this;
 
-            this.Status = Status.Success;
+            this.Status = Status.Ok;
             return this;
         }
 
