@@ -139,7 +139,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.Collect
                     Type = type,
                     GroupName = groupName,
                     Date = epoch,
-                    ArchivePath = $@"Documents/{nameof(ProductName.ProductShortName.Ep)}/DatabaseXml/{fileName}"
+                    ArchivePath = $@"Documents/{nameof(ProductName.ProductShortName.SepConsole)}/DatabaseXml/{fileName}"
                 };
 
                 //Archive
@@ -155,7 +155,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.Collect
                 var viewMeta = new ViewSepConsoleDbXml
                 {
                     Path = $@"Applications\Endpoint Protection\Console\Database\{id1}",
-                    ViewType = SdViewType.SepConsoleCiFalse,
+                    ViewType = SdViewType.SepConsoleDbXml,
                     GroupNames = new List<string> { groupName }
                 }.AsSdView(SdCmdId);
                 Enqueue(viewMeta);
