@@ -7,7 +7,8 @@ namespace Diag.Telemetry.Reporting
             Consumer,
             Enterprise,
             Viewer,
-            Tests
+            Tests,
+            BrileRoViewer
         }
 
         /// <summary>
