@@ -45,7 +45,7 @@ namespace Diag.Collect.Products.Win.Sea.Collect
 
                 // Checked after the long-running capture so a cancel during it is reported as
                 // canceled rather than as a result.
-                if (OnCanceled(Token))
+                if (message.CancellationToken.IsCancellationRequested)
                 {
                     return CmdResult.Canceled();
                 }
@@ -55,7 +55,7 @@ namespace Diag.Collect.Products.Win.Sea.Collect
                     LogFile.Current.Write($"Agent CLI command execution failed. {captureResult.ExitCode} : {captureResult.StandardError} : {captureResult.StandardOutput}");
                     // A failed capture is reported as an error but not flagged as detected, so it
                     // does not count as an exception.
-                    return CmdResult.Error(errorDetected: false);
+                    return CmdResult.Error();
                 }
 
                 // The capture prints the folder of its output on standard output; that text is
@@ -108,8 +108,8 @@ namespace Diag.Collect.Products.Win.Sea.Collect
                     Path = Path.GetDirectoryName(filePath),
                     Name = Path.GetFileName(filePath),
                     Extension = Path.GetExtension(filePath),
-                    ProductShortNameStr = ProductName.ProductShortName.AlvovioEndpointSecurity.ToString(),
-                    FamilyShortNameStr = FamilyName.FamilyShortName.Sea.ToString(),
+                    ProductShortNameStr = ProductName.ProductShortName.Esa.ToString(),
+                    FamilyShortNameStr = FamilyName.FamilyShortName.Esa.ToString(),
                     Source = CreateUniqueName()
                 };
                 Enqueue(sdArchiveCache);

@@ -7,6 +7,7 @@ using Diag.Collect.Win.Api.Registry;
 using Diag.Collect.Win.Detect;
 using Diag.Database.Models.Win;
 using Diag.Lib;
+using RegValue = Diag.Collect.Win.Api.Registry.RegValue;
 
 using CCVD = Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Cc.CcValueDto;
 

@@ -97,7 +97,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
             };
             ProcessOutput po = new ProcessOutput { IsStandardOutputOnly = true };
             po.StandardOutput.Append(output);
-            po.Archive(_userData, dbQueue, _message, info, _source);
+            po.Archive(_userData, _licFiles, _message, info, _source);
         }
 
         void CollectLatency(CrLicData crLic)

@@ -48,7 +48,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
                     // A failed lookup for one executable is logged and the rest are still tried.
                     try
                     {
-                        if (Diag.Collect.Win.Api.Registry.RegKeyStatic.TryGetValue($@"{Key}{exeName}", "DumpFolder", out var regValue))
+                        if (Diag.Collect.Win.Api.Registry.RegKeyStatic.TryGetValue($@"{Key}{exeName}", "DumpFolder", Diag.Database.Models.Win.OsRedirection.None, out var regValue))
                         {
                             var lowerValue = regValue.StringValue.ToLowerInvariant();
                             if (!_paths.ContainsKey(lowerValue))

@@ -44,7 +44,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.Collect
                 // only the Port field of the check record is affected.
                 Int32.TryParse(port, out int portNumber);
 
-                List<IPAddress> ipAddresses = NicIpsStatic.GetIPAddresses(message);
+                List<IPAddress> ipAddresses = NicIpsStatic.GetIPAddresses(message, Diag.Collect.Win.Api.Firewall.NetFwIpVersion.Any);
                 foreach (IPAddress ipAddress in ipAddresses)
                 {
                     // ensure v6 addresses are surrounded by brackets or UrlChecker will not like url.
