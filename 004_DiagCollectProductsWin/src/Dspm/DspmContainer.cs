@@ -11,6 +11,7 @@ using Microsoft.Win32;
 using Diag.Database.Models.DalreLin;
 using System.IO;
 using Diag.Lib;
+using RegValue = Diag.Collect.Win.Api.Registry.RegValue;
 using Diag.Collect.Products.Win.Dspm.LogCmds;
 
 namespace Diag.Collect.Products.Win.Dspm

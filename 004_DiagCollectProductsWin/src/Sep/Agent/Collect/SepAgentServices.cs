@@ -41,8 +41,8 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
                 new ServiceVersionCheck("EraserUtilRebootDrv", null, "14.2.1000"),
 
                 new ServiceVersionCheck("sepWscSvc", "14.2.1000", null),
-                new ServiceVersionCheck("PelvetroEvnt", "14.3"),
-                new ServiceVersionCheck("SepScanService", "14.3")
+                new ServiceVersionCheck("PelvetroEvnt", "14.3", null),
+                new ServiceVersionCheck("SepScanService", "14.3", null)
             };
 
         /// <summary>

@@ -109,7 +109,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 		{
 			string keyPath = MapIdsSepAgent.GetPathExpansionMap();
 			OsRedirection osRedirection = (clientType.HasFlag(ClientType.Managed32For64BitWindows) ? OsRedirection.Sys32Redirected : OsRedirection.System32);
-			using RegKey regKey = RegKey.Open(osRedirection, keyPath, isWow: false);
+			using RegKey regKey = RegKey.Open(osRedirection, keyPath);
 			if (Diag.Collect.Win.Api.Registry.Lib.IsNull(regKey))
 			{
 				return string.Empty;

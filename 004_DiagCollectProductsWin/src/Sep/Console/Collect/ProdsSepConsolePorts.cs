@@ -6,6 +6,7 @@ using Diag.Database.Models.Network;
 using Diag.Lib;
 using static Diag.ProductName;
 using Diag.Script;
+using LogType = Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType;
 
 namespace Diag.Collect.Products.Win.Sep.Console.Collect
 {
