@@ -21,7 +21,7 @@ namespace Diag.Collect.Win.Api
         protected override Script.CmdResult OnExecute(UserData userData, Script.Message message)
         {
             Script.Status status = Collect(message);
-            return new Script.CmdResult(status);
+            return new Script.CmdResult(status, null);
         }
 
 

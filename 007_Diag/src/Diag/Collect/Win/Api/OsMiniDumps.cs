@@ -204,10 +204,10 @@ namespace Diag.Collect.Win.Api
                     }
                 }
 
-                return new CmdResult(Status.Ok);
+                return new CmdResult(Status.Ok, null);
             }
             catch (OperationCanceledException) { return CmdResult.Canceled(); }
-            catch (Exception ex) { ex.LogDatabase(this, NameSpace); return CmdResult.ErrorExceptionReported(ex.Message); }
+            catch (Exception ex) { ex.LogDatabase(this, NameSpace, Diag.Database.Models.DalreLin.SdCmdLog.Enums.LogType.Exception); return CmdResult.ErrorExceptionReported(ex.Message); }
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace Diag.Collect.Win.Api
             try
             {
                 Status status = Capture(message);
-                return new CmdResult(status);
+                return new CmdResult(status, null);
             }
             catch (OperationCanceledException) { return CmdResult.Canceled(); }
             catch (Exception e)

@@ -46,7 +46,7 @@ namespace Diag.Collect.Win.Api.Logging
             if (status != Script.Status.Canceled)
                 status = InsertFromEventLogReader(message, logsProcessed);
 
-            return new Script.CmdResult(status);
+            return new Script.CmdResult(status, null);
         }
 
         private Script.Status InsertFromGetEventLogs(Script.Message message, out List<string> logsProcessed)

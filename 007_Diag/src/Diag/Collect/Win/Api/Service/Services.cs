@@ -29,7 +29,7 @@ namespace Diag.Collect.Win.Api.Service
 
         protected override CmdResult OnExecute(UserData userData, Message message)
         {
-            return new CmdResult(Collect(message, userData.DbConfig.PlatformId));
+            return new CmdResult(Collect(message, userData.DbConfig.PlatformId), null);
         }
 
 

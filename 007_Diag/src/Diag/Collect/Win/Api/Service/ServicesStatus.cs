@@ -136,7 +136,7 @@ namespace Diag.Collect.Win.Api.Service
             }
             catch (Exception ex)
             {
-                ex.LogDatabase(this, NameSpace);
+                ex.LogDatabase(this, NameSpace, SdCmdLog.Enums.LogType.Exception);
                 return CmdResult.ErrorExceptionReported(ex.Message);
             }
         }
