@@ -33,7 +33,7 @@ namespace Diag.Collect.Win.Api
                             ProductShortNameStr = ProductName.ProductShortName.MsftOs.ToString(),
                             Name = val.ToString(),
                             Value = buf,
-                            ValueType = SdVar.Enums.VarType.String.ToString(),
+                            ValueType = "String",
                             GroupType = SdVar.CreateId(ProductName.ProductShortName.MsftOs, "ComputerName"),
                             Source = NameSpace
                         };

@@ -121,25 +121,25 @@ namespace Diag.Collect.Win.Api.Service
 				// Any type not listed leaves ServiceTypeBasic as Unknown.
 				switch ((ServiceType) _service.ServiceType)
 				{
-					case ServiceType.Kernel:  // SERVICE_KERNEL_DRIVER
-						typeBasic = ServiceTypeBasic.Driver;
+					case ServiceType.KernelDriver:  // SERVICE_KERNEL_DRIVER
+						typeBasic = ServiceTypeBasic.KernelDriver;
 						break;
 					case ServiceType.FileSystemDriver: // SERVICE_FILE_SYSTEM_DRIVER
-					case ServiceType.Recognizer: // SERVICE_RECOGNIZER_DRIVER
-						typeBasic = ServiceTypeBasic.FileSystem;
+					case ServiceType.RecognizerDriver: // SERVICE_RECOGNIZER_DRIVER
+						typeBasic = ServiceTypeBasic.FileSystemDriver;
 						break;
 					case ServiceType.Adapter: // SERVICE_ADAPTER
 					case ServiceType.Win32OwnProcess: // SERVICE_WIN32_OWN_PROCESS
 					case ServiceType.Win32ShareProcess: // SERVICE_WIN32_SHARE_PROCESS
-					case ServiceType.Win32: // SERVICE_WIN32
+					case ServiceType.Win32OwnShareProcess: // SERVICE_WIN32
 					case ServiceType.UserService: // SERVICE_USER_SERVICE
 					case ServiceType.UserServiceInstance: // SERVICE_USERSERVICE_INSTANCE
-					case ServiceType.UserOwnProcessInstance:
-					case ServiceType.UserShareProcessInstance:
-					case ServiceType.UserWin32Instance:
+					case ServiceType.UserServiceOwnInstance:
+					case ServiceType.UserServiceShareInstance:
+					case ServiceType.UserServiceOwnShareInstance:
 					case ServiceType.InteractiveProcess: // SERVICE_INTERACTIVE_PROCESS
-					case ServiceType.InteractiveOwnProcess:
-					case ServiceType.InteractiveShareProcess:
+					case ServiceType.Win32OwnProcessInteractive:
+					case ServiceType.Win32ShareProcessInteractive:
 						typeBasic = ServiceTypeBasic.Service;
 						break;
 				}
@@ -234,7 +234,7 @@ namespace Diag.Collect.Win.Api.Service
 			try
 			{
 				// The service that this service depends upon to run (need access rights)
-				WriteServiceDependency(_service.ServicesDependedOn, WinServiceDependency.Type.DependOn, dependOn);
+				WriteServiceDependency(_service.ServicesDependedOn, WinServiceDependency.Type.DependsOn, dependOn);
 			}
 			catch
 			{

@@ -36,7 +36,7 @@ namespace Diag.Collect.Win.Api.Service
 				// The logon account is kept only when the type stored earlier is neither a kernel
 				// nor a file system driver. The comparison uses the names that SetServiceType
 				// wrote.
-				if( winService.ServiceType != Diag.Database.Models.Win.ServiceType.Kernel.ToString() )
+				if( winService.ServiceType != Diag.Database.Models.Win.ServiceType.KernelDriver.ToString() )
 				{
 					if( winService.ServiceType != Diag.Database.Models.Win.ServiceType.FileSystemDriver.ToString() )
 					{
