@@ -25,8 +25,8 @@ namespace Diag.Collect.Products.Win.Esa
     public class Esa : Diag.Product
     {
         internal const string ProductTitle = "Endpoint Security Agent";
-        internal static string ShortNameStr => ProductShortName.EndpointServerAgent.ToString();
-        internal static ProductShortName ShortName => ProductShortName.EndpointServerAgent;
+        internal static string ShortNameStr => ProductShortName.Esa.ToString();
+        internal static ProductShortName ShortName => ProductShortName.Esa;
 
         /// <summary>
         /// Static, so the dump choice is shared by every instance and kept for the whole process;
@@ -65,7 +65,7 @@ namespace Diag.Collect.Products.Win.Esa
                 LogFile.Current.Write(ex);
             }
 
-            OptionState = OptionStateType.OptionsDefault;
+            OptionState = OptionStateType.Default;
         }
 
         public override void InitForSelect(UserData userData)
@@ -80,7 +80,7 @@ namespace Diag.Collect.Products.Win.Esa
 
             _esaUiState = CreateSeaUiState(userData);
             IsLoggingEnabled = _esaUiState.IsLoggingEnabled;
-            OptionState = OptionStateType.OptionsDefault;
+            OptionState = OptionStateType.Default;
         }
 
         public override void LogSilent(UserData userData)
@@ -153,12 +153,12 @@ namespace Diag.Collect.Products.Win.Esa
                 ui.ViewModel.IsMiniDmp = false;
             }
 
-            // Options only change, and the state only becomes OptionsOn, when the dialog returns
+            // Options only change, and the state only becomes Set, when the dialog returns
             // true.
             if (ui.ShowDialog() != true) return;
             IsMiniDmp = ui.ViewModel.IsMiniDmp;
             IsEdrRocksDbCollected = ui.ViewModel.IsEdrRocksDbCollected;
-            OptionState = OptionStateType.OptionsOn;
+            OptionState = OptionStateType.Set;
         }
 
         SeaUiState CreateSeaUiState(UserData userData)
@@ -241,7 +241,7 @@ namespace Diag.Collect.Products.Win.Esa
                     }
                 }
 
-                userData.DbConfig.Enqueue(new SdMapCache($"{ProductShortName.EndpointServerAgent}.{SdMap.Enums.MapType.RegKey}.Base", baseRegKey, Source));
+                userData.DbConfig.Enqueue(new SdMapCache($"{ProductShortName.Esa}.{SdMap.Enums.MapType.RegKey}.Base", baseRegKey, Source));
             }
             catch (Exception ex)
             {
@@ -272,7 +272,7 @@ namespace Diag.Collect.Products.Win.Esa
 
         static void AddSdMapDir(UserData userData, string name, string valueStr)
         {
-            userData.DbConfig.Enqueue(new SdMapCache($"{ProductShortName.EndpointServerAgent}.Dir.{name}", valueStr, Source));
+            userData.DbConfig.Enqueue(new SdMapCache($"{ProductShortName.Esa}.Dir.{name}", valueStr, Source));
         }
 
         /// <summary>
@@ -283,8 +283,8 @@ namespace Diag.Collect.Products.Win.Esa
         static string ResolvePath(Dictionary<string, string> paths, string path)
         {
             if (!path.Contains(@"%")) return path;
-            var (_, s1) = path.BisectAt(@"%");
-            var (s0, s2) = s1.BisectAt(@"%");
+            var (_, s1) = path.BisectAt(@"%", false);
+            var (s0, s2) = s1.BisectAt(@"%", false);
             var pathId = ResolveKey(paths, s0);
             return $"{pathId}{s2}";
         }

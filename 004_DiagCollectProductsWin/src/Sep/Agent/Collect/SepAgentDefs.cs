@@ -55,7 +55,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
 
             // Every check, including those added conditionally, is filtered against this one
             // product version.
-            var productVersion = VersionCheck.ToRuVersion(userData.DbProducts.GetDottedVersion(ProductName.ProductShortName.SEPAgent));
+            var productVersion = VersionCheck.ToRuVersion(userData.DbProducts.GetDottedVersion(ProductName.ProductShortName.SepAgent));
 
             foreach (var wdVersion in _versionChecks)
             {
@@ -66,7 +66,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
 
         private void AddChecks(UserData userData)
         {
-            bool isArm = userData.DbConfig.PlatformId.HasFlag(SdOs.PlatformId.ArmBit);
+            bool isArm = userData.DbConfig.PlatformId.HasFlag(SdOs.PlatformId.WinArm64);
             _versionChecks.AddRange(_allDefs);
             if (!isArm)
                 _versionChecks.AddRange(_allNotArmDefs);

@@ -58,7 +58,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
       }
       catch (Exception ex)
       {
-        ex.LogDatabase(dbWrite, new ObjectName(), LogType.SepParsingError);
+        ex.LogDatabase(dbWrite, new ObjectName(), LogType.Parse);
       }
     }
   }
@@ -86,7 +86,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
         if (TryDefinitionRootPath(dbWrite.UserData, out path) == false)
           return false;
 
-        var definfoPath = Path.Combine(path, "definfo.dat");
+        var definfoPath = System.IO.Path.Combine(path, "definfo.dat");
         if (File.Exists(definfoPath) == false)
           return false;
 
@@ -104,7 +104,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
 
             // The CurDefs value is taken as a folder name relative to the definition root, for
             // example root plus "20240101.003".
-            path = Path.Combine(path, split[1]);
+            path = System.IO.Path.Combine(path, split[1]);
 
             return true;
           }
@@ -114,7 +114,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
       }
       catch (Exception ex)
       {
-        ex.LogDatabase(dbWrite, new ObjectName(), LogType.SepParsingError);
+        ex.LogDatabase(dbWrite, new ObjectName(), LogType.Parse);
 
         // The out parameter must be assigned on every path, so the failure path resets it to
         // empty.
@@ -150,7 +150,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
         if (TryDefinitionRootPath(dbWrite.UserData, out var defPath) == false)
           return false;
 
-        var definfoPath = Path.Combine(defPath, "definfo.dat");
+        var definfoPath = System.IO.Path.Combine(defPath, "definfo.dat");
 
         if (File.Exists(definfoPath) == false)
         {
@@ -182,7 +182,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
       }
       catch (Exception ex)
       {
-        ex.LogDatabase(dbWrite, new ObjectName(), LogType.SepParsingError);
+        ex.LogDatabase(dbWrite, new ObjectName(), LogType.Parse);
 
         version = string.Empty;
         return false;
@@ -208,7 +208,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
     /// </summary>
     protected override bool IsValidPath(DbWriteCmd dbWrite, out string path)
     {
-      return dbWrite.UserData.SdMaps.TryFindValue(SdMap.CreateId(ProductShortName.SEP, SdMap.Enums.MapType.Dir,Path),out path) &&
+      return dbWrite.UserData.SdMaps.TryFindValue(SdMap.CreateId(ProductShortName.SepAgent, SdMap.Enums.MapType.Dir,Path),out path) &&
              FileSystemLib.IsDirectoryExist(path, IsDisableWow64);
     }
   }
@@ -234,7 +234,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.DefEngineVersions
     {
       // Driver files are always looked up in the system drivers folder, whatever path the entry
       // was built with.
-      path = Path.Combine(Environment.SystemDirectory, "drivers");
+      path = System.IO.Path.Combine(Environment.SystemDirectory, "drivers");
       return Directory.Exists(path);
     }
   }
