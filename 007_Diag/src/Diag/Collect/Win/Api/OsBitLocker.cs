@@ -83,7 +83,7 @@ namespace Diag.Collect.Win.Api
             };
 
             //protection is off, so everything else won't be useful
-            if (sdFsBitLocker.ProtectionStatus != FsDriveBitLocker.Enums.ProtectionStatus.On.ToString())
+            if (sdFsBitLocker.ProtectionStatus != FsDriveBitLocker.Enums.ProtectionStatus.ProtectionOn.ToString())
             {
                 // These placeholders match the fallback values of the helper methods, so every row
                 // has the same four fields filled in whether or not protection is on.

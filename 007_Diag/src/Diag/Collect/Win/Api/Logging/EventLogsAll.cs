@@ -4,6 +4,7 @@ using static Diag.Database.Models.DalreLin.SdCmdLog.Enums;
 using Diag.Database.Models.Win;
 using Diag.Lib;
 using Diag.Script;
+using Seltabex.Database;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -105,9 +106,9 @@ namespace Diag.Collect.Win.Api.Logging
                                 catch (Win32Exception ex)
                                 {
                                     // Native error 5 is the Win32 access-denied code, so it is
-                                    // logged as Access rather than Warning.
+                                    // logged as Denied rather than Warning.
                                     bool access = ex.NativeErrorCode == 5;
-                                    LogType logType = access ? LogType.Access : LogType.Warning;
+                                    LogType logType = access ? LogType.Denied : LogType.Warning;
                                     string text = $"EventLogsAll.Insert Log: {eventLog.Log}, NativeErrorCode: {ex.NativeErrorCode}";
 
                                     string test = access ? $"EventLogsAll.GetTotal {text}" : text;
@@ -219,7 +220,7 @@ namespace Diag.Collect.Win.Api.Logging
                 catch (Win32Exception ex)
                 {
                     bool access = ex.NativeErrorCode == 5;
-                    var logType = access ? LogType.Access : LogType.Warning;
+                    var logType = access ? LogType.Denied : LogType.Warning;
                     string text = $"Log: {logs[i].Log}, NativeErrorCode: {ex.NativeErrorCode}";
                     string test = access ? $"EventLogsAll.GetTotal {text}" : text;
                     ex.LogDatabase(this, objectName, logType, test, access);
