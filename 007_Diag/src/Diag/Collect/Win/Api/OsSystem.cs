@@ -144,7 +144,7 @@ namespace Diag.Collect.Win.Api
             // Server 2011 is treated differently than other servers
             // Most servers refer to "shared workloads" but the Small Business Servers
             // refer to "consolidated workloads" - the files can be identical.
-            if (osSystem.OsType != OsType.WinServer2011.ToString())
+            if (osSystem.OsType != OsType.Win2008R2_SBS.ToString())
             {
                 return;
             }
@@ -152,7 +152,7 @@ namespace Diag.Collect.Win.Api
             {
                 return;
             }
-            osSystem.OsType = OsType.WinServer2011SmallBusiness.ToString();
+            osSystem.OsType = OsType.Win2008R2_SBS2011.ToString();
             osSystem.Name = osSystem.ProductName;
         }
 
@@ -235,7 +235,7 @@ namespace Diag.Collect.Win.Api
             var osVersion = Environment.OSVersion;
             var vs = osVersion.Version;
             var strOS = new StringBuilder();
-            osType = OsType.None;
+            osType = OsType.Unknown;
 
             // Win32Windows is the 9x family. Everything else that is not Win32NT leaves the
             // builder empty, so the name is just "Windows" plus the edition.
@@ -250,11 +250,11 @@ namespace Diag.Collect.Win.Api
                 {
                     case 3:
                         strOS.Append("NT 3.51");
-                        osType = OsType.WinNt351;
+                        osType = OsType.NT351;
                         break;
                     case 4:
                         strOS.Append("NT 4.0");
-                        osType = OsType.WinNt40;
+                        osType = OsType.NT40;
                         break;
                     case 5:
                         strOS.Append(OsNameVer5(vs, out osType));
@@ -303,7 +303,7 @@ namespace Diag.Collect.Win.Api
                             var unknown =
                                 $"Unknown OS: Build: {vs.Build}, Major: {vs.Major}, Minor: {vs.Minor}, ";
                             strOS.Append(unknown);
-                            osType = OsType.None;
+                            osType = OsType.Unknown;
                         }
                         break;
                 }
@@ -326,7 +326,7 @@ namespace Diag.Collect.Win.Api
 
         private string OsNameWin95(Version vs, out OsType osType)
         {
-            osType = OsType.None;
+            osType = OsType.Unknown;
             switch (vs.Minor)
             {
                 case 0:
@@ -337,7 +337,7 @@ namespace Diag.Collect.Win.Api
                     // check never matches, and 4.10 always reports "98".
                     if (vs.Revision.ToString() == "2222A")
                     {
-                        osType = OsType.Win98Se;
+                        osType = OsType.Win98SE;
                         return "98SE";
                     }
                     osType = OsType.Win98;
@@ -360,15 +360,15 @@ namespace Diag.Collect.Win.Api
             // The result is only consulted for the 5.2 path that is not R2. If the call fails,
             // that path falls through to "2003 R2".
             var isVersion = GetVersionEx(ref osVersion);
-            osType = OsType.None;
+            osType = OsType.Unknown;
             if (vs.Minor == 0)
             {
-                osType = OsType.Win2000;
+                osType = OsType.NT2000;
                 return "2000";
             }
             if (vs.Minor == 1)
             {
-                osType = OsType.WinXp;
+                osType = OsType.WinXP;
                 return "XP";
             }
             if (vs.Minor == 2)
@@ -387,7 +387,7 @@ namespace Diag.Collect.Win.Api
                     // Product type 1 on version 5.2 is a workstation, so it is reported as XP.
                     if (osVersion.wProductType == 1)
                     {
-                        osType = OsType.WinXp;
+                        osType = OsType.WinXP;
                         return "XP Professional";
                     }
                 }
@@ -411,10 +411,10 @@ namespace Diag.Collect.Win.Api
             { }
             if (!string.IsNullOrEmpty(envVar) && string.Compare(envVar, 0, "x86", 0, 3, true) != 0)
             {
-                return OsArchitecture.Bit64;
+                return OsArchitecture.Win64;
             }
             // Also returned when the variable is unreadable or empty.
-            return OsArchitecture.Bit32;
+            return OsArchitecture.Win32;
         }
 
         private OsPlatformType GetOsPlatformType(SdSystemEdition sdSystemEdition)
@@ -422,7 +422,7 @@ namespace Diag.Collect.Win.Api
             var ret = sdSystemEdition.GetIsServer();
             if (!ret)
             {
-                return OsPlatformType.Client;
+                return OsPlatformType.Workstation;
             }
             return OsPlatformType.Server;
         }

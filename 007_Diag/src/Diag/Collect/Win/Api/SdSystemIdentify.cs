@@ -17,11 +17,11 @@ namespace Diag.Collect.Win.Api
         private static readonly Dictionary<int, List<SdSystemIdentify>> _Dictionary60 =
             new Dictionary<int, List<SdSystemIdentify>>()
             {
-                { 60,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2008, "2008"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_Vista, "Vista")  } },
-                { 61,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2008_R2, "2008 R2"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_7, "7")  } },
-                { 62,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2012, "Server 2012"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_8, "8")  } },
-                { 63,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2012_R2, "2012 R2"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_8_1, "8.1")  } },
-                { 100, new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2016, "Server 2016"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10")  } }
+                { 60,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2008, "2008"), new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.WinVista, "Vista")  } },
+                { 61,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2008R2, "2008 R2"), new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.Win7, "7")  } },
+                { 62,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2012, "Server 2012"), new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.Win8Client, "8")  } },
+                { 63,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2012R2, "2012 R2"), new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.Win81, "8.1")  } },
+                { 100, new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2016, "Server 2016"), new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.Win10, "10")  } }
             };
 
         /// <summary>
@@ -32,14 +32,14 @@ namespace Diag.Collect.Win.Api
             new Dictionary<int, List<SdSystemIdentify>>()
             {
                 // 2016, 2019, 10
-                { 14393,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2016, "Server 2016"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10")  } },
-                { 17754,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10")  } },
-                { 17763,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10") } },
-                { 19041,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10") } },
-                { 19042,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_10, "10") } },
-                { 20348,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2022, "Server 2022") } },
-                { 22000,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_11, "11") } },
-                { 26100,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.NT, Db.OsType.Windows_Server_2025, "Server 2025"), new SdSystemIdentify(Db.OsPlatformType.WIN32NT, Db.OsType.Windows_11, "11") } }
+                { 14393,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2016, "Server 2016"), new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.Win10, "10")  } },
+                { 17754,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.Win10, "10")  } },
+                { 17763,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.Win10, "10") } },
+                { 19041,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.Win10, "10") } },
+                { 19042,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2019, "Server 2019"), new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.Win10, "10") } },
+                { 20348,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2022, "Server 2022") } },
+                { 22000,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.Win11, "11") } },
+                { 26100,  new List<SdSystemIdentify>() { new SdSystemIdentify(Db.OsPlatformType.Server, Db.OsType.Win2025, "Server 2025"), new SdSystemIdentify(Db.OsPlatformType.Workstation, Db.OsType.Win11, "11") } }
             };
         public Db.OsPlatformType PlatformType { get; set; }
         public Db.OsType OsType { get; set; }
@@ -62,7 +62,7 @@ namespace Diag.Collect.Win.Api
                 null;
 
             // in case build account for Win 11
-            if(result != null && result.OsType == Db.OsType.Windows_10)
+            if(result != null && result.OsType == Db.OsType.Win10)
                 UpdateForWin11Server2022(result, build);
             return result;
         }
@@ -76,9 +76,9 @@ namespace Diag.Collect.Win.Api
                     {
                         // Only client entries are changed; the caption is matched by substring, so
                         // a missing Caption throws and drops into the fallback below.
-                        if (sdSystemId.PlatformType == Db.OsPlatformType.WIN32NT && queryObj.Properties["Caption"].Value.ToString().Contains("Windows 11"))
+                        if (sdSystemId.PlatformType == Db.OsPlatformType.Workstation && queryObj.Properties["Caption"].Value.ToString().Contains("Windows 11"))
                         {
-                            sdSystemId.OsType = Db.OsType.Windows_11;
+                            sdSystemId.OsType = Db.OsType.Win11;
                             sdSystemId.Name = "11";
                         }
                     }
@@ -88,9 +88,9 @@ namespace Diag.Collect.Win.Api
             {
                 // Fallback when the WMI query fails: a build of 22000 or above is taken to be
                 // Windows 11.
-                if (sdSystemId.PlatformType == Db.OsPlatformType.WIN32NT && build >= 22000)
+                if (sdSystemId.PlatformType == Db.OsPlatformType.Workstation && build >= 22000)
                 {
-                    sdSystemId.OsType = Db.OsType.Windows_11;
+                    sdSystemId.OsType = Db.OsType.Win11;
                     sdSystemId.Name = "11";
                 }
             }
