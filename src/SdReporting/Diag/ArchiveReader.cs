@@ -70,6 +70,32 @@ namespace Diag
             return i < 0 ? path : path.Substring(i + 1);
         }
 
+        /// <summary>
+        /// The path without its last segment ("a/b/c.txt" gives "a/b", "c.txt" gives ""), with the
+        /// escapes of the archive undone and '/' as separator, so the viewer can nest the archive's
+        /// folders until the empty path of the root.
+        /// </summary>
+        public static string GetDirectoryName(string archivePath)
+        {
+            string path = Sdz3File.UnescapePath(archivePath.Replace('\\', '/'));
+            int i = path.LastIndexOf('/');
+            return i < 0 ? string.Empty : path.Substring(0, i);
+        }
+
+        /// <summary>
+        /// destDir joined with relativePath (a folder or file name taken from the archive entry
+        /// archivePath), refused when it would land outside destDir, e.g. through "..".
+        /// </summary>
+        public static string GetValidatedDestFile(string destDir, string relativePath, string archivePath)
+        {
+            string root = Path.GetFullPath(destDir);
+            string dest = Path.GetFullPath(Path.Combine(root, relativePath.TrimStart('\\', '/')));
+            string rootWithSeparator = root.EndsWith(Path.DirectorySeparatorChar) ? root : root + Path.DirectorySeparatorChar;
+            if (dest != root && !dest.StartsWith(rootWithSeparator, StringComparison.OrdinalIgnoreCase))
+                throw new InvalidOperationException($"The archive entry {archivePath} would be extracted outside {destDir}");
+            return dest;
+        }
+
         private void ReadTo(string archivePath, Stream stream, bool isLogged)
         {
             try
