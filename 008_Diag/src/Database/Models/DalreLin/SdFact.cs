@@ -202,6 +202,12 @@ namespace Diag.Database.Models.DalreLin
                 // Names the url checkers use for a failed check.
                 Fail = Error,
                 Exception = Error,
+                // Break/fix outcomes the installed-products summary lists after Error. They come
+                // after Error so the ranking of the statuses above is unchanged.
+                Found,
+                CouldBeFixed,
+                Fixed,
+                Adjusted,
             }
         }
     }
