@@ -27,7 +27,7 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 			Diag.Collect.Win.Lib.EtwTrace etwTrace = new Diag.Collect.Win.Lib.EtwTrace
 			{
 				ProductShortName = Diag.ProductName.ProductShortName.Esa ,
-				ArchiveSubDir = Diag.FamilyName.FamilyShortName.Endpoint.ToString(),
+				ArchiveSubDir = Diag.FamilyName.FamilyShortName.Sea.ToString(),
 				Type = Diag.Collect.Win.Lib.EtwTrace.TraceType.File,
 				EtwGuids = FromFile(userData),
 				Level = Diag.Collect.Win.Lib.EtwTrace.TraceLevelType.Verbose,
@@ -41,7 +41,7 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 				{
 					new Diag.Collect.Scripts.ViewByGroups
 					{
-						ViewType =  Diag.Database.Models.DalreLin.SdViewType.Events,
+						ViewType =  Diag.Database.Models.DalreLin.SdViewType.ArchiveGroups,
 						Path = "Applications\\Endpoint Security Agent\\Files\\Product Logging\\Trace Session",
 						Groups = new List<string>
 						{

@@ -24,7 +24,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
         /// <summary>
         /// Trace files are stored under this folder inside the archive.
         /// </summary>
-        static string ArchiveDir = $"TraceSessions\\{Diag.ProductName.ProductShortName.Dlp}";
+        static string ArchiveDir = $"TraceSessions\\{Diag.ProductName.ProductShortName.DlpAgent}";
         static List<string> TraceGroups = new List<string> { "DlpAgent.TraceSession" };
 
         string _traceFile;
@@ -43,7 +43,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
                 AddToArchive(cmdStatus, _traceFile);
                 // The view lists the same group the archive entry is tagged with, so both must use
                 // TraceGroups.
-                var view = new ViewArchiveGroups() { Groups = TraceGroups, ViewType = Database.Models.DalreLin.SdViewType.Folder, Path = @"Applications\Data Loss Prevention\Agent\Files\Product Logging\Trace Session" };
+                var view = new ViewArchiveGroups() { Groups = TraceGroups, ViewType = Database.Models.DalreLin.SdViewType.ArchiveGroups, Path = @"Applications\Data Loss Prevention\Agent\Files\Product Logging\Trace Session" };
                 var sdView = view.AsSdView();
                 cmdStatus.RealmObjects.Add(sdView);
             }
@@ -61,9 +61,9 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
             var javaFilesArchive = new ArchiveCmdFiles(
                 Diag.Database.Models.DalreLin.SdArchiveFormat.SevenZip, file, ArchiveDir)
             {
-                ProductShortName = Diag.ProductName.ProductShortName.Dlp,
+                ProductShortName = Diag.ProductName.ProductShortName.DlpAgent,
                 Groups = TraceGroups,
-                Name = $"{Diag.ProductName.ProductShortName.Dlp}.{fileEx}"
+                Name = $"{Diag.ProductName.ProductShortName.DlpAgent}.{fileEx}"
             };
             cmdStatus.DbWriteCmds.Add(javaFilesArchive);
         }

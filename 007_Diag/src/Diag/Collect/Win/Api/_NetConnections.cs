@@ -37,21 +37,21 @@ namespace Diag.Collect.Win.Api
         /// </summary>
         public NetConnections Run(DbWriteCmd dbWriteCmd, Message message)
         {
-            Status = Status.OK;
+            Status = Status.Ok;
 
             GetTcp4(dbWriteCmd, message);
             
-            if (Status == Status.OK)
+            if (Status == Status.Ok)
                 GetTcp6(dbWriteCmd, message);
 
-            if (Status == Status.OK)
+            if (Status == Status.Ok)
                 GetUdp4(dbWriteCmd, message);
 
-            if (Status == Status.OK)
+            if (Status == Status.Ok)
                 GetUdp6(dbWriteCmd, message);
 
-            if (Status == Status.OK)
-                Status = Status.ERROR;
+            if (Status == Status.Ok)
+                Status = Status.Error;
 
             return this;
         }
@@ -70,8 +70,8 @@ namespace Diag.Collect.Win.Api
                 if (rows == null)
                     return;
 
-                string protocol = Protocol.TCP4.ToString();
-                int protocolI = (int)Protocol.TCP4;
+                string protocol = Protocol.TCP.ToString();
+                int protocolI = (int)Protocol.TCP;
                 foreach (var row in rows)
                 {
                     // Cancellation is checked once per row. The catch below turns it into ABORTED,
@@ -97,7 +97,7 @@ namespace Diag.Collect.Win.Api
             }
             catch (OperationCanceledException)
             {
-                Status = Status.ABORTED;
+                Status = Status.Canceled;
             }
         }
 
@@ -113,8 +113,8 @@ namespace Diag.Collect.Win.Api
                 if (rows == null)
                     return;
 
-                string protocol = Protocol.TCP6.ToString();
-                int protocolI = (int)Protocol.TCP6;
+                string protocol = Protocol.TCPv6.ToString();
+                int protocolI = (int)Protocol.TCPv6;
                 foreach (var row in rows)
                 {
                     message.CheckCancellation();
@@ -141,7 +141,7 @@ namespace Diag.Collect.Win.Api
             }
             catch (OperationCanceledException)
             {
-                Status = Status.ABORTED;
+                Status = Status.Canceled;
             }
         }
 
@@ -157,8 +157,8 @@ namespace Diag.Collect.Win.Api
                 if (rows == null)
                     return;
 
-                string protocol = Protocol.UDP4.ToString();
-                int protocolI = (int)Protocol.UDP4;
+                string protocol = Protocol.UDP.ToString();
+                int protocolI = (int)Protocol.UDP;
                 foreach (var row in rows)
                 {
                     message.CheckCancellation();
@@ -179,7 +179,7 @@ namespace Diag.Collect.Win.Api
             }
             catch (OperationCanceledException)
             {
-                Status = Status.ABORTED;
+                Status = Status.Canceled;
             }
         }
 
@@ -195,8 +195,8 @@ namespace Diag.Collect.Win.Api
                 if (rows == null)
                     return;
 
-                string protocol = Protocol.UDP6.ToString();
-                int protocolI = (int)Protocol.UDP6;
+                string protocol = Protocol.UDPv6.ToString();
+                int protocolI = (int)Protocol.UDPv6;
                 foreach (var row in rows)
                 {
                     message.CheckCancellation();
@@ -216,7 +216,7 @@ namespace Diag.Collect.Win.Api
             }
             catch (OperationCanceledException)
             {
-                Status = Status.ABORTED;
+                Status = Status.Canceled;
             }
         }
     }
