@@ -65,7 +65,7 @@ namespace Diag.Collect.Products.Win.Wss
             }
             catch (System.Exception e)
             {
-                cmdStatus.Status = EnumsLogCmd.StatusType.ReportedException;
+                cmdStatus.Status = EnumsLogCmd.StatusType.Error;
                 cmdStatus.Error = e.Message;
             }
         }

@@ -24,10 +24,10 @@ namespace Diag.Collect.Products.Win.Sea.Collect
                     MinidumpType.MiniDumpWithFullMemory |
                     MinidumpType.MiniDumpWithHandleData |
                     MinidumpType.MiniDumpWithUnloadedModules |
-                    MinidumpType.MiniDumpWithProcessThreadData |
+                    MinidumpType.MinidumpWithProcessThreadData |
                     MinidumpType.MiniDumpWithPrivateReadWriteMemory |
                     MinidumpType.MiniDumpWithFullMemoryInfo |
-                    MinidumpType.MiniDumpWithThreadInfo |
+                    MinidumpType.MinidumpWithThreadInfo |
                     MinidumpType.MiniDumpWithFullAuxiliaryState |
                     MinidumpType.MiniDumpWithPrivateWriteCopyMemory |
                     MinidumpType.MiniDumpIgnoreInaccessibleMemory |
@@ -36,8 +36,8 @@ namespace Diag.Collect.Products.Win.Sea.Collect
             }
 
             return MinidumpType.MiniDumpWithUnloadedModules |
-                MinidumpType.MiniDumpWithProcessThreadData |
-                MinidumpType.MiniDumpWithThreadInfo |
+                MinidumpType.MinidumpWithProcessThreadData |
+                MinidumpType.MinidumpWithThreadInfo |
                 MinidumpType.MiniDumpIgnoreInaccessibleMemory |
                 MinidumpType.MiniDumpWithAvxXStateContext;
         }

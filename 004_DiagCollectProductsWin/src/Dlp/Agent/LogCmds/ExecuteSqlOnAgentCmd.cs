@@ -65,7 +65,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
                 sdLogCmd.Change = "Sending Sql file to evsalor_sqlite3x64_15_7.exe";
                 var programFiles = cmdStatus.UserData.SdMaps.Find("DlpAgent.Dir.ProgramFiles");
                 // Relies on the copy made during the password test in the dialog; if that copy is
-                // missing the process fails and the command is marked Exceptional.
+                // missing the process fails and the command is marked Error.
                 var dlpLocation = Path.Combine(programFiles, "evsalor_sqlite3x64_15_7.exe");
                 // The same relative database name and working directory as the password test, so
                 // both reach the same cg.ead.
@@ -86,7 +86,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
                 }
                 else
                 {
-                    cmdStatus.Status = SdLogCmd.Enums.StatusType.Exceptional;
+                    cmdStatus.Status = SdLogCmd.Enums.StatusType.Error;
                     // The exit code and error output are kept in the change text, since the status
                     // alone does not say why the SQL was rejected.
                     sdLogCmd.Change = $"Error sending Sql file to evsalor_sqlite3x64_15_7.exe.  Exit code: {processOutput.ExitCode}, ErrorOutput: {processOutput.ErrorOutput}";
@@ -94,7 +94,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
             }
             catch (Exception ex)
             {
-                cmdStatus.Status = SdLogCmd.Enums.StatusType.Exceptional;
+                cmdStatus.Status = SdLogCmd.Enums.StatusType.Error;
                 cmdStatus.Error = ex.Message;
                 LogFile.Current.Write(ex);
             }

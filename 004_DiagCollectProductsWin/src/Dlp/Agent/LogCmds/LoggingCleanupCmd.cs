@@ -53,13 +53,13 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
                 }
                 
                 // A failed delete still reports Completed and only the change text shows the
-                // error; Exceptional is kept for exceptions from outside IsDeleted.
+                // error; Error is kept for exceptions from outside IsDeleted.
                 cmdStatus.Status = SdLogCmd.Enums.StatusType.Completed;
                 sdLogCmd.Change = "Error removing files from DLP Agent directory";
             }
             catch (Exception ex)
             {
-                cmdStatus.Status = SdLogCmd.Enums.StatusType.Exceptional;
+                cmdStatus.Status = SdLogCmd.Enums.StatusType.Error;
                 cmdStatus.Error = ex.Message;
                 LogFile.Current.Write(ex);
             }

@@ -69,7 +69,7 @@ namespace Diag.Collect.Products.Win.Pe.Console.LogUi
             catch (System.Exception e)
             {
                 LogFile.Current.Write(e);
-                cmdStatus.Status = Enums.StatusType.Fail;
+                cmdStatus.Status = Enums.StatusType.Error;
                 cmdStatus.Error = e.Message;
             }
         }
@@ -89,7 +89,7 @@ namespace Diag.Collect.Products.Win.Pe.Console.LogUi
             catch (System.Exception e)
             {
                 LogFile.Current.Write(e);
-                cmdStatus.Status = Enums.StatusType.Fail;
+                cmdStatus.Status = Enums.StatusType.Error;
                 cmdStatus.Error = e.Message;
             }
         }

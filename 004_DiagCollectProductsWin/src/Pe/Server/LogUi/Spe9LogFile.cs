@@ -77,7 +77,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi {
          }
          catch (Exception e) {
             LogFile.Current.Write(e);
-            cmdStatus.Status = StatusType.Failure;
+            cmdStatus.Status = StatusType.Error;
             cmdStatus.Error = e.Message;
          }
       }
@@ -91,7 +91,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi {
          }
          catch (Exception e) {
             LogFile.Current.Write(e);
-            cmdStatus.Status = StatusType.Failure;
+            cmdStatus.Status = StatusType.Error;
             cmdStatus.Error = e.Message;
          }
       }
@@ -133,7 +133,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi {
          }
          catch (Exception e) {
             LogFile.Current.Write(e);
-            cmdStatus.Status = StatusType.Failure;
+            cmdStatus.Status = StatusType.Error;
             cmdStatus.Error = e.Message;
          }
       }

@@ -51,7 +51,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi {
          }
          catch (Exception e) {
             LogFile.Current.Write(e);
-            cmdStatus.Status = StatusType.Failure;
+            cmdStatus.Status = StatusType.Error;
             cmdStatus.Error = e.Message;
          }
       }
