@@ -172,7 +172,7 @@ public sealed class UserData : ISdFile
     /// <summary>
     /// An open archive in a different mode is closed before reopening in the requested mode.
     /// </summary>
-    public void EnableQueues(Sdz3File.ModeType archiveMode)
+    public void EnableQueues(Sdz3File.ModeType archiveMode = Sdz3File.ModeType.Write)
     {
         LogFile.Current.Write("Starting...");
 

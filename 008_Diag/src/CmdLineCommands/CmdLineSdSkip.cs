@@ -11,12 +11,19 @@ namespace Diag.CmdLineCommands
             AcceptEula,
             TaskCollect,
             TaskCollectSave,
+            ScanView,
+            PreCheck,
+            Reboot,
         }
 
         public enum CheckType
         {
             Equal,
-            StartsWith
+            StartsWith,
+            // Named by the wizard steps; IsOptionPresent matches them as Equal.
+            OrgSupport,
+            A,
+            First,
         }
 
         public string FirstColumn => "sd-skip <Options>";

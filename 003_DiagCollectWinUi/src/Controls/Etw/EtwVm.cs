@@ -183,8 +183,8 @@ namespace Diag.Collect.Win.Ui.Controls.Etw
             switch (_etwTrace.Type)
             {
                 case EtwTrace.TraceType.Disabled: return 0;
-                case EtwTrace.TraceType.Wpp: return 1;
-                case EtwTrace.TraceType.WppReboot: return 2;
+                case EtwTrace.TraceType.Log: return 1;
+                case EtwTrace.TraceType.RebootLog: return 2;
                 // Unknown values fall back to the first entry, index 0; the reverse conversions
                 // below do the same, so a round trip never yields an out-of-range index.
                 default: return 0;
@@ -195,7 +195,7 @@ namespace Diag.Collect.Win.Ui.Controls.Etw
         {
             switch (_etwTrace.Level)
             {
-                case EtwTrace.TraceLevelType.Info: return 0;
+                case EtwTrace.TraceLevelType.Information: return 0;
                 case EtwTrace.TraceLevelType.Verbose: return 1;
                 default: return 0;
             }
@@ -216,8 +216,8 @@ namespace Diag.Collect.Win.Ui.Controls.Etw
             switch (LoggingSelectedIndex)
             {
                 case 0: return EtwTrace.TraceType.Disabled;
-                case 1: return EtwTrace.TraceType.Wpp;
-                case 2: return EtwTrace.TraceType.WppReboot;
+                case 1: return EtwTrace.TraceType.Log;
+                case 2: return EtwTrace.TraceType.RebootLog;
                 default: return EtwTrace.TraceType.Disabled;
             }
         }
@@ -226,9 +226,9 @@ namespace Diag.Collect.Win.Ui.Controls.Etw
         {
             switch (TraceLevelSelectedIndex)
             {
-                case 0: return EtwTrace.TraceLevelType.Info;
+                case 0: return EtwTrace.TraceLevelType.Information;
                 case 1: return EtwTrace.TraceLevelType.Verbose;
-                default: return EtwTrace.TraceLevelType.Info;
+                default: return EtwTrace.TraceLevelType.Information;
             }
         }
 

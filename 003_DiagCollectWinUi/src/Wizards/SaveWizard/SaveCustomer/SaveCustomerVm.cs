@@ -129,7 +129,7 @@ namespace Diag.Collect.Win.Ui.Wizards.SaveWizard.SaveCustomer
         private void Browse()
         {
             // An empty result means the dialog was cancelled, so Location is kept.
-            var folder = SdFolderBrowserDialog.ShowDialog(selectedPath: Location);
+            var folder = Seltabex.Ui.Lib.SdFolderBrowserDialog.ShowDialog(string.Empty, Location);
             if (folder.IsNullOrEmpty() == false)
                 Location = folder;
         }

@@ -113,7 +113,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 			{
 				if (!_isRunningScript)
 				{
-					_userData.EnableQueues(ModeType.MultiThreaded);
+					_userData.EnableQueues(ModeType.Write);
 					_started = DateTime.Now;
 					_totalStatic = new Total();
 					_messageCache = new SourceCache<Message, int>((Message key) => key.Id);

@@ -40,7 +40,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 				// Counters are zeroed before each stage so the progress display counts only that
 				// stage's commands.
 				_total.Zero();
-				_userData.EnableQueues(ModeType.MultiThreaded);
+				_userData.EnableQueues(ModeType.Write);
 				BeforeScan(_userData.DbConfig);
 				if (ScanError.IsError)
 				{
@@ -53,7 +53,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 				FromSdMap.Init(_userData, true);
 				AlvovioDirs.Init(_userData.DbConfig.PlatformId);
 				_total.Zero();
-				_userData.EnableQueues(ModeType.MultiThreaded);
+				_userData.EnableQueues(ModeType.Write);
 				LogFile.Current.Write("Running Data Collectors.");
 				Stopwatch stopwatch = new Stopwatch();
 				stopwatch.Start();
@@ -78,7 +78,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 				LogFile.Current.Write("Updating the database that scanning has stopped");
 				// The queues were flushed above; they are enabled again so the scan-stopped record
 				// can be queued and then flushed.
-				_userData.EnableQueues(ModeType.MultiThreaded);
+				_userData.EnableQueues(ModeType.Write);
 				Diag.Collect.Scan.Current.StopScan(SdScan.Enums.StatusType.Complete);
 				Diag.Collect.Scan.Current.Write(_userData.DbConfig);
 				stopwatch.Stop();
@@ -90,7 +90,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 				LogFile.Current.Write("Send telemetry for the scan time.");
 				UiActionProductsTimed data = new UiActionProductsTimed(num, productsLogged)
 				{
-					Activity = UiActivityType.ProductLog,
+					Activity = UiActivityType.ProductLogging,
 					Category = CategoryType.Usage,
 					Mode = UiModeType.Collect,
 					ProductCnt = productsLogged.Count,

@@ -113,8 +113,8 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 
                 _total.Zero();
                 LogFile.Current.Write("Running Reports");
-                // Reports write through queues opened in LocalSave mode.
-                _userData.EnableQueues(Archive.Sdz3File.ModeType.LocalSave);
+                // Reports write through queues opened in Write mode.
+                _userData.EnableQueues(Archive.Sdz3File.ModeType.Write);
                 // Second pass, the reports, always runs single threaded.
                 RunScan(products, false, cmdsNotRun);
 
@@ -142,7 +142,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
                 var evnt = new UiActionProductsTimed(secs, products)
                 {
                     Activity = UiActivityType.Scan,
-                    Category = CategoryType.Undefined,
+                    Category = CategoryType.Unknown,
                     Mode = UiModeType.Click,
                     ProductCnt = products.Count,
                     Seconds = secs
@@ -213,8 +213,8 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
                 foreach (var product in products)
                 {
                     var action = isCollectors
-                        ? Database.Models.DalreLin.SdProductAction.Enums.ActionType.Collect
-                        : Database.Models.DalreLin.SdProductAction.Enums.ActionType.Update;
+                        ? Database.Models.DalreLin.SdProductAction.Enums.ActionType.DataStandard
+                        : Database.Models.DalreLin.SdProductAction.Enums.ActionType.ReportsConfigReview;
 
                     // Records against each product whether it is in the collect or the update
                     // pass.

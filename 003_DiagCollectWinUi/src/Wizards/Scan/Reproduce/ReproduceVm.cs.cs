@@ -64,7 +64,7 @@ public class ReproduceVm : WizardViewModel {
             if (HasBeenActivated) return;
             // Queues must be enabled before anything below enqueues database items, including
             // LogActionUis.
-            _userData.EnableQueues(ModeType.ScanReproduceReboot);
+            _userData.EnableQueues(ModeType.Write);
 
             _isOnCancel = false;
             Diag.Collect.Scan.Current.StartLog();
@@ -193,7 +193,7 @@ public class ReproduceVm : WizardViewModel {
                 Diag.Collect.Scan.Current.Write(_userData.DbConfig);
             }
             else {
-                Diag.Collect.Scan.Current.StopLog(StatusType.Ok);
+                Diag.Collect.Scan.Current.StopLog(StatusType.Completed);
             }
         }
 
@@ -212,7 +212,7 @@ public class ReproduceVm : WizardViewModel {
         rebootData.Write(_userData);
 
         // If the reboot is not started, the step carries on with no further action here.
-        if (SdRebooter.DoReboot(_properties, CmdLineSdReboot.StateType.Log)) {
+        if (SdRebooter.DoReboot(_properties, CmdLineSdReboot.StateType.ProdLogging)) {
             LogFile.Current.Write("Enabling preboot done, reboot");
             
             // Wait for all the queue items to be written to the database before shutting down.

@@ -121,7 +121,7 @@ public class ScanOptionsVm : WizardViewModel {
 
         // After a logging reboot, or with the sd-skip ScanView option, Next is pressed
         // automatically so this step is skipped.
-        if (_userData.RebootState == CmdLineSdReboot.StateType.Log || optionScanView) {
+        if (_userData.RebootState == CmdLineSdReboot.StateType.ProdLogging || optionScanView) {
             WizardVm.NextButton.Command.Execute(null);
         }
     }

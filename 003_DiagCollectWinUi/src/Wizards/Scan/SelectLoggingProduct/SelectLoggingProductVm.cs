@@ -63,9 +63,9 @@ public class SelectLoggingProductVm: WizardViewModel, IForSupportWizardDto
         WizardVm.NextButton.IsEnabled = _isLoggingEnabled;
         UpdateProducts();
 
-        // In the BeforeInstall reboot state the step counts as satisfied and advances by itself
+        // In the ProdLogging reboot state the step counts as satisfied and advances by itself
         // without user input.
-        if (_userData.RebootState == CmdLineSdReboot.StateType.BeforeInstall)
+        if (_userData.RebootState == CmdLineSdReboot.StateType.ProdLogging)
         {
             WizardVm.NextButton.Command.Execute(null);
         }
@@ -96,7 +96,7 @@ public class SelectLoggingProductVm: WizardViewModel, IForSupportWizardDto
     private void UpdateLoggingStatus()
     {
         var isLoggingEnabled = _productSourceList.Items.Any(p => p.Product.IsLoggingEnabled) ||
-                              _userData.RebootState == CmdLineSdReboot.StateType.BeforeInstall;
+                              _userData.RebootState == CmdLineSdReboot.StateType.ProdLogging;
             // Only a change of state touches the status text and Next button.
             if (isLoggingEnabled == _isLoggingEnabled)
         {

@@ -132,7 +132,7 @@ public class SelectProductVm : WizardViewModel, IForSupportWizardDto
         var cmdLineIsSkip = cmdLineSdSkip?.IsPresent == true && (cmdLineSdSkip?.IsOptionPresent(CmdLineSdSkip.OptionType.Reboot, CmdLineSdSkip.CheckType.First) ?? false);
 
         // --cmdline sd-skip:si,st-first or SD Reboot - In wizard you can't get past this step, so jump to Next.
-        if (_userData.RebootState == CmdLineSdReboot.StateType.Reboot || cmdLineIsSkip)
+        if (_userData.RebootState == CmdLineSdReboot.StateType.ProdLogging || cmdLineIsSkip)
         {
             // Auto-advancing happens on every activation while in reboot state or with the skip
             // option set.
@@ -216,7 +216,7 @@ public class SelectProductVm : WizardViewModel, IForSupportWizardDto
 
         // Reboot state counts as debugged, so the reproduce step stays while logging is off; the
         // toggle handlers below leave this out.
-        var isDebugged = _productSourceList.Items.Any(p => p.Product.IsLoggingEnabled) || _userData.RebootState == CmdLineSdReboot.StateType.Reboot;
+        var isDebugged = _productSourceList.Items.Any(p => p.Product.IsLoggingEnabled) || _userData.RebootState == CmdLineSdReboot.StateType.ProdLogging;
         IsAllProductLoggingVisible = _productSourceList.Items.Any(p => p.Product.HasLoggingUi);
 
         HandleReprocessStep(isDebugged);

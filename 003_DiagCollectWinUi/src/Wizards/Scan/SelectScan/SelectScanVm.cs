@@ -141,7 +141,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.SelectScan
                                   (cmdLineSdSkip?.IsOptionPresent(Diag.CmdLineCommands.CmdLineSdSkip.OptionType.PreCheck,
                                       Diag.CmdLineCommands.CmdLineSdSkip.CheckType.A) ?? false);
             // automatically do next page, we have been rebooted!!
-            if (_userData.RebootState == Diag.CmdLineCommands.CmdLineSdReboot.StateType.RequireContinue || sdPreCheckSkip)
+            if (_userData.RebootState == Diag.CmdLineCommands.CmdLineSdReboot.StateType.ProdLogging || sdPreCheckSkip)
             {
                 // This runs after the task list and buttons are set up, so the next page follows
                 // the default task.

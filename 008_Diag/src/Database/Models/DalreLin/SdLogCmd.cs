@@ -237,6 +237,7 @@ namespace Diag.Database.Models.DalreLin
                 PassWithErrors = ErrorContinue,
                 Skipped = SkippedNotEnabled,
                 Blocked = SkippedOnError,
+                Fail = Error,
             }
         }
         #endregion

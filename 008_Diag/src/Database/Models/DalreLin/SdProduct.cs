@@ -17,6 +17,8 @@ namespace Diag.Database.Models.DalreLin
                 // Names the callers use for the same kinds.
                 ThirdPartyAV = ThirdParty,
                 BaseEngine = Support,
+                // No product type: such products are left out of the scan description.
+                NONE,
             }
         }
 

@@ -141,10 +141,10 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce.DebugAction
                     if (logProd.IsForStage(Stage))
                     {
                         // For post-reboot stages, each product that takes part is queued as
-                        // KeepDisabled in the database.
+                        // ProductLogging in the database.
                         if ((Stage & SdLogCmdEnums.StageType.DoPostReboot) == SdLogCmdEnums.StageType.DoPostReboot)
                         {
-                            _userDb.DbConfig.Enqueue(new SdProductActionCache(logProd.ProductShortName, SdProductAction.Enums.ActionType.KeepDisabled));
+                            _userDb.DbConfig.Enqueue(new SdProductActionCache(logProd.ProductShortName, SdProductAction.Enums.ActionType.ProductLogging));
                         }
                         foreach (var logAction in logProd.LogActions)
                         {

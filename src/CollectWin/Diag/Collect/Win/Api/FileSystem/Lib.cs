@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Text;
+using Diag.Database.Models.Win;
 
 namespace Diag.Collect.Win.Api.FileSystem
 {
@@ -63,6 +67,23 @@ namespace Diag.Collect.Win.Api.FileSystem
 
 			if (hasArg) args.Add(current.ToString());
 			return args.ToArray();
+		}
+
+		/// <summary>
+		/// Opens Explorer on a folder, or on a file's folder with the file selected. With the Native
+		/// view, a 32-bit process on 64-bit Windows reaches System32 through Sysnative.
+		/// </summary>
+		public static void ShowInExplorer(string path, OsRedirection osRedirection)
+		{
+			if ((osRedirection & OsRedirection.Native) != 0 && Environment.Is64BitOperatingSystem && !Environment.Is64BitProcess)
+			{
+				var sysDir = Environment.SystemDirectory.TrimEnd(Path.DirectorySeparatorChar);
+				if (path.StartsWith(sysDir, StringComparison.OrdinalIgnoreCase))
+					path = Path.Combine(Path.GetDirectoryName(sysDir), "Sysnative") + path.Substring(sysDir.Length);
+			}
+
+			var arguments = File.Exists(path) ? $"/select,\"{path}\"" : $"\"{path}\"";
+			using (Process.Start(new ProcessStartInfo("explorer.exe", arguments) { UseShellExecute = true })) { }
 		}
 	}
 }
