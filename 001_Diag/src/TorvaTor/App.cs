@@ -26,6 +26,8 @@ namespace TorvaTor
     using Diag.Telemetry;
     using Diag.Ui.Pages;
     using DynamicData;
+    using Seltabex.Ui.Lib;
+    using CmdLineCommands = Diag.CmdLineCommands;
 
     public partial class App
     {
@@ -139,7 +141,7 @@ namespace TorvaTor
                 return;
             }
 
-            Properties.Current.ExecutionDir = exeDir;
+            Diag.Properties.Current.ExecutionDir = exeDir;
 
             Splat.Locator.CurrentMutable
                 .Register(() => new SdSecureString(), typeof(ISecureString));
@@ -156,7 +158,7 @@ namespace TorvaTor
             _winStartup = new WinStartup();
             // Init must run before InitCollection and before Properties.Current.UserData is read
             // below.
-            _winStartup.Init(cmdLine, dbSys);
+            _winStartup.Init(cmdLine, dbSys, Diag.Properties.DotNet.DotNet8);
 
             _winStartup.InitCollection(cmdLine);
 
@@ -166,7 +168,7 @@ namespace TorvaTor
             var cmdLineLauncher = cmdLine.FindCommand<CmdLineCommands.CmdLineStrArg>("sd-launcher");
             if (cmdLineLauncher != null && cmdLineLauncher.IsPresent)
             {
-                Properties.Current.Launcher = cmdLineLauncher.CmdLineValue;
+                Diag.Properties.Current.Launcher = cmdLineLauncher.CmdLineValue;
             }
 
             var encyclopediaAsm2 = typeof(System.Data.DataRowExtensions).Assembly;
@@ -181,7 +183,7 @@ namespace TorvaTor
                 ? "Diag.Collect.Win.Scripts.DetectTestProduct.xaml"
                 : "Diag.Collect.Win.Scripts.DetectWinProducts.xaml";
 
-            var userData = Properties.Current.UserData;
+            var userData = Diag.Properties.Current.UserData;
             var encyclopediaScript = Diag.Lib.Resource.Load<DetectProducts>("TorvaTor", scriptName);
             encyclopediaScript.Init(userData);
             // Detection is started and not awaited, so it runs alongside the rest of startup.
@@ -213,7 +215,7 @@ namespace TorvaTor
 
             // Home is added first and selected, so it is the opening tab. The order of the adds
             // sets the tab order.
-            PageService.Current.Pages.Add(new HomePageVm(Properties.Current, _zipCompress) {IsSelected = true});
+            PageService.Current.Pages.Add(new HomePageVm(Diag.Properties.Current, _zipCompress) {IsSelected = true});
             PageService.Current.Pages.Add(new FactsPageVm(userData));
             PageService.Current.Pages.Add(new InformationPageVm(userData));
             PageService.Current.Pages.Add(new ViewerPageVm(userData));
@@ -280,7 +282,7 @@ namespace TorvaTor
         void CheckStLibDlls()
         {
             var stLibMode = "Unknown";
-            var userData = Properties.Current.UserData;
+            var userData = Diag.Properties.Current.UserData;
             userData.DbConfig.PlatformId.IsWin64();
             try
             {

@@ -1,3 +1,4 @@
+using Diag.Archive;
 using Diag.Collect.LogProd;
 using Diag.CmdLineCommands;
 using Diag.Database;

@@ -1,0 +1,3 @@
+// App (TorvaTor) catches DllVerifyException and writes through CertLogger.IsWrite / CertLogger._pidStr,
+// which stay internal here.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("TorvaTor")]
