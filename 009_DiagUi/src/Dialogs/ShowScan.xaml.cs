@@ -253,6 +253,7 @@ namespace Diag.Ui.Dialogs
             Mit2,
             MitPortable,
             MitRangeTree,
+            Etg,
         }
 
         public ThirdParty(LicenseType type, string version, string name, string url, string licenseTitle)

@@ -17,7 +17,7 @@ namespace Diag.Collect.Win.Start {
 				SdRebooter.CleanUp();
 				// Only a normal exit clears the reboot request, so an interrupted reboot still
 				// leaves it recorded.
-				Diag.Properties.Current.UserData?.Delete((uint)UserData.EntryTemp.RebootRequested);
+				Diag.Properties.Current.UserData?.Delete();
 			}
 
 			// Runs on both paths, after the reboot decision has been made.
