@@ -62,7 +62,7 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 			List<Diag.Collect.Win.Lib.EtwGuid> etwGuids = new List<Diag.Collect.Win.Lib.EtwGuid>();
 			AddFromCtlFiles(userData, etwGuids);
 
-			if (userData.DbProducts.IsInstalled((ProductShortName)Diag.ProductName.ProductShortName.Sed))
+			if (userData.DbProducts.IsInstalled((ProductShortName)Diag.ProductName.ProductShortName.SepBlade))
 			{
 				AddFromSepDefinitionDirs(userData, etwGuids);
 			}
@@ -88,8 +88,8 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 			List<CtlFile> ctlFiles = new List<CtlFile>();
 			ctlFiles.AddRange(SeaWpp._ctlFiles);
 
-			if (userData.DbProducts.IsInstalled(ProductShortName.Ca3r) ||
-				userData.DbProducts.IsInstalled(ProductShortName.Ca3w))
+			if (userData.DbProducts.IsInstalled(ProductShortName.WssBlade) ||
+				userData.DbProducts.IsInstalled(ProductShortName.WssBlade))
 			{
 				ctlFiles.AddRange(SeaWpp._wssBladeCtlFiles);
 			}

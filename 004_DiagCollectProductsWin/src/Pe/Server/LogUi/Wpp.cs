@@ -44,7 +44,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
         {
             return new EtwTrace
             {
-                ProductShortName = ProductName.ProductShortName.Pre,
+                ProductShortName = ProductName.ProductShortName.SpeServer,
                 ArchiveSubDir = FamilyName.FamilyShortName.Spe.ToString(),
                 Type = EtwTrace.TraceType.SessionV1,
                 EtwGuids = EtwGuids,

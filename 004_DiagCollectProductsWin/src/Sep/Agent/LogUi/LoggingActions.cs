@@ -199,7 +199,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 				EtwGuid etwGuid = _epAgentUiState.EtwTrace.EtwGuids.Find((EtwGuid p) => p.Name == "NTR");
 				if (!(etwGuid == null) && etwGuid.IsSelected)
 				{
-					Wpp.CreateDefaultEtwTrace(EpAgent.WssBaseView).AddLogActions(list, ProductShortName.Ntr, "Web Security Service Agent");
+					Wpp.CreateDefaultEtwTrace(EpAgent.WssBaseView).AddLogActions(list, ProductShortName.WssAgent, "Web Security Service Agent");
 				}
 			}
 		}
