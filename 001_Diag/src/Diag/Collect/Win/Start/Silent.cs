@@ -116,7 +116,7 @@ namespace Diag.Collect.Win.Start
                 smartPerfMode.Run();
                 // Stop is reached after SilentLogging.Run returns, which handles its own
                 // exceptions, so the scan log is closed with OK.
-                Scan.Current.StopLog(DbState.CompletedWithOK);
+                Scan.Current.StopLog(DbState.Completed);
               }
               LogFile.Current.Write("Completed Silent Product Logging");
             }
@@ -145,7 +145,7 @@ namespace Diag.Collect.Win.Start
           MessageCache = new SourceCache<Message, int>(key => key.Id)
         };
         // Queues are enabled before DoScan so collected data is written to the sdz3 file.
-        _userData.EnableQueues(Sdz3File.ModeType.Collecting);
+        _userData.EnableQueues(Sdz3File.ModeType.Write);
         collectData.DoScan();
 
         string destFolder = this.GetDestFolder();

@@ -40,21 +40,21 @@ namespace Diag.Collect.Win.Start
       {
         // Queues are enabled before actions run so their records are captured; the finally block
         // always flushes them.
-        _userData.EnableQueues(Sdz3File.ModeType.Collecting);
+        _userData.EnableQueues(Sdz3File.ModeType.Write);
         // Only Start actions are gathered; the same list is then run for both the Log and Stop
         // stages.
-        CreateActions(Database.Models.DalreLin.SdLogCmd.Enums.StageType.Start);
+        CreateActions(Database.Models.DalreLin.SdLogCmd.Enums.StageType.Init);
 
         // Set before running Log actions so an exception from that point on still triggers the
         // Stop stage.
         _isLogging = true;
-        RunActions(Database.Models.DalreLin.SdLogCmd.Enums.StageType.Log);
+        RunActions(Database.Models.DalreLin.SdLogCmd.Enums.StageType.Enable);
         LogFile.Current.Write($"Product logging enabled, waiting for {_sdLogging.ForMinutes} minutes");
         // Blocks this thread for the full period; no cancellation is checked during the wait.
         System.Threading.Thread.Sleep(TimeSpan.FromMinutes(_sdLogging.ForMinutes));
         LogFile.Current.Write($"Completed Product logging of {_sdLogging.ForMinutes} minutes, disabling logging");
         _isLogging = false;
-        RunActions(Database.Models.DalreLin.SdLogCmd.Enums.StageType.Stop);
+        RunActions(Database.Models.DalreLin.SdLogCmd.Enums.StageType.Disable);
       }
       catch (Exception ex)
       {
@@ -63,7 +63,7 @@ namespace Diag.Collect.Win.Start
         // not run Stop commands.
         if (_isLogging)
         {
-          RunActions(Database.Models.DalreLin.SdLogCmd.Enums.StageType.Stop);
+          RunActions(Database.Models.DalreLin.SdLogCmd.Enums.StageType.Disable);
         }
       }
       finally
@@ -82,10 +82,10 @@ namespace Diag.Collect.Win.Start
           if (prod.IsForStage(stage))
           {
             // Each product with Start-stage actions is recorded as Enabled in the config queue.
-            if ((stage & Database.Models.DalreLin.SdLogCmd.Enums.StageType.Start) == Database.Models.DalreLin.SdLogCmd.Enums.StageType.Start)
+            if ((stage & Database.Models.DalreLin.SdLogCmd.Enums.StageType.Init) == Database.Models.DalreLin.SdLogCmd.Enums.StageType.Init)
             {
               _userData.DbConfig.Enqueue(
-                new SdProductActionCache(prod.ProductShortName, ActionType.Enabled));
+                new SdProductActionCache(prod.ProductShortName, ActionType.ProductLogging));
             }
             foreach (LogAction action in prod.LogActions)
             {
@@ -114,7 +114,7 @@ namespace Diag.Collect.Win.Start
         }
         // True only for the Log stage; there the first failing action ends the loop, while Stop
         // keeps going so every action gets a chance to disable logging.
-        bool isStopRunning = stage.HasFlag(Database.Models.DalreLin.SdLogCmd.Enums.StageType.Log);
+        bool isStopRunning = stage.HasFlag(Database.Models.DalreLin.SdLogCmd.Enums.StageType.Enable);
         var realmObjects = new List<IRealmObjectCache>();
         foreach (LogAction action in _logActions)
         {
@@ -177,7 +177,7 @@ namespace Diag.Collect.Win.Start
             break;
           }
         }
-        if (_debugStatus == LogDbStatus.InProgress)
+        if (_debugStatus == LogDbStatus.IsRunning)
         {
           _debugStatus = LogDbStatus.NoError;
         }
