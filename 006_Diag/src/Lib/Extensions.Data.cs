@@ -21,9 +21,10 @@ namespace Diag.Lib
     /// <param name="type"></param>
     /// <param name="isMessageOnly"></param>
     /// <param name="message"></param>
-    public static void LogDatabase(this Exception e, Database.ISdCmdLogInfo sdCmdLogInfo, ObjectName source, SdCmdLog.Enums.LogType type = SdCmdLog.Enums.LogType.Exception, string message = null, bool isMessageOnly = false)
+    /// <param name="logInProgress">marks the entry IsViewError, so it is listed with the errors shown to the user</param>
+    public static void LogDatabase(this Exception e, Database.ISdCmdLogInfo sdCmdLogInfo, ObjectName source, SdCmdLog.Enums.LogType type = SdCmdLog.Enums.LogType.Exception, string message = null, bool isMessageOnly = false, bool logInProgress = false)
     {
-      e.LogDatabase(sdCmdLogInfo, source.FullName, type, message,isMessageOnly);
+      e.LogDatabase(sdCmdLogInfo, source.FullName, type, message,isMessageOnly, logInProgress);
     }
     /// <summary>
     /// The context text is logged as the message of an Exception entry.
@@ -40,7 +41,7 @@ namespace Diag.Lib
     /// The log file and telemetry are always written; the database queue is filled only when
     /// sdCmdLogInfo is not null.
     /// </summary>
-    public static void LogDatabase(this Exception e, Database.ISdCmdLogInfo sdCmdLogInfo, string source, SdCmdLog.Enums.LogType type, string message = null, bool isMessageOnly = false)
+    public static void LogDatabase(this Exception e, Database.ISdCmdLogInfo sdCmdLogInfo, string source, SdCmdLog.Enums.LogType type, string message = null, bool isMessageOnly = false, bool logInProgress = false)
     {
       LogFile.Current.Write(e, message, isMessageOnly);
 
@@ -57,7 +58,8 @@ namespace Diag.Lib
         Message = message.IsNullOrEmpty() ? string.Empty : message,
         ErrorMessage = errorMessage.IsNullOrEmpty() ? string.Empty : errorMessage,
         Time = DateTimeOffset.Now,
-        Type = type.ToString()
+        Type = type.ToString(),
+        IsViewError = logInProgress
       };
       // A log entry without command context is built but dropped here.
       if (sdCmdLogInfo == null) return;

@@ -288,6 +288,7 @@ namespace Diag.Database.Models.DalreLin
                 Denied,
                 DirOrFileExpand,
                 BestPractice,
+                Verbose,
             };
             #endregion public enums
         }

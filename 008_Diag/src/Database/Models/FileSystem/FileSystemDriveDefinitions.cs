@@ -335,14 +335,16 @@ namespace Diag.Database.Models.FileSystem
             public enum LockStatus
             {
                 Unlocked,
-                Locked
+                Locked,
+                Unknown
             }
 
             public enum Version
             {
                 None,
                 Vista,
-                Win7
+                Win7,
+                Unknown
             }
         }
         #endregion

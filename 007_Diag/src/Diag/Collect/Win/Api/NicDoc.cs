@@ -45,7 +45,7 @@ namespace Diag.Collect.Win.Api
                 }                
                 // The document is archived under resultFile, and the view registered below points
                 // at that same path, so the two strings must stay equal.
-                sdDoc.SerializeAndArchive(userData, resultFile, Display.FOR_DELETE);
+                sdDoc.SerializeAndArchive(userData, resultFile, Display.All);
                 Views.Add(new ViewFlowDocument() { ArchivePath = resultFile, Path = @"Network\Nic" });
                 return CmdResult.Ok();
             }

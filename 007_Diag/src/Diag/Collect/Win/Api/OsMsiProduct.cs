@@ -262,8 +262,8 @@ namespace Diag.Collect.Win.Api
                     }
                     catch (Win32Exception) { }
                 }
-                if (component_guids.Count == 0) { msiFeature.InstallState = MsiFeatureInstallState.Advertised.ToString(); msiFeature.InstallStateI = 3; }
-                else if (n_installed_components == 0) { msiFeature.InstallState = MsiFeatureInstallState.Absent.ToString(); msiFeature.InstallStateI = 0; }
+                if (component_guids.Count == 0) { msiFeature.InstallState = MsiFeatureInstallState.Indeterminate.ToString(); msiFeature.InstallStateI = 3; }
+                else if (n_installed_components == 0) { msiFeature.InstallState = MsiFeatureInstallState.NotInstalled.ToString(); msiFeature.InstallStateI = 0; }
                 else if (n_installed_components == component_guids.Count) { msiFeature.InstallState = MsiFeatureInstallState.Installed.ToString(); msiFeature.InstallStateI = 1;}
                 else
                 {

@@ -26,20 +26,20 @@ namespace Diag.Collect.Win.Api
                 var osVersionInfo = new OsApi.OSVERSIONINFOEX(true);
 
                 // Settings are only read on NT when a terminal suite bit is set. Otherwise the
-                // mode is Disabled and the other fields keep their defaults.
+                // mode is NotAvailable and the other fields keep their defaults.
                 if (OsApi.GetVersionEx(ref osVersionInfo) &&
                     osVersionInfo.dwPlatformId == OsApi.PlatformId.Win32NT &&
                     (osVersionInfo.wSuiteMask & (OsApi.Suite.Terminal | OsApi.Suite.SingleUserTS)) != 0)
                 {
-                    // When SingleUserTS is set, the mode is Enabled, even if the Terminal bit is
-                    // also set. Terminal alone gives Remote.
+                    // When SingleUserTS is set, the mode is RemoteDesktop, even if the Terminal bit is
+                    // also set. Terminal alone gives ApplicationServer.
                     if ((osVersionInfo.wSuiteMask & OsApi.Suite.SingleUserTS) == OsApi.Suite.SingleUserTS)
                     {
-                        termServices.Mode = Database.Models.Win.WinTerminalService.Enums.ModeType.Enabled.ToString();
+                        termServices.Mode = Database.Models.Win.WinTerminalService.Enums.ModeType.RemoteDesktop.ToString();
                     }
                     else
                     {
-                        termServices.Mode = Database.Models.Win.WinTerminalService.Enums.ModeType.Remote.ToString();
+                        termServices.Mode = Database.Models.Win.WinTerminalService.Enums.ModeType.ApplicationServer.ToString();
                     }
 
                     //Get the basic terminal settings
@@ -68,7 +68,7 @@ namespace Diag.Collect.Win.Api
                 }
                 else
                 {
-                    termServices.Mode = Database.Models.Win.WinTerminalService.Enums.ModeType.Disabled.ToString();
+                    termServices.Mode = Database.Models.Win.WinTerminalService.Enums.ModeType.NotAvailable.ToString();
                 }
                 // Update the database
                 Enqueue(termServices, message);

@@ -67,12 +67,12 @@ namespace Diag.Collect.Win.Detect
         const string name = "OracleBase";
         // The id comes from product, map type and name, so repeated runs produce the same id for
         // this setting.
-        var id = SdMap.CreateId(ProductName.ProductShortName.SD_DILIGENT, SdMap.Enums.MapType.Setting, name);
+        var id = SdMap.CreateId(ProductName.ProductShortName.DalreLin, SdMap.Enums.MapType.Setting, name);
 
         DbWrite.Enqueue(new SdMap
         {
           Id = id,
-          ProductShortNameStr = ProductName.ProductShortName.SD_DILIGENT.ToString(),
+          ProductShortNameStr = ProductName.ProductShortName.DalreLin.ToString(),
           Name = name,
           MapTypeStr = SdMap.Enums.MapType.Setting.ToString(),
           Value = oracleBase

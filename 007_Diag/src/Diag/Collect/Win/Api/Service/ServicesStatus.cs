@@ -143,9 +143,9 @@ namespace Diag.Collect.Win.Api.Service
 
         private SdServiceStatusCache NotInstalled(ServicesStatusCheck servicesStatusCheck)
         {
-            // A missing optional service is only Info, while a missing required service is an
-            // Error.
-            var status = servicesStatusCheck.IsInstallationOptional ? Status.Info : Status.Error;
+            // A missing optional service is only Information, while a missing required service is
+            // ErrorHigh, as ServicesFinding rates it.
+            var status = servicesStatusCheck.IsInstallationOptional ? Status.Information : Status.ErrorHigh;
 
             return new SdServiceStatusCache
             {
@@ -258,7 +258,7 @@ namespace Diag.Collect.Win.Api.Service
 
             isExitCodeOk = false;
 
-            return Status.Error;
+            return Status.ErrorHigh;
         }
     }
 }
