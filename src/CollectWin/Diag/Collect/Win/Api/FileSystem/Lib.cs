@@ -85,5 +85,44 @@ namespace Diag.Collect.Win.Api.FileSystem
 			var arguments = File.Exists(path) ? $"/select,\"{path}\"" : $"\"{path}\"";
 			using (Process.Start(new ProcessStartInfo("explorer.exe", arguments) { UseShellExecute = true })) { }
 		}
+			/// <summary>
+		/// True when the file exists; with disableWow64 a 32-bit process looks past WOW64 file
+		/// system redirection (System32 is the native one).
+		/// </summary>
+		public static bool IsFileExist(string path, bool disableWow64)
+		{
+			using (new DisableWow64(disableWow64))
+				return File.Exists(path);
+		}
+
+		/// <summary>
+		/// True when the directory exists; disableWow64 as for <see cref="IsFileExist"/>.
+		/// </summary>
+		public static bool IsDirectoryExist(string path, bool disableWow64)
+		{
+			using (new DisableWow64(disableWow64))
+				return Directory.Exists(path);
+		}
+
+		/// <summary>
+		/// The version resource of a file, or null when the file carries none.
+		/// </summary>
+		public static VersionInfo GetVersionInfo(string path, bool disableWow64)
+		{
+			using (new DisableWow64(disableWow64))
+			{
+				var info = FileVersionInfo.GetVersionInfo(path);
+				if (info.FileVersion == null) return null;
+				return new VersionInfo { FileVersion = info.FileVersion };
+			}
+		}
+
+		/// <summary>
+		/// Version strings read from a file's version resource.
+		/// </summary>
+		public class VersionInfo
+		{
+			public string FileVersion { get; set; }
+		}
 	}
 }
