@@ -29,7 +29,7 @@ namespace Diag.Collect.Win.LogCmds
 
         protected override void OnLogRun(LogCmdStatus cmdStatus, SdLogCmdCache sdLogCmd)
         {
-            if (cmdStatus.Stage.HasFlag(StageType.Enabled))
+            if (cmdStatus.Stage.HasFlag(StageType.Enable))
             {
                 this.Enable(cmdStatus, sdLogCmd);
                 return;

@@ -30,12 +30,12 @@ namespace Diag.Collect.Win.LogCmds
         }
 
         /// <summary>
-        /// Dispatches on stage: any stage carrying the Run flag sets the variable, every other
+        /// Dispatches on stage: any stage carrying the Enable flag sets the variable, every other
         /// stage restores the value captured by the last Enable.
         /// </summary>
         protected override void OnLogRun(LogCmdStatus cmdStatus, Database.Models.DalreLin.SdLogCmdCache sdLogCmd)
         {
-            if (cmdStatus.Stage.HasFlag(StageType.Run))
+            if (cmdStatus.Stage.HasFlag(StageType.Enable))
             {
                 Enable(cmdStatus, sdLogCmd);
             }

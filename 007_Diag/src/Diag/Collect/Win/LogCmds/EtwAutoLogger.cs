@@ -138,9 +138,9 @@ namespace Diag.Collect.Win.LogCmds
         {
             try
             {
-                // Only a stage with the Run flag configures the autologger; any other stage
+                // Only a stage with the Enable flag configures the autologger; any other stage
                 // returns without changes.
-                if ((cmdStatus.Stage & StageType.Run) != StageType.Run) return;
+                if ((cmdStatus.Stage & StageType.Enable) != StageType.Enable) return;
                 
                 EtwTraceCmd.UpdateUi("Enabling WPP AutoLogger Tracing", cmdStatus.IsSilent);
                 sdLogCmd.Purpose = $"Enable WPP AutoLogger for {cmdStatus.ProductTitle}";

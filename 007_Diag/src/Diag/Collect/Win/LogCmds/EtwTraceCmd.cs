@@ -28,11 +28,11 @@ namespace Diag.Collect.Win.LogCmds
         }
 
         /// <summary>
-        /// Plain logging is staged only for Reboot; reboot logging also runs in Created so its auto
+        /// Plain logging is staged for the PostReboot, Enable and Disable passes; reboot logging also runs in PreReboot so its auto
         /// logger can be set up before the restart.
         /// </summary>
         public EtwTraceCmd(EtwTrace etwTrace, string purpose)
-            : base(etwTrace.Type == EtwTrace.TraceType.Log ? StageType.Reboot : StageType.Reboot | StageType.Created, purpose)
+            : base(etwTrace.Type == EtwTrace.TraceType.Log ? StageType.PostRebootWithEnableAndDisable : StageType.PreReboot | StageType.PostRebootWithEnableAndDisable, purpose)
         {
             this.EtwTrace = etwTrace;
         }
@@ -66,8 +66,8 @@ namespace Diag.Collect.Win.LogCmds
                 return;
             }
 
-            // Without the Enabled flag the stage is treated as the undo pass.
-            var isEnabling = cmdStatus.Stage.HasFlag(StageType.Enabled);
+            // Without the Enable flag the stage is treated as the undo pass.
+            var isEnabling = cmdStatus.Stage.HasFlag(StageType.Enable);
 
             if (isEnabling)
             {
@@ -77,16 +77,16 @@ namespace Diag.Collect.Win.LogCmds
                     this.EnabledDisabled(cmdStatus);
                     return;
                 case EtwTrace.TraceType.RebootLog:
-                    // The auto logger is built only in the Created stage; later stages reuse the
+                    // The auto logger is built only in the PreReboot stage; later stages reuse the
                     // EtwLog from that stage and just point it back at this command.
-                    if (cmdStatus.Stage.HasFlag(StageType.Created))
+                    if (cmdStatus.Stage.HasFlag(StageType.PreReboot))
                     {
                         this.EtwLog = new EtwAutoLogger(this);
                         this.EtwLog.Enable(cmdStatus, sdLogCmd);
                     }
                     else
                     {
-                        // Stage.PreReboot or Stage.Reboot
+                        // Stage.PostReboot
                         this.EtwLog.EtwTraceCmd = this;
                     }
                     break;

@@ -31,10 +31,10 @@ namespace Diag.Collect.Win.LogCmds
         public RegValue RegValueOld { get; set; }
 
         /// <summary>
-        /// The parameterless constructor defaults to the Reboot stage with an empty purpose.
+        /// The parameterless constructor defaults to the PostReboot, Enable and Disable stages with an empty purpose.
         /// </summary>
         public RegValueCmd()
-            : base(StageType.Reboot, string.Empty)
+            : base(StageType.PostRebootWithEnableAndDisable, string.Empty)
         {
         }
 
@@ -62,7 +62,7 @@ namespace Diag.Collect.Win.LogCmds
 
         protected override void OnLogRun(LogCmdStatus cmdStatus, SdLogCmdCache sdLogCmd)
         {
-            if (cmdStatus.Stage.HasFlag(StageType.Enabled))
+            if (cmdStatus.Stage.HasFlag(StageType.Enable))
             {
                 this.Enable(cmdStatus, sdLogCmd);
             }

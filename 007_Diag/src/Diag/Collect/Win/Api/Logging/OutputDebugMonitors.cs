@@ -18,7 +18,7 @@ namespace Diag.Collect.Win.Api.Logging
     /// batches to numbered JSON files in a temp directory, which Stop reads back into the caller's
     /// list.
     /// </summary>
-    internal class OutputDebugMonitors
+    public class OutputDebugMonitors
     {
         public static OutputDebugMonitors Current { get; } = new OutputDebugMonitors();
         private const int MaxQueueSize = 100;
