@@ -184,6 +184,12 @@ namespace Diag.Database.Models.DalreLin
         {
             /// <summary>
             /// NOTE: NOT sequential in order to use flags individually and as combined pre/post reboot value
+            /// A runner runs a pass (DoPreReboot, DoPostReboot, DoDisable in the reproduce wizard; Init,
+            /// Enable, Disable in silent logging) and a command takes part when its LogStage holds every
+            /// bit of the pass. A command's LogStage is the union of its passes, e.g.
+            /// PostRebootWithEnableAndDisable enables in DoPostReboot and undoes in DoDisable; adding
+            /// PreReboot also runs it before the restart. In OnRun, HasFlag(Enable) tells an enabling
+            /// pass from an undoing one. Each value has one name, because its ToString text is stored.
             /// </summary>
             [Flags]
             public enum StageType
