@@ -82,7 +82,7 @@ public class ReproduceVm : WizardViewModel {
                 LogSession.Current.InitAfterReboot(rebootData.LogProducts);
                 _timerOptions = rebootData.TimerOptions;
                 _isEnabled = true;
-                ViewModel = new DebugActionVm(this, _userData, StageType.PostReboot);
+                ViewModel = new DebugActionVm(this, _userData, StageType.DoPostReboot);
             } else {
                 if (LogSession.Current.IsInit(_userData)) {
                     // PreReboot is expected to lead to MoveToReboot. Otherwise enabling goes
@@ -91,10 +91,10 @@ public class ReproduceVm : WizardViewModel {
                         // This must be set before the reboot data is written.
                         SdRebooter.SetRebootDependentOperation();
                         _isEnabled = true;
-                        ViewModel = new DebugActionVm(this, _userData, StageType.PreReboot);
+                        ViewModel = new DebugActionVm(this, _userData, StageType.DoPreReboot);
                     } else {
                         _isEnabled = true;
-                        ViewModel = new DebugActionVm(this, _userData, StageType.PostReboot);
+                        ViewModel = new DebugActionVm(this, _userData, StageType.DoPostReboot);
                     }
                 } else {
                     // When initialisation fails, each action's Init failure is recorded before the
@@ -244,7 +244,7 @@ public class ReproduceVm : WizardViewModel {
         }
 
         // _isOnError is passed on so the disable stage knows that enabling failed.
-        ViewModel = new DebugActionVm(this, _userData, StageType.Disable, _isOnError);
+        ViewModel = new DebugActionVm(this, _userData, StageType.DoDisable, _isOnError);
     }
 
     public void EnablingError() {
