@@ -45,7 +45,7 @@ namespace Diag.Collect.Win.Ui.Wizards.SaveWizard.SaveCustomer
             SdCustInfo = CreateSdCustInfo();
             // The save name takes the source archive's base name with every extension stripped,
             // e.g. "x.sdz3.tmp" becomes "x.sdz3".
-            _sourceArchiveFile = Properties.Current.UserData.Sdz3File.Filename;
+            _sourceArchiveFile = Diag.Properties.Current.UserData.Sdz3File.Filename;
             var name = SdFileLib.RemoveAllExtensions(Path.GetFileName(_sourceArchiveFile));
             FileName = name + ".sdz3";
             Location = GetLocation();
@@ -57,7 +57,7 @@ namespace Diag.Collect.Win.Ui.Wizards.SaveWizard.SaveCustomer
         /// </summary>
         private string GetLocation()
         {
-            var cmdLineSdDest = Properties.Current.CmdLine.FindCommand<Diag.CmdLineCommands.CmdLineSdDest>("sd-dest");
+            var cmdLineSdDest = Diag.Properties.Current.CmdLine.FindCommand<Diag.CmdLineCommands.CmdLineSdDest>("sd-dest");
             if (cmdLineSdDest != null && cmdLineSdDest.IsPresent)
             {
                 if (cmdLineSdDest.Filename.IsNullOrEmpty() == false)

@@ -33,7 +33,7 @@ public class ReproduceVm : WizardViewModel {
     }
 
     private TimerOptions _timerOptions;
-    private Properties _properties;
+    private Diag.Properties _properties;
     private UserData _userData;
 
 
@@ -47,7 +47,7 @@ public class ReproduceVm : WizardViewModel {
     [Reactive]
     public ViewModel ViewModel { get; set; }
 
-    public ReproduceVm(WizardVm wizardVm, Properties properties) : base(wizardVm) {
+    public ReproduceVm(WizardVm wizardVm, Diag.Properties properties) : base(wizardVm) {
         _properties = properties;
         _userData = _properties.UserData;
     }
@@ -216,7 +216,7 @@ public class ReproduceVm : WizardViewModel {
             LogFile.Current.Write("Enabling preboot done, reboot");
             
             // Wait for all the queue items to be written to the database before shutting down.
-            Properties.Current.UserData.FlushQueues();
+            Diag.Properties.Current.UserData.FlushQueues();
             
             Application.Current.Shutdown();
         }

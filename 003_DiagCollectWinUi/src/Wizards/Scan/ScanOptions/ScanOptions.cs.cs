@@ -20,7 +20,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.ScanOptions;
 public class ScanOptionsVm : WizardViewModel {
     private ForSupportWizardDto _forSupportWizardDto;
     private readonly UserData _userData;
-    private readonly Properties _properties;
+    private readonly Diag.Properties _properties;
 
     public const string StepTitleId = "Scan Options";
     [Reactive]
@@ -49,7 +49,7 @@ public class ScanOptionsVm : WizardViewModel {
     public bool IsLogging { get; set; }
 
 
-    public ScanOptionsVm(WizardVm wizardVm, ForSupportWizardDto forSupportWizardDto, UserData userData, Properties properties, bool isOptionalCmdsDisplayed) :
+    public ScanOptionsVm(WizardVm wizardVm, ForSupportWizardDto forSupportWizardDto, UserData userData, Diag.Properties properties, bool isOptionalCmdsDisplayed) :
         base(wizardVm) {
         _forSupportWizardDto = forSupportWizardDto;
         TimerOptions = new TimerOptions();

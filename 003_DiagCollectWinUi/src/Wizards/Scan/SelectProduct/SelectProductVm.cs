@@ -26,7 +26,7 @@ public class SelectProductVm : WizardViewModel, IForSupportWizardDto
 {
     private volatile bool _isCheckingBackgroundInitialization;
     private readonly UserData _userData;
-    private readonly Properties _properties;
+    private readonly Diag.Properties _properties;
     private int _onActivedCnt;
 
     public const string StepTitleId = "Select Products";
@@ -56,7 +56,7 @@ public class SelectProductVm : WizardViewModel, IForSupportWizardDto
     private readonly SourceList<TreeProdComponent> _productSourceList = new();
     public IObservableCollection<TreeProdComponent> TreeProds { get; set; } = new ObservableCollectionExtended<TreeProdComponent>();
 
-    public SelectProductVm(WizardVm wizardVm, ForSupportWizardDto forSupportWizardDto, Properties properties) : base(wizardVm)
+    public SelectProductVm(WizardVm wizardVm, ForSupportWizardDto forSupportWizardDto, Diag.Properties properties) : base(wizardVm)
     {
         ForSupportWizardDto = forSupportWizardDto;
         _properties = properties;

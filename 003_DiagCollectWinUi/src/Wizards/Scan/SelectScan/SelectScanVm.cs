@@ -27,7 +27,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.SelectScan
         public const string StepTitleId = "Select Task";
         public ForSupportWizardDto ForSupportWizardDto { get; set; }
         private readonly UserData _userData;
-        private readonly Properties _properties;
+        private readonly Diag.Properties _properties;
         private readonly IZipCompress _winZip;
 
         [Reactive]
@@ -38,7 +38,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.SelectScan
         [Reactive]
         public ScanType Selected { get; set; }
 
-        public SelectScanVm(WizardVm wizardVm, ForSupportWizardDto forSupportWizardDto, Properties properties, IZipCompress winZip) : base(wizardVm)
+        public SelectScanVm(WizardVm wizardVm, ForSupportWizardDto forSupportWizardDto, Diag.Properties properties, IZipCompress winZip) : base(wizardVm)
         {
             SectionTitle = "Select a Task";
             ScanTypes = new List<ScanType>();

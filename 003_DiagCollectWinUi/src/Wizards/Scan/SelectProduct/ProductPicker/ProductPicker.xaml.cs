@@ -16,7 +16,7 @@ public partial class ProductPicker : IClose
     {
         InitializeComponent();
         Owner = Application.Current.MainWindow;
-        Title = Properties.Current.ToolName;
+        Title = Diag.Properties.Current.ToolName;
 
         this.WhenActivated(disposables =>
         {
