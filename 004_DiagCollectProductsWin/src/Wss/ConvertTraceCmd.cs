@@ -20,7 +20,7 @@ namespace Diag.Collect.Products.Win.Wss
         public const string ArchiveGroup = "Wss.TraceSession";
 
         public ConvertTraceCmd(ProcessInput processInput, NetworkTrace networkTrace)
-            : base(processInput, EnumsLogCmd.StageType.CollectEnd, "Convert Network Trace .etl to .pcapng")
+            : base(processInput, EnumsLogCmd.StageType.DoDisable, "Convert Network Trace .etl to .pcapng")
         {
             _networkTrace = networkTrace;
         }

@@ -91,7 +91,7 @@ namespace Diag.Collect.Products.Win.Wss
             {
                 // Gives the agents five seconds to finish writing the pcap before conversion and
                 // archiving read it.
-                cmds.Add(new WaitCmd(5, EnumsSdLogCmd.StageType.CollectEnd, "Wait for PCAP disable to complete"));
+                cmds.Add(new WaitCmd(5, EnumsSdLogCmd.StageType.DoDisable, "Wait for PCAP disable to complete"));
             }
 
             // Conversion is always last, so it sees the stopped trace.
@@ -105,14 +105,14 @@ namespace Diag.Collect.Products.Win.Wss
             LogFile.Current.Write($"NetworkTrace.SetPcapPath Options.IsSepAgent: {Options.IsSepAgent}, Options.ExeDir: {Options.ExeFile}");
             // Points the agent's capture at TunnelTrace, the file ConvertTraceCmd later archives.
             string args = $"-p \"pcapPath={TunnelTrace}\"";
-            return new ExecuteCmdWin(ProcessInput.CreateCollectProcess(Options.ExeFile, args, cmdLineSdExe), EnumsSdLogCmd.StageType.EnableDebugging, "Set PCAP Path");
+            return new ExecuteCmdWin(ProcessInput.CreateCollectProcess(Options.ExeFile, args, cmdLineSdExe), EnumsSdLogCmd.StageType.DoPostReboot, "Set PCAP Path");
         }
 
         private ILogCmd PcapWssAgent(int control, bool isEnable)
         {
             EnumsSdLogCmd.StageType collectType = isEnable
-                ? EnumsSdLogCmd.StageType.EnableDebugging
-                : EnumsSdLogCmd.StageType.CollectEnd;
+                ? EnumsSdLogCmd.StageType.DoPostReboot
+                : EnumsSdLogCmd.StageType.DoDisable;
             string title = isEnable
                 ? "Enable PCAP logging"
                 : "Disable PCAP logging";
@@ -123,13 +123,13 @@ namespace Diag.Collect.Products.Win.Wss
         private ILogCmd StartTrace(Diag.CmdLineCommands.CmdLineSdExe cmdLineSdExe)
         {
             string args = $"trace start capture=yes report=disabled traceFile=\"{EtlFile}\"";
-            return new ExecuteCmdWin(ProcessInput.CreateCollectProcess(_netshExe, args, cmdLineSdExe), EnumsSdLogCmd.StageType.EnableDebugging, "Start tracing");
+            return new ExecuteCmdWin(ProcessInput.CreateCollectProcess(_netshExe, args, cmdLineSdExe), EnumsSdLogCmd.StageType.DoPostReboot, "Start tracing");
         }
 
         private ILogCmd StopTrace(ILogCmd startTrace, Diag.CmdLineCommands.CmdLineSdExe cmdLineSdExe)
         {
             string args = $"trace stop";
-            ExecuteCmdWin cmd = new ExecuteCmdWin(ProcessInput.CreateCollectProcess(_netshExe, args, cmdLineSdExe), EnumsSdLogCmd.StageType.CollectEnd, "Stop tracing");
+            ExecuteCmdWin cmd = new ExecuteCmdWin(ProcessInput.CreateCollectProcess(_netshExe, args, cmdLineSdExe), EnumsSdLogCmd.StageType.DoDisable, "Stop tracing");
             cmd.LogCmdForErrorCheck = startTrace;
             return cmd;
         }
@@ -153,7 +153,7 @@ namespace Diag.Collect.Products.Win.Wss
             // Here ExeFile is treated as a directory and smc.exe is joined onto it, unlike
             // SetPcapPath which runs ExeFile directly.
             string smc = Path.Combine(Options.ExeFile, "smc.exe");
-            EnumsSdLogCmd.StageType stageType = isEnable ? EnumsSdLogCmd.StageType.EnableDebugging : EnumsSdLogCmd.StageType.CollectEnd;
+            EnumsSdLogCmd.StageType stageType = isEnable ? EnumsSdLogCmd.StageType.DoPostReboot : EnumsSdLogCmd.StageType.DoDisable;
 
             return new ExecuteCmdWin(ProcessInput.CreateCollectProcess(smc, args1, cmdLineSdExe), stageType, title);
         }

@@ -27,7 +27,7 @@ namespace Diag.Collect.Products.Win.Dspm.LogCmds
 		/// Runs in both the Repro and Post stages; the stage decides whether logging is raised or
 		/// reset.
 		/// </summary>
-		public DspmSetLogLevelCmd() : base(SdLogCmd.Enums.StageType.Post | SdLogCmd.Enums.StageType.Repro, "Set Data Security log level via agentcli")
+		public DspmSetLogLevelCmd() : base(SdLogCmd.Enums.StageType.DoDisable | SdLogCmd.Enums.StageType.Enable, "Set Data Security log level via agentcli")
 		{
 		}
 
@@ -36,7 +36,7 @@ namespace Diag.Collect.Products.Win.Dspm.LogCmds
 			try
 			{
 				// Repro turns on FINEST; any stage without the Repro flag resets to INFO.
-				bool doEnable = cmdStatus.Stage.HasFlag(SdLogCmd.Enums.StageType.Repro);
+				bool doEnable = cmdStatus.Stage.HasFlag(SdLogCmd.Enums.StageType.Enable);
 				string logLevel = doEnable ? EnableLevel : DisableLevel;
 
 				// Install folder map id is chosen by platform bitness; it must have been mapped

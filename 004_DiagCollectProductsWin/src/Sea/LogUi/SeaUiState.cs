@@ -124,7 +124,7 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 
         private bool CheckIfLogging()
         {
-            if (EtwTrace.Type != Diag.Collect.Win.Lib.EtwTrace.TraceType.None)
+            if (EtwTrace.Type != Diag.Collect.Win.Lib.EtwTrace.TraceType.Disabled)
             {
                 return true;
             }

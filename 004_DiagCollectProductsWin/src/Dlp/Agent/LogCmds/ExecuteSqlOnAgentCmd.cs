@@ -28,7 +28,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
         /// off file in every other stage it runs in.
         /// </summary>
         public ExecuteSqlOnAgentCmd(string debugOnSqlFile, string debugOffSqlFile, string toolsPassword) :
-            base(SdLogCmd.Enums.StageType.PostCollect, "Execute Sql on Dlp Agent")
+            base(SdLogCmd.Enums.StageType.PostRebootWithEnableAndDisable, "Execute Sql on Dlp Agent")
         {
             _debugOnSqlFile = debugOnSqlFile;
             _debugOffSqlFile = debugOffSqlFile;
@@ -39,7 +39,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
         {
             // Any stage with the Execute flag turns debug on; every other stage, including ones
             // reached after a failure, falls through to turning it off.
-            if (cmdStatus.Stage.HasFlag(SdLogCmd.Enums.StageType.Execute))
+            if (cmdStatus.Stage.HasFlag(SdLogCmd.Enums.StageType.Enable))
             {
                 Enable(cmdStatus, sdLogCmd);
                     return;

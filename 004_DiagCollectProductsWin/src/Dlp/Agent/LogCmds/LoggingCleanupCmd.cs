@@ -22,7 +22,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
         /// Runs in LogRunWaitForInput, after the user stops logging, so the agent has finished
         /// writing the logs before they are renamed.
         /// </summary>
-        public LoggingCleanupCmd() : base(SdLogCmd.Enums.StageType.LogRunWaitForInput,
+        public LoggingCleanupCmd() : base(SdLogCmd.Enums.StageType.DoDisable,
             "Clean up the DLP Agent's directory after logging")
         {
         }

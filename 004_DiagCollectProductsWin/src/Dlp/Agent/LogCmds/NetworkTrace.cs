@@ -60,7 +60,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
             string providers = CreateProviders();
             var netshArgs = $"trace start {providers} tracefile={_etlFile}";
             return new ExecuteCmdWin(ProcessInput.CreateCollectProcess(_netshExe, netshArgs, cmdLineSdExe),
-                SdLogCmd.Enums.StageType.LogRun, "Start tracing");
+                SdLogCmd.Enums.StageType.DoPostReboot, "Start tracing");
         }
 
         private ILogCmd StopTrace(ILogCmd startTrace, CmdLineSdExe cmdLineSdExe)
@@ -96,11 +96,11 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
 
             var processInput = ProcessInput.CreateCollectProcess(netshExe, $"trace start capture=yes maxsize=1 report=disabled",
                 cmdLineSdExe);
-            cmds.Add(new ExecuteCmdWin(processInput, SdLogCmd.Enums.StageType.LogRun, 
+            cmds.Add(new ExecuteCmdWin(processInput, SdLogCmd.Enums.StageType.DoPostReboot, 
                 "Prepare netsh for tracing"));
             
             processInput =ProcessInput.CreateCollectProcess(netshExe, $"trace stop", cmdLineSdExe);
-            cmds.Add(new ExecuteCmdWin(processInput, SdLogCmd.Enums.StageType.LogRun, 
+            cmds.Add(new ExecuteCmdWin(processInput, SdLogCmd.Enums.StageType.DoPostReboot, 
                 "Prepare netsh for tracing"));
             
             return cmds;

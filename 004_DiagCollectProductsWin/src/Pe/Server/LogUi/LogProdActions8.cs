@@ -76,7 +76,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
 
         ILogCmd CreateEnviornVar(string varName, string varValue)
         {
-            return new Collect.Win.LogCmds.EnvironmentVarCmdWin(SdLogCmd.Enums.StageType.Pre, $"Environment variable '{varName}' ")
+            return new Collect.Win.LogCmds.EnvironmentVarCmdWin(SdLogCmd.Enums.StageType.DoPostReboot, $"Environment variable '{varName}' ")
             {
                 Target = EnvironmentVariableTarget.Machine,
                 VariableName = varName,
@@ -86,7 +86,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
 
         ILogCmd CreateRestart()
         {
-            return new Collect.Win.LogCmds.ServiceStartCmd(PelvetroScanService, SdLogCmd.Enums.StageType.Pre,  "Restart service symcscan")
+            return new Collect.Win.LogCmds.ServiceStartCmd(PelvetroScanService, SdLogCmd.Enums.StageType.DoPostReboot,  "Restart service symcscan")
             {
                 IsServiceRestart = true
             };
@@ -102,7 +102,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
                 Path = @"Applications\Protection Engine\Server\Files\Product Logging\CSAPI"
             }.AsSdView();
 
-            return new ArchiveDirCmd(SdLogCmd.Enums.StageType.Post, "Collect CSAPI logging file(s)")
+            return new ArchiveDirCmd(SdLogCmd.Enums.StageType.DoDisable, "Collect CSAPI logging file(s)")
             {
                 ArchiveFormat = SdArchiveFormat.SyvenorSasGzip,
                 Dir = dir,

@@ -31,17 +31,17 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             {
                 var name2 = $"Disable {name} Logging";
                 var guid2 = $"{ProductShortName.SpeServer}.CSAPI.Disabled";
-                var logFile2 = Spe9LogFile.Create(SdLogCmd.Enums.StageType.Post, name2, _peServerUiState, userData);
+                var logFile2 = Spe9LogFile.Create(SdLogCmd.Enums.StageType.DoDisable, name2, _peServerUiState, userData);
                 cmds.Add(logFile2);
                 // The monitor is created but not added to the command list.
-                Spe9LogFileMonitor.Create(SdLogCmd.Enums.StageType.Post, name2, userData);
+                Spe9LogFileMonitor.Create(SdLogCmd.Enums.StageType.DoDisable, name2, userData);
                 logActions.Add(new LogAction(ProductName.ProductShortName.SpeServer, guid2, name2, cmds));
                 return;
             }
 
             var name1 = $"{name} Logging";
             var guid1 = $"{ProductShortName.SpeServer}.{name}.Logging";
-            var logFile = Spe9LogFile.Create(SdLogCmd.Enums.StageType.Pre, name1, _peServerUiState, userData);
+            var logFile = Spe9LogFile.Create(SdLogCmd.Enums.StageType.DoPostReboot, name1, _peServerUiState, userData);
             cmds.Add(logFile);
 
             var view = new ViewArchiveGroups
@@ -56,7 +56,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             // Archived under the product short name, whereas the pre-9 actions use the family
             // short name.
             var archiveDir = $@"{Def.Dir.TraceSessions}\{ProductName.ProductShortName.SpeServer}";
-            var arch = new ArchiveDirCmd(SdLogCmd.Enums.StageType.Post, $"Collect {name} logging file(s)")
+            var arch = new ArchiveDirCmd(SdLogCmd.Enums.StageType.DoDisable, $"Collect {name} logging file(s)")
             {
                 ArchiveFormat = SdArchiveFormat.SyvenorSasGzip,
                 Dir = pathToDir,

@@ -87,7 +87,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
         /// </summary>
         private bool CheckIfLogging()
         {
-            if (EtwTrace.Type != EtwTrace.TraceType.None) return true;
+            if (EtwTrace.Type != EtwTrace.TraceType.Disabled) return true;
             return IsCsapiEnabled
                 ;
         }

@@ -56,7 +56,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi {
       protected override void OnLogRun(LogCmdStatus cmdStatus, SdLogCmdCache sdLogCmd) {
          var file = Path.Combine(Dir, LoggingConf);
 
-         if (cmdStatus.Stage.HasFlag(StageType.Inside)) {
+         if (cmdStatus.Stage.HasFlag(StageType.Enable)) {
             Enable(cmdStatus, sdLogCmd, file);
          }
          else {

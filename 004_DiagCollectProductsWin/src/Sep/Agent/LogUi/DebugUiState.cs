@@ -21,7 +21,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
         /// Debugging counts as on when client logging is on or any trace type is chosen. Both
         /// properties must be set before this is read.
         /// </summary>
-        public bool IsDebugEnabled => ClientManagementUi.IsClientLogging || EtwTrace.Type != EtwTrace.TraceType.None;
+        public bool IsDebugEnabled => ClientManagementUi.IsClientLogging || EtwTrace.Type != EtwTrace.TraceType.Disabled;
 
         public DebugUiState Init(PlatformId platformId)
         {

@@ -348,7 +348,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
         private bool CheckIfLogging()
         {
             // Any ETW trace type counts as logging, even when every other switch is off.
-            if (EtwTrace.Type != EtwTrace.TraceType.None)
+            if (EtwTrace.Type != EtwTrace.TraceType.Disabled)
             {
                 return true;
             }

@@ -64,7 +64,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 				logActions.Add(new LogAction(_productShortName, actionName, text2, list));
 				return;
 			}
-			SdLogCmd.Enums.StageType stageType = SdLogCmd.Enums.StageType.StartOfChangeSet;
+			SdLogCmd.Enums.StageType stageType = SdLogCmd.Enums.StageType.PostRebootWithEnableAndDisable;
 			// A 32-bit managed client on 64-bit Windows has its Smc keys in the redirected
 			// registry view, so the writes must go there.
 			OsRedirection osRedirection = (_clientType.HasFlag(ClientType.Managed32For64BitWindows) ? OsRedirection.Sys32Redirected : OsRedirection.System32);
@@ -194,7 +194,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 		{
 			// Only the NTR provider, when it is in the list and selected, adds the Web Security
 			// Service Agent WPP trace.
-			if (_epAgentUiState.IsNtrLoggingInstalled && _epAgentUiState.EtwTrace.Type != TraceType.None)
+			if (_epAgentUiState.IsNtrLoggingInstalled && _epAgentUiState.EtwTrace.Type != TraceType.Disabled)
 			{
 				EtwGuid etwGuid = _epAgentUiState.EtwTrace.EtwGuids.Find((EtwGuid p) => p.Name == "NTR");
 				if (!(etwGuid == null) && etwGuid.IsSelected)

@@ -65,7 +65,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.LogUi
 		}
 
 		private bool CheckIfLogging() =>
-			EtwTrace.Type != EtwTrace.TraceType.None;
+			EtwTrace.Type != EtwTrace.TraceType.Disabled;
 
 		/// <summary>
 		/// The text comes from the builder the base class creates, followed by the trace's own

@@ -61,7 +61,7 @@ namespace Diag.Collect.Products.Win.Wss.Agent.LogUi
         /// </summary>
         private bool CheckIfLogging()
         {
-            if (EtwTrace.Type != EtwTrace.TraceType.None) { return true; }
+            if (EtwTrace.Type != EtwTrace.TraceType.Disabled) { return true; }
             return IsNetworkLogging;
         }
         private string GetAsString()
