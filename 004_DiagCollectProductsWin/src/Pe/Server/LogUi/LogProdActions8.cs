@@ -94,7 +94,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
 
         ILogCmd CreateArchiveDir(string dir)
         {
-            var archiveDir = $@"{Def.Dir.TraceSessions}\{FamilyShortName.Spe}";
+            var archiveDir = $@"{SdFileTempFolder.TraceSessions}\{FamilyShortName.Spe}";
             var view = new ViewArchiveGroups
             {
                 Groups = new List<string>{$"{ProductShortName.SpeServer}.CsapiTrace"},

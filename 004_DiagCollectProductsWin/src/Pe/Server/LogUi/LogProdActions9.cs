@@ -55,7 +55,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             string pathToDir = Path.GetDirectoryName(logFile.LogToFile);
             // Archived under the product short name, whereas the pre-9 actions use the family
             // short name.
-            var archiveDir = $@"{Def.Dir.TraceSessions}\{ProductName.ProductShortName.SpeServer}";
+            var archiveDir = $@"{SdFileTempFolder.TraceSessions}\{ProductName.ProductShortName.SpeServer}";
             var arch = new ArchiveDirCmd(SdLogCmd.Enums.StageType.DoDisable, $"Collect {name} logging file(s)")
             {
                 ArchiveFormat = SdArchiveFormat.SyvenorSasGzip,
