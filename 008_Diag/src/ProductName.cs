@@ -46,7 +46,17 @@ namespace Diag
             EndpointDspm,
             DcsServer,
             Unknown,
-            Shared
+            Shared,
+            // Products and components the product classes name, which no detection script lists.
+            AlvovioEndpointSecurity,
+            AlvovioCore,
+            WebCachedWss,
+            WebCachedSpe,
+            WebCachedWse,
+            EdrAgent,
+            WscI,
+            SepEndpointWin,
+            SepServerWin
         }
 
         private Dictionary<string, string> _strProductTitleMap = new Dictionary<string, string>();
