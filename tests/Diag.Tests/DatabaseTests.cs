@@ -13,7 +13,7 @@ namespace Diag.Tests
 {
     public class DatabaseTests
     {
-        private sealed class LinuxSystem : IDatabaseSystem
+        internal sealed class LinuxSystem : IDatabaseSystem
         {
             public DbData DbData => null;
             public SdOs.PlatformId PlatformId => SdOs.PlatformId.Linux;
