@@ -43,7 +43,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             });
             DisableCmd = ReactiveCommand.Create<Unit>(p =>
             {
-                EtwVm.SetLoggingType(EtwVm.LoggingType.Disable);
+                EtwVm.SetLoggingType(EtwVm.LoggingType.Disabled);
                 PeServerUiState.IsCsapiEnabled = false;
             });
             StandardCmd = ReactiveCommand.Create<Unit>(p =>
@@ -56,7 +56,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
                 // SetDefault runs first so the reboot option is applied on top of the standard
                 // settings and is not reset by them.
                 EtwVm.SetDefault();
-                EtwVm.SetLoggingType(EtwVm.LoggingType.EnableOnReboot);
+                EtwVm.SetLoggingType(EtwVm.LoggingType.WppReboot);
                 PeServerUiState.IsCsapiEnabled = true;
             });
         }

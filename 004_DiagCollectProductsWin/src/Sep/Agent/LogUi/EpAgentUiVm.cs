@@ -85,7 +85,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
                 EpAgentUiState.SetDisabled();
                 // The agent flags and the ETW type are reset separately, because CheckIfLogging
                 // looks at both.
-                EtwVm.SetLoggingType(EtwVm.LoggingType.None);
+                EtwVm.SetLoggingType(EtwVm.LoggingType.Disabled);
             });
 
             StandardCmd = ReactiveCommand.Create<Unit>(p => {
@@ -103,14 +103,14 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 
             CommunicationsCmd = ReactiveCommand.Create<Unit>(p => {
                 EpAgentUiState.SetCommunicationsOnly();
-                EtwVm.SetLoggingType(EtwVm.LoggingType.None);
+                EtwVm.SetLoggingType(EtwVm.LoggingType.Disabled);
             });
 
             AlsWppCmd = ReactiveCommand.Create<Unit>(p => {
                 // Starts from the standard preset, then sets the trace type and provider list; the
                 // provider list is set after the type.
                 EpAgentUiState.SetDefault();
-                EtwVm.SetLoggingType(EtwVm.LoggingType.Cee);
+                EtwVm.SetLoggingType(EtwVm.LoggingType.Wpp);
                 EtwVm.SetGuidsSelected(AlsWppSelectedProviderNames);
             });
 

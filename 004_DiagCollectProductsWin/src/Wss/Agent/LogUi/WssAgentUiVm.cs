@@ -54,7 +54,7 @@ namespace Diag.Collect.Products.Win.Wss.Agent.LogUi
             // Disable turns off both ETW logging and the PCAP and network trace flag.
             DisableCmd = ReactiveCommand.Create((Unit p) => 
             { 
-                EtwVm.SetLoggingType(EtwVm.LoggingType.None);
+                EtwVm.SetLoggingType(EtwVm.LoggingType.Disabled);
                 WssAgentUiState.IsNetworkLogging = false;
             });
             StandardCmd = ReactiveCommand.Create((Unit p) => 
