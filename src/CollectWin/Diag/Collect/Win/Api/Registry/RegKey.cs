@@ -203,19 +203,25 @@ namespace Diag.Collect.Win.Api.Registry
         /// The value; null when it or the key is missing. With DoNotExpandEnvironmentNames an
         /// expandable string keeps its %VAR% text (its ExpandedValue is still expanded).
         /// </summary>
-        public RegValue GetValue(string name, RegistryValueOptions options)
+        public RegValue GetValue(string name, RegistryValueOptions options) => ReadValue(_key, name, options);
+
+        /// <summary>
+        /// The value of an open key; null when it or the key is missing. RegKeyWriter reads through
+        /// it too.
+        /// </summary>
+        internal static RegValue ReadValue(RegistryKey key, string name, RegistryValueOptions options)
         {
-            if (_key == null)
+            if (key == null)
                 return null;
 
-            var raw = _key.GetValue(name, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
+            var raw = key.GetValue(name, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
             if (raw == null)
                 return null;
 
-            var kind = _key.GetValueKind(name);
+            var kind = key.GetValueKind(name);
             if (kind == RegistryValueKind.ExpandString)
             {
-                var expanded = _key.GetValue(name, null, RegistryValueOptions.None) as string;
+                var expanded = key.GetValue(name, null, RegistryValueOptions.None) as string;
                 return options.HasFlag(RegistryValueOptions.DoNotExpandEnvironmentNames)
                     ? RegValue.Create(name, kind, raw, expanded)
                     : RegValue.Create(name, kind, expanded ?? raw, expanded);

@@ -69,23 +69,7 @@ namespace Diag.Collect.Win.Api.Registry
 
         public string[] GetSubKeyNames() => _key?.GetSubKeyNames() ?? Array.Empty<string>();
 
-        public RegValue GetValue(string name, RegistryValueOptions options)
-        {
-            if (_key == null)
-                return null;
-
-            var raw = _key.GetValue(name, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
-            if (raw == null)
-                return null;
-
-            var kind = _key.GetValueKind(name);
-            string expanded = kind == RegistryValueKind.ExpandString
-                ? _key.GetValue(name, null, RegistryValueOptions.None) as string
-                : null;
-            if (kind == RegistryValueKind.ExpandString && !options.HasFlag(RegistryValueOptions.DoNotExpandEnvironmentNames))
-                raw = expanded ?? raw;
-            return RegValue.Create(name, kind, raw, expanded);
-        }
+        public RegValue GetValue(string name, RegistryValueOptions options) => RegKey.ReadValue(_key, name, options);
 
         public void SetValue(string name, object value)
         {
