@@ -4,7 +4,7 @@ using Diag.Collect.Win.Lib;
 namespace Diag.Collect.Products.Win.Wss
 {
     /// <summary>
-    /// Default ETW trace for Wss, tracing the four listed providers into one file.
+    /// Default ETW trace for Wss, tracing the four listed providers into one circular file once it is chosen.
     /// </summary>
     public class Wpp
     {
@@ -22,10 +22,10 @@ namespace Diag.Collect.Products.Win.Wss
             {
                 ProductShortName = ProductName.ProductShortName.Wss,
                 ArchiveSubDir = FamilyName.FamilyShortName.Wss.ToString(), // wss\
-                Type = EtwTrace.TraceType.OneFile,
+                Type = EtwTrace.TraceType.Disabled,
                 EtwGuids = EtwGuids,
                 Level = EtwTrace.TraceLevelType.Information,
-                Logging = EtwTrace.LoggingType.EtlFileMode,
+                Logging = EtwTrace.LoggingType.Circular,
                 MaxFileSizeMb = 500,
                 ArchiveGroups = new List<string> { Names.WssTraceSession }
             };

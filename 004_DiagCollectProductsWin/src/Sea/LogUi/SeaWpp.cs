@@ -28,10 +28,10 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 			{
 				ProductShortName = Diag.ProductName.ProductShortName.Esa ,
 				ArchiveSubDir = Diag.FamilyName.FamilyShortName.Sea.ToString(),
-				Type = Diag.Collect.Win.Lib.EtwTrace.TraceType.File,
+				Type = Diag.Collect.Win.Lib.EtwTrace.TraceType.Disabled,
 				EtwGuids = FromFile(userData),
 				Level = Diag.Collect.Win.Lib.EtwTrace.TraceLevelType.Verbose,
-				Logging = Diag.Collect.Win.Lib.EtwTrace.LoggingType.Lost,
+				Logging = Diag.Collect.Win.Lib.EtwTrace.LoggingType.Circular,
 				MaxFileSizeMb = 500,
 				ArchiveGroups = new List<string>
 				{

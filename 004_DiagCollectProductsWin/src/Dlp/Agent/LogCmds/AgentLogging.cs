@@ -49,7 +49,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
             ret.Add(new ExecuteSqlOnAgentCmd(_debugOnSqlFile, _debugOffSqlFile, _state.ToolsPassword));
             ret.Add(new ShutdownAgentCmd(_state.ToolsPassword));
             ret.Add(new LoggingCleanupCmd());
-            ret.Add(new Diag.Collect.Win.LogCmds.ServiceStartCmd(DlpAgentServiceName, SdStages.Cleanup, "Restart the DLP Agent"));
+            ret.Add(new Diag.Collect.Win.LogCmds.ServiceStartCmd(DlpAgentServiceName, SdStages.PostRebootWithEnableAndDisable, "Restart the DLP Agent"));
             return ret;
         }
         

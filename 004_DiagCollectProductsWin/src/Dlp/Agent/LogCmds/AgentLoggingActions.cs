@@ -33,7 +33,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
             {
                 var cmds = new List<ILogCmd>
                 {
-                    new DebugStringsCmd(Diag.Collect.Win.LogCmds.DebugStringsCmd.StageType, "Win API OutputDebugString")
+                    new DebugStringsCmd(Diag.Database.Models.DalreLin.SdLogCmd.Enums.StageType.PostRebootWithEnableAndDisable, "Win API OutputDebugString")
                     {
                         SdView = DebugStrings.AsSdView($"{_productShortName}.Logging.DebugStrings")
                     }

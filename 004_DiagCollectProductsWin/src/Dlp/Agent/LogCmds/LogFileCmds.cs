@@ -20,7 +20,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
     {
         public override string LogCmdName => "RemoveLogFilesCmd";
 
-        public RemoveLogFilesCmd() : base(SdStages.Cleanup, "Remove Dlp Agent logging") { }
+        public RemoveLogFilesCmd() : base(SdStages.PostRebootWithEnableAndDisable, "Remove Dlp Agent logging") { }
 
         /// <summary>
         /// Any failure here marks the command as an error, but a failure deleting a single file is
@@ -37,7 +37,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
                 RemoveLogFile(edpaPath, "edpa_ext0.log");
                 RemoveLogFile(edpaPath, "edpa0.log");
 
-                if (cmdStatus.Stage.HasFlag(SdStages.Clean))
+                if (cmdStatus.Stage.HasFlag(SdStages.Disable))
                 {
                     RemoveLogFile(edpaPath, "edpa_ext0_deobfuscated.log");
                     RemoveLogFile(edpaPath, "edpa0_deobfuscated.log");
@@ -89,7 +89,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
 
         public override string LogCmdName => "ShutdownAgentCmd";
 
-        public ShutdownAgentCmd(string toolsPassword) : base(SdStages.Cleanup, "Shutdown DLP Agent")
+        public ShutdownAgentCmd(string toolsPassword) : base(SdStages.PostRebootWithEnableAndDisable, "Shutdown DLP Agent")
         {
             _toolsPassword = toolsPassword;
         }

@@ -16,7 +16,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
     /// <summary> after stopping a trace: add the trace file to the archive </summary>
     public class StopTraceCmd : Diag.Collect.Win.LogCmds.ExecuteCmdWin
     {
-        public StopTraceCmd(ProcessInput processInput, string traceFile) : base(processInput, SdStages.Start, "Stop tracing") 
+        public StopTraceCmd(ProcessInput processInput, string traceFile) : base(processInput, SdStages.DoDisable, "Stop tracing") 
         {
             _traceFile = traceFile;
         }

@@ -36,7 +36,7 @@ namespace Diag.Collect.Products.Win.Pe.Console.LogUi
             const string title1 = "Logging";
             var workspace1 = $"{ProductName.ProductShortName.SpeConsole}.Logging";
             // The Enable flag is what OnLogRun checks to select the debug path.
-            var file1 = SpeConsoleLogFile.Create(Enums.StageType.Enable | Enums.StageType.Debug, title1, userData);
+            var file1 = SpeConsoleLogFile.Create(Enums.StageType.PostRebootWithEnableAndDisable, title1, userData);
             actionCmds.Add(file1);
             actions.Add(new LogAction(ProductName.ProductShortName.SpeConsole, workspace1, title1, actionCmds));
             return actions;

@@ -37,7 +37,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
         };
 
         /// <summary>
-        /// Each call returns a new trace with all levels enabled, a 500 MB file limit, and one
+        /// Each call returns a new trace, off until it is chosen, at the verbose level, a 500 MB file limit, and one
         /// archive group named after SpeServerTraceSession.
         /// </summary>
         public static EtwTrace CreateDefaultEtwTrace()
@@ -46,10 +46,10 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             {
                 ProductShortName = ProductName.ProductShortName.SpeServer,
                 ArchiveSubDir = FamilyName.FamilyShortName.Spe.ToString(),
-                Type = EtwTrace.TraceType.SessionV1,
+                Type = EtwTrace.TraceType.Disabled,
                 EtwGuids = EtwGuids,
-                Level = EtwTrace.TraceLevelType.All,
-                Logging = EtwTrace.LoggingType.Enable,
+                Level = EtwTrace.TraceLevelType.Verbose,
+                Logging = EtwTrace.LoggingType.Circular,
                 MaxFileSizeMb = 500,
                 ArchiveGroups = new List<string> { SpeServerTraceSession },
             }

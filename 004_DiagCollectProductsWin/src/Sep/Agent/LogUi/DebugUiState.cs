@@ -31,18 +31,18 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
         }
 
         /// <summary>
-        /// Default trace: the session GUIDs read for this platform, errors only, and a fixed-size
-        /// file of 500 MB.
+        /// Default trace: the session GUIDs read for this platform, information level, off until it is
+        /// chosen, and a circular file of 500 MB.
         /// </summary>
         internal static EtwTrace CreateDefaultEtwTrace(PlatformId platformId)
         {
             string traceSessionSection = EpAgent.ShortNameStr + ".TraceSession";
             return new EtwTrace()
             {
-                Type = EtwTrace.TraceType.Session,
+                Type = EtwTrace.TraceType.Disabled,
                 EtwGuids = SepCtlReader.Read(platformId),
-                Level = EtwTrace.TraceLevelType.Error,
-                Logging = EtwTrace.LoggingType.FixedSize,
+                Level = EtwTrace.TraceLevelType.Information,
+                Logging = EtwTrace.LoggingType.Circular,
                 MaxFileSizeMb = 500,
                 ArchiveGroups = new List<string> { traceSessionSection, EpAgent.ShortNameStr + ".BinaryFiles" },
                 Views = new List<ViewArchiveFiles>()

@@ -14,7 +14,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.LogUi
 		public const string SepConsoleTraceSession = @"SepConsole.TraceSession";
 
 		/// <summary>
-		/// Default setup: trace-session-only logging that never goes verbose, capped at 500 MB, for
+		/// Default setup: tracing off until it is chosen, information level, capped at 500 MB, for
 		/// one provider.
 		/// </summary>
 		public static EtwTrace CreateDefaultEtwTrace(UserData userData) =>
@@ -22,13 +22,13 @@ namespace Diag.Collect.Products.Win.Sep.Console.LogUi
 			{
 				ProductShortName = ProductName.ProductShortName.SepConsole,
 				ArchiveSubDir = FamilyName.FamilyShortName.Sep.ToString(),
-				Type = EtwTrace.TraceType.WppOnly,
+				Type = EtwTrace.TraceType.Disabled,
 				EtwGuids = new List<EtwGuid>()
 					{
 						new EtwGuid(true, @"LiveUpdate Cross-Platform", @"cb396935-9102-4f2a-9e32-8f4cd00738cb"),
 					},
-				Level = EtwTrace.TraceLevelType.NeverLogVerbose,
-				Logging = EtwTrace.LoggingType.TraceSessionNoConfig,
+				Level = EtwTrace.TraceLevelType.Information,
+				Logging = EtwTrace.LoggingType.Circular,
 				MaxFileSizeMb = 500,
 				ArchiveGroups = new List<string>() { SepConsoleTraceSession },
 				Views = new List<ViewArchiveFiles>()
