@@ -36,7 +36,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             { "server", "SEP11_Serdef_dat" },
             { "default", "SEP11_Serdef_dat" },
             { "serstate", "SEP11_SerState_dat" },
-            { "sylink", "Sylink_Viewer" },
+            { "sylink", "sylink_viewer" },
         };
         private static List<string> DatSearchPatterns = new List<string> { "*.dat", "*.dat.bak" };
         private static List<string> TextSearchPatterns = new List<string> { "*.dat", "*.dat.bak" };
@@ -296,7 +296,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
         public const string DecryptDllNotSigned = "Decryption is not signed";
     }
 
-    internal class DatXlt
+    internal partial class DatXlt
     {
         readonly UserData _userDb;
         readonly string _sepConfigDir;

@@ -60,16 +60,16 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Config
         }
 
         /// <summary>
-        /// OS_X64 is checked first and wins outright; an IS_X64 platform without it falls back to a
+        /// Win64 is checked first and wins outright; a WinArm64 platform without it falls back to a
         /// registry probe to tell a 64-bit client from a 32-bit one.
         /// </summary>
         internal static ClientType GetClientType(SdOs.PlatformId platformId)
         {
-            if (platformId.HasFlag(SdOs.PlatformId.OS_X64))
+            if (platformId.HasFlag(SdOs.PlatformId.Win64))
                 return ClientType.X64;
 
             ClientType clientType = ClientType.X86;
-            if (platformId.HasFlag(SdOs.PlatformId.IS_X64))
+            if (platformId.HasFlag(SdOs.PlatformId.WinArm64))
                 clientType = GetClientFor64Bit();
 
             return clientType;
