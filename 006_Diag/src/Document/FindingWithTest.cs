@@ -13,12 +13,12 @@ namespace Diag.Document
         {
             try
             {
-                return Test == null ? CmdResult.ErrorNotEnoughInfo("Null Test", logIt: false) : Test.Execute(this, sdFile);
+                return Test == null ? CmdResult.ErrorNotEnoughInfo("Null Test") : Test.Execute(this, sdFile);
             }
             catch (Exception ex)
             {
                 ex.LogDatabase();
-                return CmdResult.ErrorNotEnoughInfo(ex.Message, logIt: false);
+                return CmdResult.ErrorNotEnoughInfo(ex.Message);
             }
         }
     }

@@ -1,4 +1,5 @@
 using Seltabex.Database;
+using Status = Diag.Document.Status;
 using System;
 using System.Data;
 using System.Linq;
@@ -34,7 +35,7 @@ public class SepUrlsFinding : Document.Finding
 
                 // True when any row is not Ok, so the name means "a failure exists", not success.
                 // An empty table gives false and the finding reports Ok.
-                var isSuccess = dataTableView.Any(p => !((Status) p.ItemArray[0] == Status.Ok));
+                var isSuccess = dataTableView.Any(p => !((SdFact.Enums.Status) p.ItemArray[0] == SdFact.Enums.Status.Ok));
 
                 // Sorts by the status value descending so the worst statuses are listed first.
                 // CopyToDataTable throws on an empty sequence, which lands in the general catch
@@ -59,7 +60,7 @@ public class SepUrlsFinding : Document.Finding
                     new Url("https://docs.vendor.example/endpoint-security/troubleshooting/urls-to-allow.html", 
                         "URLs that allow SEP and SES to connect to Alvovio servers"));
 
-                Status = isSuccess ? Status.Error : Status.Ok;
+                Status = isSuccess ? Status.ErrorMedium : Status.Ok;
 
                 Tests = new Table(orderedDataTable) {HasGridLines = true};
             }
