@@ -123,7 +123,7 @@ namespace Diag.Collect.Dbs
                 {
                     // From the list of columns in the SQL query, find the matching property infos
                     var pis = new List<PropertyInfo>();
-                    var pi = streamSql.DbType.GetProperties().ToList();
+                    var pi = createMi.ReturnType.GetProperties().ToList();
                     var propertyNames = new List<string>();
                     foreach (DataColumn dataColumn in dt.Columns)
                     {

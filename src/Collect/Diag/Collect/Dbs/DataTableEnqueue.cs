@@ -16,20 +16,20 @@ namespace Diag.Collect.Dbs
     {
         /// <summary>
         /// Queues one object of the realm model dbType per row, built through the model's cache
-        /// (dbType's name + "Cache", whose Create makes the model). A column fills the property of
+        /// (GetMethodInfoForCreate, as streamed rows are). A column fills the property of
         /// the same name; other columns and DBNull cells are skipped. With convertValues each cell
         /// is converted to the property's type (Oracle numbers arrive as decimal where the model
         /// holds int); without it cells are set as they stand.
         /// </summary>
         public static void Enqueue(this DataTable dt, ISdCmdLogInfo sdCmdLogInfo, Type dbType, bool convertValues)
         {
-            var cacheType = dbType.Assembly.GetType(dbType.FullName + "Cache", true);
-            var pi = cacheType.GetProperties().ToList();
+            var createMi = dbType.GetMethodInfoForCreate();
+            var pi = createMi.ReturnType.GetProperties().ToList();
             var propertyInfos = dt.Columns.Cast<DataColumn>().Select(dataColumn => dataColumn.FindPropertyInfo(pi)).ToArray();
 
             foreach (DataRow row in dt.Rows)
             {
-                var obj = (IRealmObjectCache)Activator.CreateInstance(cacheType);
+                var obj = (IRealmObjectCache)createMi.Invoke(null, null);
                 for (var column = 0; column < propertyInfos.Length; column++)
                 {
                     var propertyInfo = propertyInfos[column];

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
+using Diag.Database;
 
 namespace Diag.Collect.Lib
 {
@@ -11,17 +12,14 @@ namespace Diag.Collect.Lib
 	public static class DbTypeExtensions
 	{
 		/// <summary>
-		/// The type's public static parameterless Create method (for example SdPipe.Create), which
-		/// makes one empty row object.
+		/// A public static parameterless method that makes one empty row object for the model dbType:
+		/// its cache class (SdPipe gives new SdPipeCache(), whose Create makes the model), or dbType itself
+		/// when it is a cache. Its ReturnType is the type whose properties the row fills.
 		/// </summary>
 		public static MethodInfo GetMethodInfoForCreate(this Type dbType)
 		{
-			var createMi = dbType.GetMethod("Create", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null);
-			if (createMi == null)
-			{
-				throw new InvalidOperationException($"{dbType.FullName} has no public static Create()");
-			}
-			return createMi;
+			var cacheType = typeof(IRealmObjectCache).IsAssignableFrom(dbType) ? dbType : dbType.Assembly.GetType(dbType.FullName + "Cache", true);
+			return typeof(Activator).GetMethod(nameof(Activator.CreateInstance), Type.EmptyTypes).MakeGenericMethod(cacheType);
 		}
 
 		/// <summary>
