@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 using Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Cc;
 
 namespace Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Policy
@@ -14,32 +13,31 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Policy
         private const string CloudPoliciesPath = @"SEP\CloudPolicies";
 
         /// <summary>
-        /// is32Bit picks the native library of that bitness (StLibC4, else StLibC5). Never throws:
-        /// a library that does not load or a failed read gives IsOk false with the error text.
+        /// is32Bit is the bitness StLibC.Current already loads its native library by (StLibC4, else
+        /// StLibC5), so the reads go through SepLib. Never throws: a library that does not load or a
+        /// failed read gives IsOk false with the error text.
         /// </summary>
         public static CloudPoliciesDto Create(bool is32Bit)
         {
             try
             {
-                IStLibC lib = is32Bit ? new StLibC4() : new StLibC5();
-
-                var names = ReadNames(lib, CloudPoliciesPath, out var error);
-                if (names == null)
+                var names = SepLib.GetCcNames(CloudPoliciesPath);
+                if (names.Error != null)
                 {
-                    return new CloudPoliciesDto { IsOk = false, ErrorMessage = error };
+                    return new CloudPoliciesDto { IsOk = false, ErrorMessage = names.Error };
                 }
 
                 var policies = new List<CloudPolicyDto>();
-                foreach (var name in names)
+                foreach (var name in names.Names)
                 {
-                    var values = ReadValues(lib, CloudPoliciesPath + @"\" + name, out error);
-                    if (values == null)
+                    var values = SepLib.GetCcValues(CloudPoliciesPath + @"\" + name);
+                    if (values.Error != null)
                     {
-                        return new CloudPoliciesDto { IsOk = false, ErrorMessage = error };
+                        return new CloudPoliciesDto { IsOk = false, ErrorMessage = values.Error };
                     }
 
                     var policy = new CloudPolicyDto { Name = name };
-                    foreach (var value in values)
+                    foreach (var value in values.CcValues)
                     {
                         switch (value.Name)
                         {
@@ -47,10 +45,10 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Policy
                                 policy.Version = value.ValueStr;
                                 break;
                             case "Received":
-                                policy.Received = DateTimeOffset.FromFileTime((long)value.ULong);
+                                policy.Received = new CcFileTime(value.ValueStr).AsDateTime;
                                 break;
                             case "Json":
-                                policy.Json = value.String;
+                                policy.Json = value.ValueStr;
                                 break;
                         }
                     }
@@ -62,48 +60,6 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.CPlusLib.Policy
             catch (Exception ex)
             {
                 return new CloudPoliciesDto { IsOk = false, ErrorMessage = ex.Message };
-            }
-        }
-
-        private static List<string> ReadNames(IStLibC lib, string path, out string error)
-        {
-            var handle = lib.GetCcSettings(path);
-            try
-            {
-                if (handle == IntPtr.Zero)
-                {
-                    error = $"GetCcSettings {path} returned NULL";
-                    return null;
-                }
-
-                var native = Marshal.PtrToStructure<CcNativeSettings>(handle);
-                error = native.Error;
-                return native.ResultCode == (int)CcResultCode.Ok ? native.ReadNames() : null;
-            }
-            finally
-            {
-                lib.DeleteCcSettings(handle);
-            }
-        }
-
-        private static List<CcNativeValue> ReadValues(IStLibC lib, string path, out string error)
-        {
-            var handle = lib.GetCcValues(path);
-            try
-            {
-                if (handle == IntPtr.Zero)
-                {
-                    error = $"GetCcValues {path} returned NULL";
-                    return null;
-                }
-
-                var native = Marshal.PtrToStructure<CcNativeValues>(handle);
-                error = native.Error;
-                return native.ResultCode == (int)CcResultCode.Ok ? native.ReadValues() : null;
-            }
-            finally
-            {
-                lib.DeleteCcValues(handle);
             }
         }
     }
