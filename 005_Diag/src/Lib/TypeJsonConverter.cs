@@ -8,12 +8,12 @@ namespace Diag.Lib
 {
     /// <summary>
     /// Writes a type as "FullName, AssemblyName" and resolves it again only if that assembly name
-    /// is in the allowed set.
+    /// is in the allowed set (on .NET the mscorlib types are written as System.Private.CoreLib).
     /// </summary>
     public class TypeJsonConverter : JsonConverter<Type>
     {
         private static readonly ConcurrentDictionary<string, Type> _typeMap = new();
-        private static readonly Dictionary<string, bool> _whiteListAssemblies = new() {{"SdReporting", true}, {"Shared", true}, {"mscorlib", true}};
+        private static readonly Dictionary<string, bool> _whiteListAssemblies = new() {{"SdReporting", true}, {"Shared", true}, {"mscorlib", true}, {"System.Private.CoreLib", true}};
 
         public override bool CanConvert(Type typeToConvert)
         {

@@ -119,6 +119,11 @@ namespace Diag.Script
           SdCmdCompleted(CmdResult.Skipped("DbWrite.IsSkipped is true"), config);
           return;
         }
+        // A ForOs the script sets limits the command to that platform, as Config does for a Cmd.
+        if (ForOs != SdOs.PlatformId.None && !ForOs.HasOsFlag(UserData.DbConfig.PlatformId)) {
+          SdCmdCompleted(CmdResult.Skipped($"Not run for ForOs: {ForOs}"), config);
+          return;
+        }
 
         config?.Messages?.AddOrUpdate(Message);
 

@@ -18,6 +18,7 @@ namespace Diag.Document
     [JsonDerivedType(typeof(DocStatus), typeDiscriminator: $"{nameof(Diag)}.{nameof(Document)}.{nameof(DocStatus)}")]
     [JsonDerivedType(typeof(Element), typeDiscriminator: $"{nameof(Diag)}.{nameof(Document)}.{nameof(Element)}")]
     [JsonDerivedType(typeof(Finding), typeDiscriminator: $"{nameof(Diag)}.{nameof(Document)}.{nameof(Finding)}")]
+    [JsonDerivedType(typeof(Paragraph), typeDiscriminator: $"{nameof(Diag)}.{nameof(Document)}.{nameof(Paragraph)}")]
     [JsonDerivedType(typeof(SdDoc), typeDiscriminator: $"{nameof(Diag)}.{nameof(Document)}.{nameof(SdDoc)}")]
     [JsonDerivedType(typeof(SectionTitle), typeDiscriminator: $"{nameof(Diag)}.{nameof(Document)}.{nameof(SectionTitle)}")]
     [JsonDerivedType(typeof(SetVarFromFirst), typeDiscriminator: $"{nameof(Diag)}.{nameof(Document)}.{nameof(SetVarFromFirst)}")]
