@@ -39,6 +39,9 @@ namespace Diag.Sfx {
 
         public delegate void SetFileExecutePermission(string file);
 
+        // TORVATOR_DOWNLOADS_URL points the downloads at another server (stubs/Downloads stands in here).
+        private static string DownloadsUrl => Environment.GetEnvironmentVariable("TORVATOR_DOWNLOADS_URL") ?? "https://downloads.example/tool/";
+
 
         /// <summary>
         /// Fetches the version file and compares it with the running exe. Any failure, including a
@@ -46,7 +49,7 @@ namespace Diag.Sfx {
         /// </summary>
         public static StatusType VersionFile(string versionFile, string exeVersion, Update update, out DlVersion dlVersion) {
             try {
-                var url = "https://downloads.example/tool/" + versionFile;
+                var url = DownloadsUrl + versionFile;
                 LogFile.Current.Write("Downloading file: " + url);
                 var theUri = new Uri(url);
 
@@ -101,7 +104,7 @@ namespace Diag.Sfx {
             var downloadFile = Path.Combine(downloadDir, updateFileName);
 
             try {
-                var url = "https://downloads.example/tool/" + updateFileName;
+                var url = DownloadsUrl + updateFileName;
                 var theUri = new Uri(url);
 
                 var byteArray = ValleVanProperties.Current.HttpClient.GetByteArrayAsync(theUri).Result;
