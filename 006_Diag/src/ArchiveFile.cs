@@ -70,9 +70,11 @@ namespace Diag
             try
             {
                 // The part is stored uncompressed because _fileCompressed already holds LZ4 data.
-                // Creating a part whose URI already exists throws InvalidOperationException, which
-                // is only logged below.
-                PackagePart part = zipFile.CreatePart(Sdz3File.CreateUri(PathInArchive), "", CompressionOption.NotCompressed);
+                // A part already there (the realm and log of an earlier save) is replaced.
+                var uri = Sdz3File.CreateUri(PathInArchive);
+                if (zipFile.PartExists(uri))
+                    zipFile.DeletePart(uri);
+                PackagePart part = zipFile.CreatePart(uri, "", CompressionOption.NotCompressed);
                 // step is written to the log to show how far the copy got: 0 for CreatePart, 1 for
                 // opening the source, 2 for the part stream, 3 for the copy.
                 step++;

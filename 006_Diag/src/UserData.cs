@@ -317,13 +317,14 @@ public sealed class UserData : ISdFile
     ///     created.
     /// </summary>
     /// <param name="destDir"></param>
-    public void Save(string destDir)
+    /// <param name="destFilename">null keeps the archive's own name</param>
+    public void Save(string destDir, string? destFilename = null)
     {
         // The realm and log are added after the archive is closed so they capture final contents.
         Sdz3File!.Close();
         AddRealmToArchive();
 
-        string destFile = Sdz3File.Save(destDir);
+        string destFile = Sdz3File.Save(destDir, destFilename);
 
         // Reporting the archive size must never make the save fail.
         try

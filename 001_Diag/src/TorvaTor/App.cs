@@ -265,7 +265,7 @@ namespace TorvaTor
                 {
                     return PlatformId.WinArm64;
                 }
-                return SdProcess.IsWow64Process() ? PlatformId.Win64 : PlatformId.Win32;
+                return Environment.Is64BitOperatingSystem ? PlatformId.Win64 : PlatformId.Win32;
             }
             catch (Exception ex)
             {

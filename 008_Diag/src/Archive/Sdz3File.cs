@@ -241,13 +241,14 @@ namespace Diag.Archive
         /// Saves as a sdz3 in the destination directory.
         /// </summary>
         /// <param name="destDir">The destination dir.</param>
+        /// <param name="destFilename">The file name in destDir; null names it after this file.</param>
         /// <returns>System.String.</returns>
-        public string Save(string destDir)
+        public string Save(string destDir, string destFilename = null)
         {
             // Closing first flushes every part and releases the file so it can be copied.
             Close();
             var zippedFile = SaveAsZipped();
-            return MoveToDest(zippedFile, destDir);
+            return MoveToDest(zippedFile, destDir, destFilename);
         }
 
         public static string UnescapePath(string path)
@@ -315,15 +316,16 @@ namespace Diag.Archive
         /// </summary>
         /// <param name="zippedFile"></param>
         /// <param name="destDir"></param>
-        private string MoveToDest(string zippedFile, string destDir)
+        /// <param name="destFilename"></param>
+        private string MoveToDest(string zippedFile, string destDir, string destFilename)
         {
             // The destination is named ".sdz3" even though its content is the zipped form.
-            // File.Move throws if that file already exists.
+            // A file already there, from an earlier save, is replaced.
             string baseName = SdFileLib.RemoveAllExtensions(Path.GetFileName(zippedFile));
             // moves to dest dir so a watcher system can take over
-            string destFile = Path.Combine(destDir, baseName + ".sdz3");
+            string destFile = Path.Combine(destDir, destFilename ?? baseName + ".sdz3");
 
-            File.Move(zippedFile, destFile);
+            File.Move(zippedFile, destFile, true);
 
             // A failed ACL update is only logged. The move has already happened, and the new path
             // is still returned.

@@ -252,7 +252,7 @@ namespace Diag.Lib
         {
             foreach (string strArg in args)
             {
-                if (strArg.Equals("-s", StringComparison.InvariantCultureIgnoreCase))
+                if (strArg.Equals(Diag.CmdLineCommands.CmdLineShared.SdSilent, StringComparison.InvariantCultureIgnoreCase))
                 {
                     return true;
                 }

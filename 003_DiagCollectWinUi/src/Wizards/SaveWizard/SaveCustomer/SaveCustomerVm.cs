@@ -62,7 +62,7 @@ namespace Diag.Collect.Win.Ui.Wizards.SaveWizard.SaveCustomer
             {
                 if (cmdLineSdDest.Filename.IsNullOrEmpty() == false)
                 {
-                    FileName = cmdLineSdDest.Filename;
+                    FileName = cmdLineSdDest.Filename + ".sdz3";
                 }
 
                 // Only an explicitly empty Dir falls back to the default. A null Dir skips this

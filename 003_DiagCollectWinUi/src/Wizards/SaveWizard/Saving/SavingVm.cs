@@ -101,7 +101,7 @@ namespace Diag.Collect.Win.Ui.Wizards.SaveWizard.Saving
 
                 // This runs only after the database write succeeds; any exception above skips the
                 // save and is reported instead.
-                Diag.Properties.Current.UserData.Save(Location);
+                Diag.Properties.Current.UserData.Save(Location, FileName);
             }
             catch (IOException ex)
             {

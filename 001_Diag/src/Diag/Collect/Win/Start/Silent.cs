@@ -149,8 +149,8 @@ namespace Diag.Collect.Win.Start
         collectData.DoScan();
 
         string destFolder = this.GetDestFolder();
-        string _ = this.GetDestFile();
-        _userData.Save(destFolder);
+        string destFile = this.GetDestFile();
+        _userData.Save(destFolder, destFile);
 
       }
       catch (Exception ex)
@@ -270,7 +270,7 @@ namespace Diag.Collect.Win.Start
         // The sd-dest filename gets ".sdz3" appended, so it is given without the extension.
         return sdDest.Filename + ".sdz3";
       }
-      string filename = Path.GetFileName(_userData.Sdz3File.Filename);
+      string filename = SdFileLib.RemoveAllExtensions(Path.GetFileName(_userData.Sdz3File.Filename)) + "." + Sdz3File.Extension;
       return filename;
     }
   }
