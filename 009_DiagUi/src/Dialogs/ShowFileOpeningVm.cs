@@ -164,19 +164,16 @@ namespace Diag.Ui.Dialogs {
 				}
 				catch( Exception ex ) {
 					Console.WriteLine( ex );
-					SdMessageBox.Show( $"The archive is available, but there was an error opening the database file of: " + ex.Message,
-						MessageBoxButton.OK, MessageBoxImage.Error );
-					UserData.SdFileType = SdFileType.Unknown;
-					IsStatusUpdate = true;
-					IsDone = true;
+					_status = $"The archive is available, but there was an error opening the database file of: " + ex.Message;
+					IsStatusError = true;
 				}
 
 			}
 			catch( Exception ex ) {
 
 				Console.WriteLine( ex );
-				SdMessageBox.Show( $"Error opening the file: " + ex.Message,
-					MessageBoxButton.OK, MessageBoxImage.Error );
+				_status = $"Error opening the file: " + ex.Message;
+				IsStatusError = true;
 
 				throw;
 			}

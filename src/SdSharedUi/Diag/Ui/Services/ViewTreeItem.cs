@@ -58,7 +58,8 @@ namespace Diag.Ui.Services
                     level = folder.Items;
                 }
 
-                level.Add(new ViewTreeItem(parts[parts.Length - 1], sdView));
+                // A clone, because the reader that owns sdView is disposed once the tree is built.
+                level.Add(new ViewTreeItem(parts[parts.Length - 1], sdView.Clone()));
             }
 
             return roots;
