@@ -1,6 +1,9 @@
+using System;
 using System.ComponentModel;
 using System.Reactive.Disposables;
+using Diag.CmdLineCommands;
 using Diag.Ui;
+using Diag.Ui.Services.Menu;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 
@@ -28,6 +31,19 @@ namespace BriroZa
             view => view.mainWindowViewModel.ViewModel)
           .DisposeWith(disposables);
       });
+    }
+
+    /// <summary>
+    /// sd-open: once the window is up, the named archive (in the sandbox, the path the broker
+    /// granted) is opened as File\Open does.
+    /// </summary>
+    private void ViewerMainWindow_OnContentRendered(object sender, EventArgs e)
+    {
+      var open = Diag.Properties.Current.CmdLine?.FindCommand<CmdLineStrArg>(CmdLineShared.SdOpen);
+      if (open is { IsPresent: true } && !string.IsNullOrEmpty(open.CmdLineValue))
+      {
+        OpenReportMenu.Open(open.CmdLineValue);
+      }
     }
 
     private void ViewerMainWindow_OnClosing(object sender, CancelEventArgs e)

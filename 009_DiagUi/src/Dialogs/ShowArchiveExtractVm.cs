@@ -171,12 +171,12 @@ namespace Diag.Ui.Dialogs
                             // UserData must be loaded before extraction starts.
                             DecryptUi = DecryptUtil.SetDecryptStatus(true, DecryptUi, UserData.DecryptionKey);
                             DecryptUi.DecryptionService(UserData);
-                            var bytes = UserData.ArchiveReader.ReadAsBytes(ae.ArchivePath, isLogged: true);
+                            var bytes = UserData.ArchiveReader.ReadAsBytes(ae.ArchivePath, collected: true);
                             var decryptBytes = UserData.DecryptionKey.DecryptAsBytes(bytes);
                             System.IO.File.WriteAllBytes(ArchiveReader.GetValidatedDestFile(dest, Path.GetFileName(ae.ArchivePath), ae.ArchivePath), decryptBytes);
                         }
                         else
-                            UserData.ArchiveReader.Read(ae.ArchivePath, dest, isLogged: false);
+                            UserData.ArchiveReader.Read(ae.ArchivePath, dest, collected: false);
                     }
                 }
                 catch (Exception ex)

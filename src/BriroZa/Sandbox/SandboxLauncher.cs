@@ -78,6 +78,18 @@ internal static class SandboxLauncher
             CmdLineShared.SdAcTemp, instanceTemp,
             CmdLineShared.SdOuterPid, ownPid.ToString()
         };
+        // The archive named by sd-open is granted to the container, and the viewer opens the
+        // granted path.
+        var openAt = innerArgs.IndexOf(CmdLineShared.SdOpen) + 1;
+        if (openAt > 0 && openAt < innerArgs.Count)
+        {
+            var grant = BrokerProgress.AcquireWithProgress(innerArgs[openAt], profile.Sid, instanceTemp, journal);
+            if (grant != null)
+            {
+                dispatcher.Keep(grant);
+                innerArgs[openAt] = grant.EffectivePath;
+            }
+        }
         if (switches.Has(CmdLineShared.SdSandboxSelfTest))
         {
             innerArgs.Add(CmdLineShared.SdSandboxSelfTest);

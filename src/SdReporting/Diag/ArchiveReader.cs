@@ -4,8 +4,9 @@ using Diag.Archive;
 namespace Diag
 {
     /// <summary>
-    /// Reads parts of an Sdz3File as text, as bytes, or into a file in a directory. With isLogged a
-    /// failed read is written to the log before the exception goes on to the caller.
+    /// Reads parts of an Sdz3File as text, as bytes, or into a file in a directory. For a part that was
+    /// collected (so it should be there) a failed read is written to the log before the exception
+    /// goes on to the caller.
     /// </summary>
     public sealed class ArchiveReader
     {
@@ -16,11 +17,11 @@ namespace Diag
             _sdz3File = sdz3File;
         }
 
-        public string Read(string archivePath, bool isLogged = true)
+        public string Read(string archivePath, bool collected = true)
         {
             using (var ms = new MemoryStream())
             {
-                ReadTo(archivePath, ms, isLogged);
+                ReadTo(archivePath, ms, collected);
                 ms.Position = 0;
                 using (var sr = new StreamReader(ms))
                 {
@@ -29,11 +30,11 @@ namespace Diag
             }
         }
 
-        public byte[] ReadAsBytes(string archivePath, bool isLogged = true)
+        public byte[] ReadAsBytes(string archivePath, bool collected = true)
         {
             using (var ms = new MemoryStream())
             {
-                ReadTo(archivePath, ms, isLogged);
+                ReadTo(archivePath, ms, collected);
                 return ms.ToArray();
             }
         }
@@ -41,21 +42,21 @@ namespace Diag
         /// <summary>
         /// Writes the part into outputStream.
         /// </summary>
-        public void Read(string archivePath, Stream outputStream, bool isLogged = true)
+        public void Read(string archivePath, Stream outputStream, bool collected = true)
         {
-            ReadTo(archivePath, outputStream, isLogged);
+            ReadTo(archivePath, outputStream, collected);
         }
 
         /// <summary>
         /// Writes the part to destDir under its file name and returns the file's path.
         /// </summary>
-        public string Read(string archivePath, string destDir, bool isLogged = true)
+        public string Read(string archivePath, string destDir, bool collected = true)
         {
             Directory.CreateDirectory(destDir);
             string filepath = Path.Combine(destDir, GetFileName(archivePath));
             using (var fs = new FileStream(filepath, FileMode.Create, FileAccess.Write))
             {
-                ReadTo(archivePath, fs, isLogged);
+                ReadTo(archivePath, fs, collected);
             }
             return filepath;
         }
@@ -96,7 +97,7 @@ namespace Diag
             return dest;
         }
 
-        private void ReadTo(string archivePath, Stream stream, bool isLogged)
+        private void ReadTo(string archivePath, Stream stream, bool collected)
         {
             try
             {
@@ -106,7 +107,7 @@ namespace Diag
             }
             catch (Exception e)
             {
-                if (isLogged)
+                if (collected)
                     LogFile.Current.Write(e, nameof(ArchiveReader) + ": " + archivePath);
                 throw;
             }

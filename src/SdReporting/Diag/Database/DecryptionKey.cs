@@ -85,7 +85,8 @@ namespace Diag.Database
 
         /// <summary>
         /// The serial number and the RSA-encrypted key and IV that EncryptionKey stored in the
-        /// database, as the path and query the decryption service takes.
+        /// database, as the query the decryption service takes; the path stays "/api/decrypt/", the
+        /// one ShowDecryptExternal reads the key from.
         /// </summary>
         public string GetUrlParameters(IDbFile dbConfig)
         {
@@ -95,8 +96,8 @@ namespace Diag.Database
                 string serialNumber = SdVar.Get<string>(dbReader, productShortName, "Encrypt." + nameof(EncryptionFile.SerialNumber));
                 string key = SdVar.Get<string>(dbReader, productShortName, "Encrypt." + nameof(EncryptionFile.Key));
                 string iv = SdVar.Get<string>(dbReader, productShortName, "Encrypt." + nameof(EncryptionFile.IV));
-                return Uri.EscapeDataString(serialNumber ?? string.Empty)
-                       + "?key=" + Uri.EscapeDataString(key ?? string.Empty)
+                return "?serial=" + Uri.EscapeDataString(serialNumber ?? string.Empty)
+                       + "&key=" + Uri.EscapeDataString(key ?? string.Empty)
                        + "&iv=" + Uri.EscapeDataString(iv ?? string.Empty);
             }
         }

@@ -57,11 +57,13 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.OpenFile
             // button only reopens it.
             SelectFile();
             // The command is recreated on every activation and disposed with it, so the view's
-            // one-way binding picks up the new instance through property change notification.
+            // one-way binding picks up the new instance through property change notification; the
+            // Finish ("Open") button runs it too.
             SelectFileCmd = ReactiveCommand.Create<Unit>(p =>
             {
                 SelectFile();
             }).DisposeWith(disposables);
+            WizardVm.FinishButton.Command = SelectFileCmd;
         }
 
         private void SelectFile()

@@ -34,20 +34,26 @@ namespace Diag.Ui.Services.Menu
             Header = LtId + "...";
             Command = ReactiveCommand.Create<System.Reactive.Unit>(p =>
             {
-                try
-                {
-                    if (!IsValidOpenFile(out var openFile))
-                        return;
-
-                    OpenSdz3File(openFile, SdFileType.Sdz3File, CreatePagesList, null);
-                    MainWindow.Current.ShowMainWindow();
-                }
-                catch (Exception ex)
-                {
-                    LogFile.Current.Write(ex);
-                    SdMessageBox.Show($"Error opening file: {ex.Message}", MessageBoxButton.OK, MessageBoxImage.Error);
-                }
+                if (IsValidOpenFile(out var openFile))
+                    Open(openFile);
             });
+        }
+
+        /// <summary>
+        /// Opens the file as File\Open does once it is chosen; the viewer's sd-open comes here too.
+        /// </summary>
+        public static void Open(string openFile)
+        {
+            try
+            {
+                OpenSdz3File(openFile, SdFileType.Sdz3File, CreatePagesList, null);
+                MainWindow.Current.ShowMainWindow();
+            }
+            catch (Exception ex)
+            {
+                LogFile.Current.Write(ex);
+                SdMessageBox.Show($"Error opening file: {ex.Message}", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         /// <summary>
