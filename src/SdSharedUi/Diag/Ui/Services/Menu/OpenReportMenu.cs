@@ -32,20 +32,19 @@ namespace Diag.Ui.Services.Menu
         {
             Name = LtId;
             Header = LtId + "...";
-            Command = ReactiveCommand.Create<System.Reactive.Unit>(p =>
-            {
-                if (IsValidOpenFile(out var openFile))
-                    Open(openFile);
-            });
+            Command = ReactiveCommand.Create<System.Reactive.Unit>(p => Open(null));
         }
 
         /// <summary>
-        /// Opens the file as File\Open does once it is chosen; the viewer's sd-open comes here too.
+        /// File\Open: a null file is first asked for. The viewer's sd-open passes its file.
         /// </summary>
         public static void Open(string openFile)
         {
             try
             {
+                if (openFile == null && !IsValidOpenFile(out openFile))
+                    return;
+
                 OpenSdz3File(openFile, SdFileType.Sdz3File, CreatePagesList, null);
                 MainWindow.Current.ShowMainWindow();
             }
