@@ -32,22 +32,27 @@ namespace Diag.Ui.Services.Menu
         {
             Name = LtId;
             Header = LtId + "...";
-            Command = ReactiveCommand.Create<System.Reactive.Unit>(p =>
-            {
-                try
-                {
-                    if (!IsValidOpenFile(out var openFile))
-                        return;
+            Command = ReactiveCommand.Create<System.Reactive.Unit>(p => Open(null));
+        }
 
-                    OpenSdz3File(openFile, SdFileType.Sdz3File, CreatePagesList, null);
-                    MainWindow.Current.ShowMainWindow();
-                }
-                catch (Exception ex)
-                {
-                    LogFile.Current.Write(ex);
-                    SdMessageBox.Show($"Error opening file: {ex.Message}", MessageBoxButton.OK, MessageBoxImage.Error);
-                }
-            });
+        /// <summary>
+        /// File\Open: a null file is first asked for. The viewer's sd-open passes its file.
+        /// </summary>
+        public static void Open(string openFile)
+        {
+            try
+            {
+                if (openFile == null && !IsValidOpenFile(out openFile))
+                    return;
+
+                OpenSdz3File(openFile, SdFileType.Sdz3File, CreatePagesList, null);
+                MainWindow.Current.ShowMainWindow();
+            }
+            catch (Exception ex)
+            {
+                LogFile.Current.Write(ex);
+                SdMessageBox.Show($"Error opening file: {ex.Message}", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         /// <summary>
