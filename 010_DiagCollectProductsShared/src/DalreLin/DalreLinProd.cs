@@ -13,7 +13,7 @@ namespace Diag.Collect.Products.Shared.DalreLin
 	{
 		public override LoadDbWriters InstalledDbWrites => new LoadDbWriters("ProdsShared", "Diag.Collect.Products.Shared.DalreLin.Scripts.CollectionWin.xaml");
 
-		public override LoadDbWriters InstalledReports => new LoadDbWriters("Shared", "Diag.Reports.DalreLin.ReportsInstalled.xaml");
+		public override LoadDbWriters InstalledReports => new LoadDbWriters("SdReporting", "Diag.Reports.DalreLin.ReportsInstalled.xaml");
 
 		public DalreLinProd(SdProduct sdProduct)
 			: base(sdProduct)
