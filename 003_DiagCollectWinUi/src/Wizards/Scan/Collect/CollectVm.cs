@@ -220,6 +220,9 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 			{
 				list.Add(item.Product);
 			}
+			// The always-present products (the tool and the OS) are not in the tree; they are added
+			// when selected, as the silent run does.
+			list.AddRange(_userData.DbProducts.Products.Items.Where((Diag.Product p) => p.SdProduct.IsDetectionSkipped && p.SdProduct.IsInstalled && p.IsSelected));
 			// Installed third-party products are always added, whether or not they were checked in
 			// the tree.
 			list.AddRange(_userData.DbProducts.ThirdParties.FindAll((Diag.Product p) => p.SdProduct.IsInstalled));

@@ -70,6 +70,9 @@ namespace Diag.Collect.Product
 			{
 				foreach (var detectProduct in Products)
 				{
+					// An entry without a product class only tells that something is present, so its
+					// row is written only when it is installed.
+					if (string.IsNullOrEmpty(detectProduct.InitFileResource) && !detectProduct.IsInstalled) continue;
 					var sdProduct = detectProduct.ToSdProduct();
 					sdProducts.Add(sdProduct);
 					// The row written is a copy, so the product keeps an object of its own.

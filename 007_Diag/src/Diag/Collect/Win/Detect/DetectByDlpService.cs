@@ -27,9 +27,9 @@ namespace Diag.Collect.Win.Detect
       {
         LogFile.Current.Write($"ServiceName: {ServiceName}, VerDir: {VerDir}, VerFile: {VerFile}");
 
-        // Returns null when no installed service matches the name, which ends detection before any
-        // file lookup.
-        var detectByRegValueFile = DetectByService.GetDetectByRegValueFile(ServiceName);
+        // ServiceName may list the product's service names, comma separated: the first installed one
+        // is used. Null when none is installed, which ends detection before any file lookup.
+        var detectByRegValueFile = ServiceName.Split(',').Select(p => DetectByService.GetDetectByRegValueFile(p.Trim())).FirstOrDefault(p => p != null);
         if (detectByRegValueFile == null) return (false, null);
 
         var isDetected = detectByRegValueFile.IsDetected(userData);
