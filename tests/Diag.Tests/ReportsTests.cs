@@ -16,6 +16,10 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Validation;
 using Xunit;
 
+// A scan sets process-wide state (Properties.Current: BaseDir, DatabaseSystem, UserData), as the program
+// does once per run; the tests that scan run one at a time so that they do not set it under each other.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Diag.Tests
 {
     public class ReportsTests
