@@ -1,12 +1,13 @@
 namespace Diag.Collect.Win.LogCmds
 {
     using System;
-    using System.Windows;
+    using System.Reactive.Linq;
+    using ReactiveUI;
     using Diag.Collect.LogProd;
     using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 
     /// <summary>
-    /// Base for the Windows commands, adding the WPF thread hop needed to update their display
+    /// Base for the Windows commands, adding the UI thread hop needed to update their display
     /// text.
     /// </summary>
     public abstract class LogCmdWin : LogCmd
@@ -26,13 +27,14 @@ namespace Diag.Collect.Win.LogCmds
             if (isSilent) return;
 
             // LogCmdUi is bound to the WPF view, so its Description must be changed on the UI
-            // thread; Invoke blocks until that is done.
-            Application.Current.Dispatcher.Invoke(
+            // thread (ReactiveUI's main thread scheduler, the WPF dispatcher); Wait blocks until
+            // that is done.
+            Observable.Start(
                 new Action(
                     () =>
                     {
                         this.LogCmdUi.Description = description;
-                    }));
+                    }), RxApp.MainThreadScheduler).Wait();
         }
     }
 }
