@@ -116,12 +116,14 @@ public sealed class UserData : ISdFile
         ArchiveReader = new ArchiveReader(Sdz3File);
 
         // Encryption keys are created only for non-Unix database systems and saved only on a first
-        // run, not on reboot.
+        // run; after a reboot the key saved before it (RebootData.Write) is read back.
         if (!dbConfig.PlatformId.IsOsSystemUnix())
         {
             var rng = Locator.Current.GetService<ISecureString>()!;
             var encryptedKey = Locator.Current.GetService<ISecureString>()!;
-            EncryptionKey = new EncryptionKey(rng, encryptedKey);
+            EncryptionKey = IsReboot
+                ? new EncryptionKey(EncryptionKey.InitType.FromCsp, rng, encryptedKey, PrivateTemp!.RebootStateDir)
+                : new EncryptionKey(rng, encryptedKey);
 
             if (!IsReboot)
             {

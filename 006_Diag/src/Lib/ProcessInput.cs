@@ -74,7 +74,9 @@ public sealed class ProcessInput
 
   /// <summary>
   /// The getter has side effects: it can load InputContents from InputFile and set IsRedirected.
+  /// It is built from the members above, so JSON (a command kept over a reboot) does not carry it.
   /// </summary>
+  [System.Text.Json.Serialization.JsonIgnore]
   public ProcessStartInfo ProcessStartInfo
   {
     get

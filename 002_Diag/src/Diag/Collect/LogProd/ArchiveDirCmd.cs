@@ -23,6 +23,10 @@ public class ArchiveDirCmd : LogCmd, IHasSdJsonDerivedType
     public List<IRealmObjectCache>? RealmObjects { get; set; }
     public ProductShortName ProductShortName { get; set; }
 
+    public ArchiveDirCmd()
+    {
+    }
+
     public ArchiveDirCmd(SdLogCmd.Enums.StageType stage, string purpose) : base(stage, purpose)
     {
     }

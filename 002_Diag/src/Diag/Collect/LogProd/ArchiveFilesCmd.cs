@@ -22,6 +22,10 @@ public class ArchiveFilesCmd : LogCmd, IHasSdJsonDerivedType
     public ProductShortName ProductShortName { get; set; }
     public string ArchiveFileName { get; set; } = null!;
 
+    public ArchiveFilesCmd()
+    {
+    }
+
     public ArchiveFilesCmd(SdLogCmd.Enums.StageType stage, string purpose) : base(stage, purpose)
     {
     }

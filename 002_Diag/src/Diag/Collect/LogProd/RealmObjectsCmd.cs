@@ -15,6 +15,10 @@ public class RealmObjectsCmd : LogCmd, IHasSdJsonDerivedType
     public override string LogCmdName => nameof(RealmObjectsCmd);
     public List<IRealmObjectCache>? RealmObjects { get; set; }
 
+    public RealmObjectsCmd()
+    {
+    }
+
     public RealmObjectsCmd(SdLogCmd.Enums.StageType stage, string purpose) : base(stage, purpose)
     {
     }

@@ -15,6 +15,10 @@ public class RebootCmd : LogCmd, IHasSdJsonDerivedType
     /// </summary>
     public override bool IsRebootStageNeeded => true;
 
+    public RebootCmd()
+    {
+    }
+
     public RebootCmd(string purpose) : base(SdLogCmd.Enums.StageType.PreReboot, purpose)
     {
     }

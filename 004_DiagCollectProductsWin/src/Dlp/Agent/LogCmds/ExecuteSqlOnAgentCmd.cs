@@ -23,6 +23,10 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
         private string _debugOffSqlFile;
         private string _toolsPassword;
 
+        public ExecuteSqlOnAgentCmd()
+        {
+        }
+
         /// <summary>
         /// Runs at PostCollect; the same instance applies the on file in the Execute stage and the
         /// off file in every other stage it runs in.

@@ -16,7 +16,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
     /// namespace must leave this string unchanged or stored commands stop deserializing.
     /// </summary>
     [SdJsonDerivedType(typeof(RemoveLogFilesCmd), "Diag.Collect.Products.Win.Dlp.Agent.LogCmds.RemoveLogFilesCmd", typeof(ILogCmd))]
-    public class RemoveLogFilesCmd : LogCmdWin
+    public class RemoveLogFilesCmd : LogCmdWin, IHasSdJsonDerivedType
     {
         public override string LogCmdName => "RemoveLogFilesCmd";
 
@@ -81,13 +81,17 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
     /// was serialized, not the namespace.
     /// </summary>
     [SdJsonDerivedType(typeof(ShutdownAgentCmd), "Diag.Collect.Products.Win.Dlp.Agent.ShutdownAgentCmd", typeof(ILogCmd))]
-    public class ShutdownAgentCmd : LogCmdWin
+    public class ShutdownAgentCmd : LogCmdWin, IHasSdJsonDerivedType
     {
         internal const string AgentShutdownX64_15_7 = "service_shutdownx64_15_7.exe";
 
         private string _toolsPassword;
 
         public override string LogCmdName => "ShutdownAgentCmd";
+
+        public ShutdownAgentCmd()
+        {
+        }
 
         public ShutdownAgentCmd(string toolsPassword) : base(SdStages.PostRebootWithEnableAndDisable, "Shutdown DLP Agent")
         {

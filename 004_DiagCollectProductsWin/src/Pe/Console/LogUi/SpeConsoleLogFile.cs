@@ -20,6 +20,10 @@ namespace Diag.Collect.Products.Win.Pe.Console.LogUi
         public override string LogCmdName => "SpeConsoleLogFile";
         public string Dir { get; set; }
 
+        public SpeConsoleLogFile()
+        {
+        }
+
         public SpeConsoleLogFile(Enums.StageType stage, string purpose) : base(stage, purpose)
         {
         }

@@ -27,6 +27,9 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi {
       public long FileSizeLimit { get; set; }
       public int MaxLogFiles { get; set; }
 
+      public Spe9LogFile() {
+      }
+
       public Spe9LogFile(StageType stage, string purpose) : base(stage, purpose) {
       }
 

@@ -210,8 +210,6 @@ namespace Diag.Database.Models.DalreLin
                 DoPreReboot = PreReboot | Enable,
                 DoPostReboot = PostReboot | Enable,
                 DoDisable = PostReboot | Disable,
-                // The enabling bit under the name the debug wizard tests for it.
-                UpdateCollectConfig = Enable,
             }
 
             /// <summary>

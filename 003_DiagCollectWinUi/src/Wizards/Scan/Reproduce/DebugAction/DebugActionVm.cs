@@ -107,9 +107,9 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce.DebugAction
                         IsThreadDone = false;
                         if (_debugStatus == SdLogCmdEnums.StatusType.Error)
                         {
-                            // A failure is routed by stage: stages with UpdateCollectConfig report
-                            // an enabling error, all others a disabling error.
-                            if (Stage.HasFlag(SdLogCmdEnums.StageType.UpdateCollectConfig))
+                            // A failure is routed by stage: enabling stages report an enabling
+                            // error, all others a disabling error.
+                            if (Stage.HasFlag(SdLogCmdEnums.StageType.Enable))
                                 _reproduceVm.EnablingError();
                             else
                                 _reproduceVm.DisablingError(ReproduceVm.ErrorType.Disabling);
@@ -178,7 +178,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce.DebugAction
                 IsThreadDone = true;
                 return;
             }
-            var isUpdateCollectConfig = Stage.HasFlag(SdLogCmdEnums.StageType.UpdateCollectConfig);
+            var isUpdateCollectConfig = Stage.HasFlag(SdLogCmdEnums.StageType.Enable);
             var realmObjects = new List<Database.IRealmObjectCache>();
             IsCurrentActionRunning = true;
             foreach (var action in _logActions)
@@ -244,7 +244,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce.DebugAction
                     StatusStr = err2.IsNullOrEmpty() ? SdLogCmdEnums.StatusType.Completed.ToString() : SdLogCmdEnums.StatusType.Error.ToString(),
                     StatusMessage = err2
                 });
-                // For UpdateCollectConfig stages the first failed action ends the run.
+                // For enabling stages the first failed action ends the run.
                 if (isUpdateCollectConfig && _debugStatus == SdLogCmdEnums.StatusType.Error)
                     break;
             }

@@ -9,6 +9,7 @@ namespace Diag.Collect.Win.Api.Registry
     public class
     RegLink : RegString
     {
+        [System.Text.Json.Serialization.JsonConstructor]
         internal
         RegLink (string name, Byte[]data)
             : base (name, data)

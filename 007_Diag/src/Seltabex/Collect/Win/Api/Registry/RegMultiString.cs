@@ -14,6 +14,7 @@ using System.Linq;
     {
         private List<String> m_values;
 
+        [System.Text.Json.Serialization.JsonConstructor]
         internal
         RegMultiString (string name, byte[] data)
             : base (name, data)

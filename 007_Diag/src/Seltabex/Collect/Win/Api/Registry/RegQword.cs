@@ -10,6 +10,7 @@ namespace Diag.Collect.Win.Api.Registry
     {
         private ulong m_value;
 
+        [System.Text.Json.Serialization.JsonConstructor]
         internal
         RegQword (string name, Byte[] data)
             : base (name, data)

@@ -12,6 +12,7 @@ namespace Diag.Collect.Win.Api.Registry
     {
         private String m_value;
 
+        [System.Text.Json.Serialization.JsonConstructor]
         internal
         RegString (string name, byte[] data)
             : base (name, data)

@@ -1,4 +1,5 @@
 using System;
+using System.Text.Json.Serialization;
 
 namespace Diag.Collect.Win.Api.Registry
 {
@@ -7,6 +8,7 @@ namespace Diag.Collect.Win.Api.Registry
     {
         private uint m_value;
 
+        [JsonConstructor]
         internal RegDword(string name, byte[] data)
             : base(name, data)
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.Json.Serialization;
 using Microsoft.Win32;
 
 namespace Diag.Collect.Win.Api.Registry
@@ -9,8 +10,17 @@ namespace Diag.Collect.Win.Api.Registry
     /// <summary>
     /// One registry value: its name, its raw data and its kind. The subclasses (RegString,
     /// RegDword, RegQword, RegBinary, RegMultiString, RegExpandString, RegLink) decode the data;
-    /// the members here are the fallbacks for a kind that has no better reading.
+    /// the members here are the fallbacks for a kind that has no better reading. A value is written
+    /// to JSON (RegValueCmd, kept over a reboot) with its subclass's name, and read back from its
+    /// name and data.
     /// </summary>
+    [JsonDerivedType(typeof(RegString), nameof(RegString))]
+    [JsonDerivedType(typeof(RegExpandString), nameof(RegExpandString))]
+    [JsonDerivedType(typeof(RegLink), nameof(RegLink))]
+    [JsonDerivedType(typeof(RegMultiString), nameof(RegMultiString))]
+    [JsonDerivedType(typeof(RegDword), nameof(RegDword))]
+    [JsonDerivedType(typeof(RegQword), nameof(RegQword))]
+    [JsonDerivedType(typeof(RegBinary), nameof(RegBinary))]
     public abstract class RegValue
     {
         protected RegValue()
