@@ -4,7 +4,7 @@ using Diag.Collect.Win.Lib;
 namespace Diag.Collect.Products.Win.Wss
 {
     /// <summary>
-    /// Default ETW trace for Wss, tracing the four listed providers into one circular file once it is chosen.
+    /// Default ETW trace for Wss, tracing the four listed providers into one circular file (WPP logging without a reboot).
     /// </summary>
     public class Wpp
     {
@@ -22,7 +22,7 @@ namespace Diag.Collect.Products.Win.Wss
             {
                 ProductShortName = ProductName.ProductShortName.Wss,
                 ArchiveSubDir = FamilyName.FamilyShortName.Wss.ToString(), // wss\
-                Type = EtwTrace.TraceType.Disabled,
+                Type = EtwTrace.TraceType.Log,
                 EtwGuids = EtwGuids,
                 Level = EtwTrace.TraceLevelType.Information,
                 Logging = EtwTrace.LoggingType.Circular,

@@ -44,8 +44,7 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 
         private void AddWssBladeNetworkCapture(List<LogAction> list, UserData userData)
         {
-            // Looked up under the Esa prefix, while MapIdsSea publishes the directory under Sea.
-            var wssBladePath = userData.SdMaps.Find("Esa.Dir.WssBladeDefsDir");
+            var wssBladePath = userData.SdMaps.Find(MapIdsSea.WssBladeDefsDir);
 
             var purpose = "Network trace and PCAP logging";
             var networkTraceOptions = new Diag.Collect.Products.Win.Wss.NetworkTraceOptions()

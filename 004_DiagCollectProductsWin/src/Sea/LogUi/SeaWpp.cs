@@ -28,7 +28,7 @@ namespace Diag.Collect.Products.Win.Sea.LogUi
 			{
 				ProductShortName = Diag.ProductName.ProductShortName.Esa ,
 				ArchiveSubDir = Diag.FamilyName.FamilyShortName.Sea.ToString(),
-				Type = Diag.Collect.Win.Lib.EtwTrace.TraceType.Disabled,
+				Type = Diag.Collect.Win.Lib.EtwTrace.TraceType.Log,
 				EtwGuids = FromFile(userData),
 				Level = Diag.Collect.Win.Lib.EtwTrace.TraceLevelType.Verbose,
 				Logging = Diag.Collect.Win.Lib.EtwTrace.LoggingType.Circular,

@@ -46,7 +46,7 @@ namespace Diag.Collect.Products.Win.Wss.Agent
             var purpose2 = "Network trace and PCAP logging";
             var options = new NetworkTraceOptions()
             {
-                ShortName = ProductShortName.WssAgent,
+                ShortName = ProductShortName.Wss,
                 Purpose = purpose2,
                 ExeFile = userData.SdMaps.Find("Wss.File.WssadExe")
             };

@@ -73,7 +73,11 @@ public class SelectLoggingProductVm: WizardViewModel, IForSupportWizardDto
 
     public void OnLoggingButton(TreeProdComponent treeProduct)
     {
-        treeProduct.Product.LogUi(_userData);
+        // A product without a logging options window (Dspm) is toggled, as on the product step.
+        if (treeProduct.Product.HasLoggingOptionsUi)
+            treeProduct.Product.LogUi(_userData);
+        else
+            treeProduct.Product.LogEnableDisable(_userData);
         // Label is set from the product after LogUi, so it reflects the actual outcome rather than
         // assuming the toggle succeeded.
         treeProduct.LoggingButtonText = treeProduct.Product.IsLoggingEnabled ? "Enabled" : "Disabled";

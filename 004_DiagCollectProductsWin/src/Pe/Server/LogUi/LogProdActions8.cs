@@ -76,7 +76,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
 
         ILogCmd CreateEnviornVar(string varName, string varValue)
         {
-            return new Collect.Win.LogCmds.EnvironmentVarCmdWin(SdLogCmd.Enums.StageType.DoPostReboot, $"Environment variable '{varName}' ")
+            return new Collect.Win.LogCmds.EnvironmentVarCmdWin(SdLogCmd.Enums.StageType.PostRebootWithEnableAndDisable, $"Environment variable '{varName}' ")
             {
                 Target = EnvironmentVariableTarget.Machine,
                 VariableName = varName,
@@ -86,7 +86,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
 
         ILogCmd CreateRestart()
         {
-            return new Collect.Win.LogCmds.ServiceStartCmd(PelvetroScanService, SdLogCmd.Enums.StageType.DoPostReboot,  "Restart service symcscan")
+            return new Collect.Win.LogCmds.ServiceStartCmd(PelvetroScanService, SdLogCmd.Enums.StageType.PostRebootWithEnableAndDisable,  "Restart service symcscan")
             {
                 IsServiceRestart = true
             };

@@ -41,7 +41,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
 
             var name1 = $"{name} Logging";
             var guid1 = $"{ProductShortName.SpeServer}.{name}.Logging";
-            var logFile = Spe9LogFile.Create(SdLogCmd.Enums.StageType.DoPostReboot, name1, _peServerUiState, userData);
+            var logFile = Spe9LogFile.Create(SdLogCmd.Enums.StageType.PostRebootWithEnableAndDisable, name1, _peServerUiState, userData);
             cmds.Add(logFile);
 
             var view = new ViewArchiveGroups

@@ -37,7 +37,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
         };
 
         /// <summary>
-        /// Each call returns a new trace, off until it is chosen, at the verbose level, a 500 MB file limit, and one
+        /// Each call returns a new trace, WPP logging without a reboot, at the verbose level, a 500 MB file limit, and one
         /// archive group named after SpeServerTraceSession.
         /// </summary>
         public static EtwTrace CreateDefaultEtwTrace()
@@ -46,7 +46,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
             {
                 ProductShortName = ProductName.ProductShortName.SpeServer,
                 ArchiveSubDir = FamilyName.FamilyShortName.Spe.ToString(),
-                Type = EtwTrace.TraceType.Disabled,
+                Type = EtwTrace.TraceType.Log,
                 EtwGuids = EtwGuids,
                 Level = EtwTrace.TraceLevelType.Verbose,
                 Logging = EtwTrace.LoggingType.Circular,

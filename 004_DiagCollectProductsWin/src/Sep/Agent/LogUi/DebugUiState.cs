@@ -31,15 +31,15 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
         }
 
         /// <summary>
-        /// Default trace: the session GUIDs read for this platform, information level, off until it is
-        /// chosen, and a circular file of 500 MB.
+        /// Default trace: the session GUIDs read for this platform, information level, WPP logging
+        /// without a reboot (the window's Standard choice), and a circular file of 500 MB.
         /// </summary>
         internal static EtwTrace CreateDefaultEtwTrace(PlatformId platformId)
         {
             string traceSessionSection = EpAgent.ShortNameStr + ".TraceSession";
             return new EtwTrace()
             {
-                Type = EtwTrace.TraceType.Disabled,
+                Type = EtwTrace.TraceType.Log,
                 EtwGuids = SepCtlReader.Read(platformId),
                 Level = EtwTrace.TraceLevelType.Information,
                 Logging = EtwTrace.LoggingType.Circular,

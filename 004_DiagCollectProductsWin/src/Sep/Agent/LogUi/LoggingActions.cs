@@ -73,7 +73,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 			RegValueCmd item = new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("smc_debuglog_on", num), stageType, text + " Logging");
 			list.Add(item);
 			list.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("smc_debug_level", GetSmcDebugLevel()), stageType, text + " Debug Level"));
-			list.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("smc_debug_log_level", _epAgentUiState.SmcComLogLevelIndex), stageType, text + " Log Level"));
+			list.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("smc_debug_log_level", _epAgentUiState.SmcLogLevelIndex), stageType, text + " Log Level"));
 			// Without a size from the UI, 50000 KB is written.
 			uint num2 = _epAgentUiState.SmcLogFileSizeKb ?? 50000;
 			list.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("debug_log_filesize", num2), stageType, text + " Log File Size (KB)"));

@@ -14,7 +14,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.LogUi
 		public const string SepConsoleTraceSession = @"SepConsole.TraceSession";
 
 		/// <summary>
-		/// Default setup: tracing off until it is chosen, information level, capped at 500 MB, for
+		/// Default setup: WPP logging without a reboot, information level, capped at 500 MB, for
 		/// one provider.
 		/// </summary>
 		public static EtwTrace CreateDefaultEtwTrace(UserData userData) =>
@@ -22,7 +22,7 @@ namespace Diag.Collect.Products.Win.Sep.Console.LogUi
 			{
 				ProductShortName = ProductName.ProductShortName.SepConsole,
 				ArchiveSubDir = FamilyName.FamilyShortName.Sep.ToString(),
-				Type = EtwTrace.TraceType.Disabled,
+				Type = EtwTrace.TraceType.Log,
 				EtwGuids = new List<EtwGuid>()
 					{
 						new EtwGuid(true, @"LiveUpdate Cross-Platform", @"cb396935-9102-4f2a-9e32-8f4cd00738cb"),

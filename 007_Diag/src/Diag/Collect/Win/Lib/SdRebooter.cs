@@ -26,6 +26,7 @@ namespace Diag.Collect.Win.Lib
         const string WinRebootExe = "TorvaTorSfx.exe";
         const string ProductName = "Alvovio Diagnostic Tool";
         const string RunOnceName = ProductName + " (relaunch)";
+        const string UserMessageName = ProductName + " (message)";
 
         /// <summary>
         /// Lower-case hive names; these appear to be passed to the registry helpers as the full
@@ -336,8 +337,31 @@ namespace Diag.Collect.Win.Lib
             return WindowsIdentity.GetCurrent().Name;
         }
 
+        /// <summary>
+        /// A logon task for any user that tells, in a message box, whose scan continues after the
+        /// restart; the relaunch itself runs only for this user.
+        /// </summary>
         static void ScheduleUserMessageBoxes()
         {
+            try
+            {
+                var sched = TaskScheduler2.GetInstance();
+                sched.Connect(null, null, null, null);
+                var task = sched.NewTask(0);
+                var action = (IExecAction)task.Actions.Create(TaskActionType.Exec);
+                action.Path = "msg.exe";
+                action.Arguments = $"* \"{ProductName} continues the scan of {GetUserName()} after the restart.\"";
+                task.RegistrationInfo.Author = ProductName;
+                task.Settings.Enabled = true;
+                var log = (ILogonTrigger)task.Triggers.Create(TaskTriggerType2.Logon);
+                log.Enabled = true;
+                sched.GetFolder("\\").RegisterTaskDefinition(
+                    UserMessageName, task, TaskCreation.CreateOrUpdate, null, null, TaskLogonType.InteractiveToken, null);
+            }
+            catch (Exception e)
+            {
+                LogFile.Current.Write(e);
+            }
         }
 
         static bool CreateScheduledTask(string path, string args, bool agentMode = false)
@@ -474,11 +498,17 @@ namespace Diag.Collect.Win.Lib
 
         static void DeleteUserMessageTasks()
         {
+            DeleteScheduledTask(UserMessageName);
         }
 
+        /// <summary>
+        /// After the reboot, the state kept for it (the logging commands and the saved key) is no
+        /// longer needed.
+        /// </summary>
         [SecurityPermissionAttribute(SecurityAction.Demand, UnmanagedCode = true)]
         static void DeleteFilesInTempDir()
         {
+            SdFileCleanup.DeleteAll(Properties.Current.UserData?.PrivateTemp?.RebootStateDir);
         }
 
         static string GetExeDir()
