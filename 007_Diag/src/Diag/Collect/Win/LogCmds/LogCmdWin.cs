@@ -1,7 +1,7 @@
 namespace Diag.Collect.Win.LogCmds
 {
     using System;
-    using System.Reactive.Linq;
+    using System.Reactive.Concurrency;
     using ReactiveUI;
     using Diag.Collect.LogProd;
     using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
@@ -27,14 +27,13 @@ namespace Diag.Collect.Win.LogCmds
             if (isSilent) return;
 
             // LogCmdUi is bound to the WPF view, so its Description must be changed on the UI
-            // thread (ReactiveUI's main thread scheduler, the WPF dispatcher); Wait blocks until
-            // that is done.
-            Observable.Start(
+            // thread: ReactiveUI's main thread scheduler, the WPF dispatcher.
+            RxApp.MainThreadScheduler.Schedule(
                 new Action(
                     () =>
                     {
                         this.LogCmdUi.Description = description;
-                    }), RxApp.MainThreadScheduler).Wait();
+                    }));
         }
     }
 }
