@@ -22,7 +22,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent
                                                 };
 
         /// <summary>
-        /// Builds a circular session, off until it is chosen, capped at 500 MB, so the file size stays bounded by
+        /// Builds a circular user-mode session (WPP logging without a reboot) capped at 500 MB, so the file size stays bounded by
         /// overwriting the oldest events. It is archived under the Dlp family subdirectory in the
         /// DlpAgent.TraceSession group.
         /// </summary>
@@ -32,7 +32,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent
                    {
                        ProductShortName = ProductShortName.DlpAgent,
                        ArchiveSubDir = FamilyShortName.Dlp.ToString(),
-                       Type = EtwTrace.TraceType.Disabled,
+                       Type = EtwTrace.TraceType.Log,
                        EtwGuids = EtwGuids,
                        Level = EtwTrace.TraceLevelType.Information,
                        Logging = EtwTrace.LoggingType.Circular,
