@@ -85,7 +85,7 @@ namespace Diag.Database
 
         /// <summary>
         /// The serial number and the RSA-encrypted key and IV that EncryptionKey stored in the
-        /// database, as the query the decryption service takes; the path stays "/api/decrypt/", the
+        /// database, as the query the decryption service takes; the path stays ".../api/decrypt/", the
         /// one ShowDecryptExternal reads the key from.
         /// </summary>
         public string GetUrlParameters(IDbFile dbConfig)
