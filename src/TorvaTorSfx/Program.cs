@@ -15,7 +15,9 @@ namespace Diag.Sfx
         private static int Main(string[] args)
         {
             var cmdLine = CmdLine.CreateAndInit(args, null);
-            var executingAssembly = new ExecutingAssembly(Assembly.GetExecutingAssembly());
+            var assembly = Assembly.GetExecutingAssembly();
+            // A single-file app has no Location: ExeFile is then the exe this process runs from.
+            var executingAssembly = string.IsNullOrEmpty(assembly.Location) ? new ExecutingAssembly(assembly, Environment.ProcessPath) : new ExecutingAssembly(assembly);
             var quickExit = cmdLine.CheckIfQuickExit();
             if (quickExit != SfxExit.Code.Ok)
             {

@@ -17,6 +17,8 @@ namespace Diag.Tests
             Assert.Equal(SfxExit.Code.Ok, extract.Sfx().ExitCode);
             Assert.StartsWith(Path.Combine(baseDir, Extract.ValleVan), extract.SfxDir);
             Assert.True(File.Exists(Path.Combine(extract.SfxDir, "SdReporting.dll")));
+            Assert.True(File.Exists(Path.Combine(extract.SfxDir, "TorvaTor.dll")));
+            Assert.True(File.Exists(Path.Combine(extract.SfxDir, "TorvaTor.runtimeconfig.json")));
             Assert.True(File.Exists(Path.Combine(extract.SfxDir, "TorvaTorSfx.exe")));
             Directory.Delete(baseDir, true);
         }

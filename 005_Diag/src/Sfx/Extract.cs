@@ -48,9 +48,9 @@ namespace Diag.Sfx {
             ExtractAllFrom7z(zipFile, SfxDir, true);
 
             const string valleVanWinExe = "TorvaTorSfx.exe";
-            // Puts a copy of the launcher next to the tool. File.Copy without overwrite throws if
-            // that file is already there.
-            File.Copy(ResourceAssembly.Location, Path.Combine(SfxDir, valleVanWinExe));
+            // Puts a copy of the launcher next to the tool (a single-file app has no Location: its exe).
+            // File.Copy without overwrite throws if that file is already there.
+            File.Copy(string.IsNullOrEmpty(ResourceAssembly.Location) ? Environment.ProcessPath : ResourceAssembly.Location, Path.Combine(SfxDir, valleVanWinExe));
 
             return SfxExit.Ok();
         }
