@@ -3,6 +3,7 @@ using Diag.Lib;
 using Realms;
 using System;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace Diag.Database.Models.DalreLin
 {
@@ -31,6 +32,12 @@ namespace Diag.Database.Models.DalreLin
                 DataObject = DataObject,
             };
         }
+
+        /// <summary>
+        /// For JSON, which sets the properties after.
+        /// </summary>
+        [JsonConstructor]
+        private SdViewCache() { }
 
         /// <summary>
         /// Use this overload for serialized text. DataTypeFullName is null when no type is given.

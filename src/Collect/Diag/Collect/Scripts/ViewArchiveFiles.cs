@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Text.Json.Serialization;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
+using Diag.Lib;
 using Diag.Script;
 
 namespace Diag.Collect.Scripts
@@ -8,6 +10,7 @@ namespace Diag.Collect.Scripts
     /// <summary>
     /// A viewer entry over archived files, written to the database as an SdView row by Create.
     /// </summary>
+    [JsonPolymorphic]
     public abstract class ViewArchiveFiles
     {
         public SdViewType ViewType { get; set; }
@@ -23,7 +26,8 @@ namespace Diag.Collect.Scripts
     /// <summary>
     /// Shows the archived files of the named archive groups.
     /// </summary>
-    public class ViewByGroups : ViewArchiveFiles
+    [SdJsonDerivedType(typeof(ViewByGroups), "Diag.Collect.Scripts.ViewByGroups", typeof(ViewArchiveFiles))]
+    public class ViewByGroups : ViewArchiveFiles, IHasSdJsonDerivedType
     {
         public List<string> Groups { get; set; } = new List<string>();
 
