@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json.Serialization;
 using Diag.Collect.LogProd;
 using Diag.Collect.Product;
 using Diag.Collect.Scripts;
@@ -14,10 +15,16 @@ namespace Diag.Collect.Products.Win.Wss
     /// Runs the etl to pcapng conversion at collect end and archives whichever trace files exist
     /// under the Wss trace session group.
     /// </summary>
-    public class ConvertTraceCmd : ExecuteCmdWin
+    [SdJsonDerivedType(typeof(ConvertTraceCmd), "Diag.Collect.Products.Win.Wss.ConvertTraceCmd", typeof(ILogCmd))]
+    public class ConvertTraceCmd : ExecuteCmdWin, IHasSdJsonDerivedType
     {
-        private readonly NetworkTrace _networkTrace;
+        [JsonInclude]
+        private NetworkTrace _networkTrace;
         public const string ArchiveGroup = "Wss.TraceSession";
+
+        public ConvertTraceCmd()
+        {
+        }
 
         public ConvertTraceCmd(ProcessInput processInput, NetworkTrace networkTrace)
             : base(processInput, EnumsLogCmd.StageType.DoDisable, "Convert Network Trace .etl to .pcapng")

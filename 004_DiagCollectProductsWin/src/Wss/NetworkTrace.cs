@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json.Serialization;
 using Diag.Collect.LogProd;
 using Diag.Collect.Products.Win.Dlp.Agent.LogCmds;
 using Diag.Collect.Win.LogCmds;
@@ -24,10 +25,19 @@ namespace Diag.Collect.Products.Win.Wss
         private readonly string _executionDir;
         private readonly string _netshExe;
 
+        [JsonInclude]
         public NetworkTraceOptions Options { get; private set; }
+        [JsonInclude]
         public string EtlFile { get; private set; }
+        [JsonInclude]
         public string PcapngFile { get; private set; }
+        [JsonInclude]
         public string TunnelTrace { get; private set; }
+
+        [JsonConstructor]
+        private NetworkTrace()
+        {
+        }
 
         public NetworkTrace(UserData userData, NetworkTraceOptions options)
         {

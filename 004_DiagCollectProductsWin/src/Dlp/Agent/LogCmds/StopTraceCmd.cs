@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json.Serialization;
 using Diag.Lib;
 using static Diag.Database.DbConfig;
 using Diag.Database.Models.DalreLin;
@@ -14,8 +15,13 @@ using static Diag.Database.Models.DalreLin.SdLogCmd.Enums;
 namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
 {
     /// <summary> after stopping a trace: add the trace file to the archive </summary>
-    public class StopTraceCmd : Diag.Collect.Win.LogCmds.ExecuteCmdWin
+    [SdJsonDerivedType(typeof(StopTraceCmd), "Diag.Collect.Products.Win.Dlp.Agent.LogCmds.StopTraceCmd", typeof(ILogCmd))]
+    public class StopTraceCmd : Diag.Collect.Win.LogCmds.ExecuteCmdWin, IHasSdJsonDerivedType
     {
+        public StopTraceCmd()
+        {
+        }
+
         public StopTraceCmd(ProcessInput processInput, string traceFile) : base(processInput, SdStages.DoDisable, "Stop tracing") 
         {
             _traceFile = traceFile;
@@ -27,6 +33,7 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
         static string ArchiveDir = $"TraceSessions\\{Diag.ProductName.ProductShortName.DlpAgent}";
         static List<string> TraceGroups = new List<string> { "DlpAgent.TraceSession" };
 
+        [JsonInclude]
         string _traceFile;
 
         protected override void OnLogRun(LogCmdStatus cmdStatus, SdLogCmdCache sdLogCmd)
