@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.Json.Serialization;
 using Diag.CmdLineCommands;
 using Diag.Collect.LogProd;
 using Diag.Collect.Win.LogCmds;
@@ -19,7 +20,9 @@ namespace Diag.Collect.Products.Win.Dlp.Agent.LogCmds
     public class ExecuteSqlOnAgentCmd : LogCmdWin, IHasSdJsonDerivedType
     {
         public override string LogCmdName => "ExecuteSqlOnAgent";
+        [JsonInclude]
         private string _debugOnSqlFile;
+        [JsonInclude]
         private string _debugOffSqlFile;
         private string _toolsPassword;
 

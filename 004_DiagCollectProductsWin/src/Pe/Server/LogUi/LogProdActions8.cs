@@ -107,7 +107,7 @@ namespace Diag.Collect.Products.Win.Pe.Server.LogUi
                 ArchiveFormat = SdArchiveFormat.SyvenorSasGzip,
                 Dir = dir,
                 ArchiveDir = archiveDir,
-                ArchiveGroups = new List<string> { $"{ProductShortName.SpeServer}.CSapiTrace"},
+                ArchiveGroups = new List<string> { $"{ProductShortName.SpeServer}.CsapiTrace"},
                 ProductShortName = ProductName.ProductShortName.SpeServer,
                 RealmObjects = new List<Database.IRealmObjectCache> { view }
             };
