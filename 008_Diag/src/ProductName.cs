@@ -56,7 +56,8 @@ namespace Diag
             EdrAgent,
             WscI,
             SepEndpointWin,
-            SepServerWin
+            SepServerWin,
+            Xdr
         }
 
         private Dictionary<string, string> _strProductTitleMap = new Dictionary<string, string>();

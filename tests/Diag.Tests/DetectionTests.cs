@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Loader;
 using Diag.CmdLineCommands;
 using Diag.Collect.Product;
 using Diag.Database;
+using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using Xunit;
 
@@ -43,6 +45,53 @@ namespace Diag.Tests
             }
             finally
             {
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
+        }
+
+        // XDR detected installed hides the other entry it overlaps, not itself: after every product's
+        // DisableProducts, as DetectService runs them (its Start goes on to send a status ping, so it is
+        // not run here), XDR and its row stay displayed and enabled, which puts it in the scanned products.
+        // ProdsWin is WPF: its product class loads from its build folder, as RebootStateTests loads it.
+        [Fact]
+        public void InstalledXdrStaysInTheScannedProducts()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "DiagTests." + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Resource.ResourceAssemblies = new() { new AssemblyLoadContext("ProdsWin").LoadFromAssemblyPath(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory,
+                "../../../../../src/ProdsWin/bin", new DirectoryInfo(AppContext.BaseDirectory).Parent!.Name, "net10.0-windows/ProdsWin.dll"))) };
+            Resource.IsResourceAssemblies = true;
+            try
+            {
+                var script = Path.Combine(dir, "Detect.xaml");
+                File.WriteAllText(script,
+                    "<DetectProducts xmlns=\"clr-namespace:Diag.Collect.Product;assembly=Collect\">" +
+                    "<DetectProduct ProductShortName=\"EndpointXDR\" ProductTitle=\"Endpoint Security XDR\" FamilyShortName=\"Xdr\" FamilyTitle=\"XDR\"" +
+                    " ProductType=\"Product\" IsDetectionSkipped=\"True\" InitFileResource=\"ProdsWin:Diag.Collect.Products.Win.Xdr.XdrContainer\" />" +
+                    "</DetectProducts>");
+                var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
+                var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed)
+                {
+                    DbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem())
+                };
+
+                var detectProducts = Resource.Load<DetectProducts>(script);
+                detectProducts.Init(userData);
+                detectProducts.Detect();
+                var products = detectProducts.Convert(false);
+                foreach (var product in products)
+                    product.DisableProducts(userData, products);
+
+                var xdr = Assert.Single(products).SdProduct;
+                Assert.Equal((true, true, false), (xdr.IsInstalled, xdr.IsDisplayed, xdr.IsDisabled));
+                using var realm = userData.DbConfig.GetRealm();
+                var row = realm.Find<SdProduct>("EndpointXDR")!;
+                Assert.Equal((true, true, false), (row.IsInstalled, row.IsDisplayed, row.IsDisabled));
+            }
+            finally
+            {
+                Resource.IsResourceAssemblies = false;
+                Resource.ResourceAssemblies = null;
                 try { Directory.Delete(dir, true); } catch (IOException) { }
             }
         }

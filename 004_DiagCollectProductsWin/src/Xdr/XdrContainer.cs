@@ -55,7 +55,7 @@ namespace Diag.Collect.Products.Win.Xdr
             {
                 List<string> shortNames = new List<string>
                 {
-                    ProductName.ProductShortName.EndpointXDR.ToString()
+                    ProductName.ProductShortName.Xdr.ToString()
                 };
 
                 DoNotDisplay(userData.DbConfig, shortNames, products);
