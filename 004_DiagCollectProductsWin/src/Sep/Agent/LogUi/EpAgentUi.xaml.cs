@@ -39,7 +39,9 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi {
         // conversion instead.
         this.OneWayBind(ViewModel, vm => vm.EpAgentUiState.IsSmcLogging, v => v.smcLogOptions.Visibility,
           vmToViewConverterOverride: new BooleanToVisibilityTypeConverter()).DisposeWith(disposables);
+        this.OneWayBind(ViewModel, vm => vm.EpAgentUiState.SmcDebugLevel, v => v.smcDebugLevel.ItemsSource).DisposeWith(disposables);
         this.Bind(ViewModel, vm => vm.EpAgentUiState.SmcDebugLevelIndex, v => v.smcDebugLevel.SelectedIndex).DisposeWith(disposables);
+        this.OneWayBind(ViewModel, vm => vm.EpAgentUiState.SmcLogLevel, v => v.smcLogLevel.ItemsSource).DisposeWith(disposables);
         this.Bind(ViewModel, vm => vm.EpAgentUiState.SmcLogLevelIndex, v => v.smcLogLevel.SelectedIndex).DisposeWith(disposables);
         this.Bind(ViewModel, vm => vm.EpAgentUiState.SmcLogFileSizeKb, v => v.smcLogFileSizeKb.UIntValue).DisposeWith(disposables);
 
@@ -55,6 +57,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi {
         // SMC COM Logging
         this.Bind(ViewModel, vm => vm.EpAgentUiState.IsSmcComLogging, v => v.smcComLogging.IsChecked).DisposeWith(disposables);
         this.OneWayBind(ViewModel, vm => vm.EpAgentUiState.IsSmcComLogging, v => v.smcComLoggingOptions.Visibility).DisposeWith(disposables);
+        this.OneWayBind(ViewModel, vm => vm.EpAgentUiState.SmcComLogLevel, v => v.smcComLogLevel.ItemsSource).DisposeWith(disposables);
         this.Bind(ViewModel, vm => vm.EpAgentUiState.SmcComLogLevelIndex, v => v.smcComLogLevel.SelectedIndex).DisposeWith(disposables);
         this.Bind(ViewModel, vm => vm.EpAgentUiState.SmcComLogFileSizeMb, v => v.smcComLogFileSizeMb.UIntValue).DisposeWith(disposables);
 
@@ -69,6 +72,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi {
         this.OneWayBind(ViewModel, vm => vm.EpAgentUiState.IsAgentLogging, v => v.agentLogOptions.Visibility).DisposeWith(disposables);
         // The agent level has two editors, a preset index and a free-text value, both bound to
         // state. Keeping them consistent is up to the view model.
+        this.OneWayBind(ViewModel, vm => vm.EpAgentUiState.AgentLogLevels, v => v.agentLogLevelIndex.ItemsSource).DisposeWith(disposables);
         this.Bind(ViewModel, vm => vm.EpAgentUiState.AgentLogLevelIndex, v => v.agentLogLevelIndex.SelectedIndex).DisposeWith(disposables);
         this.Bind(ViewModel, vm => vm.EpAgentUiState.AgentLogLevel, v => v.agentLogLevel.Text).DisposeWith(disposables);
         // Read-only and enabled are separate flags, so the agent level text can be shown but not

@@ -20,21 +20,25 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
         /// Display text for the Client Management debug level; SmcDebugLevelIndex indexes this
         /// list, so it must stay in 0..3 or the summary throws.
         /// </summary>
-        private static List<string> SmcDebugLevel = new List<string>() { "0 - None", "2 - System Debugger", "4 - Transaction Logs", "6 - All"};
+        public List<string> SmcDebugLevel { get; } = new List<string>() { "0 - None", "2 - System Debugger", "4 - Transaction Logs", "6 - All"};
         /// <summary>
         /// Display text for the Client Management log level, indexed by SmcLogLevelIndex in 0..3.
         /// </summary>
-        private static List<string> SmcLogLevel = new List<string>() { "0 - Debug", "1 - Info", "2 - Warning", "3 - Fatal" };
+        public List<string> SmcLogLevel { get; } = new List<string>() { "0 - Debug", "1 - Info", "2 - Warning", "3 - Fatal" };
         /// <summary>
         /// Display text for the Communication Module level, indexed by SmcComLogLevelIndex in 0..4;
         /// entry 0 is "1 - Debug", so index and level differ by one.
         /// </summary>
-        private static List<string> SmcComLogLevel = new List<string>() { "1 - Debug", "2 - Info", "3 - Warning", "4 - Error", "5 - Fatal" };
+        public List<string> SmcComLogLevel { get; } = new List<string>() { "1 - Debug", "2 - Info", "3 - Warning", "4 - Error", "5 - Fatal" };
         /// <summary>
         /// Agent log setting used when AgentLogLevelIndex is 0, and the value SetDefault writes
         /// directly.
         /// </summary>
         public const string AgentLogLevelAll = "L X ALL";
+        /// <summary>
+        /// Display text for AgentLogLevelIndex in 0..4; at 4 the user types AgentLogLevel.
+        /// </summary>
+        public List<string> AgentLogLevels { get; } = new List<string>() { AgentLogLevelAll, "1", "2", "3", "Custom" };
 
         /// <summary>
         /// True when any ETW trace type is chosen or any of the main logging switches is on.
