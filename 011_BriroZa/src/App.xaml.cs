@@ -28,6 +28,14 @@ public partial class App
     // Registered before anything else so failures during startup are also logged and reported.
     AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 
+    // The sd-open file is named from the start's working folder, which is changed to the
+    // executable's below; e.Args keeps the full path for the command line parsed from it.
+    var openAt = Array.IndexOf(e.Args, CmdLineShared.SdOpen) + 1;
+    if (openAt > 0 && openAt < e.Args.Length && e.Args[openAt].Length > 0)
+    {
+      e.Args[openAt] = Path.GetFullPath(e.Args[openAt]);
+    }
+
     // Find main assembly
     var currentAssemblyName = "DalreLinExtract";
 
