@@ -22,23 +22,10 @@ namespace Diag.Tests
             Directory.CreateDirectory(dir);
             try
             {
-                var script = Path.Combine(dir, "Detect.xaml");
-                File.WriteAllText(script,
-                    "<DetectProducts xmlns=\"clr-namespace:Diag.Collect.Product;assembly=Collect\">" +
+                var (detectProducts, products, _) = Detect(dir,
                     "<DetectProduct ProductShortName=\"DalreLin\" ProductTitle=\"DalreLin\" FamilyShortName=\"DalreLin\" FamilyTitle=\"DalreLin\"" +
                     " ProductType=\"Product\" IsDetectionSkipped=\"True\" InitFileResource=\"ProdsShared:Diag.Collect.Products.Shared.DalreLin.DalreLinProd\" />" +
-                    "<DetectProduct ProductShortName=\"OracleDb\" ProductTitle=\"Oracle\" FamilyShortName=\"None\" FamilyTitle=\"Oracle\" ProductType=\"Product\" />" +
-                    "</DetectProducts>");
-                var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
-                var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed)
-                {
-                    DbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem())
-                };
-
-                var detectProducts = Resource.Load<DetectProducts>(script);
-                detectProducts.Init(userData);
-                detectProducts.Detect();
-                var products = detectProducts.Convert(false);
+                    "<DetectProduct ProductShortName=\"OracleDb\" ProductTitle=\"Oracle\" FamilyShortName=\"None\" FamilyTitle=\"Oracle\" ProductType=\"Product\" />");
 
                 Assert.Equal(new[] { true, false }, detectProducts.Products.Select(p => p.IsInstalled));
                 Assert.Equal("DalreLinProd", Assert.Single(products).GetType().Name);
@@ -63,22 +50,9 @@ namespace Diag.Tests
             Resource.IsResourceAssemblies = true;
             try
             {
-                var script = Path.Combine(dir, "Detect.xaml");
-                File.WriteAllText(script,
-                    "<DetectProducts xmlns=\"clr-namespace:Diag.Collect.Product;assembly=Collect\">" +
+                var (_, products, userData) = Detect(dir,
                     "<DetectProduct ProductShortName=\"EndpointXDR\" ProductTitle=\"Endpoint Security XDR\" FamilyShortName=\"Xdr\" FamilyTitle=\"XDR\"" +
-                    " ProductType=\"Product\" IsDetectionSkipped=\"True\" InitFileResource=\"ProdsWin:Diag.Collect.Products.Win.Xdr.XdrContainer\" />" +
-                    "</DetectProducts>");
-                var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
-                var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed)
-                {
-                    DbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem())
-                };
-
-                var detectProducts = Resource.Load<DetectProducts>(script);
-                detectProducts.Init(userData);
-                detectProducts.Detect();
-                var products = detectProducts.Convert(false);
+                    " ProductType=\"Product\" IsDetectionSkipped=\"True\" InitFileResource=\"ProdsWin:Diag.Collect.Products.Win.Xdr.XdrContainer\" />");
                 foreach (var product in products)
                     product.DisableProducts(userData, products);
 
@@ -94,6 +68,23 @@ namespace Diag.Tests
                 Resource.ResourceAssemblies = null;
                 try { Directory.Delete(dir, true); } catch (IOException) { }
             }
+        }
+
+        // Loads a detection script of these entries as the program loads it, detects, and builds the products.
+        static (DetectProducts, System.Collections.Generic.List<Diag.Product>, UserData) Detect(string dir, string entries)
+        {
+            var script = Path.Combine(dir, "Detect.xaml");
+            File.WriteAllText(script, "<DetectProducts xmlns=\"clr-namespace:Diag.Collect.Product;assembly=Collect\">" + entries + "</DetectProducts>");
+            var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
+            var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed)
+            {
+                DbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem())
+            };
+
+            var detectProducts = Resource.Load<DetectProducts>(script);
+            detectProducts.Init(userData);
+            detectProducts.Detect();
+            return (detectProducts, detectProducts.Convert(false), userData);
         }
     }
 }
