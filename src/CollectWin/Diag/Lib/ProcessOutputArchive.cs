@@ -21,7 +21,20 @@ namespace Diag.Lib
 		{
 			var text = output.IsStandardOutputOnly ? output.StandardOutput.ToString() : output.FullOutput();
 
-			var item = new ArchiveText(info.ArchivePath, text);
+			var id = ArchiveString(text, userData, dbWriteCmd, message, info.ArchivePath, info.Encoding, info.Format, source);
+
+			var view = new ViewEditorItem(info.ViewPath, id, ViewEditorItem.IdDbType.SdArchiveItem).AsSdView(info.NameSpace);
+			dbWriteCmd.Enqueue(view, message);
+		}
+
+		/// <summary>
+		/// Writes text into the archive at archivePath and enqueues the SdArchive row that describes
+		/// it with this encoding and format and source as its source; returns the row's id.
+		/// </summary>
+		public static string ArchiveString(string text, UserData userData, DbWriteCmd dbWriteCmd, Message message,
+			string archivePath, SdArchiveEncoding encoding, SdArchiveFormat format, string source)
+		{
+			var item = new ArchiveText(archivePath, text);
 			userData.Sdz3File.Write(item, dbWriteCmd);
 
 			// Same id rule as every archived item: the path in the archive and the platform.
@@ -30,20 +43,19 @@ namespace Diag.Lib
 			dbWriteCmd.Enqueue(new SdArchiveCache
 			{
 				Id = id,
-				ArchivePath = info.ArchivePath,
+				ArchivePath = archivePath,
 				DatabaseTypeStr = SdArchiveDatabaseType.None.ToString(),
 				DatabaseTypeId = string.Empty,
 				DirId = string.Empty,
-				EncodingTypeStr = info.Encoding.ToString(),
-				FormatTypeStr = info.Format.ToString(),
+				EncodingTypeStr = encoding.ToString(),
+				FormatTypeStr = format.ToString(),
 				FsFileCreated = now,
 				FsFileModified = now,
 				FsFileSize = text.Length,
 				Source = source
 			}, message);
 
-			var view = new ViewEditorItem(info.ViewPath, id, ViewEditorItem.IdDbType.SdArchiveItem).AsSdView(info.NameSpace);
-			dbWriteCmd.Enqueue(view, message);
+			return id;
 		}
 	}
 }

@@ -43,23 +43,7 @@ namespace Diag.Collect.Win.Api
                 if (url.IsNullOrEmpty()) return CmdResult.Ok();
 
                 var text = GetPacFile(url);
-                var item = new ArchiveText(ArchivePath, text);
-                userData.Sdz3File.Write(item, this);
-                var id = item.PathInArchive.Sha256OsId(userData.DbConfig.PlatformId);
-                Enqueue(new SdArchiveCache
-                {
-                    Id = id,
-                    ArchivePath = ArchivePath,
-                    DatabaseTypeStr = SdArchiveDatabaseType.None.ToString(),
-                    DatabaseTypeId = string.Empty,
-                    DirId = string.Empty,
-                    EncodingTypeStr = SdArchiveEncoding.UTF8.ToString(),
-                    FormatTypeStr = SdArchiveFormat.Text.ToString(),
-                    FsFileCreated = DateTimeOffset.Now,
-                    FsFileModified = DateTimeOffset.Now,
-                    FsFileSize = text.Length,
-                    Source = url
-                }, message);
+                var id = ProcessOutputArchive.ArchiveString(text, userData, this, message, ArchivePath, SdArchiveEncoding.UTF8, SdArchiveFormat.Text, url);
 
                 if (ViewPath != null)
                     Enqueue(new ViewEditorItem(ViewPath, id, ViewEditorItem.IdDbType.SdArchiveItem).AsSdView(SdCmdId), message);

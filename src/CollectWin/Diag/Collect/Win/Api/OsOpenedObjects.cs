@@ -33,14 +33,6 @@ namespace Diag.Collect.Win.Api
 			public uint Reserved;
 		}
 
-		[StructLayout(LayoutKind.Sequential)]
-		private struct UNICODE_STRING
-		{
-			public ushort Length;
-			public ushort MaximumLength;
-			public IntPtr Buffer;
-		}
-
 		[DllImport("ntdll.dll")]
 		private static extern uint NtQuerySystemInformation(int systemInformationClass, IntPtr systemInformation, int systemInformationLength, out int returnLength);
 
@@ -167,8 +159,7 @@ namespace Diag.Collect.Win.Api
 
 					if (status != 0) return string.Empty;
 
-					var str = Marshal.PtrToStructure<UNICODE_STRING>(buffer);
-					return str.Buffer == IntPtr.Zero ? string.Empty : Marshal.PtrToStringUni(str.Buffer, str.Length / 2);
+					return ProcessCmdLine.ReadUnicodeString(buffer);
 				}
 				finally
 				{

@@ -50,8 +50,7 @@ namespace Diag.Collect.Win.Api
 					if (status != 0)
 						throw new Win32Exception(RtlNtStatusToDosError(status));
 
-					var str = Marshal.PtrToStructure<UNICODE_STRING>(buffer);
-					return str.Buffer == IntPtr.Zero ? string.Empty : Marshal.PtrToStringUni(str.Buffer, str.Length / 2);
+					return ReadUnicodeString(buffer);
 				}
 				finally
 				{
@@ -64,5 +63,14 @@ namespace Diag.Collect.Win.Api
 
 		[DllImport("ntdll.dll")]
 		private static extern int RtlNtStatusToDosError(uint status);
+
+		/// <summary>
+		/// The text of the UNICODE_STRING at the start of an NT query's buffer; empty when it has none.
+		/// </summary>
+		internal static string ReadUnicodeString(IntPtr buffer)
+		{
+			var str = Marshal.PtrToStructure<UNICODE_STRING>(buffer);
+			return str.Buffer == IntPtr.Zero ? string.Empty : Marshal.PtrToStringUni(str.Buffer, str.Length / 2);
+		}
 	}
 }
