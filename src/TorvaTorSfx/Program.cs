@@ -41,7 +41,8 @@ namespace Diag.Sfx
 
             var exeAsConsole = new ExeAsConsole(executingAssembly, cmdLine, properties.Update);
             if (exeAsConsole.IsUpdateAvailable(state, SfxProperties.TorvaTorJson, out var dlVersion) &&
-                exeAsConsole.UpdateFile(SfxProperties.TorvaTorSfxExe, dlVersion, null) == Download.StatusType.ExitAsUpdated)
+                exeAsConsole.UpdateFile(SfxProperties.TorvaTorSfxExe, dlVersion,
+                    OperatingSystem.IsWindows() ? null : file => File.SetUnixFileMode(file, File.GetUnixFileMode(file) | UnixFileMode.UserExecute | UnixFileMode.GroupExecute | UnixFileMode.OtherExecute)) == Download.StatusType.ExitAsUpdated)
                 return (int)SfxExit.Code.ExitAsUpdated;
 
             var extract = new SfxExtract(cmdLine, SdConsole.WriteLine);

@@ -1,7 +1,8 @@
 // Stand-in for the downloads server (https://downloads.example/tool/) that TorvaTorSfx's Download reads.
-// Usage: Downloads <folder> <update file> [port]. Copies the update file into the folder as TorvaTorSfx.exe,
-// writes the version file TorvaTor.json beside it with the update file's assembly Version and Sha256, and
-// serves the folder on 127.0.0.1 only. Point TORVATOR_DOWNLOADS_URL at http://127.0.0.1:<port>/.
+// Usage: Downloads <folder> <update file> [port] [version]. Copies the update file into the folder as TorvaTorSfx.exe,
+// writes the version file TorvaTor.json beside it with the given version (else the update file's assembly Version;
+// a single-file publish is not a plain assembly, so give it its version) and the file's Sha256, and serves the
+// folder on 127.0.0.1 only. Point TORVATOR_DOWNLOADS_URL at http://127.0.0.1:<port>/.
 using System;
 using System.IO;
 using System.Net;
@@ -14,7 +15,7 @@ var updateFile = Path.Combine(folder, "TorvaTorSfx.exe");
 File.Copy(args[1], updateFile, true);
 var version = new
 {
-    Version = AssemblyName.GetAssemblyName(updateFile).Version.ToString(),
+    Version = args.Length > 3 ? args[3] : AssemblyName.GetAssemblyName(updateFile).Version.ToString(),
     Created = File.GetLastWriteTimeUtc(args[1]).ToString("yyyy-MM-dd"),
     Sha256 = Convert.ToHexStringLower(SHA256.HashData(File.ReadAllBytes(updateFile)))
 };
