@@ -101,9 +101,9 @@ namespace Diag.Lib
                 {
                     using (TimeProfiler tp = new TimeProfiler(path, "Catalog"))
                     {
-                        // The catalog is given as a relative path, so it resolves against the
-                        // current working directory rather than the executable's folder.
-                        eStatus = WinTrust.VerifyFileAgainstCatalog(filePath: path, catalogFilePath: "TorvaTor.cat");
+                        // The catalog path is built from the application's base directory, so it
+                        // does not depend on the current working directory.
+                        eStatus = WinTrust.VerifyFileAgainstCatalog(filePath: path, catalogFilePath: Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TorvaTor.cat"));
                     }
                     if (eStatus == SigStatusType.Valid)
                     {
