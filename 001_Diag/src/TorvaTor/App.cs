@@ -87,7 +87,7 @@ namespace TorvaTor
             try
             {
                 ReactiveUI.DependencyResolverMixins.RegisterViewsForViewModels(Splat.Locator.CurrentMutable,
-                    Assembly.GetCallingAssembly());
+                    Assembly.GetExecutingAssembly());
 
                 foreach (var dllName in _uiDlls)
                 {
