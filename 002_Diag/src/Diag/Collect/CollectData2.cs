@@ -214,7 +214,17 @@ namespace Diag.Collect {
                     continue;
                 }
 
-                foreach (var writer in loaderDbWriter.GetDbWrites(this.UserData)) {
+                var productWriters = new List<DbWriteCmd>();
+                try {
+                    foreach (var writer in loaderDbWriter.GetDbWrites(this.UserData)) {
+                        productWriters.Add(writer);
+                    }
+                }
+                catch (Exception e) {
+                    LogFile.Current.Write(e);
+                }
+
+                foreach (var writer in productWriters) {
                     yield return writer;
                 }
             }
