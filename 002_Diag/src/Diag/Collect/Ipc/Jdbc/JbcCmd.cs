@@ -55,6 +55,7 @@ namespace Diag.Collect.Ipc.Jdbc
             catch (Exception ex)
             {
                 LogFile.Current.Write(ex, "ExecuteRows caught exception");
+                throw;
             }
 
             return jdt.CreateDataTable();
