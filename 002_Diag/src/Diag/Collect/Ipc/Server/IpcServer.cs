@@ -298,6 +298,8 @@ namespace Diag.Collect.Ipc.Server
                         case IpcPacket.CmdType.Command:
                         case IpcPacket.CmdType.CrossRunSpaceCommand:
                         case IpcPacket.CmdType.CleanupRunSpaces:
+                        case IpcPacket.CmdType.Exception:
+                        case IpcPacket.CmdType.Timeout:
                             HandleIpcPacketsFromClient(ipcPacket);
                             break;
                     }
@@ -380,6 +382,9 @@ namespace Diag.Collect.Ipc.Server
                         catch (Exception ex)
                         {
                             LogFile.Current.Write("Exception caught out of ResponseDataHandler: " + ex);
+                            ipcPacket.Cmd = IpcPacket.CmdType.Exception;
+                            ipcPacket.Data = new IpcClientJavaException { Message = ex.Message, Exception = ex.ToString() };
+                            return true;
                         }
 
                         // signal completion event with status (OK there may not be any data)
