@@ -47,6 +47,7 @@ namespace Diag.Collect.Scripts
             
             IDbConfig dbConfig = userData.DbConfig;
 
+            bool nativeRan = false;
             // Guarantees at least FromSdMap, so ExpandDir never passes Dir through unexpanded
             // here.
             SetDirExpands();
@@ -76,6 +77,7 @@ namespace Diag.Collect.Scripts
                         // Each directory overwrites this result, so the last directory that takes
                         // this branch decides it.
                         resultNative = EnumDirs(options, dbConfig, message, nativePath);
+                        nativeRan = true;
                     }
                     else
                     {
@@ -104,9 +106,9 @@ namespace Diag.Collect.Scripts
                 return resultFs;
             }
 
-            // An error on the logical pass yields the native result; otherwise the logical one is
-            // returned. Example: Fs Error with Native Ok returns Ok.
-            return (resultFs.Status == Status.Error) ? resultNative : resultFs;
+            // An error on the logical pass yields the native result when the native pass ran;
+            // otherwise the logical one is returned. Example: Fs Error with Native Ok returns Ok.
+            return (resultFs.Status == Status.Error && nativeRan) ? resultNative : resultFs;
         }
 
         /// <summary>
@@ -186,6 +188,7 @@ namespace Diag.Collect.Scripts
 
             IDbConfig dbConfig = userData.DbConfig;
 
+            bool nativeRan = false;
             SetDirExpands();
             foreach (string dirExpand in ExpandDir(this, DirExpands, Dir))
             {
@@ -212,6 +215,7 @@ namespace Diag.Collect.Scripts
                     {
                         ExpandedDirs.Add(nativePath);
                         resultNative = EnumDirs(options, dbConfig, message, nativePath);
+                        nativeRan = true;
                     }
                     else
                     {
@@ -239,7 +243,7 @@ namespace Diag.Collect.Scripts
                 return resultFs;
             }
 
-            return (resultFs.Status == Status.Error) ? resultNative : resultFs;
+            return (resultFs.Status == Status.Error && nativeRan) ? resultNative : resultFs;
         }
     }
 }
