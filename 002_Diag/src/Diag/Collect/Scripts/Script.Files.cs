@@ -121,7 +121,9 @@ namespace Diag.Collect.Scripts
             // Caches each directory's id so it is hashed once per call. Two threads may build the
             // same entry; TryAdd keeps the first, and both hold equal values.
             ConcurrentDictionary<string, DirAndId> dirs = new ConcurrentDictionary<string, DirAndId>();
-            Parallel.ForEach(Directory.EnumerateFiles(nativePath, SearchPattern, SearchOption), (file) =>
+            try
+            {
+            Parallel.ForEach(Directory.EnumerateFiles(nativePath, SearchPattern, SearchOption), options, (file) =>
                 {
                     try
                     {
@@ -152,6 +154,16 @@ namespace Diag.Collect.Scripts
                     }
                 }
             );
+            }
+            catch (OperationCanceledException)
+            {
+                message.IsCanceled = true;
+            }
+            catch (Exception e)
+            {
+                LogFile.Current.Write($"Files.EnumFiles enumeration of nativePath: ${nativePath}, SearchPattern: {SearchPattern}, SearchOption: {SearchOption}, EXCEPTION Message: {e.Message} ");
+                e.LogDatabase(this, new ObjectName(), LogType.Denied);
+            }
             
             // After all files are done, each distinct directory is collected once on this thread
             // and queued.
