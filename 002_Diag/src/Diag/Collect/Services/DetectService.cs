@@ -182,7 +182,7 @@ namespace Diag.Collect.Services
 
 			foreach (var product in products)
 			{
-				if (argList.TrueForAny(p => p == product.SdProduct.ProductShortNameStr.ToLowerInvariant()))
+				if (product.SdProduct != null && argList.TrueForAny(p => p == product.SdProduct.ProductShortNameStr.ToLowerInvariant()))
 				{
 					// A product named on the command line is selected only if installed, displayed
 					// and enabled; every other product is deselected.
@@ -204,7 +204,7 @@ namespace Diag.Collect.Services
 			{
 				// Only installed products that are not ThirdPartyAV are reported, so the Status
 				// and ProdType tests below always take their first branch.
-				if (p.SdProduct.IsInstalled && p.SdProduct.ProductType != SdProduct.Enums.ProductType.ThirdPartyAV)
+				if (p.SdProduct != null && p.SdProduct.IsInstalled && p.SdProduct.ProductType != SdProduct.Enums.ProductType.ThirdPartyAV)
 				{
 					var pingProduct = new ProductStatus
 					{
@@ -226,7 +226,7 @@ namespace Diag.Collect.Services
 			foreach (var product in products)
 			{
 				// Adds selections only; products already selected stay selected.
-				if (product.SdProduct.IsInstalled && product.SdProduct.IsDisplayed && !product.SdProduct.IsDisabled)
+				if (product.SdProduct != null && product.SdProduct.IsInstalled && product.SdProduct.IsDisplayed && !product.SdProduct.IsDisabled)
 					product.IsSelected = true;
 			}
 		}
