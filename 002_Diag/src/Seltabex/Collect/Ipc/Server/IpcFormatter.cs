@@ -36,6 +36,7 @@ namespace Diag.Collect.Ipc.Server
 			private readonly StringBuilder _Str = new StringBuilder();
 			private int _OpenBraceCount;
 			private bool _IsUnterminatedString;
+			private char _PrevChar;
 			private readonly ManualResetEvent _manualResetEvent;
 			private int? _StreamSize;
 			private IpcPacket _KeepAlive;
@@ -191,7 +192,7 @@ namespace Diag.Collect.Ipc.Server
 				char pch = '\0';
 				if (_Str.Length > 0)
 				{
-					pch = _Str[_Str.Length - 1];
+					pch = _PrevChar;
 				}
 
 				foreach (char ch in part)
@@ -216,8 +217,9 @@ namespace Diag.Collect.Ipc.Server
 					{
 						_OpenBraceCount--;
 					}
-					pch = ch;
+					pch = (pch == '\\' && ch == '\\') ? '\0' : ch;
 				}
+				_PrevChar = pch;
 			}
 		}
 
@@ -251,7 +253,7 @@ namespace Diag.Collect.Ipc.Server
 
 		internal override void Serialize(Stream stream, object graph)
 		{
-			byte[] data = Encoding.ASCII.GetBytes(JsonConvert.SerializeObject(graph));
+			byte[] data = Encoding.ASCII.GetBytes(JsonConvert.SerializeObject(graph, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii }));
 			stream.Write(data, 0, data.Length);
 		}
 
