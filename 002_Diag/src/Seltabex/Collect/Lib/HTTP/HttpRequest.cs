@@ -321,6 +321,7 @@ namespace Diag.Collect.Lib.HTTP
 				{
 					byte[] value = new byte[size];
 					Check(WinHttp.WinHttpQueryHeaders(Handle, which, name, value, ref size, ref i));
+					Array.Resize(ref value, (int)size);
 					return value;
 				}
 				// Header is present but has no value.
