@@ -314,6 +314,7 @@ namespace Diag.Collect.Win.Ui.Controls.Etw
         public void OnLoggingSelectedIndexChanged(int selectedIndex)
         {
             IsLoggingVisible = selectedIndex != 0;
+            IsLoggingOptionsVisible = selectedIndex == 1;
 
             switch (selectedIndex)
             {
