@@ -85,8 +85,8 @@ namespace Diag.Collect.Win.Ui.Wizards.ForSupportWizard
         }
 
         /// <summary>
-        /// Pre-order walk. Traversal stops at the first item without children, so any siblings
-        /// after it are not yielded.
+        /// Pre-order walk. An item without children is yielded and traversal moves on to its
+        /// siblings.
         /// </summary>
         private IEnumerable<TreeProdComponent> FlattenTree(List<TreeProdComponent> items)
         {
@@ -94,7 +94,7 @@ namespace Diag.Collect.Win.Ui.Wizards.ForSupportWizard
             {
                 yield return item;
                 if (item.Items == null)
-                    break;
+                    continue;
 
                 foreach (var child in FlattenTree(item.Items))
                     yield return child;
