@@ -65,9 +65,8 @@ namespace Diag.Collect.Win.Ui.Wizards.SaveWizard.SaveCustomer
                     FileName = cmdLineSdDest.Filename + ".sdz3";
                 }
 
-                // Only an explicitly empty Dir falls back to the default. A null Dir skips this
-                // check and is returned as the location.
-                if (cmdLineSdDest.Dir?.IsNullOrEmpty() == true)
+                // A null or empty Dir falls back to the default.
+                if (string.IsNullOrEmpty(cmdLineSdDest.Dir))
                     return GetDefaultLocation();
 
                 // This flag makes the step skip itself on activation, so saving proceeds without
