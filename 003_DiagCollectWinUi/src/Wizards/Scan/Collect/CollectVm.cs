@@ -260,7 +260,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 			if (_waitingMessage.Title != type)
 			{
 				_waitingMessage.SetTitle(type);
-				_waitingMessage.AddToCollected(count);
+				_waitingMessage.AddToCollected(count - _waitingMessage.Collected);
 				_waitingMessage.SetWritten(0);
 				_waitingMessage.StartTimer();
 				_messageCache.AddOrUpdate(_waitingMessage);
