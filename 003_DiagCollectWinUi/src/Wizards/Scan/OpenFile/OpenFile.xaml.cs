@@ -40,6 +40,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.OpenFile
         public string File { get; set; }
 
       
+        [Reactive]
         public ReactiveCommand<Unit, Unit> SelectFileCmd { get; set; }
 
         public OpenFileVm(WizardVm wizardVm, UserData userData) : base(wizardVm)
