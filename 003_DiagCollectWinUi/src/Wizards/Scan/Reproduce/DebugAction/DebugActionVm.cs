@@ -180,7 +180,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce.DebugAction
             }
             var isUpdateCollectConfig = Stage.HasFlag(SdLogCmdEnums.StageType.Enable);
             var realmObjects = new List<Database.IRealmObjectCache>();
-            IsCurrentActionRunning = true;
+            System.Windows.Application.Current.Dispatcher.Invoke(() => IsCurrentActionRunning = true);
             foreach (var action in _logActions)
             {
                 var errors = new List<string>();
