@@ -20,6 +20,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce.DebugRunning
         DispatcherTimer timer = new DispatcherTimer();
         Stopwatch stopWatch = new Stopwatch();
         bool _isPaused;
+        bool _isUserPaused;
         ReproduceVm _reproduceVm;
         TimerOptions _timerOptions;
         DateTime _started;
@@ -56,7 +57,8 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce.DebugRunning
             // _isPaused.
             PauseResumeCmd = ReactiveCommand.Create<Unit>(p =>
             {
-                CountDownTimer(!_isPaused);
+                _isUserPaused = !_isPaused;
+                CountDownTimer(_isUserPaused);
             }).DisposeWith(disposables);
         }
 
@@ -66,9 +68,10 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Reproduce.DebugRunning
         /// </summary>
         public void CountDownTimer(bool isPaused)
         {
-            _isPaused = isPaused;
+            // A pause the user chose outlasts the pause held around a dialog.
+            _isPaused = isPaused || _isUserPaused;
             SetPauseResumeLabel();
-            if (_isPaused && stopWatch.IsRunning)
+            if (_isPaused)
             {
                 stopWatch.Stop();
                 return;
