@@ -75,7 +75,7 @@ public class ReproduceVm : WizardViewModel {
             WizardVm.CancelButton.IsVisible = false;
 
             // After the reboot, state comes from the JSON file rather than from ScanOptions. A
-            // missing file throws, and the exception is only logged.
+            // missing file throws, and the step ends with a creating error.
             if (_userData.IsReboot) {
                 // There is state values from the Json file stored before the reboot
                 RebootData rebootData = RebootData.Read(_userData);
@@ -106,6 +106,7 @@ public class ReproduceVm : WizardViewModel {
         }
         catch (Exception e) {
             LogFile.Current.Write(e);
+            DisablingError(ErrorType.Creating);
         }
     }
 
@@ -255,8 +256,7 @@ public class ReproduceVm : WizardViewModel {
     public void DisablingError(ErrorType error) {
         _isOnError = true;
         _isOnCancel = false;
-        _isOnError = false;
-        IsDone = true;
+        DoNextButton();
     }
 
     #endregion
