@@ -69,17 +69,18 @@ public class SelectProductVm : WizardViewModel, IForSupportWizardDto
         WizardVm.NextButton.IsVisible = true;
         WizardVm.CancelButton.IsVisible = true;
 
-        // The list binding and tree load run only on the first activation; commands and the init
+        // The tree load runs only on the first activation; the list binding, commands and the init
         // subscription are rebuilt on every activation.
+        Products.Clear();
+        // Observable list (above) which will hold products from the _productSourceList
+        _productSourceList.Connect()
+            .ObserveOn(RxApp.MainThreadScheduler)
+            .AutoRefresh()
+            .Bind(Products, 25)
+            .Subscribe().DisposeWith(disposables);
+
         if (_onActivedCnt++ == 0)
         {
-            // Observable list (above) which will hold products from the _productSourceList
-            _productSourceList.Connect()
-                .ObserveOn(RxApp.MainThreadScheduler)
-                .AutoRefresh()
-                .Bind(Products, 25)
-                .Subscribe().DisposeWith(disposables);
-
             TreeProds.Load(ForSupportWizardDto.Tree!);
         }
 
