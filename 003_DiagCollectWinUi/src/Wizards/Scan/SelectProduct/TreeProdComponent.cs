@@ -59,10 +59,11 @@ public partial class TreeProdComponent : ReactiveObject
     /// </summary>
     public IEnumerable<TreeProdComponent> Flatten()
     {
-        // Yields this node and its direct children only; grandchildren are not included.
+        // Yields this node and all of its descendants, depth first.
         yield return this;
         foreach (var items in Items)
-            yield return items;
+            foreach (var child in items.Flatten())
+                yield return child;
     }
 
     public void SetParent(TreeProdComponent treeProd)
