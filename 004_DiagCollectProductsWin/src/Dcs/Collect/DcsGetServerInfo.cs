@@ -168,6 +168,8 @@ namespace Diag.Collect.Products.Win.Dcs.Collect
                         };
                     }
 
+                    process.WaitForExit();
+
                     return new CommandResult
                     {
                         ExitCode = process.ExitCode,
