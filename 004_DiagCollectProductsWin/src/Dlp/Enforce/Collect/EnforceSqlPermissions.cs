@@ -378,14 +378,15 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce.Collect
               {
                 
                 // For "incident.customattribute.7" the number is looked up by definition id first
-                // and then by column index. A "*" in this place makes int.Parse throw, which ends
-                // the whole pass.
-                int value = int.Parse(splt[2]);
-                if (!_CustomAttributes.TryGetValue(value, out roleEntity.IncidentAttribute))
-                  _CustomAttributes2.TryGetValue(value, out roleEntity.IncidentAttribute);
-                // skipWork keeps the resolved name from being looked up again in
-                // _IncidentAccessMap.
-                skipWork = true;
+                // and then by column index. A "*" in this place is left for _IncidentAccessMap.
+                if (int.TryParse(splt[2], out int value))
+                {
+                  if (!_CustomAttributes.TryGetValue(value, out roleEntity.IncidentAttribute))
+                    _CustomAttributes2.TryGetValue(value, out roleEntity.IncidentAttribute);
+                  // skipWork keeps the resolved name from being looked up again in
+                  // _IncidentAccessMap.
+                  skipWork = true;
+                }
               }
             }
             else if (roleEntity.IncidentAttribute.StartsWith("incident.attribute"))
@@ -455,7 +456,7 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce.Collect
               _Conditions.TryGetValue(roleEntity.Condition, out roleEntity.Condition);
               // Status values look like "group_3" or "status_12". The fixed Remove lengths 6 and 7
               // drop that prefix along with the one separator character after it.
-              var values = roleEntity.Value.Split(',');
+              var values = (roleEntity.Value ?? string.Empty).Split(',');
               int i = 1;
               roleEntity.Value = "";
               foreach (string val in values)
@@ -547,10 +548,11 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce.Collect
     /// <summary>
     /// Turns a comma-separated list of codes into names joined by ", ". For example "1,3" with
     /// _SeverityMap gives "High, Low". A token that is not a number is kept as is, and a numeric
-    /// code with no entry adds nothing but still keeps its separator. A null input throws.
+    /// code with no entry adds nothing but still keeps its separator. A null input gives null.
     /// </summary>
     string GetMultipleValues(string input, Dictionary<int, string> SearchDict)
     {
+      if (input == null) return null;
       string[] values = input.Split(',');
       string output = "";
 
