@@ -137,6 +137,14 @@ namespace Realms
             return _transaction = new Transaction(this);
         }
 
+        /// <summary>Runs the action in a write transaction and commits it.</summary>
+        public void Write(Action action)
+        {
+            using var transaction = BeginWrite();
+            action();
+            transaction.Commit();
+        }
+
         /// <summary>Reads changes another process wrote to the file. True if anything was reloaded.</summary>
         public bool Refresh()
         {

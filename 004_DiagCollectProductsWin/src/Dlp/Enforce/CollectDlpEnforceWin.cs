@@ -139,7 +139,7 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce
                 {
                     if (sdVar.Value != collectOracleFiles)
                     {
-                        sdVar.Value = collectOracleFiles;
+                        realm.Write(() => sdVar.Value = collectOracleFiles);
                         sdVar.Freeze();
                         DbWrite.Enqueue(sdVar);
                         DbWrite.Add(userData.DbConfig, true);
