@@ -49,7 +49,7 @@ namespace Diag.Collect.Products.Win.Msft.Os
                 {
                     try
                     {
-                        if (_target == EnvironmentVariableTarget.Machine)
+                        if (_target == EnvironmentVariableTarget.Process)
                         {
                             // USERNAME and LOGONSERVER may come in either order; a pair is emitted
                             // once both have been seen.
