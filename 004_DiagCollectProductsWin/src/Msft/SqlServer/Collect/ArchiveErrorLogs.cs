@@ -32,9 +32,8 @@ namespace Diag.Collect.Products.Win.Msft.SqlServer.Collect
 
                     foreach (RegValue regValue in regKey.GetValues(RegistryValueOptions.None))
                     {
-                        // Instance value names are used as the subkey under the server root; the
-                        // value data is not used here.
-                        string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Microsoft SQL Server\" + regValue.Name + @"\Setup";
+                        // Instance value data names the subkey under the server root.
+                        string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Microsoft SQL Server\" + regValue.StringValue + @"\Setup";
                         if (RegKeyStatic.TryGetValue(key, "SQLPath", OsRedirection.Win, out RegValue pathRegValue))
                         {
                             string path = Path.Combine(pathRegValue.StringValue, "Log");
