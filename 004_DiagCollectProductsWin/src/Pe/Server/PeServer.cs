@@ -94,6 +94,7 @@ namespace Diag.Collect.Products.Win.Pe.Server
             if (isSilent) return null;
 
             // The saved UI state may be null here if logging was never set up.
+            if (_peServerUiState == null) return null;
             var logProductAction = new LogProdActions(_peServerUiState);
             var logActions = logProductAction.Create(userData);
 
