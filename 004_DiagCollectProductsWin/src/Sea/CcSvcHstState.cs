@@ -123,7 +123,7 @@ namespace Diag.Collect.Products.Win.Sea
                         return servicesStatusCheck;
                     }
 
-                    GetCcSvcHstProcess(null);
+                    GetCcSvcHstProcess(fileName);
 
                     var cmdParts = cmdLine.SplitOnWhitespace();
                     if (cmdParts.Length == 0)
