@@ -33,8 +33,8 @@ namespace Diag.Collect.Products.Win.Sea.Collect
         }
 
         /// <summary>
-        /// Only the first expansion of each view's folder is checked: if it exists the view is
-        /// added once, otherwise the view is dropped, and later expansions are never tried.
+        /// Each expansion of a view's folder is checked in turn: the view is added once, for the
+        /// first expansion that exists, and is dropped only if none of them exists.
         /// </summary>
         protected override CmdResult OnExecute(UserData userData, Message message)
         {
@@ -47,7 +47,7 @@ namespace Diag.Collect.Products.Win.Sea.Collect
                     {
                         if (!Directory.Exists(expanded))
                         {
-                            break;
+                            continue;
                         }
                         SdViewCache sdView = viewRocksDb.AsSdView();
                         Enqueue(sdView);
