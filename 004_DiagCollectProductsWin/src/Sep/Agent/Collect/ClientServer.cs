@@ -89,10 +89,11 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
         {
             try
             {
-                // Uses the same view choice as WriteConfig: native for an X64 client, Bits64
-                // otherwise.
-                OsRedirection redirection = _config.ClientType == ClientType.X64 ? Database.Models.Win.OsRedirection.Native : Database.Models.Win.OsRedirection.Bits64;
-                using (var key = RegKey.Open(redirection, $@"HKEY_LOCAL_MACHINE\Software\Alvovio\Alvovio Endpoint Protection\SMC"))
+                // Native for an X64 client, Bits64 otherwise; a 32-bit client on a 64-bit OS reads the
+                // native view under the SepLib software root.
+                OsRedirection redirection = _config.ClientType == ClientType.X64 || _isClient32OnOs64 ? Database.Models.Win.OsRedirection.Native : Database.Models.Win.OsRedirection.Bits64;
+                string path = _isClient32OnOs64 ? $@"{HkeySoftware}Alvovio\Alvovio Endpoint Protection\SMC" : $@"HKEY_LOCAL_MACHINE\Software\Alvovio\Alvovio Endpoint Protection\SMC";
+                using (var key = RegKey.Open(redirection, path))
                 {
                     if (key == null)
                         return string.Empty;
