@@ -264,7 +264,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
 
                     var buffer = new byte[size];
                     size = DecryptDatFile(file, buffer, buffer.Length);
-                    fileBytes = (size <= 0) ? buffer : Array.Empty<byte>();
+                    fileBytes = (size > 0) ? buffer : Array.Empty<byte>();
                 }
                 else
                 {
@@ -301,7 +301,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
         readonly UserData _userDb;
         readonly string _sepConfigDir;
         readonly string _sepConfigDirId;
-        readonly Dictionary<string, XslCompiledTransform> _transforms = new Dictionary<string, XslCompiledTransform>();
+        readonly Dictionary<string, XslCompiledTransform> _transforms = new Dictionary<string, XslCompiledTransform>(StringComparer.OrdinalIgnoreCase);
         static readonly List<string> _xltClasses = new List<string>
         {
             "SEP11_metadata_dat",
@@ -326,7 +326,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             foreach (var xltClass in _xltClasses)
             {
                 var xlt = new XslCompiledTransform();
-                xlt.Load(Assembly.Load(@"EpClientTransforms").GetType(xltClass));
+                xlt.Load(Assembly.Load(@"EpClientTransforms").GetType(xltClass, false, true));
                 _transforms.Add(xltClass, xlt);
             }
         }
