@@ -50,7 +50,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
         private bool GetAsBool(List<CcValueDto> values, string nameOfValue)
         {
             var value = GetCcValueStr(values, nameOfValue, "1");
-            return value != "1";
+            return value == "1";
         }
     }
 }
