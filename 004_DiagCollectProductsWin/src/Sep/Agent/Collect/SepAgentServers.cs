@@ -101,7 +101,10 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             SetManagedServer(sdServer, commParser);
             var url = SetManagedUrl(sdServer, commParser);
             if (url == null)
+            {
+                Enqueue(sdServer);
                 return CmdResult.Error("Unable to create uri", true);
+            }
 
             var productsToTest = new List<ProductName.ProductShortName>() { ProductName.ProductShortName.SepAgent };
             // The probe passes only when the response body contains the expected text, and
