@@ -26,9 +26,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect
             new ServiceVersionCheck("PelvetroEFASI"),
             new ServiceVersionCheck("SYMNETS"),
             new ServiceVersionCheck("PelvetroELAM"),
-            new ServiceVersionCheck("Teefer2"),
-            new ServiceVersionCheck("eeCtrl"),
-            new ServiceVersionCheck("EraserUtilRebootDrv")
+            new ServiceVersionCheck("Teefer2")
         };
 
         /// <summary>
