@@ -24,9 +24,8 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Collect.Servers
                 LogFile.Current.Write("ccPath: " + ccPath);
                 CcValueDto ccValueDtoCloud =
                     SepLib.GetCcValue(ccPath, "host", CcDtoHelper.CcValueType.String);
-                // A failed or "none" host skips to the next path; a null result does not and
-                // builds a URI from an empty host.
-                if (ccValueDtoCloud?.IsError == true) continue;
+                // A failed, missing or "none" host skips to the next path.
+                if (ccValueDtoCloud == null || ccValueDtoCloud.IsError) continue;
                 if (ccValueDtoCloud?.ValueStr == "none") continue;
 
                 CcValueDto ssl =
