@@ -117,8 +117,8 @@ namespace Diag.Collect.Products.Win.Wss.Agent
 
         public override LogProduct GetLogProduct(UserData userData, bool isSilent)
         {
-            // Silent runs produce no log product here.
-            if (isSilent) return null;
+            // Silent runs without a logging state produce no log product here.
+            if (isSilent && _wssAgentUiState == null) return null;
             var loggingActions = new LogProdActions(SdProduct.ProductShortName, _wssAgentUiState);
             var actions = loggingActions.Create(userData);
             var logProduct = new LogProduct
