@@ -28,12 +28,16 @@ namespace Diag.Collect.Products.Win.Wss.Blade
                 {
                     // A missing key or value skips only the definitions entry; the view and short
                     // name below are still added.
-                    if (regKey == null) return;
-                    var value = regKey.GetValue("WssBladeDefsDir", RegistryValueOptions.None);
-                    if (value == null) return;
-                    // The parent folder of the registered path is stored, not the path itself.
-                    var defsPath = Path.GetDirectoryName(value.StringValue);
-                    userData.DbConfig.Enqueue( new SdMapCache(DefsBaseDir, defsPath, Source));
+                    if (regKey != null)
+                    {
+                        var value = regKey.GetValue("WssBladeDefsDir", RegistryValueOptions.None);
+                        if (value != null)
+                        {
+                            // The parent folder of the registered path is stored, not the path itself.
+                            var defsPath = Path.GetDirectoryName(value.StringValue);
+                            userData.DbConfig.Enqueue( new SdMapCache(DefsBaseDir, defsPath, Source));
+                        }
+                    }
                 }
             }
             catch (Exception e)
