@@ -104,10 +104,17 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
         {
             // Each server can wait up to 30 seconds, so testing them in parallel bounds the total
             // near the slowest server, not the sum of all.
-            Parallel.ForEach(crLic.ConnectLists, (connectList) =>
+            try
             {
-                TestServer(connectList.Ip);
-            });
+                Parallel.ForEach(crLic.ConnectLists, (connectList) =>
+                {
+                    TestServer(connectList.Ip);
+                });
+            }
+            catch (AggregateException ae) when (ae.InnerExceptions.OfType<OperationCanceledException>().Any())
+            {
+                throw ae.InnerExceptions.OfType<OperationCanceledException>().First();
+            }
         }
 
         /// <summary>
@@ -175,6 +182,10 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
                 // Network failures are logged as warnings; anything else is logged as an
                 // exception.
                 ex.LogDatabase(_licFiles, new ObjectName(), LogType.Warning, $"Ip: {ip}");
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
