@@ -102,7 +102,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
                         AddToArchive(file, txt, groups, userData);
 
                         // Latency collection only required for CR.lic
-                        if (licFile == "cr.lic")
+                        if (string.Equals(licFile, "cr.lic", StringComparison.OrdinalIgnoreCase))
                         {
                             // The tool output is parsed as JSON holding the connect list of
                             // servers to test.
