@@ -57,6 +57,11 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
         int _routeCount;
 
         /// <summary>
+        /// Number of ping callbacks that have finished all their work.
+        /// </summary>
+        int _finishedCount;
+
+        /// <summary>
         /// All found ip addresses ordered by ttl.
         /// </summary>
         public List<MtrIpAddress> MtrIpAddresses
@@ -184,13 +189,19 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
                 _routeCount++;
                 if (reply.Status == IPStatus.Success)
                 {
-                    // Only the first Success reply is kept; later ones, from TTLs past the
-                    // destination, are counted but dropped.
+                    // Only one Success entry is kept, carrying the smallest TTL seen; later ones,
+                    // from TTLs past the destination, are counted but dropped.
                     if (_isTraceRtDone)
                     {
-                        // The 30th probe can be a dropped duplicate, so it must signal here too or
-                        // Ping() would wait forever.
-                        if (_routeCount == MaxTtl)
+                        var kept = _mtrIpAddresses.First(p => p.Status == IPStatus.Success);
+                        if (state.Etl < kept.Ttl)
+                        {
+                            kept.Ttl = state.Etl;
+                        }
+                        // The last callback to finish can be a dropped duplicate, so it must signal
+                        // here too or Ping() would wait forever.
+                        _finishedCount++;
+                        if (_finishedCount == MaxTtl)
                         {
                             state.Event.Set();
                         }
@@ -210,9 +221,10 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
             // Check list is Dns resolution complete we can call set to return to main thread.
             lock (_lock)
             {
-                // Checked after SendPings, so the last hop's statistics are complete before Ping()
+                // Counted after SendPings, so every hop's statistics are complete before Ping()
                 // returns.
-                if (_routeCount == MaxTtl)
+                _finishedCount++;
+                if (_finishedCount == MaxTtl)
                 {
                     state.Event.Set();
                 }
@@ -344,7 +356,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
                     return 0;
                 }
 
-                return _stats.Select(stat => stat.RoundtripTime).Min();
+                return _stats.Where(stat => stat.Recived > 0).Select(stat => stat.RoundtripTime).DefaultIfEmpty(0).Min();
             }
         }
 
@@ -357,7 +369,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
                     return 0;
                 }
 
-                return _stats.Select(stat => stat.RoundtripTime).Average();
+                return _stats.Where(stat => stat.Recived > 0).Select(stat => stat.RoundtripTime).DefaultIfEmpty(0).Average();
             }
         }
 
@@ -415,14 +427,14 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
                         continue;
                     }
 
-                    // Every completed reply counts as received, even a timeout, and its round trip
-                    // time feeds Min, Max and Average.
-                    _stats.Add(new MtrPingStat(reply.Status, reply.RoundtripTime, BufferSize, BufferSize));
+                    // Only a successful reply counts as received, and only received round trip
+                    // times feed Min and Average.
+                    _stats.Add(new MtrPingStat(reply.Status, reply.RoundtripTime, BufferSize, reply.Status == IPStatus.Success ? BufferSize : 0));
                 }
                 catch
                 {
                     // A thrown send is recorded as sent with nothing received and a round trip
-                    // time of 0, which pulls down MinRoundtripTime.
+                    // time of 0, which MinRoundtripTime and AvgRoundtripTime skip.
                     _stats.Add(new MtrPingStat(IPStatus.Unknown, 0, BufferSize, 0));
                 }
             }
