@@ -18,18 +18,18 @@ namespace Diag.Collect.Products.Win.Xdr
 		{
 			try
 			{
-				// A missing key returns at once, but the view and short-name entries below are
-				// still enqueued.
+				// A missing key skips only the base folder entry; the view and short-name entries
+				// below are still enqueued.
 				using (RegKey regKey = RegKey.Open(OsRedirection.Win64, baseRegKey + @"\Common Client\PathExpansionMap", false))
 				{
-					if (regKey == null)
-						return;
-
-					// BASEDIR is preferred; INSTALLDIR64 is used only when BASEDIR is absent.
-					RegValue appDataValue = regKey.GetValue("BASEDIR") ?? regKey.GetValue("INSTALLDIR64");
-					if (appDataValue != null)
+					if (regKey != null)
 					{
-						userData.DbConfig.Enqueue(new SdMapCache(XdrBaseDir, appDataValue.StringValue, Source));
+						// BASEDIR is preferred; INSTALLDIR64 is used only when BASEDIR is absent.
+						RegValue appDataValue = regKey.GetValue("BASEDIR") ?? regKey.GetValue("INSTALLDIR64");
+						if (appDataValue != null)
+						{
+							userData.DbConfig.Enqueue(new SdMapCache(XdrBaseDir, appDataValue.StringValue, Source));
+						}
 					}
 				}
 			}
