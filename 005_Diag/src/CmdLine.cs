@@ -154,7 +154,10 @@ namespace Diag
         public void WriteArgs()
         {
             for (var i = 0; i < _cmdLineArgs.Length; i++)
-                LogFile.Current.Write($"    arg[{i}]={_cmdLineArgs[i]}");
+            {
+                var value = i > 0 && _PasswordOptionStrs.Contains(_cmdLineArgs[i - 1]) ? "[password]" : _cmdLineArgs[i];
+                LogFile.Current.Write($"    arg[{i}]={value}");
+            }
         }
 
         public static string AddQuotesIfSpaces(string arg)
