@@ -18,7 +18,9 @@ namespace Diag.CmdLineCommands
         {
             // A value holding a space is wrapped in quotes so it stays one argument when rejoined
             // into a command line.
-            var args = new List<string> { Name, ValueAsString.Contains( " " ) ? "\"" + ValueAsString + "\"" : ValueAsString };
+            var args = new List<string> { Name };
+            if ( ValueAsString != null )
+                args.Add( ValueAsString.Contains( " " ) ? "\"" + ValueAsString + "\"" : ValueAsString );
             return args.ToArray();
         }
 
