@@ -657,9 +657,9 @@ namespace Diag.Lib
                     //The Embedded file verification isn't good enough. Verify against the catalog.
                     using ( var profiler = new TimeProfiler( path, "Catalog" ) )
                     {
-                        // The catalog is named by a relative path, so it is looked up from the
-                        // process's current directory.
-                        verifiedSig = WinTrust.VerifyFileAgainstCatalog( path, "TorvaTor.cat" );
+                        // The catalog is looked up in the application folder, whatever the
+                        // process's current directory is.
+                        verifiedSig = WinTrust.VerifyFileAgainstCatalog( path, Path.Combine( System32Dir.UpdateFromSysnative( AppDomain.CurrentDomain.BaseDirectory ), "TorvaTor.cat" ) );
                     }
 
                     if ( verifiedSig == SigStatusType.Valid )
@@ -751,9 +751,17 @@ namespace Diag.Lib
         /// <returns>bool</returns>
         public static bool IsSyvenorSigned( string modulefilename )
         {
-            // CreateFromSignedFile throws for a file with no embedded signature; a file valid only
-            // through the catalog ends up there.
-            string subject = X509Certificate.CreateFromSignedFile( modulefilename ).Subject;
+            // CreateFromSignedFile throws for a file with no embedded signature; such a file, even
+            // one valid through the catalog, is reported as not signed.
+            string subject;
+            try
+            {
+                subject = X509Certificate.CreateFromSignedFile( modulefilename ).Subject;
+            }
+            catch ( CryptographicException )
+            {
+                return false;
+            }
 
             // Matching is by exact full subject string, so any change in field order or spacing
             // fails the match.
