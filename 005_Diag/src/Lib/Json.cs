@@ -196,10 +196,8 @@ namespace Diag.Lib
             try
             {
                 json = json.TrimEnd('\0');
-                // Builds a new type info for each call rather than taking one from
-                // options.GetTypeInfo.
-                var typeInfo = JsonTypeInfo.CreateJsonTypeInfo(type, jsonSerializerOptions ?? CreateJsonSerializerSettings());
-                return JsonSerializer.Deserialize(json, typeInfo);
+                // Resolves the type through the options, as the generic overload does.
+                return JsonSerializer.Deserialize(json, type, jsonSerializerOptions ?? CreateJsonSerializerSettings());
             }
             catch (JsonException ex)
             {
