@@ -50,7 +50,7 @@ namespace Diag.Lib
 
         public override void Write(Utf8JsonWriter writer, Type value, JsonSerializerOptions options)
         {
-            var parts = value?.AssemblyQualifiedName?.Split(new [] { ','}, StringSplitOptions.RemoveEmptyEntries);
+            var parts = value?.FullName == null ? null : new[] { value.FullName, value.Assembly.GetName().Name };
             var result = parts == null || parts.Length == 0 ? null : $"{parts[0]}, {parts[1]}";
             writer.WriteStringValue(result);
         }
