@@ -70,11 +70,25 @@ namespace Diag.Database
     internal void Flush(ItemsWaiting itemsWaiting)
     {
       LogFile.Current.Write($"Flushing DbWriteQueue queue count: {_queue.Count}");
-      // Loops one batch at a time until empty; items enqueued during the flush are also written.
+      // Loops one batch at a time until empty, or until a batch writes nothing; items enqueued
+      // during the flush are also written.
       while (_queue.Count > 0)
       {
         itemsWaiting?.Invoke("Saving database items", _queue.Count);
+        if (_isWritingToDb)
+        {
+          // Wait for the running batch to finish before trying again
+          lock (_lock) { }
+          continue;
+        }
+
+        var countBefore = _queue.Count;
         WriteQueue();
+        if (_queue.Count >= countBefore && !_isWritingToDb)
+        {
+          LogFile.Current.Write($"DbWriteQueue flush stopped, no items were written. Queue: {_queue.Count}");
+          break;
+        }
       }
 
       itemsWaiting?.Invoke("Saving database items", _queue.Count);
