@@ -49,13 +49,12 @@ namespace Diag.Database.Models
         }
 
         /// <summary>
-        /// The errorMessage argument is accepted but not passed on, so ErrorMessage always ends up
-        /// empty here.
+        /// The errorMessage argument is passed on to the record's ErrorMessage.
         /// </summary>
         public static SdCmdLogCache Create(DbWriteCmd dbWriteCmd, ObjectName objectName, SdCmdLog.Enums.LogType type,
             string? message = null, string? errorMessage = null)
         {
-            return Create((ISdCmdLogInfo)dbWriteCmd, objectName.FullName, type, message);
+            return Create((ISdCmdLogInfo)dbWriteCmd, objectName.FullName, type, message, errorMessage);
         }
 
         /// <summary>
