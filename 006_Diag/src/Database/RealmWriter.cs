@@ -57,9 +57,9 @@ namespace Diag.Database
                 try
                 {
                   className = realmObject.GetType().FullName;
-                  // Update is requested only for objects already managed and valid, and only when
-                  // the caller asked for it.
-                  var isUpdate = realmObject.IsManaged && realmObject.IsValid && update;
+                  // Update is requested whenever the caller asked for it, so existing records with
+                  // the same primary key are overwritten.
+                  var isUpdate = update;
 
                   // Objects bound to a closed Realm are skipped and not counted.
                   if (realmObject.Realm?.IsClosed == true)
