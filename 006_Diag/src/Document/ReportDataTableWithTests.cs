@@ -36,8 +36,8 @@ namespace Diag.Document
 
         public DataTable OrderByStatus(out Status status)
         {
-            //Order by StatusI DESC
-            _dataTable.DefaultView.Sort = "StatusI DESC";
+            //Order by Status DESC
+            _dataTable.DefaultView.Sort = "Status DESC";
             var dt = _dataTable.DefaultView.ToTable(_name + "_1");
 
             var cols = new List<DbColumn>
@@ -51,12 +51,16 @@ namespace Diag.Document
             foreach (DataRow row in dt.Rows)
             {
                 var newRow = orderedDt.NewRow();
-                var reportDataTable = row[3] as ReportDataTable;
+                var reportDataTable = row[2] as ReportDataTable;
                 if (reportDataTable != null)
                 {
                     Status testStatus;
                     newRow[2] = reportDataTable.OrderByStatus(out testStatus);
                     newRow[0] = testStatus;
+                }
+                else
+                {
+                    newRow[0] = row[0];
                 }
                 newRow[1] = row[1];
                 orderedDt.Rows.Add(newRow);
