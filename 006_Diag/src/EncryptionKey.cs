@@ -298,25 +298,27 @@ namespace Diag
         }
 
         /// <summary>
-        /// Returns the AES instance's ICryptoTransform (Encryptor) once per process (lazy, thread-safe).
+        /// Returns a new ICryptoTransform (Encryptor) from the process-wide AES instance on each call (lazy, thread-safe).
         /// </summary>
         private ICryptoTransform GetCryptoTransform()
         {
             if (_isAes)
-                return _cryptoTransform;
+                lock (_lock)
+                    if (_isAes)
+                        return _aes.CreateEncryptor(_aes.Key, _aes.IV);
 
-            // Double-checked lock: only one thread builds the transform, and later calls skip the
-            // lock.
+            // Only one thread builds the AES instance; each call gets its own transform, created
+            // under the lock.
             lock (_lock)
             {
                 if (_isAes)
-                    return _cryptoTransform;
+                    return _aes.CreateEncryptor(_aes.Key, _aes.IV);
                 _aes = CreateAes();
                 _cryptoTransform = _aes.CreateEncryptor(_aes.Key, _aes.IV);
-                // The flag is set only after both fields are assigned, so the unlocked check never
-                // returns a half-built transform.
+                // The flag is set only after both fields are assigned, so the check never sees a
+                // half-built instance.
                 _isAes = true;
-                return _cryptoTransform;
+                return _aes.CreateEncryptor(_aes.Key, _aes.IV);
             }
         }
 
