@@ -233,6 +233,7 @@ namespace Diag.Lib
                 {
                     byte[] unicode_bytes = new byte[size];
                     Check(WinHttp.WinHttpQueryHeaders(Handle, which, name, unicode_bytes, ref size, ref index));
+                    if (size < unicode_bytes.Length) Array.Resize(ref unicode_bytes, (int)size);
                     return unicode_bytes;
                 }
             }
