@@ -51,9 +51,13 @@ public class OneTimeEvent<T>
 
   public bool Wait(int ms_timeout)
   {
-    var evt = new ManualResetEvent(false);
-    Subscribe((s, e) => evt.Set());
-    return evt.WaitOne(ms_timeout);
+    using (var evt = new ManualResetEvent(false))
+    {
+      OneTimeEventHandler fn = (s, e) => { try { evt.Set(); } catch (ObjectDisposedException) { } };
+      Subscribe(fn);
+      try { return evt.WaitOne(ms_timeout); }
+      finally { Unsubscribe(fn); }
+    }
   }
 
   public void Fire(object sender, T eventargs)
