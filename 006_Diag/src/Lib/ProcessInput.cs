@@ -50,7 +50,7 @@ public sealed class ProcessInput
   {
     // A cert check is required unless the command line is present and asks for no signature check;
     // a null cmdLineSdExe requires it.
-    try { return cmdLineSdExe?.IsPresent == false || cmdLineSdExe?.NoSigCheck == false; }
+    try { return cmdLineSdExe?.IsPresent != true || cmdLineSdExe?.NoSigCheck != true; }
     catch (Exception e) { Diag.LogFile.Current.Write(e); return false; }
   }
 
