@@ -73,7 +73,7 @@ namespace Diag.Script
         /// </summary>
         private bool HasCmdRun(Cmd cmd)
         {
-            if (_cmdsRun.ContainsKey(cmd.CmdId))
+            if (!_cmdsRun.TryAdd(cmd.CmdId, true))
                 return true;
 
             using (Realm realm = UserData.DbConfig.GetRealm())
