@@ -198,10 +198,10 @@ namespace Diag.Script
           }
         case Unique.NameSpaceNameProduct: {
             // These branches test IsNone on the product name, so the product is only appended
-            // while it is None; keep this order if the rules change.
-            if (this.Name.IsNullOrEmpty() && ProductShortName.IsNone() == false) return CreateUniqueName(Unique.NameSpaceCount);
+            // while it is not None; keep this order if the rules change.
+            if (this.Name.IsNullOrEmpty() && ProductShortName.IsNone()) return CreateUniqueName(Unique.NameSpaceCount);
             else if (this.Name.IsNullOrEmpty()) return $"{NameSpace}.{ProductShortName}";
-            else if (ProductShortName.IsNone() == false) return CreateUniqueName(Unique.NameSpaceName);
+            else if (ProductShortName.IsNone()) return CreateUniqueName(Unique.NameSpaceName);
             else return $"{NameSpace}.{Name}.{ProductShortName}";
           }
         default: return CreateUniqueName(Unique.NameSpaceCount);
@@ -514,7 +514,7 @@ namespace Diag.Script
         if (xaml == null) return (Status.Error, "Unable to load Xaml object from " + Dll + " in " + ResourcePath);
         // Blocks until the run task ends; a cancellation surfaces here and is reported as
         // Canceled.
-        xaml.Run(this.Config, xaml.XamlFile, xaml.ProductShortName)?.Wait();
+        xaml.Run(this.Config, xaml.XamlFile, xaml.ProductShortName)?.GetAwaiter().GetResult();
       }
       catch (OperationCanceledException) {
         return (Status.Canceled, string.Empty);
