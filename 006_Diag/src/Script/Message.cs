@@ -87,12 +87,11 @@ namespace Diag.Script
         
         if (ScanError.IsError) {
           IsScanError = true;
-          // IsCanceled is set first so a scan error is handled once; the throws fire only if a
-          // token is already cancelled.
+          // IsCanceled is set first so a scan error is handled once; this message's token is then
+          // cancelled so the running work stops.
           if (IsCanceled == false) {
             IsCanceled = true;
-            _tokenAllCancellation.ThrowIfCancellationRequested();
-            CancellationToken.ThrowIfCancellationRequested();
+            _tokenSource?.Cancel();
           }
         }
       });
