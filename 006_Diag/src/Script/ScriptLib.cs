@@ -16,8 +16,8 @@ namespace Diag.Script
   {
     public static void SerializeAndArchive(this SdDoc sdDoc, ISdFile sdFile, string archivePath, Display display)
     {
-      // Unlike Serialize, this also writes the item to the user's Sdz3 archive; display is unused
-      // in both methods.
+      // Unlike Serialize, this also writes the item to the user's Sdz3 archive.
+      sdDoc.DoBeforeSerialize((UserData)sdFile, display);
       var text = Json.ToJsonString(sdDoc);
       var stream = new MemoryStream(Encoding.UTF8.GetBytes(text));
       var item = new ArchiveText(archivePath, stream);
@@ -25,6 +25,7 @@ namespace Diag.Script
     }
     public static ArchiveText Serialize(SdDoc sdDoc, UserData userData, string archivePath, Display display)
     {
+      sdDoc.DoBeforeSerialize(userData, display);
       var text = Json.ToJsonString(sdDoc);
       var stream = new MemoryStream(Encoding.UTF8.GetBytes(text));
       var item = new ArchiveText(archivePath, stream);
