@@ -56,7 +56,12 @@ namespace Diag.Telemetry
 
             // Threads are never removed from _threads, so finished ones are revisited each call
             // and skipped by IsAlive.
-            foreach (var thread in _threads)
+            List<Thread> threads;
+            lock (_threads)
+            {
+                threads = new List<Thread>(_threads);
+            }
+            foreach (var thread in threads)
             {
                 if (thread.IsAlive)
                 {
@@ -147,8 +152,11 @@ namespace Diag.Telemetry
                 if (ping_info.attempts < 3)
                 {
                     var t = new Thread(new EnttTelemetryThread(ping_info.module, ping_info.parameters, ping_info.use_https, ping_info.attempts).Run);
-                    // _threads is a plain List changed here from worker threads without a lock.
-                    _threads.Add(t);
+                    // _threads is a plain List changed here from worker threads, so it is locked.
+                    lock (_threads)
+                    {
+                        _threads.Add(t);
+                    }
                     t.Start();
                 }
             }
@@ -358,7 +366,10 @@ namespace Diag.Telemetry
             // Runs asynchronously; blockFor of 0 means do not wait at all, otherwise Join waits up
             // to that many milliseconds and the send continues if it is not done.
             Thread ping_thread = new Thread(new EnttTelemetryThread(module, getPostData() + PingParameter, use_https).Run);
-            _threads.Add(ping_thread);
+            lock (_threads)
+            {
+                _threads.Add(ping_thread);
+            }
             ping_thread.Start();
             if (blockFor == 0)
                 return;
