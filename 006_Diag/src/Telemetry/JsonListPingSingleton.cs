@@ -26,6 +26,7 @@ namespace Diag.Telemetry
         #region public
         public void Add(TItem item)
         {
+            _JsonListPing.Module = Module;
             _JsonListPing.Add(item);
         }
 
