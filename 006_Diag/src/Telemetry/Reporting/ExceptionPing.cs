@@ -96,8 +96,8 @@ namespace Diag.Telemetry.Reporting
             ParameterList.Add(new Parameter("Title", Title));
             ParameterList.Add(new Parameter("Source", Source));
             if (!string.IsNullOrEmpty(Info)) ParameterList.Add(new Parameter("Info", Info));
-            // Blocking is ignored: base.Send always runs without waiting.
-            base.Send();
+            // The blocking time is passed on to base.Send.
+            base.Send(blockFor);
         }
 
         private string GetStacktraceInEn(int levels)
