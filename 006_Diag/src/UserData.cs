@@ -295,13 +295,12 @@ public sealed class UserData : ISdFile
         {
             // This HResult, once the archive object exists, opens the archive read-only instead of
             // failing.
-            if (e.HResult == -2146233079 && Sdz3File is { })
+            LogFile.Current.Write(e);
+            if (e.HResult == -2146233079 && Sdz3File is { Mode: Sdz3File.ModeType.Read })
             {
                 SdFileType = SdFileType.ArchiveReadOnly;
                 return this;
             }
-
-            LogFile.Current.Write(e);
         }
         catch (Exception e)
         {
