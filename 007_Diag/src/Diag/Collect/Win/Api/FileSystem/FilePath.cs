@@ -15,8 +15,21 @@ namespace Diag.Collect.Win.Api.FileSystem
         /// </summary>
         /// <param name="path">path</param>
         /// <returns>argument.</returns>
-        [DllImport(@"Shlwapi.dll", CharSet = CharSet.Auto, SetLastError = true)]
-        public static extern string PathGetArgs(string path);
+        public static string PathGetArgs(string path)
+        {
+            IntPtr buffer = Marshal.StringToHGlobalAuto(path);
+            try
+            {
+                return Marshal.PtrToStringAuto(NativePathGetArgs(buffer));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
+        }
+
+        [DllImport(@"Shlwapi.dll", EntryPoint = "PathGetArgs", CharSet = CharSet.Auto, SetLastError = true)]
+        private static extern IntPtr NativePathGetArgs(IntPtr path);
 
         /// <summary>
         /// Remove argument from path.
