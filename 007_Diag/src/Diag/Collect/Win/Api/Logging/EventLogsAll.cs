@@ -169,6 +169,7 @@ namespace Diag.Collect.Win.Api.Logging
                                              EventLogReader logReader = new EventLogReader(logName);
                                              EventRecord evt;
                                              while ((evt = logReader.ReadEvent()) != null) // null is no more events
+                                             using (evt)
                                              {
                                                  // TimeCreated is nullable, and a null compares as
                                                  // not less than minDate, so records with no time are
