@@ -34,6 +34,8 @@ namespace Diag.Collect.Win.Api.Logging
                 names = openSession.GetLogNames().ToList();
                 foreach (var logName in names)
                 {
+                    try
+                    {
                     var log = new EventLogConfiguration(logName);
                     var logInfo = openSession.GetLogInformation(logName, PathType.LogName);
                     var info = new WinEventLogInfoCache()
@@ -55,6 +57,11 @@ namespace Diag.Collect.Win.Api.Logging
                         RecordCount = logInfo.RecordCount ?? 0,
                     };
                     eventLogsAll.Enqueue(info);
+                    }
+                    catch (Exception ex)
+                    {
+                        ex.LogDatabase(eventLogsAll, new ObjectName());
+                    }
                 }
             }
             catch (Exception e)
@@ -141,9 +148,9 @@ namespace Diag.Collect.Win.Api.Logging
 
         private static DateTimeOffset GetTime(DateTime? recordTimeCreated)
         {
-            // TimeCreated is relabelled as UTC without converting its value, then widened to
+            // TimeCreated is converted to UTC, then widened to
             // DateTimeOffset; a missing time becomes MinValue.
-            return (recordTimeCreated) != null ? (DateTime)(DateTime.SpecifyKind((DateTime)recordTimeCreated, DateTimeKind.Utc)) : DateTimeOffset.MinValue;
+            return (recordTimeCreated) != null ? (DateTime)(((DateTime)recordTimeCreated).ToUniversalTime()) : DateTimeOffset.MinValue;
         }
 
         private static long GetIndex(long? recordRecordId, long logNameHash)
@@ -188,7 +195,7 @@ namespace Diag.Collect.Win.Api.Logging
                 case 1:
                     return "Error";
                 case 2:
-                    return "Warning";
+                    return "Error";
                 case 3:
                     return "Warning";
                 case 4:
