@@ -76,9 +76,10 @@ namespace Diag.Collect.Win.Api
 
                     foreach (var pdx in deviceList)
                     {
-                        // The match ignores case; only the first driver/file association for a
-                        // device is kept.
-                        DeviceDetails deviceDetails = deviceDetailsList.Find(dd => dd.PnPSignedDriver.ToUpper() == pdx.PnpDeviceId.ToUpper());
+                        // The match ignores case; only the first association of a device with an
+                        // INF file is kept.
+                        DeviceDetails deviceDetails = deviceDetailsList.Find(dd => dd.PnPSignedDriver.ToUpper() == pdx.PnpDeviceId.ToUpper() &&
+                            dd.CIMDataFile.Replace("\"", string.Empty).ToUpper().EndsWith(".INF"));
 
                         if (deviceDetails != null)
                         {
