@@ -143,7 +143,7 @@ namespace Diag.Collect.Win.Api
 			}
 
 			winCpu.IsHyperThreadingCapable = IsCpuInfoFlag(cpuInfoFlags, CpuInfoFlags.HyperthreadingCapable);
-			winCpu.IsHyperThreadingCapable = IsCpuInfoFlag(cpuInfoFlags, CpuInfoFlags.HyperthreadingEnabled);
+			winCpu.IsHyperThreadingEnabled = IsCpuInfoFlag(cpuInfoFlags, CpuInfoFlags.HyperthreadingEnabled);
 			winCpu.IsMulticoreCapable = IsCpuInfoFlag(cpuInfoFlags, CpuInfoFlags.MulticoreCapable);
 			winCpu.IsMulticoreEnabled = IsCpuInfoFlag(cpuInfoFlags, CpuInfoFlags.MulticoreEnabled);
 			winCpu.IsMultiProcessorEnabled = IsCpuInfoFlag(cpuInfoFlags, CpuInfoFlags.MultiProcessorEnabled);
