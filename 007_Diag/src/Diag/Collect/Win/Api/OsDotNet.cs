@@ -70,13 +70,13 @@ namespace Diag.Collect.Win.Api
             var majorVersion = MajorVersion(dotNet.Version);
             if (majorVersion.IsNullOrEmpty()) return;
             dotNet.MajorVersion = majorVersion;
-            dotNet.MajorVersionAsFloat = float.Parse(dotNet.MajorVersion);
+            dotNet.MajorVersionAsFloat = float.Parse(dotNet.MajorVersion, System.Globalization.CultureInfo.InvariantCulture);
         }
 
 
         /// <summary>
         /// Example: "4.8.04084" gives "4.8" and "6" gives "6.0"; the result is then parsed as a
-        /// float with the current culture.
+        /// float with the invariant culture.
         /// </summary>
         string MajorVersion(string version)
         {
@@ -153,7 +153,7 @@ namespace Diag.Collect.Win.Api
                         Type = result[0],
                         Version = result[1]
                     };
-                    _versions.Add(new Version(dotNet.Version));
+                    _versions.Add(new Version(dotNet.Version.Split('-', '+')[0]));
                     SetDotNetMajorVersion(dotNet);
                     Enqueue(dotNet, message);
                     OsInfo.Current.DotNet = result[1];
