@@ -257,7 +257,7 @@ namespace Diag.Collect.Win.Api
                     {
                         using (var component = components.OpenSubKey(component_guid.m_short_form, false))
                         {
-                            if (component != null) n_installed_components++;
+                            if (component != null && component.IsValid) n_installed_components++;
                         }
                     }
                     catch (Win32Exception) { }
