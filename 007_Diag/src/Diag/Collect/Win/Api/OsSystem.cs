@@ -697,19 +697,27 @@ namespace Diag.Collect.Win.Api
                     // source and returns MaxValue.
                     entTime = entInternetClock - DateTime.UtcNow;
                 }
-                SdWebRequest webClient = SdWebRequest.Create("http://www.time-reference.example");
-                // Redirects are not followed, so the Date header comes from the first response.
-                webClient.AllowAutoRedirect = false;
-                using (webClient)
+                try
                 {
-                    var wwwResponseTimestamp = webClient.GetResponse().GetResponseHeader("Date");
-                    isWwwInvalid = wwwResponseTimestamp.IsNullOrEmpty();
-                    if (!isWwwInvalid)
+                    SdWebRequest webClient = SdWebRequest.Create("http://www.time-reference.example");
+                    // Redirects are not followed, so the Date header comes from the first response.
+                    webClient.AllowAutoRedirect = false;
+                    using (webClient)
                     {
-                        wwwInternetClock = DateTime
-                            .Parse(wwwResponseTimestamp).ToUniversalTime();
-                        wwwTime = wwwInternetClock - DateTime.UtcNow;
+                        var wwwResponseTimestamp = webClient.GetResponse().GetResponseHeader("Date");
+                        isWwwInvalid = wwwResponseTimestamp.IsNullOrEmpty();
+                        if (!isWwwInvalid)
+                        {
+                            wwwInternetClock = DateTime
+                                .Parse(wwwResponseTimestamp).ToUniversalTime();
+                            wwwTime = wwwInternetClock - DateTime.UtcNow;
+                        }
                     }
+                }
+                catch (Exception ex)
+                {
+                    ex.LogDatabase(this, new ObjectName());
+                    isWwwInvalid = true;
                 }
 
                 if (isEntCedInvalid && isWwwInvalid)
