@@ -184,15 +184,15 @@ internal class ProcessAll
                 else
                 {
                     // Used only when WMI gave no command line. A failure here is logged and leaves
-                    // cmdLine empty. MainModule in the message can itself throw inside the
-                    // handler.
+                    // cmdLine empty. The path in the message is read through GetProcessFile,
+                    // which gives an empty path instead of throwing.
                     try
                     {
                         cmdLine = ProcessCmdLine.GetCommandLine(process);
                     }
                     catch (Exception ex)
                     {
-                        LogFile.Current.Write(ex, $"CommandLine exception for process: {process.MainModule?.FileName}");
+                        LogFile.Current.Write(ex, $"CommandLine exception for process: {GetProcessFile(process)}");
                     }
                 }
 
@@ -364,9 +364,9 @@ internal class ProcessAll
                     case ProcessInt.MinWorkingSet:
                         return process.MinWorkingSet.ToInt32();
                     case ProcessInt.ProcessorAffinity:
-                        // Affinity masks for processors beyond bit 31 cannot fit and cause the
-                        // same overflow.
-                        return process.ProcessorAffinity.ToInt32();
+                        // Affinity masks for processors beyond bit 31 cannot fit, so only the
+                        // low 32 bits of the mask are kept.
+                        return unchecked((int)process.ProcessorAffinity.ToInt64());
                     case ProcessInt.SessionId:
                         return process.SessionId;
                     case ProcessInt.ModuleCount:
