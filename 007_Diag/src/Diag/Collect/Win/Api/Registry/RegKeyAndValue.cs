@@ -36,7 +36,7 @@ namespace Diag.Collect.Win.Api.Registry
         /// </summary>
         internal static RegistryHive ToHive(string hive)
         {
-            switch (hive.ToLower())
+            switch (hive.ToLowerInvariant())
             {
                 case ("hkey_classes_root"):
                     return RegistryHive.ClassesRoot;
