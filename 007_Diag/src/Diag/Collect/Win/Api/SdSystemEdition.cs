@@ -141,8 +141,8 @@ namespace Diag.Collect.Win.Api
         }
         private string OsProductEdition5(OperatingSystem osInfo, OsSystem.OSVERSIONINFOEX osVersionInfo)
         {
-            // Product type 1 is a client, 3 a member server; any other value, a domain controller,
-            // falls to the final branch.
+            // Product type 1 is a client, 3 with minor 0 a 2000 member server; any other value,
+            // such as a domain controller or a 2003 member server, falls to the final branch.
             if (osVersionInfo.wProductType == VER_NT_WORKSTATION)
             {
                 _IsServer = false;
@@ -150,12 +150,12 @@ namespace Diag.Collect.Win.Api
                     return "Home Edition";
                 return "Professional";
             }
-            else if (osVersionInfo.wProductType == VER_NT_SERVER)
+            else if (osVersionInfo.wProductType == VER_NT_SERVER && osInfo.Version.Minor == 0)
             {
                 _IsServer = true;
 
-                // Minor 0 is the 2000 family; other minors on a member server fall out of this
-                // branch and return an empty string.
+                // Minor 0 is the 2000 family; other minors on a member server go to the
+                // final branch.
                 if (osInfo.Version.Minor == 0)
                 {
                     if ((osVersionInfo.wSuiteMask & VER_SUITE_DATACENTER) == VER_SUITE_DATACENTER)
@@ -395,9 +395,9 @@ namespace Diag.Collect.Win.Api
                 case 175:
                     return IsWS("Enterprise for Virtual Desktops");
                 case 188:
-                    return "IoT Enterprise";
+                    return IsWS("IoT Enterprise");
                 case 191:
-                    return "IoT Enterprise LTSC";
+                    return IsWS("IoT Enterprise LTSC");
                 // 0xABCDABCD is matched as a whole value rather than looked up as an edition code.
                 case 0xABCDABCD:
                     return "Unlicensed";
