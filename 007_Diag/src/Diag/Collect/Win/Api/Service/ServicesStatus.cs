@@ -227,6 +227,18 @@ namespace Diag.Collect.Win.Api.Service
             return service.Status == ServiceControllerStatus.Running;
         }
 
+        private ServiceStartMode? GetStartMode(ServiceController service)
+        {
+            try
+            {
+                return service.StartType;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
         /// <summary>
         /// A running service with exit code 0 is Ok. A Manual or Boot service, or a Disabled
         /// service that is not required to run, is also Ok when its code is success or "never
@@ -234,12 +246,13 @@ namespace Diag.Collect.Win.Api.Service
         /// </summary>
         private Status GetStatus(ServicesStatusCheck servicesStatusCheck, ServiceController service, int exitCode, bool isRunning, out bool isExitCodeOk)
         {
+            var startMode = GetStartMode(service);
             if (isRunning && exitCode == 0)
             {
                 isExitCodeOk = true;
                 return Status.Ok;
             }
-            else if (service.StartType == ServiceStartMode.Manual || service.StartType == ServiceStartMode.Boot)
+            else if (startMode == ServiceStartMode.Manual || startMode == ServiceStartMode.Boot)
             {
                 isExitCodeOk = ServicesStatusCheck.OkOrNeverRun.Contains(exitCode);
                 if (isExitCodeOk)
@@ -247,7 +260,7 @@ namespace Diag.Collect.Win.Api.Service
                     return Status.Ok;
                 }
             }
-            else if (service.StartType == ServiceStartMode.Disabled && !servicesStatusCheck.IsErrorIfNotRunning)
+            else if (startMode == ServiceStartMode.Disabled && !servicesStatusCheck.IsErrorIfNotRunning)
             {
                 isExitCodeOk = ServicesStatusCheck.OkOrNeverRun.Contains(exitCode);
                 if (isExitCodeOk)
