@@ -26,8 +26,7 @@ namespace Diag.Collect.Win.Api
         {
             try
             {
-                // One name is kept for the archive call below; the output info gets a separate,
-                // freshly made name.
+                // One name is kept for the archive call below and for the output info.
                 _uniqueName = CreateUniqueName();
 
                 var fullNetshPath = Path.Combine(Environment.SystemDirectory, "netsh.exe");
@@ -55,7 +54,7 @@ namespace Diag.Collect.Win.Api
                         Encoding = SdArchiveEncoding.Unicode,
                         Format = SdArchiveFormat.Text,
                         ViewPath = @"Os\Processes\WFP Callout Drivers",
-                        NameSpace = CreateUniqueName(),
+                        NameSpace = _uniqueName,
                     };
                     processOutput.Archive(userData, this, message, poi, _uniqueName);
                 }
