@@ -38,10 +38,11 @@ namespace Diag.Collect.Win.Lib
         public EtwTrace Clone()
         {
             // EtwGuids are deep-copied, but ArchiveGroups and Views are the same list instances,
-            // so editing them in the clone changes the original. ArchiveSubDir is not copied.
+            // so editing them in the clone changes the original.
             var x = new EtwTrace()
             {
                 ProductShortName = ProductShortName,
+                ArchiveSubDir = ArchiveSubDir,
                 Type = Type,
                 Level = Level,
                 Logging = Logging,
