@@ -109,7 +109,7 @@ namespace Diag.Collect.Win.LogCmds
                     if (this.RegValueOld != null)
                     {
                         // We have an old value that we need to set back
-                        if (this.RegValueOld == this.RegValue)
+                        if (this.RegValueOld == this.RegValue && !this.IsRegValueDeleted)
                         {
                             // Values the same do nothing
                             sdLogCmd.Change =
@@ -118,12 +118,11 @@ namespace Diag.Collect.Win.LogCmds
                             return;
                         }
 
-                        // The deletion path returns without setting Ok, so the status keeps
-                        // whatever it held before.
                         if (this.IsRegValueDeleted)
                         {
                             sdLogCmd.Change = $"Deleting registry value '{this.RegValue.Name}' in {errorStr}";
                             key.DeleteValue(this.RegValue.Name);
+                            cmdStatus.Status = StatusType.Ok;
                             return;
                         }
 
@@ -226,7 +225,7 @@ namespace Diag.Collect.Win.LogCmds
                 }
 
                 // Enable left an equal value alone, so there is no change to revert.
-                if (this.RegValueOld == this.RegValue)
+                if (this.RegValueOld == this.RegValue && !this.IsRegValueDeleted)
                 {
                     sdLogCmdCache.Change =
                         $"Not resetting registry value '{this.RegValue.Name}' as it was value '{this.RegValue.ToString()}' in {errorStr}";
@@ -257,10 +256,12 @@ namespace Diag.Collect.Win.LogCmds
                 cmdStatus.Status = StatusType.Error;
                 cmdStatus.Error = ex.Message;
             }
-
-            // Early returns inside the try skip this call, so those outcomes are not saved to
-            // sdLogCmdCache.
-            this.SetStatus(cmdStatus, sdLogCmdCache);
+            finally
+            {
+                // Runs for the early returns inside the try as well, so every outcome is saved to
+                // sdLogCmdCache.
+                this.SetStatus(cmdStatus, sdLogCmdCache);
+            }
         }
     }
 }
