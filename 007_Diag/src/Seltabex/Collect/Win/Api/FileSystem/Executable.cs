@@ -64,8 +64,8 @@ namespace Diag.Collect.Win.Api.FileSystem
 					case (uint)IMAGE_NT_SIGNATURE:
 						// A PE with a high word of zero is reported as console, and any other as
 						// windowed.
-						return (retVal & 0xffff0000) == 0 ? ExecutableFileType.WindowsExecutableNT :
-							ExecutableFileType.ConsoleExecutableNT;
+						return (retVal & 0xffff0000) == 0 ? ExecutableFileType.ConsoleExecutableNT :
+							ExecutableFileType.WindowsExecutableNT;
 					case IMAGE_DOS_SIGNATURE:
 						return ExecutableFileType.DosExecutableMZ;
 				}
