@@ -116,7 +116,7 @@ namespace Diag.Collect.Win.Api.Registry
                         break;
 
                     case RegistryValueKind.MultiString:
-                        win_value.Value = MultiString(reg_val);
+                        win_value.Value = MultiString(reg_val.Data);
                         // Expanded is filled from Binary, which returns an empty string for
                         // anything other than a RegBinary.
                         win_value.Expanded = Binary(reg_val);
