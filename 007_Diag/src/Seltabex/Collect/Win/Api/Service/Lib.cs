@@ -28,8 +28,9 @@ namespace Diag.Collect.Win.Api.Service
 			internal string pDisplayName;
 			internal SERVICE_STATUS_PROCESS ServiceStatus;
 			/// <summary>
-			/// The enumeration loop below steps from entry to entry by SizePack4, so this value
-			/// must equal the distance between consecutive entries in the returned buffer.
+			/// The enumeration loop below steps from entry to entry by SizePack4 in a 32-bit process
+			/// and by SizePack8 in a 64-bit one, so each value must equal the distance between
+			/// consecutive entries in the returned buffer.
 			/// </summary>
 			internal static readonly int SizePack4 = Marshal.SizeOf(typeof( ENUM_SERVICE_STATUS_PROCESS ));
 			internal static readonly int SizePack8 = Marshal.SizeOf(typeof( ENUM_SERVICE_STATUS_PROCESS )) + 4;
@@ -462,8 +463,8 @@ namespace Diag.Collect.Win.Api.Service
 							throw new Win32Exception(Marshal.GetLastWin32Error());
 						}
 
-						// Entries lie back to back; iAddress walks them SizePack4 bytes apart.
-						int iAddress = scBuffHandle.ToInt32();
+						// Entries lie back to back; iAddress walks them one native entry size apart.
+						long iAddress = scBuffHandle.ToInt64();
 
 						for (int i = 0; i < servicesReturned; i++)
 						{
@@ -483,7 +484,7 @@ namespace Diag.Collect.Win.Api.Service
 								break;
 							}
 
-							iAddress = iAddress + ENUM_SERVICE_STATUS_PROCESS.SizePack4;
+							iAddress = iAddress + (IntPtr.Size == 8 ? ENUM_SERVICE_STATUS_PROCESS.SizePack8 : ENUM_SERVICE_STATUS_PROCESS.SizePack4);
 						}
 					}
 				}
