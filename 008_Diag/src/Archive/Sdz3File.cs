@@ -442,8 +442,7 @@ namespace Diag.Archive
 
             // Each new name gets the next id as its folder. For example, id 7 gives
             // Path.Combine(tempArchiveDir, "7").
-            destFolderId = NextTempDirId;
-            _dirs.TryAdd(src, destFolderId);
+            destFolderId = _dirs.GetOrAdd(src, _ => NextTempDirId);
 
             try
             {
