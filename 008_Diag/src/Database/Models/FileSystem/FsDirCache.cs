@@ -32,6 +32,7 @@ namespace Diag.Database.Models.FileSystem
             ParentId = ParentId,
             Created = Created,
             Modified = Modified,
+            IsPresent = IsPresent,
             IsRoot = IsRoot,
             Attributes = Attributes?.Create() as FsAttributes
          };
