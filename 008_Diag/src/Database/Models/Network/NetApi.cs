@@ -350,7 +350,29 @@ namespace Diag.Database.Models.Network
                 AddressMaskRepliesReceived = AddressMaskRepliesReceived,
                 AddressMaskRepliesSent = AddressMaskRepliesSent,
                 AddressMaskRequestsReceived = AddressMaskRequestsReceived,
-                AddressMaskRequestsSent = AddressMaskRequestsSent
+                AddressMaskRequestsSent = AddressMaskRequestsSent,
+                DestinationUnreachableMessagesReceived = DestinationUnreachableMessagesReceived,
+                DestinationUnreachableMessagesSent = DestinationUnreachableMessagesSent,
+                EchoRepliesReceived = EchoRepliesReceived,
+                EchoRepliesSent = EchoRepliesSent,
+                EchoRequestsReceived = EchoRequestsReceived,
+                EchoRequestsSent = EchoRequestsSent,
+                ErrorsReceived = ErrorsReceived,
+                ErrorsSent = ErrorsSent,
+                MessagesReceived = MessagesReceived,
+                MessagesSent = MessagesSent,
+                ParameterProblemsReceived = ParameterProblemsReceived,
+                ParameterProblemsSent = ParameterProblemsSent,
+                RedirectsReceived = RedirectsReceived,
+                RedirectsSent = RedirectsSent,
+                SourceQuenchesReceived = SourceQuenchesReceived,
+                SourceQuenchesSent = SourceQuenchesSent,
+                TimeExceededMessagesReceived = TimeExceededMessagesReceived,
+                TimeExceededMessagesSent = TimeExceededMessagesSent,
+                TimestampRepliesReceived = TimestampRepliesReceived,
+                TimestampRepliesSent = TimestampRepliesSent,
+                TimestampRequestsReceived = TimestampRequestsReceived,
+                TimestampRequestsSent = TimestampRequestsSent
             };
         }
     }
