@@ -39,6 +39,7 @@ namespace Diag.Database.Models.Network {
          PortState           = this.PortState          ,                                         
          OwningExe           = this.OwningExe          ,                                         
          ProductShortNameStr = this.ProductShortNameStr,                                         
+         Source              = this.Source             ,
       };
    }
 
