@@ -28,6 +28,7 @@ namespace Diag.Database.Models.Network {
          IdleSecs            = IdleSecs           ,
          ClientType          = ClientType         ,
          Transport           = Transport          ,
+         UserFlags           = UserFlags          ,
       };
    }
 
