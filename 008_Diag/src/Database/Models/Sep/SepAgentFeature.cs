@@ -115,7 +115,8 @@ namespace Diag.Database.Models.Sep
         {
             // idType.ToString() is taken into a local first so the query compares against a fixed
             // string for Id.
-            var isInstalled = dbReader.All<SepAgentFeature>().Any(p => p.Id == idType.ToString() && p.IsInstalled == true);
+            var idString = idType.ToString();
+            var isInstalled = dbReader.All<SepAgentFeature>().Any(p => p.Id == idString && p.IsInstalled == true);
 
             return isInstalled;
         }
