@@ -140,6 +140,7 @@ namespace Diag.Database.Models.Sep
                 HiReasonCode = HiReasonCode,
                 HiReasonDesc = HiReasonDesc,
                 CreationTime = CreationTime,
+                Status = Status,
                 LastUpdateTime = LastUpdateTime,
                 LastServerId = LastServerId,
                 LastSiteId = LastSiteId,
