@@ -29,6 +29,7 @@ namespace Diag.Database.Models.Win
 			MajorRevision = (short)version.MajorRevision;
 			Minor = version.Minor;
 			MinorRevision = (short)version.MinorRevision;
+			Revision = Math.Max(0, version.Revision);
 		}
 
 		public OsSystemVersion Clone() => new OsSystemVersion
