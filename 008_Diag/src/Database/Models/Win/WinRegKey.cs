@@ -133,6 +133,7 @@ namespace Diag.Database.Models.Win
 			return new WinRegValue()
 			{
 				Id = Id,
+				IsPresent = IsPresent,
 				KeyId = KeyId,
 				Name = Name,
 				Type = Type,
@@ -177,6 +178,7 @@ namespace Diag.Database.Models.Win
 			return new WinRegValue()
 			{
 				Id = Id,
+				IsPresent = IsPresent,
 				KeyId = KeyId,
 				Name = Name,
 				Type = Type,
