@@ -63,6 +63,9 @@ namespace Diag.Database.Models.Win
                 ,Target = Target
                 ,Arguments = Arguments
                 ,WorkingDirectory = WorkingDirectory
+                ,Title = Title
+                ,Message = Message
+                ,Server = Server
                 ,Subject = Subject
                 ,To = To
                 ,Cc = Cc
