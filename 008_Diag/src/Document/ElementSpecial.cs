@@ -157,7 +157,8 @@ namespace Diag.Document
             using (var context = sdFile.DbFile.GetDbReader())
             {
                 var listOfValue = DbRealmQuery.GetMiForFind(Type).Invoke(null, new object[] {context, PrimaryKey});
-                // The result is null when the record is missing, which makes this call throw.
+                // The result is null when the record is missing, which yields an empty table.
+                if (listOfValue == null) return dataTable;
                 var propertyType = listOfValue.GetType();
                 foreach (var propertyInfo in propertyType.GetProperties().OrderBy(p => p.Name))
                 {
@@ -177,8 +178,8 @@ namespace Diag.Document
 
                     var row = dataTable.NewRow();
                     row[0] = propertyInfo.Name;
-                    // A null property value throws here.
-                    row[1] = propertyInfo.GetValue(listOfValue).ToString();
+                    // A null property value is shown as an empty string.
+                    row[1] = propertyInfo.GetValue(listOfValue)?.ToString() ?? string.Empty;
                     if (HasDescriptions) row[2] = description;
 
                     dataTable.Rows.Add(row);
