@@ -73,6 +73,9 @@ namespace Diag.Document {
 
             // 'Set' by property name
             else {
+                if(textStyle == null)
+                    return;                     // Nothing to copy from
+
                 if(_TextStylePis == null)
                     SetPropertyInfos();
 
