@@ -108,7 +108,12 @@ namespace Diag.Facts.Dlp.Agent
                     ? GetGrandParentProcess(dbReader, bprocess)
                     : GetParentProcess(dbReader, bprocess);
                 // GetParentProcess can yield null when the parent PID was not collected, and
-                // ProcessName is read here without a null test.
+                // such a broker is skipped.
+                if (parentProcess == null)
+                {
+                    continue;
+                }
+
                 if (parentProcess.ProcessName.StartsWith("chrome"))
                 {
                     // When several brokers belong to one browser, State and Data keep the last
@@ -151,7 +156,7 @@ namespace Diag.Facts.Dlp.Agent
         private WinProcess GetGrandParentProcess(IDbReader dbReader, WinProcess winProcess)
         {
             var parent = GetParentProcess(dbReader, winProcess);
-            return GetParentProcess(dbReader, parent);
+            return parent == null ? null : GetParentProcess(dbReader, parent);
         }
 
         private WinProcess GetParentProcess(IDbReader dbReader, WinProcess winProcess)
