@@ -109,7 +109,7 @@ namespace Diag.Facts.Syvenor
             var useCnt = defs.Count();
             var maxCnt = GetMaxCntAllowed(defs);
             // One row always passes. With more rows, a limit of 1 fails; otherwise the count must
-            // equal the limit exactly, so 2 rows with a limit of 3 fail, while 3 with 3 pass.
+            // not exceed the limit, so 2 or 3 rows with a limit of 3 pass, while 4 fail.
             if (useCnt == 1)
             {
                 sdFactCheck.SdFactChecks.Add(new SdFactCheckCache(Enums.Status.Ok, "The products are using the same directory"));
@@ -118,7 +118,7 @@ namespace Diag.Facts.Syvenor
             {
                 sdFactCheck.SdFactChecks.Add(new SdFactCheckCache(Enums.Status.Error, "The products are not using the same directory"));
             }
-            else if (useCnt != maxCnt)
+            else if (useCnt > maxCnt)
             {
                 sdFactCheck.SdFactChecks.Add(new SdFactCheckCache(Enums.Status.Error, $"The products are using {useCnt} directories but a maximum of {maxCnt} directories are allowed for the definition."));
             }
