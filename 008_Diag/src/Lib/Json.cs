@@ -180,10 +180,8 @@ namespace Diag.Lib
             try
             {
                 json = json.TrimEnd('\0');
-                // A fresh type info is built for the runtime type on each call instead of using
-                // the options' cache.
-                JsonTypeInfo jsonTypeOIinfo = JsonTypeInfo.CreateJsonTypeInfo(type, jsonSerializerOptions ?? CreateJsonSerializerSettings());
-                return JsonSerializer.Deserialize(json, jsonTypeOIinfo);
+                // The type info for the runtime type comes from the options' resolver and cache.
+                return JsonSerializer.Deserialize(json, type, jsonSerializerOptions ?? CreateJsonSerializerSettings());
             }
             catch (JsonException jsonException)
             {
