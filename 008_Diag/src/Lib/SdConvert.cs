@@ -189,11 +189,13 @@ namespace Diag.Lib
                     return enumConverter.ConvertFrom(value);
                 }
 
-                // Non-string values the enum converter cannot take are converted to int instead,
-                // so the result is an int, not the enum.
+                // Non-string values of another type that the enum converter cannot take are
+                // converted to int instead, so the result is an int, not the enum; a value of the
+                // enum type itself is returned as is.
                 if (!s.Equals(typeof(string)))
                 {
-                    type = typeof(int);
+                    if (!type.Equals(s))
+                        type = typeof(int);
                 }
                 else
                 {
