@@ -56,7 +56,7 @@ public class TypeJsonConverter: JsonConverter<Type>
     var val2 = value?.AssemblyQualifiedName?.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
     // Version, culture and key token are dropped, so "System.Int32, mscorlib" is written and
     // resolves against whatever version is loaded.
-    var val = val2 == null || val2.Length == 0 ? null : $"{val2[0]}, {val2[1]}";
+    var val = val2 == null || val2.Length == 0 ? null : $"{value.FullName}, {value.Assembly.GetName().Name}";
     writer.WriteStringValue(val);
   }
 }
