@@ -284,27 +284,36 @@ namespace Diag
         {
             lock (_lockedWrite)
             {
-                using (var writer = TextWriter.Synchronized(File.AppendText(Filename)))
+                try
                 {
-                    if (_logEntries.TryDequeue(out var str))
+                    using (var writer = TextWriter.Synchronized(File.AppendText(Filename)))
                     {
-                        const int max = 5;
-                        for (var tries = 0; tries < max; tries++)
+                        if (_logEntries.TryDequeue(out var str))
                         {
-                            try
+                            const int max = 5;
+                            for (var tries = 0; tries < max; tries++)
                             {
-                                writer.WriteLine(str);
-                                break;
-                            }
-                            catch (Exception)
-                            {
-                                Thread.Sleep(10);
+                                try
+                                {
+                                    writer.WriteLine(str);
+                                    break;
+                                }
+                                catch (Exception)
+                                {
+                                    Thread.Sleep(10);
+                                }
                             }
                         }
-                    }
 
-                    writer.Flush();
-                    writer.Close();
+                        writer.Flush();
+                        writer.Close();
+                    }
+                }
+                catch (IOException)
+                {
+                    // The file may be briefly locked by another writer; the entry stays queued
+                    // and is written on a later call.
+                    Thread.Sleep(10);
                 }
             }
         }
