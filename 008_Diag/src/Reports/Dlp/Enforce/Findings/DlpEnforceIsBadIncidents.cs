@@ -32,7 +32,7 @@ namespace Diag.Reports.Dlp.Enforce.Findings
                 using (var db = sdFile.DbFile.GetDbReader())
                 {
                     // Expected values are NoIncidents, Incidents or BadIncidents; any other value,
-                    // including null, matches no case and leaves the summary empty.
+                    // including null, leaves the summary empty and reports no data.
                     var isBadValue = SdVar.Get<string>(db, "DlpEnforce.IsBadIncidents");
 
                     var dt = CreateFindingDt();
@@ -54,13 +54,16 @@ namespace Diag.Reports.Dlp.Enforce.Findings
                             checkSummary = "Corrupted incidents found on the Enforce Server";
                             Status = Status.ErrorHigh;
                             break;
+                        default:
+                            Status = Status.ErrorNoData;
+                            break;
                     }
                     dt.AddRow(new DocStatus(Status), new Text(checkSummary));
 
                     // Title for check that ran successfully (not no-data)
                     var title = string.Empty;
-                    // Status only equals ErrorNoData here if it was already set that way before
-                    // this check, since no case assigns it.
+                    // Status equals ErrorNoData here when the collected value matched no expected
+                    // value.
                     if (Status == Status.ErrorNoData)
                     {
                         title = NoDataTitle;
