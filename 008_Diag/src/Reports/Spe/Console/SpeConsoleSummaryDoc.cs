@@ -160,9 +160,11 @@ namespace Diag.Reports.Spe.Console
                 {
                     string groupName = node["GroupName"]?.InnerText;
                     if (groupName.IsNullOrEmpty()) { continue; }
-                    // The indexer throws if an asset names a group that is not declared under
-                    // /Assets/Group.
-                    groupCounts[groupName]++;
+                    // An asset naming a group that is not declared under /Assets/Group is counted
+                    // under that name.
+                    int count;
+                    groupCounts.TryGetValue(groupName, out count);
+                    groupCounts[groupName] = count + 1;
                 }
             }
 
