@@ -341,7 +341,6 @@ namespace Diag.Reports.Syvenor
                 if (element != null)
                 {
                     elements.Items.Add(element);
-                    paragraph.Items.Add(element);
                 }
 
                 finalFindingDt.AddRow(findingRow.ItemArray[0], elements);
