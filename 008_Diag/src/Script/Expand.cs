@@ -97,6 +97,13 @@ namespace Diag.Script
                 if (firstPath.Contains(Delimiter.ToString()))
                 {
                     firstPath = ExpandStr(firstPath);
+                    if (firstPath == null)
+                    {
+                        // An unknown id leaves nothing to search; the null tells the caller, as
+                        // for a path without \**\.
+                        yield return null;
+                        yield break;
+                    }
                 }
             }
 
