@@ -15,11 +15,12 @@ namespace Diag.Script
         }
 
         /// <summary>
-        /// Path is expanded only when ExplorerPath holds a '%' mapping; if ExplorerPath is empty or
-        /// unmapped, a mapped Path is left as is.
+        /// ExplorerPath is expanded only when it holds a '%' mapping; Path is expanded by the base
+        /// in every case.
         /// </summary>
         protected override void OnAsSdView(ISdFile sdFile) {
             if (System.ExtensionMethods.IsNullOrEmpty(ExplorerPath) || !ExplorerPath.Contains("%")) {
+                base.OnAsSdView(sdFile);
                 return;
             }
             ExplorerPath = GetMappedPath(ExplorerPath, sdFile);
