@@ -162,7 +162,7 @@ namespace Seltabex.Database
 		{
 			foreach (var pi in GetPiDbObjects(dbType))
 			{
-				var dc = dt.Columns.Add(pi.Name, pi.PropertyType);
+				var dc = dt.Columns.Add(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
 				DataColumnExtendedParameter.SetHeader(dc, pi.Name);
 				dc.ExtendedProperties.Add("PI", new PiExtendedProperty(dbType, pi));
 			}
