@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Seltabex.Database
 {
@@ -26,9 +27,9 @@ namespace Seltabex.Database
 		{
 			if (equalTo is string text)
 				return string.Format("p => p.{0} == \"{1}\"", PropertyName, Escape(text));
-			// Non-strings use their default ToString, so the text depends on the current culture
-			// for decimals and dates.
-			return string.Format("p => p.{0} == {1}", PropertyName, equalTo);
+			// Non-strings are formatted with the invariant culture, so decimals and dates do not
+			// depend on the current culture; null is written as the null literal.
+			return string.Format(CultureInfo.InvariantCulture, "p => p.{0} == {1}", PropertyName, equalTo ?? "null");
 		}
 
 		/// <summary>
@@ -40,7 +41,7 @@ namespace Seltabex.Database
 		{
 			if (equalTo is string text)
 				return string.Format("{0} == \"{1}\"", PropertyName, Escape(text));
-			return string.Format("{0} == {1}", PropertyName, equalTo);
+			return string.Format(CultureInfo.InvariantCulture, "{0} == {1}", PropertyName, equalTo ?? "null");
 		}
 
 		/// <summary>
