@@ -196,6 +196,10 @@ namespace Diag.Ui.CustomControls
 		private Dictionary<string, SyvenorDefFile?> CreateSyvenorDefFiles(IDbReader dbReader)
 		{
 			var list = new Dictionary<string, SyvenorDefFile?>();
+			if (_fsDir == null)
+			{
+				return list;
+			}
 			var defId = CreateSyvenorDefId();
 
 			var defs = dbReader.All<SyvenorDefFile>()
