@@ -45,8 +45,8 @@ namespace Diag.Ui.CustomControls
 		public DeviceExpTreeItem(WinHwDevice winHwDevice)
 		{
 			_winHwDevice = winHwDevice;
-			// Device nodes are labelled with their setup class, not their device id.
-			Name = winHwDevice.SetupClass;
+			// Device nodes are labelled with their device id.
+			Name = winHwDevice.DeviceId;
 		}
 
 		/// <summary>
