@@ -165,8 +165,9 @@ namespace Diag.Ui.CustomControls
 			Operators = new List<Query> {query};
 			OkCmd = ReactiveCommand.Create((Unit p) =>
 			{
-				// In edit mode the query is changed in place through the editor, so no new result
-				// is handed back.
+				// In edit mode the editor applies the changes to the edited query in place, so no
+				// new result is handed back.
+				_queryViewModel?.QueryAfterOk(OperatorSelected?.Logical ?? Query.LogicalType.none);
 				QueryAfterOk = null;
 				_view.Close(true);
 			});
@@ -186,11 +187,12 @@ namespace Diag.Ui.CustomControls
 				return;
 			DataColumn dataColumn = FieldSelectedDataColumn;
 			// The selected operator acts as a prototype; a new query is created for the column's
-			// name and type and the value editor works on that copy.
-			Query query = OperatorSelected.Create(dataColumn.ColumnName, dataColumn.DataType);
+			// name and type and the value editor works on that copy, except in edit mode where it
+			// works on the edited query itself.
+			Query query = IsQueryEnabled ? OperatorSelected.Create(dataColumn.ColumnName, dataColumn.DataType) : OperatorSelected;
 			query.IsFirstQuery = _isFirstQuery;
 			_queryViewModel = new FilteredColumnVm(this, _dataTable, FieldSelected.PropertyName, query);
-			((ReactiveCommand<IRoutableViewModel, IRoutableViewModel>) Router.NavigateAndReset).Execute(_queryViewModel);
+			((ReactiveCommand<IRoutableViewModel, IRoutableViewModel>) Router.NavigateAndReset).Execute(_queryViewModel).Subscribe();
 		}
 
 		//******************************************************************
