@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reactive.Disposables;
 using ReactiveUI;
 
@@ -19,7 +20,13 @@ namespace Diag.Ui.CustomControls
             {
                 if (ViewModel != null)
                 {
-                    webBrowser.NavigateToStream(ViewModel.GetStream());
+                    var content = new MemoryStream();
+                    using (var stream = ViewModel.GetStream())
+                    {
+                        stream.CopyTo(content);
+                    }
+                    content.Position = 0;
+                    webBrowser.NavigateToStream(content);
                 }
             });
         }
