@@ -139,8 +139,8 @@ namespace Diag.Ui.CustomControls
 
 			FontSize = 11;
 
-			// When a preferred font is found the method returns here, so the flag below is not set
-			// on that path.
+			// When a preferred font is found the method returns here, so the flag is set before
+			// that return as well.
 			foreach (string fontFamilyName in _defaultFontFamily)
 			{
 				FontFamily fontFamily = _fontFamilies.Find(p => p.Source == fontFamilyName);
@@ -148,6 +148,7 @@ namespace Diag.Ui.CustomControls
 				if (fontFamily != null)
 				{
 					FontFamily = fontFamily;
+					_isViewInited = true;
 					return;
 				}
 			}
@@ -193,6 +194,7 @@ namespace Diag.Ui.CustomControls
 			// A fresh load always starts without highlighting or folding, whatever was selected
 			// before.
 			HighlightingDefinitionUse = null;
+			jsonTextDocument = null;
 			_textEditorFolding.SyntaxHighlightingChanged(null);
 		}
 
