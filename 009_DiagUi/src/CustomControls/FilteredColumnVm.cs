@@ -31,6 +31,7 @@ namespace Diag.Ui.CustomControls
         /// pick item and the list shows distinct values in order.
         /// </summary>
         private SortedSet<PickItem> _pickItems = new SortedSet<PickItem>();
+        private readonly object _fillLock = new object();
 
         [Reactive]
         public bool IsSpinnerVisible { get; set; } = true;
@@ -186,10 +187,14 @@ namespace Diag.Ui.CustomControls
 
         protected override void OnDeactivation()
         {
-            FilteredItems = null;
-            _pickItems?.Clear();
-            _pickItems    = null;
-            _dataTable    = null;
+            lock (_fillLock)
+            {
+                FilteredItems = null;
+                _pickItems?.Clear();
+                _pickItems    = new SortedSet<PickItem>();
+                HasPickItems  = false;
+                IsSpinnerVisible = true;
+            }
         }
 
         /// <summary>
@@ -212,14 +217,21 @@ namespace Diag.Ui.CustomControls
         private void FillPickItems()
         {
             var dataColumn = _dataTable.Columns[_columnName];
+            var pickItems = new SortedSet<PickItem>();
             foreach (DataRow row in _dataTable.Rows)
             {
                 // Values that do not implement IComparable become a null Item and collapse into
                 // one pick item with an empty title.
                 var pickItem = new PickItem(row[dataColumn.Ordinal] as IComparable, this);
-                _pickItems.Add(pickItem);
+                pickItems.Add(pickItem);
             }
-            HasPickItems = true;
+            lock (_fillLock)
+            {
+                if (HasPickItems)
+                    return;
+                _pickItems   = pickItems;
+                HasPickItems = true;
+            }
         }
         
         /// <summary>
