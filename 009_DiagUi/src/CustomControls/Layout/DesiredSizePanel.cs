@@ -109,7 +109,7 @@ namespace Diag.Ui.CustomControls.Layout
 
                 // As DesiredWidth is also used by the WrapPanel to decide
                 // when to break the rows, we need to restrict it.
-                if(availableSize != _LastArrangeSize)
+                if(availableSize != _LastArrangeSize && _LastArrangeSize != new Size())
                 {
                     child.Measure(_LastArrangeSize);
                 }
