@@ -34,7 +34,7 @@ namespace Diag.Ui.CustomControls
                     : _parseRocksDbOptionsWin1;
             }
 
-            return bytes[(_parseRocksDbOptionsWin1.Index1) + 1] != 0
+            return bytes[(_parseRocksDbOptionsMac1.Index1) + 1] != 0
                 ? _parseRocksDbOptionsMac2
                 : _parseRocksDbOptionsMac1;
         }
