@@ -147,8 +147,8 @@ namespace Diag.Ui.CustomControls.Parser.SepAgent
                 // empty or "::"; otherwise the IPv6 text is kept.
                 if (remote_host != 0 || local_host != 0 || ((string.IsNullOrEmpty(remote_host_str) || remote_host_str == "::") && (string.IsNullOrEmpty(local_host_str) || local_host_str == "::")))
                 {
-                    remote_host_str = ToIPAddress(remote_host);
-                    local_host_str = ToIPAddress(local_host);
+                    remote_host_str = ToIPAddress(local_host);
+                    local_host_str = ToIPAddress(remote_host);
                 }
 
                 DataRow row = DataTable.NewRow();
