@@ -31,8 +31,8 @@ namespace Diag.Ui.CustomControls
             _userData = userData;
             ViewPath = viewSepConsoleDbXml.Path;
             _viewSepConsoleDbXml = viewSepConsoleDbXml;
-            // Throws when GroupNames is null, although CreateFilter allows for null.
-            _IsState = viewSepConsoleDbXml.GroupNames.Contains("State");
+            // GroupNames may be null, as CreateFilter allows for.
+            _IsState = viewSepConsoleDbXml.GroupNames?.Contains("State") == true;
 
             Columns.Add(new DbColumn("Type"));
             Columns.Add(new DbColumn("Date"));
