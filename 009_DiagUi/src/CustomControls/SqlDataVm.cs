@@ -37,6 +37,8 @@ public class SqlDataVm : ViewModel, IDisposable
 					TableNames.Add(item.Name);
 				// With no tables, index 0 is out of range and the range check below skips loading
 				// a grid.
+				_tableNamesSelectedIndex = -1;
+				TableNamesSelectedIndex = -1;
 				TableNamesSelectedIndex = 0;
 			})
 			.DisposeWith(disposables);
