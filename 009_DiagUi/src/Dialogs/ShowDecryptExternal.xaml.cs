@@ -172,7 +172,7 @@ namespace Diag.Ui.Dialogs
                 // decryption is turned off for this user instead of being asked again.
                 if (DialogResult == false && Properties.Current.UserData != null)
                 {
-                    Properties.Current.UserData.DecryptionKey.State = CryptKey.StateType.Disable;
+                    Properties.Current.UserData.DecryptionKey.State = CryptKey.StateType.Disabled;
                 }
 
                 BottomBorder.MouseEnter -= BottomBorder_MouseEnter;
