@@ -180,6 +180,11 @@ namespace Diag.Ui.Dialogs
         /// </summary>
         private void ClearKey(bool isDisabled)
         {
+            if (Diag.Properties.Current.UserData == null)
+            {
+                SetViewModel();
+                return;
+            }
             Diag.Properties.Current.UserData.DecryptionKey.Clear();
             if (isDisabled)
             {
