@@ -85,16 +85,24 @@ namespace Diag.Ui.Dialogs.ShowProgress
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread. IsDone is set only after the task returns, so an exception
-        /// thrown by the task leaves the dialog open.
+        /// Runs on a thread-pool thread. IsDone is set after the task returns or throws; a task
+        /// that throws closes the dialog with false.
         /// </summary>
         private void ExecuteTask()
         {
-            using (var cts = _cancellationTokenSource = new CancellationTokenSource())
+            try
             {
-                var ct = _cancellationTokenSource.Token;
+                using (var cts = _cancellationTokenSource = new CancellationTokenSource())
+                {
+                    var ct = _cancellationTokenSource.Token;
 
-                BackGroundTask.Invoke(ct);
+                    BackGroundTask.Invoke(ct);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogFile.Current.Write(ex);
+                _isCanceled = true;
             }
 
             IsDone = true;
