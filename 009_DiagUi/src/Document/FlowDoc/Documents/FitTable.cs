@@ -37,6 +37,19 @@ namespace Diag.Ui.Document.FlowDoc.Documents
 		{
 			double total = 0;
 
+			foreach (TableRowGroup rowGroup in RowGroups)
+			{
+				for (int inx = rowGroup.Rows.Count - 1; inx >= 0; --inx)
+				{
+					// Rows whose condition fails are removed here, before widths are
+					// measured, so they cannot widen a column.
+					if (rowGroup.Rows[inx] is TableRowIf ifRow && !ifRow.Conditional.IsCondition())
+					{
+						rowGroup.Rows.RemoveAt(inx);
+					}
+				}
+			}
+
 			// The last column is left as it is; it is the spare one added after the real columns.
 			for (int columnIndex = 0; columnIndex + 1 < Columns.Count; ++columnIndex)
 			{
@@ -54,16 +67,6 @@ namespace Diag.Ui.Document.FlowDoc.Documents
 
 					foreach (TableRowGroup rowGroup in RowGroups)
 					{
-						for (int inx = rowGroup.Rows.Count - 1; inx >= 0; --inx)
-						{
-							// Rows whose condition fails are removed here, before widths are
-							// measured, so they cannot widen a column.
-							if (rowGroup.Rows[inx] is TableRowIf ifRow && !ifRow.Conditional.IsCondition())
-							{
-								rowGroup.Rows.RemoveAt(inx);
-							}
-						}
-
 						foreach (TableRow row in rowGroup.Rows)
 						{
 							int position = 0;
