@@ -47,11 +47,15 @@ namespace Diag.Ui.Document.FlowDoc.Formatters
 				TextStyle extendedStyle = table.HeaderStyle ?? new TextStyle() { FontStyle = Diag.Document.FontStyle.Bold };
 				Text text = new Text(caption, extendedStyle);
 
-				// Only captioned columns get a header cell, so a caption gap shifts the later
-				// headers one column left.
+				// Columns without a caption get an empty header cell, so later headers stay
+				// over their own columns.
 				if (!column.Caption.IsNullOrEmpty())
 				{
 					row.Cells.Add(CreateCell(text, flowDocSettings));
+				}
+				else
+				{
+					row.Cells.Add(new TableCell());
 				}
 
 				++index;
