@@ -68,7 +68,7 @@ namespace Diag.Ui.Document.FlowDoc.Formatters
 			TableCell titleCell = CreateCell(element.Title, flowDocSettings, columnspan: 1, false);
 			// Spans every column except the trailing spare one; with 3 data columns plus the
 			// spare, the span is 3.
-			titleCell.ColumnSpan = fitTable.Columns.Count - 1;
+			titleCell.ColumnSpan = System.Math.Max(1, fitTable.Columns.Count - 1);
 			titleRow.Cells.Add(titleCell);
 			titleRow.FontWeight = System.Windows.FontWeights.Bold;
 			titleRow.FontStyle = System.Windows.FontStyles.Italic;
