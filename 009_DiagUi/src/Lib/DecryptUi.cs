@@ -32,6 +32,7 @@ namespace Diag.Ui.Lib
         }
         public DecryptUi(DecryptionKey decryptionKey)
         {
+            SetState();
             SetState(decryptionKey.State);
         }
         public void SetState(CryptKey.StateType state)
