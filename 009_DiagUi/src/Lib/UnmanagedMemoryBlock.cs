@@ -262,7 +262,7 @@ namespace Diag.Ui.Lib
             {
                 // On failure the partly written buffer is wiped and freed before the exception
                 // propagates.
-                ZeroFreeHGlobal(ptr, Length * 6);
+                ZeroFreeHGlobal(ptr, Length * 3);
                 throw;
             }
         }
