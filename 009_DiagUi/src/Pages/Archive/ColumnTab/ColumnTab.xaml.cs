@@ -72,7 +72,7 @@ namespace Diag.Ui.Pages.Archive.ColumnTab
 
         public ArchivePageVm ArchivePageVm { get; set; }
 
-        public ReactiveCommand<Unit, Unit> ExtractCmd { get; set; }
+        [Reactive] public ReactiveCommand<Unit, Unit> ExtractCmd { get; set; }
 
         protected override void OnActivated(CompositeDisposable disposables)
         {
