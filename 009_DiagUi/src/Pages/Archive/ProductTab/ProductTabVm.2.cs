@@ -100,6 +100,7 @@ namespace Diag.Ui.Pages.Archive.ProductTab
         }
         protected override void OnActivated(CompositeDisposable disposables)
         {
+            ProductArchives.Clear();
             _productArchives.Connect()
                       .ObserveOn(RxApp.MainThreadScheduler)
                       .AutoRefresh()
@@ -123,6 +124,8 @@ namespace Diag.Ui.Pages.Archive.ProductTab
                     // index it already holds.
                     if (ProductArchivesSelectedIndex == _productArchivesSelectedIndex)
                         return;
+                    if (ProductArchivesSelectedIndex < 0 || ProductArchivesSelectedIndex >= ProductArchives.Count)
+                        return;
 
                     _productArchivesSelectedIndex = ProductArchivesSelectedIndex;
                     UpdateProductExtracts();
@@ -142,8 +145,8 @@ namespace Diag.Ui.Pages.Archive.ProductTab
                 })
                 .DisposeWith(disposables);
             
-            // Runs on every activation, so a repeated activation adds the installed products to
-            // _productArchives again.
+            // Runs on every activation, so a repeated activation rebuilds _productArchives from
+            // the installed products.
             AddProductArchives();
         }
         private void UpdateProductExtracts()
@@ -193,6 +196,7 @@ namespace Diag.Ui.Pages.Archive.ProductTab
             }
             // Ordinal comparison keeps the order independent of the current culture.
             productArchives.Sort((x, y) => string.Compare(x.Title, y.Title, StringComparison.Ordinal));
+            _productArchives.Clear();
             _productArchives.AddRange(productArchives);
         }
     }
