@@ -64,7 +64,7 @@ namespace Diag.Ui.Pages.Archive.ProductTab
                         string mapRoot = userData.SdMaps.Find(pef.SdMapId);
                         LogFile.Current.Write("ExtractFiles from path: " + mapRoot);
                         // With no map root the search path is empty, so every archive in the
-                        // database matches and its full path becomes the relative part.
+                        // database matches and its full path, less its root, becomes the relative part.
                         string searchPath = mapRoot ?? "";
 
                         // Query archive entries whose path is under this product root
@@ -75,6 +75,8 @@ namespace Diag.Ui.Pages.Archive.ProductTab
                         {
                             // Compute destination path: folder + product-folder + relative path
                             string relative = sdArchive.Path.Substring(searchPath.Length);
+                            if(Path.IsPathRooted(relative))
+                                relative = relative.Substring(Path.GetPathRoot(relative).Length);
                             string destDir = Path.Combine(pef.FolderName, relative);
                             string targetPath = Path.Combine(folder, destDir);
 
