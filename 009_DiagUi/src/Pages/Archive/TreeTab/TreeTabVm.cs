@@ -19,13 +19,13 @@ namespace Diag.Ui.Pages.Archive.TreeTab
 {
     public class TreeTabVm : ViewModel
     {
-        public IObservableCollection<ArchiveTreeItem> ViewTreeItems { get; private set; }
+        [Reactive] public IObservableCollection<ArchiveTreeItem> ViewTreeItems { get; private set; }
         public ArchivePageVm ArchivePageVm { get; set; }
 
         [Reactive] public ArchiveTreeItem SelectedViewTreeItem { get; set; }
         
         [Reactive] public bool IsExtractButtonEnabled { get; set; }
-        public ReactiveCommand<Unit, Unit> ExtractCmd { get; set; }
+        [Reactive] public ReactiveCommand<Unit, Unit> ExtractCmd { get; set; }
         
         protected override void OnActivated(CompositeDisposable disposables)
         {
