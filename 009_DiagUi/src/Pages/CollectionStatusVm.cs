@@ -49,6 +49,7 @@ namespace Diag.Ui.Pages
         {
             // The list is bound on the UI thread because CheckVersionStatus changes items from a
             // worker thread.
+            Items.Clear();
             _items.Connect()
                 .ObserveOn(ReactiveUI.RxApp.MainThreadScheduler)
                 .AutoRefresh()
@@ -83,7 +84,7 @@ namespace Diag.Ui.Pages
                 })
                 .DisposeWith(disposables);
             // Fill Items
-            if (((SdFileType) UserData.SdFileType).HasFlag(SdFileType.DalreLinDatabase))
+            if (_items.Count == 0 && ((SdFileType) UserData.SdFileType).HasFlag(SdFileType.DalreLinDatabase))
             {
                 FillItems();
             }
