@@ -34,7 +34,7 @@ namespace Diag.Ui.Pages
                         tableListView.Events().SelectionChanged.Subscribe(p =>
                         {
                             ViewModel?.OnTableItemSelectedChanged();
-                        }))
+                        }).DisposeWith(disposables))
                     .DisposeWith(disposables);
 
                 // The grid's DataContext is the grid view model, so replacing SdDataGridVm rebinds
