@@ -92,6 +92,10 @@ namespace Diag.Ui.Pages
         /// <summary>Database table selected changed.</summary>
         public void OnTableItemSelectedChanged()
         {
+            if (ObjectSchemaItemSelected == null)
+            {
+                return;
+            }
             var dbColumns = new List<DbColumn>();
             // One visible column per schema property, and the property name doubles as the column
             // header.
