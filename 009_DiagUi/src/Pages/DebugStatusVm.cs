@@ -48,6 +48,7 @@ namespace Diag.Ui.Pages
                 .Subscribe()
                 .DisposeWith(disposables);
 
+            DebugOptionUis.Clear();
             _debugOptionUis.Connect()
                 .ObserveOn(RxApp.MainThreadScheduler)
                 .Bind(DebugOptionUis)
@@ -107,6 +108,7 @@ namespace Diag.Ui.Pages
 
         private void AddLogOptionUi(Realm realm)
         {
+            _debugOptionUis.Clear();
             foreach (var sdLogOption in realm.All<SdLogOption>())
             {
                 _debugOptionUis.Add(new DebugOptionUi(sdLogOption, UserData));
