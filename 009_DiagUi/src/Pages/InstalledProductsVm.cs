@@ -31,6 +31,8 @@ namespace Diag.Ui.Pages
         {
             // The binding is wired up before AddProducts runs, so the rows added below reach
             // Products through the main-thread scheduler.
+            _products.Clear();
+            Products.Clear();
             _products.Connect()
                 .ObserveOn(RxApp.MainThreadScheduler)
                 .AutoRefresh()
