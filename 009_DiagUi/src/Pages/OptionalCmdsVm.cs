@@ -24,6 +24,7 @@ public class OptionalCmdsVm : PageViewModel
     {
         // The list is bound on the UI scheduler because the items may be added from any thread,
         // and the subscription ends with the activation scope.
+        OptionalCmds.Clear();
         _optionalCmds.Connect().ObserveOn(RxApp.MainThreadScheduler).AutoRefresh().Bind(OptionalCmds).Subscribe().DisposeWith(disposables);
         if(UserData != null && UserData.SdFileType.HasFlag(SdFileType.Previous))
         {
@@ -38,6 +39,7 @@ public class OptionalCmdsVm : PageViewModel
     {
         using(var realm = UserData.DbConfig.GetRealm())
         {
+            _optionalCmds.Clear();
             // An empty table leaves the bound list empty rather than adding nothing through a
             // loop.
             if(realm.All<SdCmdOptional>().Count() == 0)
