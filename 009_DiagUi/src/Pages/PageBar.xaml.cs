@@ -88,7 +88,7 @@ namespace Diag.Ui.Pages
         public bool IsViewerDownloadError { get; set; }
         public string ViewerDownloadStatus { get; set; }
         [Reactive] public bool IsViewerUpdateAvail { get; set; }
-        public ReactiveCommand<Unit, Unit> UpdateCmd { get; set; }
+        [Reactive] public ReactiveCommand<Unit, Unit> UpdateCmd { get; set; }
         private ViewerUpdate _viewerUpdate;
 
         protected override void OnActivated(CompositeDisposable disposables)
