@@ -27,7 +27,8 @@ namespace Diag.Ui.Pages
     [Reactive]
     public bool IsButtonDisplayed{ get; set; }
 
-    private StatusStateType _statusState;
+    [Reactive]
+    private StatusStateType _statusState { get; set; }
 
     public TopOfTabVm()
     {
