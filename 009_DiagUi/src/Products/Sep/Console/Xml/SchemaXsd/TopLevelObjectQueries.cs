@@ -62,9 +62,8 @@ namespace Diag.Ui.Products.Sep.Console.Xml.SchemaXsd {
             var path = string.Format("{0}\\{1}", pasField.XmlPath, pasField.Attribute);
             var pi = GetPi(co, pasField.Attribute, path);
             if (pi == null) {
-                // With no such property the fallback returns the parent object from the defaults,
-                // not a property value.
-                return _DefaulTopLevelObjectQueries == null ? null : _DefaulTopLevelObjectQueries.FindFromPath(pasField.XmlPath);
+                // With no such property the fallback looks the field up in the defaults.
+                return _DefaulTopLevelObjectQueries == null ? null : _DefaulTopLevelObjectQueries.Find(pasField);
             }
 
             return pi.GetValue(co, null);
