@@ -55,6 +55,7 @@ namespace Seltabex.Ui.CustomControls.TextBox
 					_busy = true;
 					Value = Text;
 					_busy = false;
+					base.OnTextChanged(e);
 				}
 				else
 				{
@@ -62,6 +63,10 @@ namespace Seltabex.Ui.CustomControls.TextBox
 					Text = Value;
 					_busy = false;
 				}
+			}
+			else
+			{
+				base.OnTextChanged(e);
 			}
 		}
 
@@ -110,7 +115,7 @@ namespace Seltabex.Ui.CustomControls.TextBox
 				if (dataItem != null)
 					propertyInfo = dataItem.GetType().GetProperty(propertyName);
 			}
-			if (propertyInfo != null)
+			if (propertyInfo != null && dataItem != null)
 				propertyInfo.SetValue(dataItem, value, null);
 		}
 
