@@ -22,7 +22,7 @@ namespace Seltabex.Ui.Lib {
 			// "0.5*" gives half the ActualWidth.
 			if(parameter != null && !int.TryParse(parameter.ToString(), out gutter)) {
 				var s = parameter.ToString();
-				var d = double.Parse(s.Substring(0,s.Length-1));
+				var d = double.Parse(s.Substring(0,s.Length-1), CultureInfo.InvariantCulture);
 				return eh.ActualWidth * d;
 			}
 			double totalgridwidth = 0;
