@@ -37,6 +37,10 @@ namespace Diag.Collect.Products.Shared.Syvenor.Defs
 			foreach (string line in System.IO.File.ReadAllText(File).SplitOnNewLine(System.StringSplitOptions.RemoveEmptyEntries))
 			{
 				string text = line.Trim();
+				if (text == "[Cleanup Files]" || text == "[verInfo]")
+				{
+					curSection = null;
+				}
 				// These two headers and their lines are skipped, so their files do not go into any
 				// preceding section.
 				if (!(text == "") && !text.IsNullOrEmpty() && !(text == "[Cleanup Files]") && !(text == "[verInfo]"))
