@@ -16,8 +16,8 @@ namespace Diag.Collect.Products.Shared.Syvenor.Defs
         }
 
         /// <summary>
-        /// GetTitle(string) hands back any non-empty value as it is, so the capitalising and prefix
-        /// rules only run when both Title and UsageDatName are empty.
+        /// GetTitle(string) hands back any non-empty value as it is, so GetTitle() applies the
+        /// capitalising and prefix rules to UsageDatName itself.
         /// </summary>
         public string GetTitle()
         {
@@ -26,12 +26,12 @@ namespace Diag.Collect.Products.Shared.Syvenor.Defs
                 return GetTitle(Title);
             }
 
-            return GetTitle(UsageDatName);
+            return UsageDatName.IsNullOrEmpty() ? GetTitle(UsageDatName) : UpdateName(ParseUsageDatName(UsageDatName));
         }
 
         public string GetTitle(string title)
         {
-            if (!title.IsNullOrEmpty()) { return title; }
+            if (!title.IsNullOrEmpty() || UsageDatName.IsNullOrEmpty()) { return title; }
 
             string name = title.IsNullOrEmpty() ? ParseUsageDatName(UsageDatName) : ParseUsageDatName(title);
             return UpdateName(name);
