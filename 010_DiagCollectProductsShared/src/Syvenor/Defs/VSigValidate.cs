@@ -60,15 +60,15 @@ namespace Diag.Collect.Products.Shared.Syvenor.Defs
             x509Chain.ChainPolicy.ExtraStore.Add(new X509Certificate2(sceroot));
             x509Chain.ChainPolicy.ExtraStore.Add(new X509Certificate2(sceroot3));
 
-            // Starts at 1 because certificate 0 is treated as the signer and is the leaf passed to
-            // Build.
-            for (var certCount = 1; certCount < signedCms.Certificates.Count; certCount++)
+            // Every certificate in the signature is made available; the signer's own certificate is
+            // the leaf passed to Build.
+            for (var certCount = 0; certCount < signedCms.Certificates.Count; certCount++)
             {
                 x509Chain.ChainPolicy.ExtraStore.Add(signedCms.Certificates[certCount]);
             }
 
             // now the intermediate certs and the cert that signed the cms are available
-            if (!x509Chain.Build(signedCms.Certificates[0]))
+            if (!x509Chain.Build(signedCms.SignerInfos[0].Certificate))
             {
                 // couldn't build chain
                 return false;
