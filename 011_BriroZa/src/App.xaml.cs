@@ -55,7 +55,7 @@ public partial class App
       }
 
       // Register all ViewModel \ View pairs in the origin project
-      Locator.CurrentMutable.RegisterViewsForViewModels(Assembly.GetCallingAssembly());
+      Locator.CurrentMutable.RegisterViewsForViewModels(typeof(App).Assembly);
 
       // Register all ViewModel \ View pairs in SDShared
       currentAssemblyName = "SdSharedUi.dll";
