@@ -258,7 +258,7 @@ internal sealed class GrantJournal
     {
         failureReason = string.Empty;
         // Only the bits this grant added matter; rights outside the granted mask are not checked.
-        int present = ExplicitAllowMask(read(), sid) & (int)granted;
+        int present = ExplicitAllowMask(read(), sid) & (int)granted & ~preExistingMask;
         if (present == 0)
         {
             return true;
@@ -284,7 +284,7 @@ internal sealed class GrantJournal
             again.RemoveAccessRule(new FileSystemAccessRule(sid, removable, inheritance, propagation, AccessControlType.Allow));
         }
         write(again);
-        present = ExplicitAllowMask(read(), sid) & (int)granted;
+        present = ExplicitAllowMask(read(), sid) & (int)granted & ~preExistingMask;
         if (present == 0)
         {
             return true;
