@@ -184,8 +184,8 @@ namespace Diag.Collect.Ipc.Server
             StreamExpectNext(reader, JsonToken.PropertyName, "Rows");
             StreamExpectNext(reader, JsonToken.StartArray);
             var processed_rows = 0;
-            // An error while reading rows is logged and swallowed. The rows already processed
-            // stay, and the caller sees a normal finish.
+            // An error while reading rows is logged and rethrown. The rows already processed
+            // stay, and the caller sees the error.
             try
             {
                 // jsonreader is now at StartArray for the Rows list, so it must advance before testing
@@ -207,8 +207,8 @@ namespace Diag.Collect.Ipc.Server
             catch (Exception ex)
             {
                 LogFile.Current.Write("Processed " + processed_rows + " rows before exception: " + ex.ToString());
+                throw;
             }
-            // After a swallowed row error the reader may not be at the end, and then this throws.
             StreamExpectNext(reader, JsonToken.EndObject);
         }
 
