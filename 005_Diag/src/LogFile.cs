@@ -33,7 +33,7 @@ namespace Diag
             var filename = TempFolder.BuildPath(baseDir, projectName + ".", pid) + ".log";
             
             Current.Init(filename, cmdLine);
-            Write($"Commandline: projectName: {projectName}, Arg0IfStripped: {cmdLine.Arg0IfStripped}, AsString: {cmdLine.AsString}");
+            Write($"Commandline: projectName: {projectName}, Arg0IfStripped: {cmdLine.Arg0IfStripped}, SafeCommandLine: {cmdLine.SafeCommandLine}");
             cmdLine.WriteArgs();
         }
 
