@@ -36,12 +36,7 @@ namespace Diag.Collect.Products.Win.Sep.Blade
 								using (RegKey key = RegKey.Open(OsRedirection.Key64,
 										baseRegKey + @"\Common Client\PathExpansionMap"))
 								{
-										if (key == null)
-										{
-												return;
-										}
-
-										RegValue value = key.GetValue(@"CbcDefsDir");
+										RegValue value = key?.GetValue(@"CbcDefsDir");
 										if (value != null)
 										{
 												// The parent of the CbcDefsDir value is stored as
@@ -50,7 +45,7 @@ namespace Diag.Collect.Products.Win.Sep.Blade
 												userData.DbConfig.Enqueue(new SdMapCache(DefsBaseDir, path, Source));
 										}
 
-										RegValue appData = key.GetValue(@"APPDATA");
+										RegValue appData = key?.GetValue(@"APPDATA");
 										if (appData != null)
 										{
 												string path = System.IO.Path.Combine(appData.StringValue,
