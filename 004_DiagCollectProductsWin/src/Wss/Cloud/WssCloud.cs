@@ -85,8 +85,8 @@ namespace Diag.Collect.Products.Win.Wss.Cloud
 
         public override LogProduct GetLogProduct(UserData userData, bool isSilent)
         {
-            // Silent runs produce no log product here.
-            if (isSilent) return null;
+            // Silent runs without a logging state produce no log product here.
+            if (isSilent && _wssCloudUiState == null) return null;
             var loggingActions = new LoggingActions(SdProduct.ProductShortName, _wssCloudUiState);
             var actions = loggingActions.Create(userData);
             var logProduct = new LogProduct
