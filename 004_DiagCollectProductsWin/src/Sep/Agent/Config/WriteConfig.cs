@@ -144,10 +144,12 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Config
             try
             {
                 OsRedirection redirection;
+                // A 32-bit client on a 64-bit OS keeps its keys under the WOW6432Node software root.
+                string hkeySoftware = SepLib.GetHkeySoftware(config.ClientType.HasFlag(ClientType.X86On64));
                 // Each early return leaves the remaining flags at their defaults: no root key
                 // means no flags at all, and no SMC key means the SyLink IsManaged flag is never
                 // read.
-                using (var key = RegKey.Open(Database.Models.Win.OsRedirection.Native, $@"HKEY_LOCAL_MACHINE\SOFTWARE\Alvovio\Alvovio Endpoint Protection"))
+                using (var key = RegKey.Open(Database.Models.Win.OsRedirection.Native, $@"{hkeySoftware}Alvovio\Alvovio Endpoint Protection"))
                 {
                     if (key == null)
                         return;
@@ -160,7 +162,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Config
                 // Reads SMC and SyLink through the native view for an X64 client and through
                 // Bits64 otherwise.
                 redirection = config.ClientType == ClientType.X64 ? Database.Models.Win.OsRedirection.Native : Database.Models.Win.OsRedirection.Bits64;
-                using (var key = RegKey.Open(redirection, $@"HKEY_LOCAL_MACHINE\Software\Alvovio\Alvovio Endpoint Protection\SMC"))
+                using (var key = RegKey.Open(redirection, $@"{hkeySoftware}Alvovio\Alvovio Endpoint Protection\SMC"))
                 {
                     if (key == null)
                         return;
@@ -168,7 +170,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.Config
                     config.Location = key.GetValue("CurLocation")?.StringValue;
                 }
 
-                using (var key = RegKey.Open(redirection, $@"HKEY_LOCAL_MACHINE\Software\Alvovio\Alvovio Endpoint Protection\SMC\SYLINK\SyLink"))
+                using (var key = RegKey.Open(redirection, $@"{hkeySoftware}Alvovio\Alvovio Endpoint Protection\SMC\SYLINK\SyLink"))
                 {
                     if (key == null)
                         return;
