@@ -54,11 +54,12 @@ namespace Diag.Document.Product.Network
                 string description = (attributes[0] as Description)?.Value!;
                 DataRow dataRow = dataTable.NewRow();
                 dataRow[0] = propertyInfo.Name;
-                dataRow[1] = propertyInfo.GetValue(dbtableV4)?.ToString();
+                // A record that was not collected, such as the IPv6 one, leaves its column empty.
+                dataRow[1] = dbtableV4 == null ? null : propertyInfo.GetValue(dbtableV4)?.ToString();
 
                 if (index_of_description == 3)
                 {
-                    dataRow[2] = propertyInfo.GetValue(dbtableV6)?.ToString();
+                    dataRow[2] = dbtableV6 == null ? null : propertyInfo.GetValue(dbtableV6)?.ToString();
                 }
 
 
