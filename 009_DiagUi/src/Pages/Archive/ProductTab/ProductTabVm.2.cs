@@ -108,6 +108,7 @@ namespace Diag.Ui.Pages.Archive.ProductTab
                       .Subscribe()
                       .DisposeWith(disposables);
 
+            ProductExtracts.Clear();
             _productExtracts.Connect()
                       .ObserveOn(RxApp.MainThreadScheduler)
                       .AutoRefresh()
