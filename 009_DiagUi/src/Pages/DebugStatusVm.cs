@@ -41,6 +41,7 @@ namespace Diag.Ui.Pages
         {
             // Both source lists are filled off the UI thread. ObserveOn marshals their changes
             // before they reach the bound collections.
+            DebugActionUis.Clear();
             _debugStatusUis.Connect()
                 .ObserveOn(RxApp.MainThreadScheduler)
                 .AutoRefresh()
