@@ -30,6 +30,8 @@ namespace Diag.Ui.Pages
         {
             // Items added from the background load are marshalled to the UI thread before they
             // reach the bound collection.
+            _sdScanDtoUis.Clear();
+            SdScanDtoUis.Clear();
             _sdScanDtoUis.Connect().ObserveOn(RxApp.MainThreadScheduler).AutoRefresh().Bind(SdScanDtoUis).Subscribe().DisposeWith(disposables);
             // The private flag is set from the worker thread, so its change is forwarded to
             // HasScans on the UI thread, starting with the initial false.
