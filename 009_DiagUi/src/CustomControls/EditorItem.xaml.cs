@@ -51,7 +51,7 @@ namespace Diag.Ui.CustomControls
                          sdArchiveItemsComboBox.Events().SelectionChanged.Subscribe(p =>
                          {
                              ViewModel?.OnSdArchiveItemChanged();
-                         }))
+                         }).DisposeWith(disposables))
                       .DisposeWith(disposables);
 
                 this.OneWayBind(ViewModel, 
