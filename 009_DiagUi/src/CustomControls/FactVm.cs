@@ -132,6 +132,7 @@ namespace Diag.Ui.CustomControls
 
             // Higher status values sort first, ties by fact text ascending; 50 and 25 are the item
             // counts above which a change is applied as a full reset rather than item by item.
+            SdFactChecks.Clear();
             _sdFactChecks.Connect()
                 .Sort(
                     SortExpressionComparer<SdFactCheckUi>.Descending(p => p.StatusInt).ThenByAscending(p => p.Fact), 
