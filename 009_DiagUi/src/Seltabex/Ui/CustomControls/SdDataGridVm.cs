@@ -163,6 +163,7 @@ namespace Seltabex.Ui.CustomControls
         /// </summary>
         protected override void OnActivated(CompositeDisposable disposables)
 		{
+			Queries.Clear();
 			(_queries.Connect().ObserveOn(RxApp.MainThreadScheduler)).AutoRefresh()
 				.Bind(Queries, 25).Subscribe().DisposeWith(disposables);
 			(from p in this.WhenAnyValue(p => p.HasNewDataTable).ObserveOn(RxApp.MainThreadScheduler)
