@@ -23,9 +23,9 @@ namespace Diag.Collect.Win.Detect
 
           foreach (var rv in rk.GetValues())
           {
-            // Each value's name under Instance Names is used as the instance's registry folder
-            // name when building this path.
-            if (RegKeyStatic.TryGetValue($"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Microsoft SQL Server\\{rv.Name}\\MSSQLServer\\CurrentVersion", "CurrentVersion",
+            // Each value's data under Instance Names is the instance's registry folder name used in
+            // this path.
+            if (RegKeyStatic.TryGetValue($"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Microsoft SQL Server\\{rv.StringValue}\\MSSQLServer\\CurrentVersion", "CurrentVersion",
               OsRedirection.Standard32bitOr64bit, out var rvVersion))
             {
               return (true, rvVersion.StringValue);
