@@ -295,7 +295,20 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
                     continue;
                 }
 
-                foreach (var item in dbWriters.GetDbWrites(_userData))
+                var productWriters = new List<DbWriteCmd>();
+                try
+                {
+                    foreach (var item in dbWriters.GetDbWrites(_userData))
+                    {
+                        productWriters.Add(item);
+                    }
+                }
+                catch (Exception e)
+                {
+                    LogFile.Current.Write(e);
+                }
+
+                foreach (var item in productWriters)
                 {
                     yield return item;
                 }
