@@ -24,7 +24,7 @@ namespace DalreLin.Ui
             {
                 string percent = parameter.ToString();
                 double ratio;
-                ratio = Double.Parse(percent.Substring(0, percent.Length - 1));
+                ratio = Double.Parse(percent.Substring(0, percent.Length - 1), System.Globalization.CultureInfo.InvariantCulture);
                 return list.ActualWidth * (ratio);
             }
             else
