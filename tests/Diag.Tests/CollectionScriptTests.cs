@@ -1,14 +1,21 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Threading;
 using Diag.CmdLineCommands;
+using Diag.Collect;
 using Diag.Collect.Product;
+using Diag.Collect.Products.Shared.DalreLin;
+using Diag.Collect.Scripts;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Lib;
 using Diag.Script;
+using DynamicData;
 using Xunit;
+using static Diag.ProductName;
 
 namespace Diag.Tests
 {
@@ -48,6 +55,90 @@ namespace Diag.Tests
             finally
             {
                 try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
+        }
+
+        // A scan whose first product's collection script fails to load (its loader throws) still runs the
+        // next product's collectors: DalreLin's collector writes its command row.
+        [Fact]
+        public void ScanRunsTheNextProductsCollectorsWhenOneProductsScriptFailsToLoad()
+        {
+            ReportsTests.InTempDir(dir =>
+            {
+                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:9"); // the scan's pings stay on this machine
+                var userData = ReportsTests.CreateScan(dir);
+                var writes = new RunDbWrites2();
+                writes.Init(new Config(writes.Id, new Total(), userData, new SourceCache<Message, int>(m => m.Id), CancellationToken.None, "en", new ConfigConcurrent(1, 1, 1)));
+                var products = new List<Product>
+                {
+                    new ScriptFailsToLoadProd(),
+                    new DalreLinProd(new SdProduct { ProductShortNameStr = "DalreLin", ProductTitle = "DalreLin", IsInstalled = true })
+                };
+                new CollectData2 { Products = products, UserData = userData, FirstRunDbWrites = writes, BeforeScanCmds = new List<DbWriteCmd>(), MessageCache = new SourceCache<Message, int>(m => m.Id) }.DoScan();
+
+                using var realm = userData.DbConfig!.GetRealm();
+                Assert.Contains(realm.All<SdCmd>().ToList(), c => c.Id == "Diag.Collect.Products.Shared.DalreLin.DalreLinServices");
+            });
+        }
+
+        // Two products archive a log of the same name: each command keeps its own SdCmd row, under its
+        // own product.
+        [Fact]
+        public void SameNamedCommandsOfTwoProductsKeepTheirOwnRows()
+        {
+            ReportsTests.InTempDir(dir =>
+            {
+                var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
+                var dbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem());
+                var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed) { DbConfig = dbConfig };
+                var runDbWrites = new RunDbWrites2();
+                runDbWrites.Init(new Config(runDbWrites.Id, new Total(), userData, null!, CancellationToken.None, null!, new ConfigConcurrent(1, 1, 1)));
+                var missing = Path.Combine(dir, "missing.log");
+                runDbWrites.Enqueue(new ArchiveCmdFiles(SdArchiveFormat.Text, missing, "Logs") { Name = "Install.log", ProductShortName = ProductShortName.DalreLin });
+                runDbWrites.Enqueue(new ArchiveCmdFiles(SdArchiveFormat.Text, missing, "Logs") { Name = "Install.log", ProductShortName = ProductShortName.MsftOs });
+                runDbWrites.Run(true);
+                dbConfig.FlushWriteQueue(null);
+
+                using var realm = dbConfig.GetRealm();
+                var cmds = realm.All<SdCmd>().ToList().Where(c => c.NameSpace == typeof(ArchiveCmdFiles).FullName);
+                Assert.Equal(new[] { "DalreLin", "MsftOs" }, cmds.Select(c => c.ProductShortNameStr).OrderBy(p => p));
+            });
+        }
+
+        // A script that names the same command twice runs it once; the second is logged as a duplicate.
+        [Fact]
+        public void ACommandNamedTwiceRunsOnce()
+        {
+            ReportsTests.InTempDir(dir =>
+            {
+                Properties.Current.DatabaseSystem = new DatabaseTests.LinuxSystem();
+                var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
+                var dbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem());
+                var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed) { DbConfig = dbConfig };
+                var config = new Config(1, new Total(), userData, null!, CancellationToken.None, null!, new ConfigConcurrent(1, 1, 1));
+
+                var first = new LoadXaml("Collect", "Diag.Collect.Scripts.None.xaml").Run(config);
+                var second = new LoadXaml("Collect", "Diag.Collect.Scripts.None.xaml").Run(config);
+                config.Wait(null);
+                dbConfig.FlushWriteQueue(null);
+
+                Assert.NotNull(first);
+                Assert.Null(second);
+                using var realm = dbConfig.GetRealm();
+                Assert.Single(realm.All<SdCmdLog>().ToList(), l => l.Type == SdCmdLog.Enums.LogType.CmdDuplicate.ToString());
+            });
+        }
+
+        // An installed product whose collection script loader throws while its writers are read.
+        class ScriptFailsToLoadProd : Product
+        {
+            public ScriptFailsToLoadProd() : base(new SdProduct { ProductShortNameStr = "DlpEnforce", ProductTitle = "DlpEnforce", IsInstalled = true }) { }
+            public override LoadDbWriters InstalledDbWrites => new ThrowingLoader();
+            public override void InitDbEntries(UserData userData) { }
+
+            class ThrowingLoader : LoadDbWriters
+            {
+                protected override (Status, string message) OnRun(UserData userData, Message message) => throw new InvalidOperationException("script not readable");
             }
         }
     }

@@ -1,5 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Diag.CmdLineCommands;
 using Diag.Collect.LogProd;
+using Diag.Database.Models.DalreLin;
 using Xunit;
 using Stage = Diag.Database.Models.DalreLin.SdLogCmd.Enums.StageType;
 
@@ -22,6 +28,48 @@ namespace Diag.Tests
             Assert.True(action.IsForStage(Stage.Disable));
             Assert.False(action.IsForStage(Stage.DoPreReboot));
             Assert.False(new LogAction().IsForStage(Stage.Init));
+        }
+
+        // A silent sd-logging run enables the WSS agent's logging through LogSilent; asked for its log
+        // product with isSilent, as LogSession does in that run, the agent hands back its logging actions.
+        [Fact]
+        public void WssAgentSilentLoggingGivesALogProduct()
+        {
+            ReportsTests.InTempDir(dir =>
+            {
+                var userData = ReportsTests.CreateScan(dir);
+                var product = (Product)RebootStateTests.New("Wss.Agent.WssAgent", new SdProduct { ProductShortNameStr = "WssAgent", ProductTitle = "WSS Agent" });
+                product.LogSilent(userData);
+
+                var logProduct = product.GetLogProduct(userData, true);
+                Assert.NotNull(logProduct);
+                Assert.Contains(logProduct!.LogActions, a => a.LogCmds?.Count > 0);
+            });
+        }
+
+        // The scan logs through the queue: while another writer holds the log file, the lines wait in the
+        // queue and are written once the file is free again.
+        [Fact]
+        public void QueuedLinesAreWrittenAfterTheLogFileWasLocked()
+        {
+            ReportsTests.InTempDir(dir =>
+            {
+                var file = Path.Combine(dir, "scan.log");
+                var log = new LogFile();
+                log.Init(file, new CmdLine(Array.Empty<string>()), isEntriesQueued: true);
+                log.IsWriting = true;
+                using (new FileStream(file, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+                {
+                    log.Write("while locked");
+                    Thread.Sleep(1500);
+                }
+                log.Write("after the lock");
+                log.Flush();
+
+                var text = File.ReadAllText(file);
+                Assert.Contains("while locked", text);
+                Assert.Contains("after the lock", text);
+            });
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Diag.Tests
     {
         // ProdsWin is WPF and stays out of this folder: its logging commands load from its own build folder,
         // over this process's Collect and CollectWin.
-        static readonly Assembly ProdsWin = new AssemblyLoadContext("ProdsWin").LoadFromAssemblyPath(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory,
+        internal static readonly Assembly ProdsWin = new AssemblyLoadContext("ProdsWin").LoadFromAssemblyPath(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory,
             "../../../../../src/ProdsWin/bin", new DirectoryInfo(AppContext.BaseDirectory).Parent!.Name, "net10.0-windows/ProdsWin.dll")));
 
         // As App registers the JSON types, before the first write: the options keep the first contract they build.
@@ -42,7 +42,7 @@ namespace Diag.Tests
             }
         }
 
-        static object New(string type, params object[] args) => Activator.CreateInstance(ProdsWin.GetType("Diag.Collect.Products.Win." + type, true)!, args)!;
+        internal static object New(string type, params object[] args) => Activator.CreateInstance(ProdsWin.GetType("Diag.Collect.Products.Win." + type, true)!, args)!;
 
         // The wizard writes the chosen logging commands as JSON before the reboot (RebootData.Write) and
         // reads them after it (RebootData.Read), with the command types registered as App registers them.

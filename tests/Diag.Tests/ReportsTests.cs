@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -7,8 +8,10 @@ using Diag.CmdLineCommands;
 using Diag.Collect.Products.Shared.DalreLin;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
+using Diag.Database.Models.Syvenor;
 using Diag.Document;
 using Diag.Document.WordDoc;
+using Diag.Facts.Syvenor;
 using Diag.Lib;
 using Diag.Reports.Dlp.Enforce;
 using Diag.Script;
@@ -24,7 +27,7 @@ namespace Diag.Tests
 {
     public class ReportsTests
     {
-        static void InTempDir(Action<string> test)
+        internal static void InTempDir(Action<string> test)
         {
             var dir = Path.Combine(Path.GetTempPath(), "DiagTests." + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -36,7 +39,7 @@ namespace Diag.Tests
         }
 
         // A scan's archive as CollectData2 has it when the reports run: database and archive open for write.
-        static UserData CreateScan(string dir)
+        internal static UserData CreateScan(string dir)
         {
             Properties.Current.DatabaseSystem = new DatabaseTests.LinuxSystem();
             Properties.Current.BaseDir = dir;
@@ -126,6 +129,40 @@ namespace Diag.Tests
                 using var word = WordprocessingDocument.Open(wordFile, false);
                 Assert.Empty(new OpenXmlValidator().Validate(word));
                 Assert.Contains("Data Loss Prevention Enforce Server Proactive Services", word.MainDocumentPart!.Document.Body!.InnerText);
+            });
+        }
+
+        // A document's table column keeps its data type through the archive's JSON, generic types too.
+        [Fact]
+        public void TableColumnWithAGenericDataTypeReadsBackItsType()
+        {
+            var json = Json.ToJsonString(new TableColumn("Names") { DataType = typeof(List<string>) });
+
+            var back = json.FromJsonString<TableColumn>(Json.SystemTextJsonVersion);
+
+            Assert.Equal(typeof(List<string>), back.DataType);
+        }
+
+        // A definition may use up to MaxDefsAllowed directories: two directories where three are allowed
+        // pass the directory-count check and the fact is Ok.
+        [Fact]
+        public void DefinitionsInFewerDirectoriesThanAllowedAreNotAnError()
+        {
+            InTempDir(dir =>
+            {
+                var userData = CreateScan(dir);
+                foreach (var (id, dirName, defType) in new[] { ("A", "20240102.003", "CurDefs"), ("B", "20240101.002", "LastDefs") })
+                    userData.DbConfig!.Enqueue(new SyvenorDefStatusCache
+                    {
+                        SyvenorDefId = id, DefName = "VirusDefs", DirName = dirName, DefType = defType, ProductShortNameStr = "SepAgent",
+                        IsGrdHashesCorrect = true, IsRequiredFilesPresent = true, MaxDefsAllowed = 3
+                    });
+                userData.FlushQueues(null);
+
+                var fact = new Defs { ProductShortName = ProductName.ProductShortName.SepAgent }.Execute(userData).SdFactCache!;
+
+                Assert.Equal(SdFact.Enums.Status.Ok, fact.Status);
+                Assert.Contains(Assert.Single(fact.SdFactChecks).SdFactChecks, c => c.Fact == "The products are using 2 directories with a maximum of 3 directories allowed.");
             });
         }
     }

@@ -32,6 +32,15 @@ namespace Diag.Tests
             Directory.Delete(baseDir, true);
         }
 
+        // The wrapper reads an object whose type it is given, as the version file of a download.
+        [Fact]
+        public void WrapperJsonReadsAnObjectGivenItsType()
+        {
+            var back = (DlVersion)Sfx::Diag.Lib.Json.FromJsonString("{\"Version\":\"3.0.41\"}", typeof(DlVersion), null);
+
+            Assert.Equal("3.0.41", back.Version);
+        }
+
         [Fact]
         public void WrapperStartsTheDownloadedUpdateOnlyWhenItsSha256Matches()
         {
