@@ -43,10 +43,14 @@ public class OneTimeEvent<T>
 
   public void Wait()
   {
-    var evt = new ManualResetEvent(false);
-    // Wait blocks with no timeout and returns at once if the event has already fired.
-    Subscribe((s, e) => evt.Set());
-    evt.WaitOne();
+    using (var evt = new ManualResetEvent(false))
+    {
+      // Wait blocks with no timeout and returns at once if the event has already fired.
+      OneTimeEventHandler fn = (s, e) => evt.Set();
+      Subscribe(fn);
+      try { evt.WaitOne(); }
+      finally { Unsubscribe(fn); }
+    }
   }
 
   public bool Wait(int ms_timeout)
