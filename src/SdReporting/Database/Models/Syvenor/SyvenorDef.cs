@@ -40,12 +40,12 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string Id {
-      get { return IsManaged ? ( string )GetValue( "Id" ) : bmx; }
+      get { return IsManaged ? ( string )GetValue( "Id" ) : _Id; }
       set {
         // An unmanaged object raises its own change event here. A managed write goes through the
         // database instead, and this line is skipped.
         if (IsManaged == false) {
-          bmx = value;
+          _Id = value;
           RaisePropertyChanged( "Id" );
         } else
           SetValueUnique( "Id", value );
@@ -60,10 +60,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string ProductShortNameStr {
-      get { return IsManaged ? ( string )GetValue( "ProductShortNameStr" ) : bmy; }
+      get { return IsManaged ? ( string )GetValue( "ProductShortNameStr" ) : _ProductShortNameStr; }
       set {
         if (IsManaged == false) {
-          bmy = value;
+          _ProductShortNameStr = value;
           RaisePropertyChanged( "ProductShortNameStr" );
         } else
           SetValue( "ProductShortNameStr", value );
@@ -79,10 +79,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string DefName {
-      get { return IsManaged ? ( string )GetValue( "DefName" ) : bmz; }
+      get { return IsManaged ? ( string )GetValue( "DefName" ) : _DefName; }
       set {
         if (IsManaged == false) {
-          bmz = value;
+          _DefName = value;
           RaisePropertyChanged( "DefName" );
         } else
           SetValue( "DefName", value );
@@ -93,10 +93,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string DirName {
-      get { return IsManaged ? ( string )GetValue( "DirName" ) : bna; }
+      get { return IsManaged ? ( string )GetValue( "DirName" ) : _DirName; }
       set {
         if (IsManaged == false) {
-          bna = value;
+          _DirName = value;
           RaisePropertyChanged( "DirName" );
         } else
           SetValue( "DirName", value );
@@ -107,10 +107,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string DefType {
-      get { return IsManaged ? ( string )GetValue( "DefType" ) : bnb; }
+      get { return IsManaged ? ( string )GetValue( "DefType" ) : _DefType; }
       set {
         if (IsManaged == false) {
-          bnb = value;
+          _DefType = value;
           RaisePropertyChanged( "DefType" );
         } else
           SetValue( "DefType", value );
@@ -121,10 +121,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string DefDir {
-      get { return IsManaged ? ( string )GetValue( "DefDir" ) : bnc; }
+      get { return IsManaged ? ( string )GetValue( "DefDir" ) : _DefDir; }
       set {
         if (IsManaged == false) {
-          bnc = value;
+          _DefDir = value;
           RaisePropertyChanged( "DefDir" );
         } else
           SetValue( "DefDir", value );
@@ -135,10 +135,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string DefDirId {
-      get { return IsManaged ? ( string )GetValue( "DefDirId" ) : bnd; }
+      get { return IsManaged ? ( string )GetValue( "DefDirId" ) : _DefDirId; }
       set {
         if (IsManaged == false) {
-          bnd = value;
+          _DefDirId = value;
           RaisePropertyChanged( "DefDirId" );
         } else
           SetValue( "DefDirId", value );
@@ -149,10 +149,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string DefInfo {
-      get { return IsManaged ? ( string )GetValue( "DefInfo" ) : bne; }
+      get { return IsManaged ? ( string )GetValue( "DefInfo" ) : _DefInfo; }
       set {
         if (IsManaged == false) {
-          bne = value;
+          _DefInfo = value;
           RaisePropertyChanged( "DefInfo" );
         } else
           SetValue( "DefInfo", value );
@@ -163,10 +163,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string DefInfoId {
-      get { return IsManaged ? ( string )GetValue( "DefInfoId" ) : bnf; }
+      get { return IsManaged ? ( string )GetValue( "DefInfoId" ) : _DefInfoId; }
       set {
         if (IsManaged == false) {
-          bnf = value;
+          _DefInfoId = value;
           RaisePropertyChanged( "DefInfoId" );
         } else
           SetValue( "DefInfoId", value );
@@ -177,10 +177,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string DefInfoArchiveId {
-      get { return IsManaged ? ( string )GetValue( "DefInfoArchiveId" ) : bng; }
+      get { return IsManaged ? ( string )GetValue( "DefInfoArchiveId" ) : _DefInfoArchiveId; }
       set {
         if (IsManaged == false) {
-          bng = value;
+          _DefInfoArchiveId = value;
           RaisePropertyChanged( "DefInfoArchiveId" );
         } else
           SetValue( "DefInfoArchiveId", value );
@@ -191,10 +191,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string UsageDat {
-      get { return IsManaged ? ( string )GetValue( "UsageDat" ) : bnh; }
+      get { return IsManaged ? ( string )GetValue( "UsageDat" ) : _UsageDat; }
       set {
         if (IsManaged == false) {
-          bnh = value;
+          _UsageDat = value;
           RaisePropertyChanged( "UsageDat" );
         } else
           SetValue( "UsageDat", value );
@@ -205,10 +205,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string UsageDatId {
-      get { return IsManaged ? ( string )GetValue( "UsageDatId" ) : bni; }
+      get { return IsManaged ? ( string )GetValue( "UsageDatId" ) : _UsageDatId; }
       set {
         if (IsManaged == false) {
-          bni = value;
+          _UsageDatId = value;
           RaisePropertyChanged( "UsageDatId" );
         } else
           SetValue( "UsageDatId", value );
@@ -219,10 +219,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string UsageDatArchiveId {
-      get { return IsManaged ? ( string )GetValue( "UsageDatArchiveId" ) : bnj; }
+      get { return IsManaged ? ( string )GetValue( "UsageDatArchiveId" ) : _UsageDatArchiveId; }
       set {
         if (IsManaged == false) {
-          bnj = value;
+          _UsageDatArchiveId = value;
           RaisePropertyChanged( "UsageDatArchiveId" );
         } else
           SetValue( "UsageDatArchiveId", value );
@@ -233,10 +233,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string Usage2Type {
-      get { return IsManaged ? ( string )GetValue( "Usage2Type" ) : bnk; }
+      get { return IsManaged ? ( string )GetValue( "Usage2Type" ) : _Usage2Type; }
       set {
         if (IsManaged == false) {
-          bnk = value;
+          _Usage2Type = value;
           RaisePropertyChanged( "Usage2Type" );
         } else
           SetValue( "Usage2Type", value );
@@ -247,10 +247,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string Usage2 {
-      get { return IsManaged ? ( string )GetValue( "Usage2" ) : bnl; }
+      get { return IsManaged ? ( string )GetValue( "Usage2" ) : _Usage2; }
       set {
         if (IsManaged == false) {
-          bnl = value;
+          _Usage2 = value;
           RaisePropertyChanged( "Usage2" );
         } else
           SetValue( "Usage2", value );
@@ -261,10 +261,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string Usage2Id {
-      get { return IsManaged ? ( string )GetValue( "Usage2Id" ) : bnm; }
+      get { return IsManaged ? ( string )GetValue( "Usage2Id" ) : _Usage2Id; }
       set {
         if (IsManaged == false) {
-          bnm = value;
+          _Usage2Id = value;
           RaisePropertyChanged( "Usage2Id" );
         } else
           SetValue( "Usage2Id", value );
@@ -275,10 +275,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string CatalogDat {
-      get { return IsManaged ? ( string )GetValue( "CatalogDat" ) : bnn; }
+      get { return IsManaged ? ( string )GetValue( "CatalogDat" ) : _CatalogDat; }
       set {
         if (IsManaged == false) {
-          bnn = value;
+          _CatalogDat = value;
           RaisePropertyChanged( "CatalogDat" );
         } else
           SetValue( "CatalogDat", value );
@@ -289,10 +289,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string CatalogDatId {
-      get { return IsManaged ? ( string )GetValue( "CatalogDatId" ) : bno; }
+      get { return IsManaged ? ( string )GetValue( "CatalogDatId" ) : _CatalogDatId; }
       set {
         if (IsManaged == false) {
-          bno = value;
+          _CatalogDatId = value;
           RaisePropertyChanged( "CatalogDatId" );
         } else
           SetValue( "CatalogDatId", value );
@@ -303,10 +303,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string CatalogDatArchiveId {
-      get { return IsManaged ? ( string )GetValue( "CatalogDatArchiveId" ) : bnp; }
+      get { return IsManaged ? ( string )GetValue( "CatalogDatArchiveId" ) : _CatalogDatArchiveId; }
       set {
         if (IsManaged == false) {
-          bnp = value;
+          _CatalogDatArchiveId = value;
           RaisePropertyChanged( "CatalogDatArchiveId" );
         } else
           SetValue( "CatalogDatArchiveId", value );
@@ -317,10 +317,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string Grd {
-      get { return IsManaged ? ( string )GetValue( "Grd" ) : bnq; }
+      get { return IsManaged ? ( string )GetValue( "Grd" ) : _Grd; }
       set {
         if (IsManaged == false) {
-          bnq = value;
+          _Grd = value;
           RaisePropertyChanged( "Grd" );
         } else
           SetValue( "Grd", value );
@@ -331,10 +331,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string GrdId {
-      get { return IsManaged ? ( string )GetValue( "GrdId" ) : bnr; }
+      get { return IsManaged ? ( string )GetValue( "GrdId" ) : _GrdId; }
       set {
         if (IsManaged == false) {
-          bnr = value;
+          _GrdId = value;
           RaisePropertyChanged( "GrdId" );
         } else
           SetValue( "GrdId", value );
@@ -345,10 +345,10 @@ namespace Diag.Database.Models.Syvenor {
     [PreserveAttribute]
     [WovenProperty]
     public string GrdArchiveId {
-      get { return IsManaged ? ( string )GetValue( "GrdArchiveId" ) : bns; }
+      get { return IsManaged ? ( string )GetValue( "GrdArchiveId" ) : _GrdArchiveId; }
       set {
         if (IsManaged == false) {
-          bns = value;
+          _GrdArchiveId = value;
           RaisePropertyChanged( "GrdArchiveId" );
         } else
           SetValue( "GrdArchiveId", value );
@@ -364,31 +364,30 @@ namespace Diag.Database.Models.Syvenor {
 
     /// <summary>
     /// These fields hold values only while the object is unmanaged; once it is managed, the getters
-    /// ignore them. bmx backs Id, and each later field backs the next property in declaration
-    /// order.
+    /// ignore them.
     /// </summary>
-    string bmx;
-    string bmy;
-    string bmz;
-    string bna;
-    string bnb;
-    string bnc;
-    string bnd;
-    string bne;
-    string bnf;
-    string bng;
-    string bnh;
-    string bni;
-    string bnj;
-    string bnk;
-    string bnl;
-    string bnm;
-    string bnn;
-    string bno;
-    string bnp;
-    string bnq;
-    string bnr;
-    string bns;
+    string _Id;
+    string _ProductShortNameStr;
+    string _DefName;
+    string _DirName;
+    string _DefType;
+    string _DefDir;
+    string _DefDirId;
+    string _DefInfo;
+    string _DefInfoId;
+    string _DefInfoArchiveId;
+    string _UsageDat;
+    string _UsageDatId;
+    string _UsageDatArchiveId;
+    string _Usage2Type;
+    string _Usage2;
+    string _Usage2Id;
+    string _CatalogDat;
+    string _CatalogDatId;
+    string _CatalogDatArchiveId;
+    string _Grd;
+    string _GrdId;
+    string _GrdArchiveId;
 
     class RealmHelper: Realms.Weaving.IRealmObjectHelper {
       [Preserve]
@@ -402,48 +401,48 @@ namespace Diag.Database.Models.Syvenor {
       [Preserve]
       public void CopyToRealm( IRealmObjectBase instance, bool update, bool skipDefaults ) {
         var typedInstance = ( SyvenorDef )instance;
-        if (!skipDefaults || ( typedInstance.bmy != null ))
-          typedInstance.ProductShortNameStr = typedInstance.bmy;
-        if (!skipDefaults || ( typedInstance.bmz != null ))
-          typedInstance.DefName = typedInstance.bmz;
-        if (!skipDefaults || ( typedInstance.bna != null ))
-          typedInstance.DirName = typedInstance.bna;
-        if (!skipDefaults || ( typedInstance.bnb != null ))
-          typedInstance.DefType = typedInstance.bnb;
-        if (!skipDefaults || ( typedInstance.bnc != null ))
-          typedInstance.DefDir = typedInstance.bnc;
-        if (!skipDefaults || ( typedInstance.bnd != null ))
-          typedInstance.DefDirId = typedInstance.bnd;
-        if (!skipDefaults || ( typedInstance.bne != null ))
-          typedInstance.DefInfo = typedInstance.bne;
-        if (!skipDefaults || ( typedInstance.bnf != null ))
-          typedInstance.DefInfoId = typedInstance.bnf;
-        if (!skipDefaults || ( typedInstance.bng != null ))
-          typedInstance.DefInfoArchiveId = typedInstance.bng;
-        if (!skipDefaults || ( typedInstance.bnh != null ))
-          typedInstance.UsageDat = typedInstance.bnh;
-        if (!skipDefaults || ( typedInstance.bni != null ))
-          typedInstance.UsageDatId = typedInstance.bni;
-        if (!skipDefaults || ( typedInstance.bnj != null ))
-          typedInstance.UsageDatArchiveId = typedInstance.bnj;
-        if (!skipDefaults || ( typedInstance.bnk != null ))
-          typedInstance.Usage2Type = typedInstance.bnk;
-        if (!skipDefaults || ( typedInstance.bnl != null ))
-          typedInstance.Usage2 = typedInstance.bnl;
-        if (!skipDefaults || ( typedInstance.bnm != null ))
-          typedInstance.Usage2Id = typedInstance.bnm;
-        if (!skipDefaults || ( typedInstance.bnn != null ))
-          typedInstance.CatalogDat = typedInstance.bnn;
-        if (!skipDefaults || ( typedInstance.bno != null ))
-          typedInstance.CatalogDatId = typedInstance.bno;
-        if (!skipDefaults || ( typedInstance.bnp != null ))
-          typedInstance.CatalogDatArchiveId = typedInstance.bnp;
-        if (!skipDefaults || ( typedInstance.bnq != null ))
-          typedInstance.Grd = typedInstance.bnq;
-        if (!skipDefaults || ( typedInstance.bnr != null ))
-          typedInstance.GrdId = typedInstance.bnr;
-        if (!skipDefaults || ( typedInstance.bns != null ))
-          typedInstance.GrdArchiveId = typedInstance.bns;
+        if (!skipDefaults || ( typedInstance._ProductShortNameStr != null ))
+          typedInstance.ProductShortNameStr = typedInstance._ProductShortNameStr;
+        if (!skipDefaults || ( typedInstance._DefName != null ))
+          typedInstance.DefName = typedInstance._DefName;
+        if (!skipDefaults || ( typedInstance._DirName != null ))
+          typedInstance.DirName = typedInstance._DirName;
+        if (!skipDefaults || ( typedInstance._DefType != null ))
+          typedInstance.DefType = typedInstance._DefType;
+        if (!skipDefaults || ( typedInstance._DefDir != null ))
+          typedInstance.DefDir = typedInstance._DefDir;
+        if (!skipDefaults || ( typedInstance._DefDirId != null ))
+          typedInstance.DefDirId = typedInstance._DefDirId;
+        if (!skipDefaults || ( typedInstance._DefInfo != null ))
+          typedInstance.DefInfo = typedInstance._DefInfo;
+        if (!skipDefaults || ( typedInstance._DefInfoId != null ))
+          typedInstance.DefInfoId = typedInstance._DefInfoId;
+        if (!skipDefaults || ( typedInstance._DefInfoArchiveId != null ))
+          typedInstance.DefInfoArchiveId = typedInstance._DefInfoArchiveId;
+        if (!skipDefaults || ( typedInstance._UsageDat != null ))
+          typedInstance.UsageDat = typedInstance._UsageDat;
+        if (!skipDefaults || ( typedInstance._UsageDatId != null ))
+          typedInstance.UsageDatId = typedInstance._UsageDatId;
+        if (!skipDefaults || ( typedInstance._UsageDatArchiveId != null ))
+          typedInstance.UsageDatArchiveId = typedInstance._UsageDatArchiveId;
+        if (!skipDefaults || ( typedInstance._Usage2Type != null ))
+          typedInstance.Usage2Type = typedInstance._Usage2Type;
+        if (!skipDefaults || ( typedInstance._Usage2 != null ))
+          typedInstance.Usage2 = typedInstance._Usage2;
+        if (!skipDefaults || ( typedInstance._Usage2Id != null ))
+          typedInstance.Usage2Id = typedInstance._Usage2Id;
+        if (!skipDefaults || ( typedInstance._CatalogDat != null ))
+          typedInstance.CatalogDat = typedInstance._CatalogDat;
+        if (!skipDefaults || ( typedInstance._CatalogDatId != null ))
+          typedInstance.CatalogDatId = typedInstance._CatalogDatId;
+        if (!skipDefaults || ( typedInstance._CatalogDatArchiveId != null ))
+          typedInstance.CatalogDatArchiveId = typedInstance._CatalogDatArchiveId;
+        if (!skipDefaults || ( typedInstance._Grd != null ))
+          typedInstance.Grd = typedInstance._Grd;
+        if (!skipDefaults || ( typedInstance._GrdId != null ))
+          typedInstance.GrdId = typedInstance._GrdId;
+        if (!skipDefaults || ( typedInstance._GrdArchiveId != null ))
+          typedInstance.GrdArchiveId = typedInstance._GrdArchiveId;
       }
 
       public IRealmObjectBase CreateInstance() {
