@@ -11,30 +11,26 @@ namespace Diag.Database.Models.Network
 	[Realms.Preserve(AllMembers = true, Conditional = false)]
 	public sealed class NetNicGlobal : RealmObject
 	{
-		private string dns;
-		private string dns2;
-		private string name;
-		private string nt;
-		private bool iwpe;
-		private bool ina;
-		private bool iai4;
-		private bool iai6;
+		private string dhcpScopeName;
+		private string domainName;
+		private string hostName;
+		private string nodeType;
+		private bool isWinsProxyEnabled;
+		private bool isNetworkAvailable;
+		private bool isAnyIpV4Available;
+		private bool isAnyIpV6Available;
 
-		/// <summary>
-		/// Field names do not match the properties: dns backs DhcpScopeName and dns2 backs
-		/// DomainName. Check the pair when editing either one.
-		/// </summary>
 		[DoNotNotify]
 		public string DhcpScopeName
 		{
-			get => IsManaged ? (string) GetValue(nameof(DhcpScopeName)) : dns;
+			get => IsManaged ? (string) GetValue(nameof(DhcpScopeName)) : dhcpScopeName;
 			set
 			{
 				// Raises PropertyChanged on every unmanaged set. [DoNotNotify] above stops Fody
 				// from adding a second notification.
 				if (!IsManaged)
 				{
-					dns = value;
+					dhcpScopeName = value;
 					RaisePropertyChanged(nameof(DhcpScopeName));
 				}
 				else
@@ -45,12 +41,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public string DomainName
 		{
-			get => IsManaged ? (string) GetValue(nameof(DomainName)) : dns2;
+			get => IsManaged ? (string) GetValue(nameof(DomainName)) : domainName;
 			set
 			{
 				if (!IsManaged)
 				{
-					dns2 = value;
+					domainName = value;
 					RaisePropertyChanged(nameof(DomainName));
 				}
 				else
@@ -61,12 +57,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public string HostName
 		{
-			get => IsManaged ? (string) GetValue(nameof(HostName)) : name;
+			get => IsManaged ? (string) GetValue(nameof(HostName)) : hostName;
 			set
 			{
 				if (!IsManaged)
 				{
-					name = value;
+					hostName = value;
 					RaisePropertyChanged(nameof(HostName));
 				}
 				else
@@ -77,12 +73,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public string NodeType
 		{
-			get => IsManaged ? (string) GetValue(nameof(NodeType)) : nt;
+			get => IsManaged ? (string) GetValue(nameof(NodeType)) : nodeType;
 			set
 			{
 				if (!IsManaged)
 				{
-					nt = value;
+					nodeType = value;
 					RaisePropertyChanged(nameof(NodeType));
 				}
 				else
@@ -93,12 +89,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public bool IsWinsProxyEnabled
 		{
-			get => IsManaged ? (bool) GetValue(nameof(IsWinsProxyEnabled)) : iwpe;
+			get => IsManaged ? (bool) GetValue(nameof(IsWinsProxyEnabled)) : isWinsProxyEnabled;
 			set
 			{
 				if (!IsManaged)
 				{
-					iwpe = value;
+					isWinsProxyEnabled = value;
 					RaisePropertyChanged(nameof(IsWinsProxyEnabled));
 				}
 				else
@@ -109,12 +105,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public bool IsNetworkAvailable
 		{
-			get => IsManaged ? (bool) GetValue(nameof(IsNetworkAvailable)) : ina;
+			get => IsManaged ? (bool) GetValue(nameof(IsNetworkAvailable)) : isNetworkAvailable;
 			set
 			{
 				if (!IsManaged)
 				{
-					ina = value;
+					isNetworkAvailable = value;
 					RaisePropertyChanged(nameof(IsNetworkAvailable));
 				}
 				else
@@ -125,12 +121,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public bool IsAnyIpV4Available
 		{
-			get => IsManaged ? (bool) GetValue(nameof(IsAnyIpV4Available)) : iai4;
+			get => IsManaged ? (bool) GetValue(nameof(IsAnyIpV4Available)) : isAnyIpV4Available;
 			set
 			{
 				if (!IsManaged)
 				{
-					iai4 = value;
+					isAnyIpV4Available = value;
 					RaisePropertyChanged(nameof(IsAnyIpV4Available));
 				}
 				else
@@ -141,12 +137,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public bool IsAnyIpV6Available
 		{
-			get => IsManaged ? (bool) GetValue(nameof(IsAnyIpV6Available)) : iai6;
+			get => IsManaged ? (bool) GetValue(nameof(IsAnyIpV6Available)) : isAnyIpV6Available;
 			set
 			{
 				if (!IsManaged)
 				{
-					iai6 = value;
+					isAnyIpV6Available = value;
 					RaisePropertyChanged(nameof(IsAnyIpV6Available));
 				}
 				else
