@@ -17,18 +17,18 @@ namespace Diag.Database.Models.Network
 	[Realms.Preserve(AllMembers = true, Conditional = false)]
 	public sealed class NetNic : RealmObject
 	{
-		private string idi;
+		private string id;
 		private int idx4;
 		private int idx6;
-		private string namei;
-		private string dsci;
-		private string maci;
-		private int ptpI;
+		private string name;
+		private string description;
+		private string mac;
+		private int typeI;
 		private string type;
-		private string sts;
-		private long speeds;
+		private string statusStr;
+		private long speedI;
 		private string speed;
-		private string dns;
+		private string dnsSuffix;
 		private bool isdns;
 		private bool isdhcp;
 		private bool isddns;
@@ -47,12 +47,12 @@ namespace Diag.Database.Models.Network
 		{
 			// Realm looks the value up by the nameof string, so renaming the property changes the
 			// stored column name.
-			get => IsManaged ? (string) GetValue(nameof(Id)) : idi;
+			get => IsManaged ? (string) GetValue(nameof(Id)) : id;
 			set
 			{
 				if (!IsManaged)
 				{
-					idi = value;
+					id = value;
 					RaisePropertyChanged(nameof(Id));
 				}
 				else
@@ -99,12 +99,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public string Name
 		{
-			get => IsManaged ? (string) GetValue(nameof(Name)) : namei;
+			get => IsManaged ? (string) GetValue(nameof(Name)) : name;
 			set
 			{
 				if (!IsManaged)
 				{
-					namei = value;
+					name = value;
 					RaisePropertyChanged(nameof(Name));
 				}
 				else
@@ -115,12 +115,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public string Description
 		{
-			get => IsManaged ? (string) GetValue(nameof(Description)) : dsci;
+			get => IsManaged ? (string) GetValue(nameof(Description)) : description;
 			set
 			{
 				if (!IsManaged)
 				{
-					dsci = value;
+					description = value;
 					RaisePropertyChanged(nameof(Description));
 				}
 				else
@@ -131,12 +131,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public string Mac
 		{
-			get => IsManaged ? (string) GetValue(nameof(Mac)) : maci;
+			get => IsManaged ? (string) GetValue(nameof(Mac)) : mac;
 			set
 			{
 				if (!IsManaged)
 				{
-					maci = value;
+					mac = value;
 					RaisePropertyChanged(nameof(Mac));
 				}
 				else
@@ -151,12 +151,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public int TypeI
 		{
-			get => IsManaged ? (int) GetValue(nameof(TypeI)) : ptpI;
+			get => IsManaged ? (int) GetValue(nameof(TypeI)) : typeI;
 			set
 			{
 				if (!IsManaged)
 				{
-					ptpI = value;
+					typeI = value;
 					RaisePropertyChanged(nameof(TypeI));
 				}
 				else
@@ -183,12 +183,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public string StatusStr
 		{
-			get => IsManaged ? (string) GetValue(nameof(StatusStr)) : sts;
+			get => IsManaged ? (string) GetValue(nameof(StatusStr)) : statusStr;
 			set
 			{
 				if (!IsManaged)
 				{
-					sts = value;
+					statusStr = value;
 					RaisePropertyChanged(nameof(StatusStr));
 				}
 				else
@@ -208,12 +208,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public long SpeedI
 		{
-			get => IsManaged ? (long) GetValue(nameof(SpeedI)) : speeds;
+			get => IsManaged ? (long) GetValue(nameof(SpeedI)) : speedI;
 			set
 			{
 				if (!IsManaged)
 				{
-					speeds = value;
+					speedI = value;
 					RaisePropertyChanged(nameof(SpeedI));
 				}
 				else
@@ -240,12 +240,12 @@ namespace Diag.Database.Models.Network
 		[DoNotNotify]
 		public string DnsSuffix
 		{
-			get => IsManaged ? (string) GetValue(nameof(DnsSuffix)) : dns;
+			get => IsManaged ? (string) GetValue(nameof(DnsSuffix)) : dnsSuffix;
 			set
 			{
 				if (!IsManaged)
 				{
-					dns = value;
+					dnsSuffix = value;
 					RaisePropertyChanged(nameof(DnsSuffix));
 				}
 				else
