@@ -65,13 +65,13 @@ namespace Diag.Collect.Win
   /// </summary>
   public class DalreLinMainWindowVm : Diag.Ui.ViewModel
   {
-    private MainWindow w;
+    private MainWindow _mainWindow;
 
     [Reactive]
     public MainWindow MainWindow
     {
-      get => w;
-      set => this.RaiseAndSetIfChanged(ref w, value);
+      get => _mainWindow;
+      set => this.RaiseAndSetIfChanged(ref _mainWindow, value);
     }
 
     public DalreLinMainWindowVm(IZipCompress winZip)

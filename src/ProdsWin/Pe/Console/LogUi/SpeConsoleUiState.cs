@@ -18,9 +18,9 @@ namespace Diag.Collect.Products.Win.Pe.Console.LogUi
         public override bool IsLoggingEnabled => CheckIfLogging();
 
 
-        private bool jk;
+        private bool _isDebugLogging;
         [Reactive]
-        public bool IsDebugLogging { get => jk; set => this.RaiseAndSetIfChanged(ref jk, value); }
+        public bool IsDebugLogging { get => _isDebugLogging; set => this.RaiseAndSetIfChanged(ref _isDebugLogging, value); }
 
 
         /// <summary>

@@ -19,10 +19,10 @@ namespace Diag.Collect.Products.Win.Sep.Console.LogUi
 		[Reactive]
 		public EtwTrace EtwTrace
 		{
-			get => cs;
-			set => this.RaiseAndSetIfChanged(ref cs, value);
+			get => _etwTrace;
+			set => this.RaiseAndSetIfChanged(ref _etwTrace, value);
 		}
-		EtwTrace cs;
+		EtwTrace _etwTrace;
 
 		/// <summary>
 		/// Logging counts as enabled for any trace type other than None.
