@@ -122,15 +122,15 @@ namespace Diag.Collect.Win.Api.Logging
             {
                 Write(l);
             }
-            var weh = new List<Task>();
+            var tasks = new List<Task>();
             while (_tasks.TryDequeue(out Task t))
             {
-                weh.Add(t);
+                tasks.Add(t);
             }
 
             // Blocks until every background batch write has finished; otherwise AddToDbList could
             // miss or half-read a file.
-            Task.WhenAll(weh).Wait();
+            Task.WhenAll(tasks).Wait();
             AddToDbList(logRealmObjects);
         }
 
