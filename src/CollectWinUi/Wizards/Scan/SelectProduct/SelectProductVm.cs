@@ -86,10 +86,10 @@ public class SelectProductVm : WizardViewModel, IForSupportWizardDto
 
         CustomizeCmd = ReactiveCommand.Create<Unit>(p =>
         {
-            var eew = new ProductPicker.ProductPicker(ForSupportWizardDto.Tree!);
+            var picker = new ProductPicker.ProductPicker(ForSupportWizardDto.Tree!);
             // A cancelled or closed picker leaves the product list and database entries as they
             // were.
-            if (eew.ShowDialog() != true)
+            if (picker.ShowDialog() != true)
             {
                 return;
             }
