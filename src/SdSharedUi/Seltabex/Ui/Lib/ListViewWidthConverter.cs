@@ -14,8 +14,8 @@ namespace Seltabex.Ui.Lib {
 			if(value == null)
 				return null;
 
-			var eh = value as ListView;
-			var gv = eh.View as GridView;
+			var list = value as ListView;
+			var gridView = list.View as GridView;
 
 			int gutter = 0;
 			// A non-integer parameter is read as a fraction with its last character dropped, so
@@ -23,15 +23,15 @@ namespace Seltabex.Ui.Lib {
 			if(parameter != null && !int.TryParse(parameter.ToString(), out gutter)) {
 				var s = parameter.ToString();
 				var d = double.Parse(s.Substring(0,s.Length-1), CultureInfo.InvariantCulture);
-				return eh.ActualWidth * d;
+				return list.ActualWidth * d;
 			}
 			double totalgridwidth = 0;
 			// Sums every column but the last, which is the one this width is bound to.
-			for(int i = 0; i < gv.Columns.Count - 1; i++) {
-				totalgridwidth = totalgridwidth + gv.Columns[i].ActualWidth;
+			for(int i = 0; i < gridView.Columns.Count - 1; i++) {
+				totalgridwidth = totalgridwidth + gridView.Columns[i].ActualWidth;
 			}
 
-			var availablewidth = eh.ActualWidth - totalgridwidth;
+			var availablewidth = list.ActualWidth - totalgridwidth;
 
 			// The gutter acts as a minimum; for example 300 free at gutter 20 gives 300, -10 gives
 			// 20.
