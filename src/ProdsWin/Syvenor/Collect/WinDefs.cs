@@ -46,7 +46,7 @@ namespace Diag.Collect.Products.Win.Syvenor.Collect
                             // directory path.
                             if (value.Kind == RegValueKind.String)
                             {
-                                DefProduct def42 = new DefProduct()
+                                DefProduct defProduct = new DefProduct()
                                 {
                                     Source = "Registry",
                                     SourceLocation = subKey.Path,
@@ -55,7 +55,7 @@ namespace Diag.Collect.Products.Win.Syvenor.Collect
                                     ProductDir = value.StringValue,
                                     ProductDirName = Path.GetFileName(value.StringValue)
                                 };
-                                target.Add(def42);
+                                target.Add(defProduct);
                             }
                         }
                         subKey.Close();
