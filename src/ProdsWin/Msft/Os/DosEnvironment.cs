@@ -61,7 +61,7 @@ namespace Diag.Collect.Products.Win.Msft.Os
                                 const string userKeyName = "User.LoggedOn";
                                 // Builds "LOGONSERVER\USERNAME", for example "\\DC1" and "bob"
                                 // give "\\DC1\bob".
-                                SdVarCache cloan = new SdVarCache
+                                SdVarCache sdVar = new SdVarCache
                                 {
                                     Id = SdVar.CreateId(ProductName.ProductShortName.MsftOs, userKeyName),
                                     ProductShortNameStr = ProductName.ProductShortName.MsftOs.ToString(),
@@ -71,7 +71,7 @@ namespace Diag.Collect.Products.Win.Msft.Os
                                     GroupType = SdVar.CreateId(ProductName.ProductShortName.MsftOs, GroupType),
                                     Source = source,
                                 };
-                                userData.DbConfig.Enqueue(cloan);
+                                userData.DbConfig.Enqueue(sdVar);
 
                                 // Reset so a later pair, if any, yields a fresh entry.
                                 userName = logonServer = string.Empty;
