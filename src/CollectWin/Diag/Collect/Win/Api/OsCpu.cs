@@ -430,15 +430,15 @@ namespace Diag.Collect.Win.Api
 				var r = new List<CpuPackage>();
 				for (int i = 0; i < cpus.Count;)
 				{
-					var a1 = cpus[i];
+					var first = cpus[i];
 					int j;
 					for (j = i + 1; j < cpus.Count; j++)
 					{
-						var a2 = cpus[j];
-						if (a1.Id == a2.Id)
-							a1.Merge(a2);
+						var later = cpus[j];
+						if (first.Id == later.Id)
+							first.Merge(later);
 					}
-					r.Add(a1);
+					r.Add(first);
 					i = j;
 				}
 				return r;
@@ -449,21 +449,21 @@ namespace Diag.Collect.Win.Api
 			/// </summary>
 			private void Merge(CpuPackage that)
 			{
-				foreach (var a2 in that.Affinities)
+				foreach (var other in that.Affinities)
 				{
-					GroupAffinity a3 = null;
-					foreach (var a1 in Affinities)
+					GroupAffinity match = null;
+					foreach (var own in Affinities)
 					{
-						if (a1.Group == a2.Group)
+						if (own.Group == other.Group)
 						{
-							a3 = a1;
+							match = own;
 							break;
 						}
 					}
-					if (a3 != null)
-						a3.Bitmask |= a2.Bitmask;
+					if (match != null)
+						match.Bitmask |= other.Bitmask;
 					else
-						Affinities.Add(new GroupAffinity(a2.Group, a2.Bitmask));
+						Affinities.Add(new GroupAffinity(other.Group, other.Bitmask));
 				}
 			}
 
