@@ -230,14 +230,14 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
 		}
 		protected void LogProductsToScan(List<Diag.Product> products)
 		{
-			StringBuilder stringBuilder = new StringBuilder();
-			StringBuilder stringBuilder2 = new StringBuilder();
+			StringBuilder alvovioProducts = new StringBuilder();
+			StringBuilder thirdPartyProducts = new StringBuilder();
 			foreach (Diag.Product item in products)
 			{
-				(item.SdProduct.ProductType == SdProduct.Enums.ProductType.ThirdParty ? stringBuilder2 : stringBuilder).AppendDelimited(item.SdProduct.ProductShortNameStr + " (" + item.SdProduct.ProductTitle + ")", ", ");
+				(item.SdProduct.ProductType == SdProduct.Enums.ProductType.ThirdParty ? thirdPartyProducts : alvovioProducts).AppendDelimited(item.SdProduct.ProductShortNameStr + " (" + item.SdProduct.ProductTitle + ")", ", ");
 			}
-			LogFile.Current.Write("Collecting Alvovio products: " + stringBuilder);
-			LogFile.Current.Write("Collecting Third Party products: " + stringBuilder2);
+			LogFile.Current.Write("Collecting Alvovio products: " + alvovioProducts);
+			LogFile.Current.Write("Collecting Third Party products: " + thirdPartyProducts);
 		}
 		protected void BeforeScan(IDbConfig dbConfig)
 		{
