@@ -21,7 +21,7 @@ namespace Diag.Script
 
             var fromSdMap = new FromSdMap();
 
-            using (var realmDpv = sdFile.DbFile.GetDbReader())
+            using (var dbReader = sdFile.DbFile.GetDbReader())
             {
                 foreach (var file in fromSdMap.From(File))
                 {
@@ -39,7 +39,7 @@ namespace Diag.Script
 
                     var archiveKey = "DatabaseTypeId == $0";
 
-                    var foundArchives = realmDpv.All<SdArchive>().Filter(archiveKey, dbId);
+                    var foundArchives = dbReader.All<SdArchive>().Filter(archiveKey, dbId);
 
                     // Results are read while the reader is open, so the enumeration must finish or
                     // be disposed to release it.

@@ -19,7 +19,7 @@ namespace Diag.Script
 
             var fromSdMap = new FromSdMap();
 
-            using (var realmDpv = sdFile.DbFile.GetDbReader())
+            using (var dbReader = sdFile.DbFile.GetDbReader())
             {
                 foreach (var dir in fromSdMap.From(Dir))
                 {
@@ -31,7 +31,7 @@ namespace Diag.Script
                     // DatabaseTypeId.
                     var archiveKey = "DirId == $0";
 
-                    var foundArchives = realmDpv.All<SdArchive>().Filter(archiveKey, dbId);
+                    var foundArchives = dbReader.All<SdArchive>().Filter(archiveKey, dbId);
 
                     foreach (var archive in foundArchives)
                     {
