@@ -55,22 +55,22 @@ namespace Diag.Ui.CustomControls
 			// string to query the same way.
 			var pid = _ccPath.Id == null ? string.Empty : _ccPath.Id;
 
-			var q0 = dbReader
+			var childPaths = dbReader
 				.All<SepAgentCcPath>()
 				.Filter("ParentId == $0", pid)
 				.OrderBy(p => p.OrderedIndex);
 
-			foreach (var name in q0)
+			foreach (var childPath in childPaths)
 			{
 				// The decryption key is passed with the null-forgiving operator, so UserData must
 				// hold a key before any node is expanded.
-				var item = new CcDbExpTreeItem(SepAgentCcPath.Create(name, userData.DecryptionKey!));
+				var item = new CcDbExpTreeItem(SepAgentCcPath.Create(childPath, userData.DecryptionKey!));
 
-				var q1 = dbReader
+				var grandchildPaths = dbReader
 					.All<SepAgentCcPath>()
-					.Filter("ParentId == $0", name.Id);
+					.Filter("ParentId == $0", childPath.Id);
 
-				if (q1.Any())
+				if (grandchildPaths.Any())
 				{
 					// This placeholder gives the node an expander. It is dropped by Items.Clear
 					// when this child's own FillChildItems runs.
@@ -101,20 +101,20 @@ namespace Diag.Ui.CustomControls
 			Items.Clear();
 
 			// Roots are the rows whose ParentId is the empty string.
-			var q0 = dbReader
+			var childPaths = dbReader
 				.All<SepAgentCcPath>()
 				.Filter("ParentId == ''")
 				.OrderBy(p => p.OrderedIndex);
 
-			foreach (var name in q0)
+			foreach (var childPath in childPaths)
 			{
-				var item = new CcDbExpTreeItem(SepAgentCcPath.Create(name, userData.DecryptionKey!));
+				var item = new CcDbExpTreeItem(SepAgentCcPath.Create(childPath, userData.DecryptionKey!));
 
-				var q1 = dbReader
+				var grandchildPaths = dbReader
 					.All<SepAgentCcPath>()
-					.Filter("ParentId == $0", name.Id);
+					.Filter("ParentId == $0", childPath.Id);
 
-				if (q1.Any())
+				if (grandchildPaths.Any())
 				{
 					item.Items.Add(new DummyChild());
 				}
