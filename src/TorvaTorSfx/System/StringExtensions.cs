@@ -254,10 +254,10 @@ namespace System
 
         public static int Count(this string str, char c)
         {
-            var num1 = 0;
+            var count = 0;
             for (var index = str.IndexOf(c); index >= 0; index = str.IndexOf(c, index + 1))
-                num1++;
-            return num1;
+                count++;
+            return count;
         }
 
         public static bool Contains(this string source, string value, StringComparison compareMode)
@@ -279,77 +279,77 @@ namespace System
             if (string.IsNullOrEmpty(source))
                 return source;
             var stringBuilder = new StringBuilder(source.Length);
-            var flag = false;
-            var num1 = 0;
-            var flag2 = false;
-            var ch1 = char.MinValue;
-            foreach (var ch2 in source)
+            var inEscape = false;
+            var hexDigitsLeft = 0;
+            var hasHexDigit = false;
+            var hexChar = char.MinValue;
+            foreach (var ch in source)
             {
-                if (flag)
+                if (inEscape)
                 {
-                    if (num1 > 0)
+                    if (hexDigitsLeft > 0)
                     {
-                        int? nullable = CharToHex(ch2);
-                        var hex = !nullable.HasValue ? -1 : nullable.GetValueOrDefault();
+                        int? digit = CharToHex(ch);
+                        var hex = !digit.HasValue ? -1 : digit.GetValueOrDefault();
                         if (hex >= 0)
                         {
-                            flag2 = true;
-                            ch1 = (char) (ch1 << 4 | (ushort) hex);
-                            if (--num1 == 0)
+                            hasHexDigit = true;
+                            hexChar = (char) (hexChar << 4 | (ushort) hex);
+                            if (--hexDigitsLeft == 0)
                             {
-                                stringBuilder.Append(ch1);
-                                flag = false;
+                                stringBuilder.Append(hexChar);
+                                inEscape = false;
                             }
                             continue;
                         }
 
                         // Falls through to normal handling of the current character after a
                         // cut-off escape.
-                        if (flag2)
-                            stringBuilder.Append(ch1);
+                        if (hasHexDigit)
+                            stringBuilder.Append(hexChar);
                     }
                     else
                     {
-                        var ch3 = ch2;
-                        switch (ch2)
+                        var unescaped = ch;
+                        switch (ch)
                         {
                             case 'b':
-                                ch3 = '\b';
+                                unescaped = '\b';
                                 break;
                             case 'f':
-                                ch3 = '\f';
+                                unescaped = '\f';
                                 break;
                             case 'n':
-                                ch3 = '\n';
+                                unescaped = '\n';
                                 break;
                             case 'r':
-                                ch3 = '\r';
+                                unescaped = '\r';
                                 break;
                             case 't':
-                                ch3 = '\t';
+                                unescaped = '\t';
                                 break;
                             case 'u':
-                                ch1 = char.MinValue;
-                                flag2 = false;
-                                num1 = 4;
+                                hexChar = char.MinValue;
+                                hasHexDigit = false;
+                                hexDigitsLeft = 4;
                                 continue;
                         }
 
-                        stringBuilder.Append(ch3);
-                        flag = false;
+                        stringBuilder.Append(unescaped);
+                        inEscape = false;
                         continue;
                     }
                 }
 
-                flag = false;
-                if (ch2 == '\\')
+                inEscape = false;
+                if (ch == '\\')
                 {
-                    flag = true;
-                    num1 = 0;
+                    inEscape = true;
+                    hexDigitsLeft = 0;
                 }
                 else
                 {
-                    stringBuilder.Append(ch2);
+                    stringBuilder.Append(ch);
                 }
             }
 
