@@ -54,14 +54,14 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 		private void AddManagementClient(List<LogAction> logActions, UserData userData)
 		{
 			List<ILogCmd> list = new List<ILogCmd>();
-			string text = "Management Client";
+			string title = "Management Client";
 			// When Management Client logging is off, an action with an empty command list is still
 			// added, so the disabled state is recorded under its own action name.
 			if (!_epAgentUiState.IsSmcLogging)
 			{
-				string text2 = "Disable " + text + " Logging";
+				string disabledPurpose = "Disable " + title + " Logging";
 				string actionName = $"{_productShortName}.ManagementClient.Disabled";
-				logActions.Add(new LogAction(_productShortName, actionName, text2, list));
+				logActions.Add(new LogAction(_productShortName, actionName, disabledPurpose, list));
 				return;
 			}
 			SdLogCmd.Enums.StageType stageType = SdLogCmd.Enums.StageType.PostRebootWithEnableAndDisable;
@@ -69,14 +69,14 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 			// registry view, so the writes must go there.
 			OsRedirection osRedirection = (_clientType.HasFlag(ClientType.Managed32For64BitWindows) ? OsRedirection.Sys32Redirected : OsRedirection.System32);
 			// Always 1 here, because the branch above already returned when logging is off.
-			int num = (_epAgentUiState.IsSmcLogging ? 1 : 0);
-			RegValueCmd item = new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("smc_debuglog_on", num), stageType, text + " Logging");
+			int smcDebugLogOn = (_epAgentUiState.IsSmcLogging ? 1 : 0);
+			RegValueCmd item = new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("smc_debuglog_on", smcDebugLogOn), stageType, title + " Logging");
 			list.Add(item);
-			list.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("smc_debug_level", GetSmcDebugLevel()), stageType, text + " Debug Level"));
-			list.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("smc_debug_log_level", _epAgentUiState.SmcLogLevelIndex), stageType, text + " Log Level"));
+			list.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("smc_debug_level", GetSmcDebugLevel()), stageType, title + " Debug Level"));
+			list.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("smc_debug_log_level", _epAgentUiState.SmcLogLevelIndex), stageType, title + " Log Level"));
 			// Without a size from the UI, 50000 KB is written.
-			uint num2 = _epAgentUiState.SmcLogFileSizeKb ?? 50000;
-			list.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("debug_log_filesize", num2), stageType, text + " Log File Size (KB)"));
+			uint logFileSizeKb = _epAgentUiState.SmcLogFileSizeKb ?? 50000;
+			list.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("debug_log_filesize", logFileSizeKb), stageType, title + " Log File Size (KB)"));
 			AddCommCmds(list, stageType, osRedirection, userData);
 			AddMiscCmds(list, stageType, osRedirection);
 			string purpose = "Management Client logging";
@@ -106,9 +106,9 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 				ExeFile = exeFile
 			};
 			NetworkTrace networkTrace = new NetworkTrace(userData, options);
-			List<ILogCmd> list2 = networkTrace.CreateCmds();
+			List<ILogCmd> cmds = networkTrace.CreateCmds();
 			string actionName = $"{_productShortName}.NetworkTraceLog";
-			list.Add(new LogAction(_productShortName, actionName, purpose, list2));
+			list.Add(new LogAction(_productShortName, actionName, purpose, cmds));
 		}
 
 		/// <summary>
@@ -128,7 +128,7 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 
 		private void AddCommCmds(List<ILogCmd> cmds, SdLogCmd.Enums.StageType stage, OsRedirection osRedirection, UserData userData)
 		{
-			string text = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc\\SYLINK\\SyLink";
+			string keyPath = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc\\SYLINK\\SyLink";
 			if (_epAgentUiState.IsSmcSylinkVisible)
 			{
 				if (_epAgentUiState.IsSmcSylinkLogging)
@@ -147,16 +147,16 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 					}
 					// A timestamp in the file name keeps each run's Sylink log apart, for example
 					// sylink-20240101_093000.log.
-					string value2 = "sylink-" + Timestamp() + ".log";
-					cmds.Add(new RegValueCmd(text, osRedirection, new RegString("DumpSylink", value2), stage, "Sylink Communication log file"));
-					RegValueCmd item = new RegValueCmd(text, osRedirection, new RegDword("DumpSylinkLevel", 4), stage, "Sylink Communication logging level");
+					string sylinkLogFile = "sylink-" + Timestamp() + ".log";
+					cmds.Add(new RegValueCmd(keyPath, osRedirection, new RegString("DumpSylink", sylinkLogFile), stage, "Sylink Communication log file"));
+					RegValueCmd item = new RegValueCmd(keyPath, osRedirection, new RegDword("DumpSylinkLevel", 4), stage, "Sylink Communication logging level");
 					cmds.Add(item);
 				}
 				else
 				{
 					// Turning Sylink logging off deletes DumpSylinkLevel rather than writing 0;
 					// DumpSylink is left as it was.
-					RegValueCmd regValueCmd = new RegValueCmd(text, osRedirection, new RegDword("DumpSylinkLevel", 0), stage, "Sylink Communication Logging");
+					RegValueCmd regValueCmd = new RegValueCmd(keyPath, osRedirection, new RegDword("DumpSylinkLevel", 0), stage, "Sylink Communication Logging");
 					regValueCmd.IsRegValueDeleted = true;
 					cmds.Add(regValueCmd);
 				}
@@ -164,19 +164,19 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 			else
 			{
 				// The registry level is one more than the UI index, so index 0 is written as 1.
-				RegValueCmd regValueCmd2 = new RegValueCmd(text, osRedirection, new RegDword("CVELogLevel", _epAgentUiState.SmcComLogLevelIndex + 1), stage, "Communication Module Logging");
-				cmds.Add(regValueCmd2);
+				RegValueCmd cveLogLevelCmd = new RegValueCmd(keyPath, osRedirection, new RegDword("CVELogLevel", _epAgentUiState.SmcComLogLevelIndex + 1), stage, "Communication Module Logging");
+				cmds.Add(cveLogLevelCmd);
 				if (_epAgentUiState.IsSmcComLogging)
 				{
 					// Without a size from the UI, 250 MB is written.
-					uint value3 = _epAgentUiState.SmcComLogFileSizeMb ?? 250;
-					cmds.Add(new RegValueCmd(text, osRedirection, new RegDword("CVELogSizeMB", value3), stage, "Communication Module Logging file size (MB)"));
+					uint logSizeMb = _epAgentUiState.SmcComLogFileSizeMb ?? 250;
+					cmds.Add(new RegValueCmd(keyPath, osRedirection, new RegDword("CVELogSizeMB", logSizeMb), stage, "Communication Module Logging file size (MB)"));
 				}
 				else
 				{
 					// When Communication Module logging is off, the CVELogLevel value is deleted
 					// and no size value is written.
-					regValueCmd2.IsRegValueDeleted = true;
+					cveLogLevelCmd.IsRegValueDeleted = true;
 				}
 			}
 		}
@@ -184,10 +184,10 @@ namespace Diag.Collect.Products.Win.Sep.Agent.LogUi
 		private void AddMiscCmds(List<ILogCmd> cmds, SdLogCmd.Enums.StageType stage, OsRedirection osRedirection)
 		{
 			string keyPath = "HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc\\TSE";
-			int num = (_epAgentUiState.IsSmcTseLogging ? 1 : 0);
-			cmds.Add(new RegValueCmd(keyPath, osRedirection, new RegDword("ExtendedDebug", num), stage, "TSE Logging"));
-			int num2 = (_epAgentUiState.IsSmcEapLogging ? 1 : 0);
-			cmds.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("EnableDebug802.1x", num2), stage, "EAP 802.1x Logging"));
+			int tseLogging = (_epAgentUiState.IsSmcTseLogging ? 1 : 0);
+			cmds.Add(new RegValueCmd(keyPath, osRedirection, new RegDword("ExtendedDebug", tseLogging), stage, "TSE Logging"));
+			int eapLogging = (_epAgentUiState.IsSmcEapLogging ? 1 : 0);
+			cmds.Add(new RegValueCmd("HKEY_LOCAL_MACHINE\\SOFTWARE\\Alvovio\\Alvovio Endpoint Protection\\Smc", osRedirection, new RegDword("EnableDebug802.1x", eapLogging), stage, "EAP 802.1x Logging"));
 		}
 
 		private void AddNtrWpp(List<LogAction> list)
