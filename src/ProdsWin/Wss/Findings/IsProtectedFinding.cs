@@ -98,9 +98,9 @@ namespace Diag.Collect.Products.Win.Wss.Findings
             }
         }
 
-        private void Protected(ReportDataTable reportDt, WssStatus ips)
+        private void Protected(ReportDataTable reportDt, WssStatus wssStatus)
         {
-            if(ips.IsProtected)
+            if(wssStatus.IsProtected)
             {
                 reportDt.AddRow(Status.Ok, "This system is protected");
             }

@@ -86,9 +86,9 @@ namespace Diag.Reports.Wss.Findings
             reportDt.AddRow(Status.Ok, $"DNS resolved 'pod.threatpulse.com' to {ipst}");
         }
 
-        private void Protected(ReportDataTable reportDt, Diag.Wss.WssStatus ips)
+        private void Protected(ReportDataTable reportDt, Diag.Wss.WssStatus wssStatus)
         {
-            if (ips.IsProtected)
+            if (wssStatus.IsProtected)
             {
                 reportDt.AddRow(Status.Ok, "This system is protected");
                 return;
