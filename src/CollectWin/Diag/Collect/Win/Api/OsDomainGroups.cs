@@ -46,7 +46,7 @@ namespace Diag.Collect.Win.Api
                             Comment = gInfo.grpi2_comment,
                             GroupId = (int) gInfo.grpi2_group_id,
                             AttributeI = (int) gInfo.grpi2_attributes,
-                            Attribute = GetAttributeString1(gInfo.grpi2_attributes)
+                            Attribute = GetAttributeString(gInfo.grpi2_attributes)
                         };
                         Enqueue(winInfo, message);
                     }
@@ -87,7 +87,7 @@ namespace Diag.Collect.Win.Api
         /// Joins the names of every flag value fully contained in the attributes, comma separated;
         /// a zero-valued member would always match.
         /// </summary>
-        private string GetAttributeString1(Vanara.PInvoke.AdvApi32.GroupAttributes groupAttributes)
+        private string GetAttributeString(Vanara.PInvoke.AdvApi32.GroupAttributes groupAttributes)
         {
             StringBuilder sb = new StringBuilder();
             foreach (uint value in Enum.GetValues(typeof(Vanara.PInvoke.AdvApi32.GroupAttributes)))
