@@ -20,7 +20,7 @@ namespace Diag.Database
     /// </summary>
     private static volatile int _id;
     private readonly IDbConfig _dbConfig;
-    private const string ReamWriteError = "Realm Write Error:";
+    private const string RealmWriteError = "Realm Write Error:";
     /// <summary>
     /// Static lock: writes from all queues, even on different files, run one at a time.
     /// </summary>
@@ -166,7 +166,7 @@ namespace Diag.Database
                   }
                   catch (Exception e)
                   {
-                    LogFile.Current.Write(e, $"RealmWriter.Add {ReamWriteError} Exception adding RealmObject of type {className}");
+                    LogFile.Current.Write(e, $"RealmWriter.Add {RealmWriteError} Exception adding RealmObject of type {className}");
                   }
                 }
 

@@ -15,7 +15,7 @@ namespace Diag.Database
   /// </summary>
   public abstract class RealmWriter
   {
-    private const string ReamWriteError = "Realm Write Error:";
+    private const string RealmWriteError = "Realm Write Error:";
     /// <summary>
     /// Static lock shared by all writers, so Add calls never overlap, even across databases.
     /// </summary>
@@ -97,7 +97,7 @@ namespace Diag.Database
                 }
                 catch (Exception e)
                 {
-                  LogFile.Current.Write(e, $"{nameof(RealmWriter)}.Add {ReamWriteError} Exception adding RealmObject of type {className}");
+                  LogFile.Current.Write(e, $"{nameof(RealmWriter)}.Add {RealmWriteError} Exception adding RealmObject of type {className}");
                 }
               }
 
