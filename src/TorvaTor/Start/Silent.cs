@@ -220,7 +220,7 @@ namespace Diag.Collect.Win.Start
       }
       LogFile.Current.Write($"DalreLin Info for Silent ProcessorCount: {cpuIs}, using: initial/min: { cpu }, Max: { SdProcessor.Max }");
       // The same value is used as initial and minimum, with SdProcessor.Max as the upper bound.
-      return new ConfigConcurrent((int)cpu, (int)SdProcessor.Max, (int)cpu);
+      return new ConfigConcurrent(cpu, SdProcessor.Max, cpu);
     }
 
     private List<Diag.Product> GetDetectedProducts()
