@@ -177,7 +177,7 @@ namespace Diag.Collect.Dbs
                             }
                         }
 
-                        sdCmdLogInfo.Enqueue((IRealmObjectCache)obj);
+                        sdCmdLogInfo.Enqueue(obj);
                     }
                 }, Token, 30000);
             }
