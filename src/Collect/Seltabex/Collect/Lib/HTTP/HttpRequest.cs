@@ -414,7 +414,7 @@ namespace Diag.Collect.Lib.HTTP
 						if (pCertEncoded.ToInt64() != 0 && cbCertEncoded > 0)
 						{
 							// The encoded certificate is passed to X509Certificate2 as-is.
-							byte[] buffer = new byte[(int)cbCertEncoded];
+							byte[] buffer = new byte[cbCertEncoded];
 							Marshal.Copy(pCertEncoded, buffer, 0, cbCertEncoded);
 							return new X509Certificate2(buffer);
 						}
