@@ -61,7 +61,7 @@ namespace Diag.Collect.Win.Api.FileSystem
 				{
 					case 0x4e45:
 						return ExecutableFileType.DosExecutableNE;
-					case (uint)IMAGE_NT_SIGNATURE:
+					case IMAGE_NT_SIGNATURE:
 						// A PE with a high word of zero is reported as console, and any other as
 						// windowed.
 						return (retVal & 0xffff0000) == 0 ? ExecutableFileType.ConsoleExecutableNT :
