@@ -253,7 +253,7 @@ namespace Diag.Collect.Win.Api.Service
 					try
 					{
 						configPtr = Marshal.AllocCoTaskMem(bytesNeeded);
-						if (QueryServiceConfig(handle, (IntPtr) configPtr, bytesNeeded, out bytesNeeded))
+						if (QueryServiceConfig(handle, configPtr, bytesNeeded, out bytesNeeded))
 						{
 							// PtrToStructure copies the string fields into managed strings, so the
 							// result stays valid after the buffer is freed in finally.
@@ -398,7 +398,7 @@ namespace Diag.Collect.Win.Api.Service
 					try
 					{
 						configPtr = Marshal.AllocCoTaskMem(bytesNeeded);
-						if (QueryServiceConfig(handle, (IntPtr) configPtr, bytesNeeded, out bytesNeeded))
+						if (QueryServiceConfig(handle, configPtr, bytesNeeded, out bytesNeeded))
 						{
 							return (QUERY_SERVICE_CONFIG) Marshal.PtrToStructure(configPtr, typeof( QUERY_SERVICE_CONFIG ));
 						}
