@@ -89,7 +89,7 @@ namespace Diag.Collect.Win.Api
                         LocalPort = (int)row.LocalPort,
                         RemoteAddress = row.RemoteAddress.ToString(),
                         RemotePort = (int)row.RemotePort,
-                        ProcessId = (int)row.owningPid
+                        ProcessId = row.owningPid
                     };
 
                     _dbWriteCmd.Enqueue(item, message);
@@ -172,7 +172,7 @@ namespace Diag.Collect.Win.Api
                             ProtocolI = protocolI,
                             LocalAddress = row.LocalAddress.ToString(),
                             LocalPort = (int)row.LocalPort,
-                            ProcessId = (int)row.owningPid
+                            ProcessId = row.owningPid
                         };
                     _dbWriteCmd.Enqueue(item, message);
                 }
@@ -209,7 +209,7 @@ namespace Diag.Collect.Win.Api
                             LocalAddress = row.LocalAddress.ToString(),
                             LocalPort = (int)row.LocalPort,
                             LocalScopeId = (int)row.localScopeId,
-                            ProcessId = (int)row.owningPid
+                            ProcessId = row.owningPid
                         };
                     _dbWriteCmd.Enqueue(item, message);
                 }
