@@ -26,9 +26,9 @@ namespace Diag.Database.Models.Win
 		{
 			Build = version.Build;
 			Major = version.Major;
-			MajorRevision = (short)version.MajorRevision;
+			MajorRevision = version.MajorRevision;
 			Minor = version.Minor;
-			MinorRevision = (short)version.MinorRevision;
+			MinorRevision = version.MinorRevision;
 			Revision = Math.Max(0, version.Revision);
 		}
 
