@@ -84,7 +84,7 @@ namespace Diag.Ui.Pages
                 })
                 .DisposeWith(disposables);
             // Fill Items
-            if (_items.Count == 0 && ((SdFileType) UserData.SdFileType).HasFlag(SdFileType.DalreLinDatabase))
+            if (_items.Count == 0 && UserData.SdFileType.HasFlag(SdFileType.DalreLinDatabase))
             {
                 FillItems();
             }

@@ -40,7 +40,7 @@ namespace Diag.Ui.Pages
             Title = "Database";
             // Pages for other file types stop here with TableItems left null, so UpdateCounts on
             // activation would throw for them.
-            if (((SdFileType) userData.SdFileType).HasFlag(SdFileType.DalreLinDatabase) == false)
+            if (userData.SdFileType.HasFlag(SdFileType.DalreLinDatabase) == false)
             {
                 return;
             }
