@@ -458,7 +458,7 @@ namespace Diag.Ui.CustomControls.Parser.SepAgent
 
             while (string_end < limit_pos && string_end < data.Length && data[string_end] != 0x09)
             {
-                if (crlf_delimited && (data[string_end] == 0x0A || data[string_end] == 0x0D))
+                if (crlf_delimited && (data[string_end] == LfChar || data[string_end] == CrChar))
                     break;
                 string_end++;
             }
