@@ -28,8 +28,7 @@ namespace Diag.Collect.Win.Ui.Controls.Etw
         /// </summary>
         public static List<WppLoggingType> Create()
         {
-            var k = new List<WppLoggingType>() { new WppLoggingType(0, "Circular"), new WppLoggingType(1, "New Files") };
-            return k;
+            return new List<WppLoggingType>() { new WppLoggingType(0, "Circular"), new WppLoggingType(1, "New Files") };
         }
 
         /// <summary>
