@@ -104,8 +104,7 @@ namespace Diag.Collect.Products.Win.Wss.Cmds
         {
             if (AppName == "wssad.exe")
                 return sdMaps.Find("Wss.File.WssadExe");
-            var exeFile = Path.Combine(Environment.SystemDirectory, AppName);
-            return exeFile;
+            return Path.Combine(Environment.SystemDirectory, AppName);
         }
     }
 }
