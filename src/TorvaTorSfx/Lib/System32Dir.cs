@@ -27,8 +27,7 @@ namespace Diag.Lib {
             if (path.IndexOf(@"\Sysnative\", StringComparison.OrdinalIgnoreCase) == -1) return path;
 
             // Lower-cases the whole path, not just the folder name.
-            var newPath = path.ToLower().Replace(@"\sysnative\", @"\system32\");
-            return newPath;
+            return path.ToLower().Replace(@"\sysnative\", @"\system32\");
         }
     }
 }
