@@ -270,8 +270,7 @@ namespace Diag.Collect.Win.Start
         // The sd-dest filename gets ".sdz3" appended, so it is given without the extension.
         return sdDest.Filename + ".sdz3";
       }
-      string filename = SdFileLib.RemoveAllExtensions(Path.GetFileName(_userData.Sdz3File.Filename)) + "." + Sdz3File.Extension;
-      return filename;
+      return SdFileLib.RemoveAllExtensions(Path.GetFileName(_userData.Sdz3File.Filename)) + "." + Sdz3File.Extension;
     }
   }
 }
