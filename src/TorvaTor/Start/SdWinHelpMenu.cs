@@ -39,8 +39,7 @@ namespace Diag.Collect.Win.Start
         });
 
       // Returned as a one-element list so callers can merge it with other top-level menus.
-      var hlpMenus = new List<MenuItem>() { hlpMenu };
-      return hlpMenus;
+      return new List<MenuItem>() { hlpMenu };
     }
     #endregion Methods
   }
