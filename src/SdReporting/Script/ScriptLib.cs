@@ -28,8 +28,7 @@ namespace Diag.Script
       sdDoc.DoBeforeSerialize(userData, display);
       var text = Json.ToJsonString(sdDoc);
       var stream = new MemoryStream(Encoding.UTF8.GetBytes(text));
-      var item = new ArchiveText(archivePath, stream);
-      return item;
+      return new ArchiveText(archivePath, stream);
     }
 
     /// <summary>
