@@ -430,8 +430,7 @@ namespace Diag.Script
         // GetManifestResourceStream returns null for an unknown path; the exception that follows
         // is caught and logged with a hint about the build action.
         using (var stream = assembly.GetManifestResourceStream(ResourcePath)) {
-          var xaml = XamlServices.Load(stream);
-          return xaml;
+          return XamlServices.Load(stream);
         }
       }
       catch (Exception e) {
