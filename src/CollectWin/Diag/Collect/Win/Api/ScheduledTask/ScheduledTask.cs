@@ -170,8 +170,7 @@ namespace Diag.Collect.Win.Api.ScheduledTask
             // The size field is filled from the marshalled layout of this struct, so the value
             // stays correct if fields are added or reordered. A default-constructed TASK_TRIGGER
             // has a size of zero, so build it through this method.
-            var rec = new TASK_TRIGGER { cbTriggerSize = (ushort)(Marshal.SizeOf(typeof(TASK_TRIGGER))) };
-            return rec;
+            return new TASK_TRIGGER { cbTriggerSize = (ushort)(Marshal.SizeOf(typeof(TASK_TRIGGER))) };
         }
 
     }
