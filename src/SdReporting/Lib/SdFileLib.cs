@@ -104,8 +104,7 @@ public static class SdFileLib
       return new string[0];
     }
 
-    var filenames = Directory.GetFiles(directoryName, searchPattern, searchOption);
-    return filenames;
+    return Directory.GetFiles(directoryName, searchPattern, searchOption);
   }
 
   /// <summary>
