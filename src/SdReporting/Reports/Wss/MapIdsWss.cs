@@ -17,8 +17,7 @@ namespace Diag.Reports.Wss
         public static  ProductName.ProductShortName GetFindingShortName(SdMaps sdMaps)
         {
             var shortNameStr   = sdMaps.Find(MapIdsWss.ShortName);
-            var shortName      = SdConvert.GetEnum<ProductName.ProductShortName>(shortNameStr);
-            return shortName;
+            return SdConvert.GetEnum<ProductName.ProductShortName>(shortNameStr);
         }
 
         public static string GetFindingComponentTitle(SdMaps sdMaps, ProductName productName) {
