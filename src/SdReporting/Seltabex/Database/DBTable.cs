@@ -58,8 +58,7 @@ namespace Seltabex.Database
 		/// <param name="jsonStr">The <see cref="DbTable"/> <c>Json</c> <see cref="string" />.</param>
 		public static DbTable DeserializeJsonStr(string jsonStr, Version version)
 		{
-			var sdTable = jsonStr.FromJsonString<DbTable>(version);
-			return sdTable;
+			return jsonStr.FromJsonString<DbTable>(version);
 		}
 		/// <summary>
 		/// Create a <see cref="DbTable"/>
