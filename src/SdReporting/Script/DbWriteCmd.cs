@@ -414,6 +414,23 @@ namespace Diag.Script
       }
     }
 
+    /// <summary>
+    /// GetDbWrites read to the end at once: when the loading throws, the error is logged and the
+    /// writers read before it are kept, so a scan goes on to the next product's writers.
+    /// </summary>
+    public List<DbWriteCmd> ReadDbWrites(UserData userData)
+    {
+      var writers = new List<DbWriteCmd>();
+      try {
+        foreach (var writer in GetDbWrites(userData))
+          writers.Add(writer);
+      }
+      catch (Exception e) {
+        LogFile.Current.Write(e);
+      }
+      return writers;
+    }
+
     protected override (Status, string message) OnRun(UserData userData, Message message) => (Status.Ok, string.Empty);
 
     private object Load(IDbConfig dbConfig)

@@ -214,17 +214,7 @@ namespace Diag.Collect {
                     continue;
                 }
 
-                var productWriters = new List<DbWriteCmd>();
-                try {
-                    foreach (var writer in loaderDbWriter.GetDbWrites(this.UserData)) {
-                        productWriters.Add(writer);
-                    }
-                }
-                catch (Exception e) {
-                    LogFile.Current.Write(e);
-                }
-
-                foreach (var writer in productWriters) {
+                foreach (var writer in loaderDbWriter.ReadDbWrites(this.UserData)) {
                     yield return writer;
                 }
             }

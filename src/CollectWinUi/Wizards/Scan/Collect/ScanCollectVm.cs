@@ -295,20 +295,7 @@ namespace Diag.Collect.Win.Ui.Wizards.Scan.Collect
                     continue;
                 }
 
-                var productWriters = new List<DbWriteCmd>();
-                try
-                {
-                    foreach (var item in dbWriters.GetDbWrites(_userData))
-                    {
-                        productWriters.Add(item);
-                    }
-                }
-                catch (Exception e)
-                {
-                    LogFile.Current.Write(e);
-                }
-
-                foreach (var item in productWriters)
+                foreach (var item in dbWriters.ReadDbWrites(_userData))
                 {
                     yield return item;
                 }
