@@ -20,8 +20,7 @@ namespace Diag
 
         private const string CspName = "DalreLin.Encryption";
         /// <summary>
-        /// volatile, so a thread that sees true also sees the _aes and _cryptoTransform assigned
-        /// before the flag was set.
+        /// volatile, so a thread that sees true also sees the _aes assigned before the flag was set.
         /// </summary>
         private static volatile bool _isAes;
         /// <summary>
@@ -29,7 +28,6 @@ namespace Diag
         /// instance decides what the next transform is built from.
         /// </summary>
         private static Aes _aes;
-        private static ICryptoTransform _cryptoTransform;
         private static readonly object _lock = new object();
 
         public EncryptionKey()
@@ -302,11 +300,6 @@ namespace Diag
         /// </summary>
         private ICryptoTransform GetCryptoTransform()
         {
-            if (_isAes)
-                lock (_lock)
-                    if (_isAes)
-                        return _aes.CreateEncryptor(_aes.Key, _aes.IV);
-
             // Only one thread builds the AES instance; each call gets its own transform, created
             // under the lock.
             lock (_lock)
@@ -314,8 +307,7 @@ namespace Diag
                 if (_isAes)
                     return _aes.CreateEncryptor(_aes.Key, _aes.IV);
                 _aes = CreateAes();
-                _cryptoTransform = _aes.CreateEncryptor(_aes.Key, _aes.IV);
-                // The flag is set only after both fields are assigned, so the check never sees a
+                // The flag is set only after _aes is assigned, so the check never sees a
                 // half-built instance.
                 _isAes = true;
                 return _aes.CreateEncryptor(_aes.Key, _aes.IV);
@@ -323,7 +315,7 @@ namespace Diag
         }
 
         /// <summary>
-        /// Releases the process-wide cryptographic state created by GetCryptoTransform (transform + AES).
+        /// Releases the process-wide cryptographic state created by GetCryptoTransform (the AES instance).
         /// </summary>
         private void ReleaseAes()
         {
@@ -333,8 +325,6 @@ namespace Diag
             {
                 if (!_isAes)
                     return;
-                _cryptoTransform?.Dispose();
-                _cryptoTransform = null;
                 // Clear zeroes the AES key material before the reference is dropped.
                 _aes?.Clear();
                 _aes = null;
