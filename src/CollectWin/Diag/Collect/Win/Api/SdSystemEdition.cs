@@ -156,14 +156,11 @@ namespace Diag.Collect.Win.Api
 
                 // Minor 0 is the 2000 family; other minors on a member server go to the
                 // final branch.
-                if (osInfo.Version.Minor == 0)
-                {
-                    if ((osVersionInfo.wSuiteMask & VER_SUITE_DATACENTER) == VER_SUITE_DATACENTER)
-                        return "Datacenter Server";
-                    if ((osVersionInfo.wSuiteMask & VER_SUITE_ENTERPRISE) == VER_SUITE_ENTERPRISE)
-                        return "Advanced Server";
-                    return "Server";
-                }
+                if ((osVersionInfo.wSuiteMask & VER_SUITE_DATACENTER) == VER_SUITE_DATACENTER)
+                    return "Datacenter Server";
+                if ((osVersionInfo.wSuiteMask & VER_SUITE_ENTERPRISE) == VER_SUITE_ENTERPRISE)
+                    return "Advanced Server";
+                return "Server";
             }
             else  // Server 2003 and R2
             {
@@ -179,7 +176,6 @@ namespace Diag.Collect.Win.Api
                     return "multi-session";
                 return "Standard Edition";
             }
-            return "";
         }
         private string OsProductEdition6(OperatingSystem osInfo, OsSystem.OSVERSIONINFOEX osVersionInfo)
         {
