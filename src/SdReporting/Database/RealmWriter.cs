@@ -57,9 +57,6 @@ namespace Diag.Database
                 try
                 {
                   className = realmObject.GetType().FullName;
-                  // Update is requested whenever the caller asked for it, so existing records with
-                  // the same primary key are overwritten.
-                  var isUpdate = update;
 
                   // Objects bound to a closed Realm are skipped and not counted.
                   if (realmObject.Realm?.IsClosed == true)
@@ -73,7 +70,9 @@ namespace Diag.Database
                     classNames[simpleName] = true;
                   }
 
-                  realm.Add(realmObject, isUpdate);
+                  // Update is requested whenever the caller asked for it, so existing records with
+                  // the same primary key are overwritten.
+                  realm.Add(realmObject, update);
                   count++;
                 }
                 catch (RealmDuplicatePrimaryKeyValueException)

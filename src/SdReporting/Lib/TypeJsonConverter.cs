@@ -53,10 +53,9 @@ public class TypeJsonConverter: JsonConverter<Type>
 
   public override void Write(Utf8JsonWriter writer, Type value, JsonSerializerOptions options)
   {
-    var val2 = value?.AssemblyQualifiedName?.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
     // Version, culture and key token are dropped, so "System.Int32, mscorlib" is written and
     // resolves against whatever version is loaded.
-    var val = val2 == null || val2.Length == 0 ? null : $"{value.FullName}, {value.Assembly.GetName().Name}";
+    var val = value?.FullName == null ? null : $"{value.FullName}, {value.Assembly.GetName().Name}";
     writer.WriteStringValue(val);
   }
 }

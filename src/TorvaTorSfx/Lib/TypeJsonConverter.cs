@@ -50,8 +50,7 @@ namespace Diag.Lib
 
         public override void Write(Utf8JsonWriter writer, Type value, JsonSerializerOptions options)
         {
-            var parts = value?.FullName == null ? null : new[] { value.FullName, value.Assembly.GetName().Name };
-            var result = parts == null || parts.Length == 0 ? null : $"{parts[0]}, {parts[1]}";
+            var result = value?.FullName == null ? null : $"{value.FullName}, {value.Assembly.GetName().Name}";
             writer.WriteStringValue(result);
         }
     }
