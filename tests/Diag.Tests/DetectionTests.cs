@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.Loader;
 using Diag.CmdLineCommands;
 using Diag.Collect.Product;
 using Diag.Database;
@@ -39,14 +38,13 @@ namespace Diag.Tests
         // XDR detected installed hides the other entry it overlaps, not itself: after every product's
         // DisableProducts, as DetectService runs them (its Start goes on to send a status ping, so it is
         // not run here), XDR and its row stay displayed and enabled, which puts it in the scanned products.
-        // ProdsWin is WPF: its product class loads from its build folder, as RebootStateTests loads it.
+        // ProdsWin is WPF: its product class comes from the ProdsWin that RebootStateTests loads from its build folder.
         [Fact]
         public void InstalledXdrStaysInTheScannedProducts()
         {
             var dir = Path.Combine(Path.GetTempPath(), "DiagTests." + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            Resource.ResourceAssemblies = new() { new AssemblyLoadContext("ProdsWin").LoadFromAssemblyPath(Path.GetFullPath(Path.Combine(AppContext.BaseDirectory,
-                "../../../../../src/ProdsWin/bin", new DirectoryInfo(AppContext.BaseDirectory).Parent!.Name, "net10.0-windows/ProdsWin.dll"))) };
+            Resource.ResourceAssemblies = new() { RebootStateTests.ProdsWin };
             Resource.IsResourceAssemblies = true;
             try
             {
