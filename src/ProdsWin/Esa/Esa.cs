@@ -33,7 +33,7 @@ namespace Diag.Collect.Products.Win.Esa
         /// mini dump is the default until the options dialog is accepted.
         /// </summary>
         internal static bool IsMiniDmp { get; private set; } = true;
-        internal static bool IsEdrRocksDbCollected { get; private set; } = false;
+        internal static bool IsEdrRocksDbCollected { get; set; } = false;
         private SeaUiState _esaUiState;
 
 

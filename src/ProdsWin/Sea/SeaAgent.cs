@@ -140,6 +140,7 @@ namespace Diag.Collect.Products.Win.Sea
                 optionsUi.ViewModel.IsFullDmp = true;
                 optionsUi.ViewModel.IsMiniDmp = false;
             }
+            optionsUi.ViewModel.IsEdrRocksDbCollected = Esa.Esa.IsEdrRocksDbCollected;
 
             var result = optionsUi.ShowDialog();
             if (result != true)
@@ -147,8 +148,10 @@ namespace Diag.Collect.Products.Win.Sea
                 return;
             }
 
-            // Only the mini flag is read back; full dump is simply its opposite.
+            // Of the dump pair only the mini flag is read back; full dump is simply its opposite.
+            // The EDR RocksDb choice goes to the flag EdrRocksDbs reads.
             IsMiniDmp = optionsUi.ViewModel.IsMiniDmp;
+            Esa.Esa.IsEdrRocksDbCollected = optionsUi.ViewModel.IsEdrRocksDbCollected;
             OptionState = OptionStateType.Set;
         }
 
