@@ -8,7 +8,7 @@ namespace Diag.Collect.Products.Win.Sea.Collect
         {
             get
             {
-                return Diag.Collect.Products.Win.Esa.Esa.IsMiniDmp;
+                return SeaAgent.IsMiniDmp;
             }
         }
 
