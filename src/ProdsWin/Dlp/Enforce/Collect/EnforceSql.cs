@@ -85,8 +85,8 @@ namespace Diag.Collect.Products.Win.Dlp.Enforce.Collect
 
                 DataTable dt = oracle.ExecuteRows(ServerListSql);
                 StreamSql stream = new StreamSql() { DbType = typeof(DlpEnforceServer), ViewPath = @"Applications\Data Loss Prevention\Enforce\Database\Servers" };
-                // The view is built before AddChannels runs, so it holds the placeholder channel
-                // text, not the collected channels.
+                // The view takes only the column names; its rows are the records enqueued below,
+                // after AddChannels has filled in the channels.
                 _enforceSql.Enqueue(stream.CreateView(dt,  _enforceSql.SdCmdId));
 
                 AddChannels(dt, channels);
