@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 using Diag.CmdLineCommands;
@@ -42,6 +44,34 @@ namespace Diag.Tests
                     Assert.Equal(2, rows.Count);
                 }
             });
+        }
+
+        // A firewall rule's raw traffic goes to the Packet Log and its events to the Traffic Log; the
+        // viewer's policy table names in its Log column the log that each flag writes to.
+        [Fact]
+        public void FirewallRuleLogColumnNamesTheLogEachFlagWritesTo()
+        {
+            object Schema(string name) => Activator.CreateInstance(SdSharedUi.GetType("Diag.Ui.Products.Sep.Console.Xml.SchemaXsd." + name, true)!)!;
+            dynamic raw = Schema("FirewallRule"), ev = Schema("FirewallRule");
+            raw.Name = "Raw";
+            raw.Action = (dynamic)Schema("Action");
+            raw.Action.LogProcess = (dynamic)Schema("LogProcess");
+            raw.Action.LogProcess.LogRawTraffic = true;
+            ev.Name = "Event";
+            ev.Action = (dynamic)Schema("Action");
+            ev.Action.LogProcess = (dynamic)Schema("LogProcess");
+            ev.Action.LogProcess.LogEvent = true;
+            var rules = Array.CreateInstance(((object)raw).GetType(), 2);
+            rules.SetValue(raw, 0);
+            rules.SetValue(ev, 1);
+
+            var policies = Activator.CreateInstance(SdSharedUi.GetType("Diag.Ui.Products.Sep.Console.Policy.FirewallPoliciesTable", true)!, true)!;
+            var table = (DataTable)policies.GetType().GetMethod("CreateDataTable")!.Invoke(policies, new object[] { "Firewall" })!;
+            policies.GetType().GetMethod("AddRules", BindingFlags.NonPublic | BindingFlags.Instance)!
+                .Invoke(policies, new object[] { table, "Policy", "Windows", "Enforced", rules });
+
+            Assert.Equal(new[] { ("Raw", "Write to Packet Log  "), ("Event", "Write to Traffic Log  ") },
+                table.Rows.Cast<DataRow>().Select(row => ((string)row["RuleName"], (string)row["Log"])));
         }
     }
 }

@@ -196,12 +196,12 @@ namespace Diag.Ui.Products.Sep.Console.Policy
                 // Action and LogProcess are dereferenced without null checks and outside any try,
                 // so a rule missing them throws. That exception aborts the whole policy in
                 // AddToDataTable, and this row is never added.
-                if (theRules[index].Action.LogProcess.LogRawTraffic)
+                if (theRules[index].Action.LogProcess.LogEvent)
                 {
                     _log += "Write to Traffic Log  ";
                     noLog = false;
                 }
-                if (theRules[index].Action.LogProcess.LogEvent)
+                if (theRules[index].Action.LogProcess.LogRawTraffic)
                 {
                     _log += "Write to Packet Log  ";
                     noLog = false;
