@@ -38,6 +38,7 @@ namespace Diag.Ui.CustomControls.Parser
         {
             UserData = userData;
             ViewLogFiles = viewLogFiles;
+            ViewPath = viewLogFiles.Path;
         }
 
         public abstract bool IsParser(ViewLogFiles viewLogFiles);
