@@ -7,8 +7,8 @@ using System.Windows.Shapes;
 namespace Diag.Ui.Document.FlowDoc.Formatters
 {
 	/// <summary>
-	/// Draws a line as a WPF shape inside its own block, appended straight to the document rather
-	/// than to the open block.
+	/// Draws a line as a WPF shape inside its own block, added to the open block when there is one
+	/// and to the document otherwise.
 	/// </summary>
 	internal class LineFormatter : ToFlowDocFormatter<Diag.Document.Line>
 	{
@@ -25,7 +25,7 @@ namespace Diag.Ui.Document.FlowDoc.Formatters
 				Stretch = (System.Windows.Media.Stretch)element.Stretch,
 			});
 
-			flowDocSettings.FlowDocument.Blocks.Add(container);
+			flowDocSettings.Add(container);
 		}
 	}
 }
