@@ -89,9 +89,10 @@ namespace Diag.Ui.Document.FlowDoc.Formatters
 			{
 				string strValue = string.Empty;
 
+				// A DocStatus element gives its own status, other values are parsed from their text.
 				// Values that parse as a status show a symbol only when status symbols are
 				// enabled, and otherwise stay blank; a null value shows "Unknown".
-				if (Enum.TryParse(o.ToString(), out Diag.Document.Status status))
+				if (Enum.TryParse((o as Diag.Document.DocStatus)?.Status.ToString() ?? o.ToString(), out Diag.Document.Status status))
 				{
 					if (flowDocSettings.Display.HasFlag(Diag.Document.Display.StatusSymbols))
 					{
