@@ -104,9 +104,9 @@ namespace Diag.Ui.CustomControls
                         v => v.statusBar.ItemsSource)
                     .DisposeWith(disposables);
 
-                // The handlers are registered only if a view model exists at activation. One
-                // assigned later gets no dialog handlers.
-                ViewModel?.HeaderMenus.OpenShowColumnsInteraction.RegisterHandler(interaction =>
+                // The handlers follow ViewModel: a view model assigned while the control is active
+                // gets them too, and the previous one loses them.
+                this.BindInteraction(ViewModel, vm => vm.HeaderMenus.OpenShowColumnsInteraction, interaction =>
                 {
                     var dialog = new ShowColumns(interaction.Input);
                     return Observable.Start(() =>
@@ -121,7 +121,7 @@ namespace Diag.Ui.CustomControls
                         },
                         RxApp.MainThreadScheduler);
                 }).DisposeWith(disposables);
-                ViewModel?.HeaderMenus.OpenDbFilterInteraction.RegisterHandler(interaction =>
+                this.BindInteraction(ViewModel, vm => vm.HeaderMenus.OpenDbFilterInteraction, interaction =>
                 {
                     var dialog = new SdDataGridDbFilter(interaction.Input);
                     return Observable.Start(() =>
