@@ -6,6 +6,7 @@ using System.Net;
 using System.Threading;
 using Diag.CmdLineCommands;
 using Diag.Collect;
+using Diag.Collect.BeforeProducts;
 using Diag.Collect.Product;
 using Diag.Collect.Products.Shared.DalreLin;
 using Diag.Collect.Scripts;
@@ -126,6 +127,25 @@ namespace Diag.Tests
                 Assert.Null(second);
                 using var realm = dbConfig.GetRealm();
                 Assert.Single(realm.All<SdCmdLog>().ToList(), l => l.Type == SdCmdLog.Enums.LogType.CmdDuplicate.ToString());
+            });
+        }
+
+        // The user cancels the scan while the environment variables are collected: the command ends
+        // Canceled, not in error.
+        [Fact]
+        public void EnvironmentVarsCanceledEndsCanceled()
+        {
+            ReportsTests.InTempDir(dir =>
+            {
+                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:9"); // the scan's pings stay on this machine
+                var userData = ReportsTests.CreateScan(dir);
+                using var cancel = new CancellationTokenSource();
+                cancel.Cancel();
+                new EnvironmentVars().Run(new Config(1, new Total(), userData, null!, cancel.Token, null!, new ConfigConcurrent(1, 1, 1)));
+                userData.FlushQueues(null);
+
+                using var realm = userData.DbConfig!.GetRealm();
+                Assert.Equal(Status.Canceled.ToString(), Assert.Single(realm.All<SdCmdCompleted>().ToList()).CompletedStatus);
             });
         }
 

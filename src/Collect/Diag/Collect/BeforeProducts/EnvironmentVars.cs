@@ -74,12 +74,12 @@ namespace Diag.Collect.BeforeProducts
             var domain = string.Empty;
             foreach (DictionaryEntry envVar in Environment.GetEnvironmentVariables(target))
             {
-                // Throws OperationCanceledException, which the catch below turns into
-                // Status.Canceled.
-                message.CheckCancellation();
-
                 try
                 {
+                    // Throws OperationCanceledException, which the catch below turns into
+                    // Status.Canceled.
+                    message.CheckCancellation();
+
                     // The logged-on user row is built only from process variables on Windows, once
                     // both USERNAME and LOGONSERVER have been seen in any order.
                     if (target == EnvironmentVariableTarget.Process && isWin)
