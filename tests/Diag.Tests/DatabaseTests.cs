@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.NetworkInformation;
 using Diag.CmdLineCommands;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
+using Diag.Database.Models.Network;
 using Diag.Lib;
 using Realms;
 using Xunit;
@@ -51,6 +53,29 @@ namespace Diag.Tests
                 Assert.Equal("Diag.Script", reader.Find<SdCmd>("Diag.Script.Test")!.NameSpace);
                 var logs = reader.All<SdCmdLog>().Filter("SdCmdId == $0", "Diag.Script.Test").ToList();
                 Assert.Equal("started", Assert.Single(logs).Message);
+            }
+            finally
+            {
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
+        }
+
+        // A network adapter as the nic collector queues it, with its type as text and as number, reads
+        // back with both.
+        [Fact]
+        public void NicRowKeepsItsTypeNumber()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "DiagTests." + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
+            try
+            {
+                var writer = new DbConfig(dbFilename, new LinuxSystem());
+                writer.Enqueue(new NetNicCache { Id = "{NIC}", Name = "Ethernet", Type = NetworkInterfaceType.Ethernet.ToString(), TypeI = (int)NetworkInterfaceType.Ethernet });
+                writer.FlushWriteQueue(null);
+
+                using var realm = writer.GetRealm();
+                Assert.Equal((int)NetworkInterfaceType.Ethernet, realm.Find<NetNic>("{NIC}")!.TypeI);
             }
             finally
             {

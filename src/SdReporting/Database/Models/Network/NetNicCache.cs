@@ -21,8 +21,8 @@ namespace Diag.Database.Models.Network
         public string Mac { get; set; }
 
         /// <summary>
-        /// TypeI and Type hold the adapter type as a number and as text; only Type is copied into
-        /// the stored record.
+        /// TypeI and Type hold the adapter type as a number and as text; both are copied into the
+        /// stored record.
         /// </summary>
         public int TypeI { get; set; }
         public string Type { get; set; }
@@ -51,7 +51,7 @@ namespace Diag.Database.Models.Network
 
         /// <summary>
         /// Produces an unmanaged NetNic to add inside a write transaction. The field list here
-        /// decides what gets persisted, so TypeI and Status are not stored.
+        /// decides what gets persisted, so Status is not stored.
         /// </summary>
         public RealmObject Create()
             {
@@ -63,6 +63,7 @@ namespace Diag.Database.Models.Network
                 Name = this.Name,
                 Description = this.Description,
                 Mac = this.Mac,
+                TypeI = this.TypeI,
                 Type = this.Type,
                 StatusStr = this.StatusStr,
                 SpeedI = this.SpeedI,
