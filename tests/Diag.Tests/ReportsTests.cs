@@ -9,6 +9,7 @@ using Diag.Collect.Products.Shared.DalreLin;
 using Diag.Database;
 using Diag.Database.Models.DalreLin;
 using Diag.Database.Models.Syvenor;
+using Diag.Database.Models.Win;
 using Diag.Document;
 using Diag.Document.WordDoc;
 using Diag.Facts.Syvenor;
@@ -129,6 +130,24 @@ namespace Diag.Tests
                 using var word = WordprocessingDocument.Open(wordFile, false);
                 Assert.Empty(new OpenXmlValidator().Validate(word));
                 Assert.Contains("Data Loss Prevention Enforce Server Proactive Services", word.MainDocumentPart!.Document.Body!.InnerText);
+            });
+        }
+
+        // DlpEnforce's Oracle listener finding on a scan whose listener service is collected stopped: the
+        // listener is reported not running.
+        [Fact]
+        public void OracleListenerFindingReportsAStoppedListenerNotRunning()
+        {
+            InTempDir(dir =>
+            {
+                var userData = CreateScan(dir);
+                userData.DbConfig!.Enqueue(new WinServiceCache { ServiceName = "OracleOraDB19Home1TNSListener", Status = ServiceStatus.Stopped.ToString() });
+                userData.FlushQueues(null);
+
+                var finding = new Diag.Reports.Dlp.Enforce.Findings.OracleListener();
+                finding.Execute(userData);
+
+                Assert.Equal(Document.Status.ErrorHigh, finding.Status);
             });
         }
 

@@ -13,7 +13,7 @@ using static Diag.Document.Status;
 namespace Diag.Reports.Dlp.Enforce.Findings
 {
     /// <summary>
-    /// Reports whether one of the known Oracle TNS listener services is present among the collected
+    /// Reports whether one of the known Oracle TNS listener services is running among the collected
     /// Windows services.
     /// </summary>
     public class OracleListener : Finding
@@ -47,8 +47,8 @@ namespace Diag.Reports.Dlp.Enforce.Findings
 
                     var checkSummary = string.Empty;
                     var checkDetail = string.Empty;
-                    // The check counts the service as running once it is found, whatever its
-                    // recorded state.
+                    // The check counts the service as running only when its recorded state is
+                    // Running.
                     if (isRunning)
                     {
                         checkDetail = "The Oracle listener is running";
@@ -80,13 +80,13 @@ namespace Diag.Reports.Dlp.Enforce.Findings
 
         private bool IsOracleListenerRunning(IDbReader dbReader, ISdFile sdFile, out string oracleListener)
         {
-            // Names are tried in list order and the first one found is reported.
+            // Names are tried in list order and the first one found running is reported.
             foreach (var listener in OracleWindowsListeners)
             {
                 var service = dbReader.All<WinService>()
                     .Filter($"ServiceName == '{listener}'")
                     .FirstOrDefault();
-                if (service != null)
+                if (service?.Status == ServiceStatus.Running.ToString())
                 {
                     oracleListener = service.ServiceName;
                     return true;
