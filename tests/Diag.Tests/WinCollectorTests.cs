@@ -1,8 +1,18 @@
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
+using Diag.Archive;
+using Diag.CmdLineCommands;
 using Diag.Collect.Win.Api;
 using Diag.Collect.Win.Api.Registry;
+using Diag.Database;
+using Diag.Database.Models.Network;
 using Diag.Database.Models.Win;
+using Diag.Document;
+using Diag.Lib;
+using Diag.Script;
 using Microsoft.Win32;
 using Xunit;
 
@@ -59,6 +69,35 @@ namespace Diag.Tests
             var toType = typeof(RegKey).Assembly.GetType("Diag.Collect.Win.Api.Logging.ToRealmObject2")!
                 .GetMethod("GetEventFromEventTypeId", BindingFlags.NonPublic | BindingFlags.Static)!;
             Assert.Equal("Error", toType.Invoke(null, new object[] { 2, null! }));
+        }
+
+        // The IP configuration document, run as a scan runs it, lists the machine's primary DNS suffix,
+        // which is its domain name (as ipconfig /all shows it), not the DHCP scope name.
+        [Fact]
+        public void NicDocumentShowsTheDomainNameAsThePrimaryDnsSuffix()
+        {
+            ReportsTests.InTempDir(dir =>
+            {
+                var userData = ReportsTests.CreateScan(dir);
+                userData.DbConfig!.Enqueue(new NetNicGlobalCache { HostName = "pc1", DomainName = "corp.example", DhcpScopeName = "scope1" });
+                userData.FlushQueues(null);
+                userData.EnableQueues(Sdz3File.ModeType.Write);
+                var run = new RunDbWrites2();
+                run.Init(new Config(run.Id, new Total(), userData, null!, CancellationToken.None, "en", new ConfigConcurrent(1, 1, 1)));
+                run.Enqueue(new NicDoc());
+                run.Run(true);
+                userData.FlushQueues(null);
+
+                Directory.CreateDirectory(Path.Combine(dir, "out"));
+                userData.Save(Path.Combine(dir, "out"));
+                var viewer = new UserData(Directory.GetFiles(Path.Combine(dir, "out")).Single(), new TempFolder(Path.Combine(dir, "Temp2")), dir, CmdLineSdReboot.StateType.NotUsed);
+                viewer.PrivateTemp!.Create();
+                viewer.OpenArchiveForRead(SdFileType.Realm).InitDbFileForRead();
+                var doc = SdDoc.LoadFromArchive(viewer.ArchiveReader, "Documents/DalreLin/Nic.xaml", viewer.Version);
+                var row = doc.Find<Table>(Display.All).First().TableRows.Select(r => r.Items.OfType<Text>().Select(t => t.RawText).ToArray())
+                    .Single(r => r[0] == "Primary Dns Suffix");
+                Assert.Equal("corp.example", row[1]);
+            });
         }
     }
 }

@@ -66,9 +66,9 @@ namespace Diag.Collect.Win.Api
                 .All<Diag.Database.Models.Network.NetNicGlobal>()
                 .FirstOrDefault();
             dataSource.Rows.Add(new Document.Row() { "Host Name", netNicGlobal?.HostName });
-            // The label and the property differ here and on the DNS suffix row below; what is
-            // shown comes from DhcpScopeName and DomainName as stored.
-            dataSource.Rows.Add(new Document.Row() { "Primary Dns Suffix", netNicGlobal?.DhcpScopeName });
+            // The primary DNS suffix is the machine's domain name; the suffix search list row below
+            // shows the same stored DomainName.
+            dataSource.Rows.Add(new Document.Row() { "Primary Dns Suffix", netNicGlobal?.DomainName });
             dataSource.Rows.Add(new Document.Row() { "Node Type", netNicGlobal?.NodeType });
             dataSource.Rows.Add(new Document.Row() { "WINS Proxy Enabled", netNicGlobal?.IsWinsProxyEnabled });
             dataSource.Rows.Add(new Document.Row() { "DNS Suffix Search List", netNicGlobal?.DomainName });
