@@ -67,6 +67,8 @@ namespace Diag.Collect.Win.Api.Service
                     }
 
                 });
+
+                return Status.Ok;
             }
             catch (System.OperationCanceledException)
             {
@@ -77,8 +79,7 @@ namespace Diag.Collect.Win.Api.Service
                 ex.LogDatabase(this, objectName);
             }
 
-            // This is also reached after a successful run, so a completed collection reports
-            // ExceptionThrown.
+            // Reached only when listing or walking the services threw.
             return Status.ExceptionThrown;
         }
 
