@@ -33,25 +33,25 @@ namespace Diag.Collect.Win.Api
 
         /// <summary>
         /// The protocols run in a fixed order, TCP4, TCP6, UDP4, UDP6, and after a cancellation the
-        /// rest are skipped. The final check turns a run still OK into ERROR.
+        /// rest are skipped. The final check turns a run still Running into Ok.
         /// </summary>
         public NetConnections Run(DbWriteCmd dbWriteCmd, Message message)
         {
-            Status = Status.Ok;
+            Status = Status.Running;
 
             GetTcp4(dbWriteCmd, message);
             
-            if (Status == Status.Ok)
+            if (Status == Status.Running)
                 GetTcp6(dbWriteCmd, message);
 
-            if (Status == Status.Ok)
+            if (Status == Status.Running)
                 GetUdp4(dbWriteCmd, message);
 
-            if (Status == Status.Ok)
+            if (Status == Status.Running)
                 GetUdp6(dbWriteCmd, message);
 
-            if (Status == Status.Ok)
-                Status = Status.Error;
+            if (Status == Status.Running)
+                Status = Status.Ok;
 
             return this;
         }
