@@ -38,13 +38,13 @@ namespace Diag.Collect.Win.Scripts
                         // logged and the walk goes on.
                         try
                         {
-                            // The record is built here but never handed to a queue.
-                            var x = new WinProcessFileOpen()
+                            var x = new WinProcessFileOpenCache()
                             {
                                 HandleId = openedFile.HandleID,
                                 ObjectName = openedFile.Name,
                                 OwnerPid = openedFile.OwnerID
                             };
+                            Enqueue(x, message);
                         }
                         catch (Exception e)
                         {
