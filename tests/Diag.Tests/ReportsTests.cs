@@ -133,10 +133,10 @@ namespace Diag.Tests
             });
         }
 
-        // DlpEnforce's Oracle listener finding on a scan whose listener service is collected stopped: the
-        // listener is reported not running.
+        // DlpEnforce's Oracle listener finding and fact on a scan whose listener service is collected stopped:
+        // both report the listener not running.
         [Fact]
-        public void OracleListenerFindingReportsAStoppedListenerNotRunning()
+        public void OracleListenerFindingAndFactReportAStoppedListenerNotRunning()
         {
             InTempDir(dir =>
             {
@@ -148,6 +148,8 @@ namespace Diag.Tests
                 finding.Execute(userData);
 
                 Assert.Equal(Document.Status.ErrorHigh, finding.Status);
+                var fact = new Diag.Facts.Dlp.Enforce.OracleListener().Execute(userData).SdFactCache!;
+                Assert.Equal("The Oracle listener is not running", fact.Fact);
             });
         }
 

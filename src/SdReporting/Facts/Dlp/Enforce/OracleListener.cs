@@ -10,7 +10,7 @@ namespace Diag.Facts.Dlp.Enforce
 {
     using Status = Diag.Database.Models.DalreLin.SdFact.Enums.Status;
     /// <summary>
-    /// Reports the listener as running when any listed Oracle listener service is present in the
+    /// Reports the listener as running when any listed Oracle listener service is running in the
     /// collected Windows services.
     /// </summary>
     public class OracleListener : FactCreator
@@ -61,9 +61,8 @@ namespace Diag.Facts.Dlp.Enforce
             foreach (string windowsListener in _oracleWindowsListeners)
             {
                 var service = dbReader.All<WinService>().Filter("ServiceName == '" + windowsListener + "'").FirstOrDefault();
-                // Presence of the service row is the only test; its run state is not read, so a
-                // stopped service still counts as running.
-                if (service != null)
+                // A listener counts only when its recorded state is Running.
+                if (service?.Status == ServiceStatus.Running.ToString())
                 {
                     oracleListener = service.ServiceName;
                     return true;
