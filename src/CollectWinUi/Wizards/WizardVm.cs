@@ -184,7 +184,8 @@ namespace Diag.Collect.Win.Ui.Wizards
 					}
 				}).DisposeWith(disposable);
 		}
-		private bool _isDoneCancelButton;
+		// A page whose cancel prompt is declined clears it, so its later IsDone is not read as a cancel.
+		internal bool _isDoneCancelButton;
 
 		private SourceList<WizButton> _wizButtons;
 		private SourceList<WizStep> _wizSteps;

@@ -162,8 +162,9 @@ public class ReproduceVm : WizardViewModel {
         var result = SdMessageBox.Show(message, MessageBoxButton.YesNo);
         CountDownTimer(false);
 
-        // Do nothing and return without closing the wizard.
+        // The wizard stays on this step, and its end is no longer read as a cancel.
         if (result != MessageBoxResult.Yes) {
+            WizardVm._isDoneCancelButton = false;
             return;
         }
 
