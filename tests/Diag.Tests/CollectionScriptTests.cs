@@ -149,6 +149,54 @@ namespace Diag.Tests
             });
         }
 
+        // Two commands that hold a slot for their children (IsCmdSync) each raise the limit by one while
+        // they wait; once both are done, a single-threaded scan's (1, 1, 1) later commands run one at a time.
+        [Fact]
+        public void SyncCommandsGiveBackTheSlotsTheyRaised()
+        {
+            ReportsTests.InTempDir(dir =>
+            {
+                Properties.Current.DatabaseSystem = new DatabaseTests.LinuxSystem();
+                var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
+                var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed) { DbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem()) };
+                var config = new Config(1, new Total(), userData, null!, CancellationToken.None, null!, new ConfigConcurrent(1, 1, 1));
+                var counter = new RunningCounter();
+                new CountedCmd(counter) { Name = "Sync1", IsCmdSync = true }.Run(config);
+                new CountedCmd(counter) { Name = "Sync2", IsCmdSync = true }.Run(config);
+                config.Wait(null);
+
+                counter.Most = 0;
+                for (var i = 0; i < 3; i++)
+                    new CountedCmd(counter) { Name = "Cmd" + i }.Run(config);
+                config.Wait(null);
+
+                Assert.Equal(1, counter.Most);
+            });
+        }
+
+        class RunningCounter
+        {
+            public int Running, Most;
+        }
+
+        // Counts how many of its kind run at once.
+        class CountedCmd : Cmd
+        {
+            readonly RunningCounter _counter;
+            public CountedCmd(RunningCounter counter) { _counter = counter; }
+            public override string NameSpace => "Diag.Tests.CountedCmd";
+            public override Unique Unique => Unique.Name;
+
+            protected override (Status, string message) OnRun(UserData userData, Message message)
+            {
+                var running = Interlocked.Increment(ref _counter.Running);
+                lock (_counter) _counter.Most = Math.Max(_counter.Most, running);
+                Thread.Sleep(200);
+                Interlocked.Decrement(ref _counter.Running);
+                return (Status.Ok, string.Empty);
+            }
+        }
+
         // An installed product whose collection script loader throws while its writers are read.
         class ScriptFailsToLoadProd : Product
         {

@@ -81,12 +81,12 @@ namespace Diag.Script
         {
             _cache.RemoveKey(cmd.TaskId);
             // The limit is lowered again only while it sits above Max. The decrement is undone,
-            // and dispatch retried, when the result would still be above Min.
+            // and dispatch retried, when the result would fall below Min.
             if (cmd.IsCmdSync)
                 if (_concurrentCmds > _config.ConfigConcurrent.Max)
                 {
                     int cmds = Interlocked.Decrement(ref _concurrentCmds);
-                    if (cmds > _config.ConfigConcurrent.Min)
+                    if (cmds < _config.ConfigConcurrent.Min)
                     {
                         Interlocked.Increment(ref _concurrentCmds);
                         UpdateCache();
