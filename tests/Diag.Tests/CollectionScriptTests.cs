@@ -174,9 +174,31 @@ namespace Diag.Tests
             });
         }
 
+        // A command with children that holds its slot for them (IsCmdSync) finishes on a single-threaded
+        // scan: its children start while it waits on them, and the wait for the scan's commands returns.
+        [Fact]
+        public void SyncCommandsChildrenRunWhileItWaits()
+        {
+            ReportsTests.InTempDir(dir =>
+            {
+                Properties.Current.DatabaseSystem = new DatabaseTests.LinuxSystem();
+                var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
+                var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed) { DbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem()) };
+                var config = new Config(1, new Total(), userData, null!, CancellationToken.None, null!, new ConfigConcurrent(1, 1, 1));
+                var counter = new RunningCounter();
+                var parent = new CountedCmd(counter) { Name = "Parent", IsCmdSync = true };
+                parent.Cmds.Add(new CountedCmd(counter) { Name = "Child1" });
+                parent.Cmds.Add(new CountedCmd(counter) { Name = "Child2" });
+                parent.Run(config);
+
+                Assert.True(System.Threading.Tasks.Task.Run(() => config.Wait(null)).Wait(TimeSpan.FromSeconds(10)));
+                Assert.Equal(3, counter.Ran);
+            });
+        }
+
         class RunningCounter
         {
-            public int Running, Most;
+            public int Running, Most, Ran;
         }
 
         // Counts how many of its kind run at once.
@@ -193,6 +215,7 @@ namespace Diag.Tests
                 lock (_counter) _counter.Most = Math.Max(_counter.Most, running);
                 Thread.Sleep(200);
                 Interlocked.Decrement(ref _counter.Running);
+                Interlocked.Increment(ref _counter.Ran);
                 return (Status.Ok, string.Empty);
             }
         }

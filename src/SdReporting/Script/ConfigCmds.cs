@@ -30,9 +30,9 @@ namespace Diag.Script
         }
 
         /// <summary>
-        /// Queue the task to be started.
+        /// Queue the task, and start it once a slot is free.
         /// </summary>
-        /// <param name="task">A task to start later.</param>
+        /// <param name="task">A task to start once a slot is free.</param>
         /// <param name="isCmdSync">Whether this cmd can be run with others off its Cmds</param>
         internal void Enqueue(Task task, bool isCmdSync)
         {
@@ -41,6 +41,7 @@ namespace Diag.Script
             if (isCmdSync)
                 Interlocked.Increment(ref _concurrentCmds);
             _queue.Enqueue(task);
+            UpdateCache();
         }
 
         private void UpdateCache()
