@@ -5,9 +5,12 @@ using System.Linq;
 using System.Threading;
 using Diag.CmdLineCommands;
 using Diag.Collect.LogProd;
+using Diag.Collect.Win.LogCmds;
 using Diag.Database.Models.DalreLin;
+using Diag.Lib;
 using Xunit;
 using Stage = Diag.Database.Models.DalreLin.SdLogCmd.Enums.StageType;
+using StatusType = Diag.Database.Models.DalreLin.SdLogCmd.Enums.StatusType;
 
 namespace Diag.Tests
 {
@@ -28,6 +31,26 @@ namespace Diag.Tests
             Assert.True(action.IsForStage(Stage.Disable));
             Assert.False(action.IsForStage(Stage.DoPreReboot));
             Assert.False(new LogAction().IsForStage(Stage.Init));
+        }
+
+        // A stop linked to its start (as the network traces link "Stop tracing" to "Start tracing") runs when
+        // the start went ahead with errors, as a trace that enabled some of its providers ends
+        // (PassWithErrors), and is skipped when the start failed.
+        [Fact]
+        public void StopRunsAfterAStartThatWentAheadWithErrors()
+        {
+            StatusType StopAfter(StatusType startStatus)
+            {
+                var start = new TestLogCmd { LogStage = Stage.DoPostReboot, LogPurpose = "Start tracing" };
+                start.LogRun(new LogCmdStatus { Stage = Stage.DoPostReboot, Status = startStatus });
+                var stop = new ExecuteCmdWin(ProcessInput.CreateLinuxCmdProcess("/bin/true", ""), Stage.DoDisable, "Stop tracing") { LogCmdForErrorCheck = start };
+                var status = new LogCmdStatus { Stage = Stage.DoDisable };
+                stop.LogRun(status);
+                return status.Status;
+            }
+
+            Assert.Equal(StatusType.Ok, StopAfter(StatusType.PassWithErrors));
+            Assert.Equal(StatusType.Skipped, StopAfter(StatusType.Error));
         }
 
         // A silent sd-logging run enables the WSS agent's logging through LogSilent; asked for its log

@@ -39,10 +39,10 @@ namespace Diag.Collect.LogProd
         }
 
         /// <summary>
-        /// Counts ErrorContinue as well as Error, unlike IsError, which checks Error alone.
+        /// Counts Error alone, as IsError does: a run that ended ErrorContinue (PassWithErrors) went ahead.
         /// </summary>
         public bool LogHasErrors => LogStatus.Exists(p =>
-            p.Status == SdLogCmd.Enums.StatusType.Error || p.Status == SdLogCmd.Enums.StatusType.ErrorContinue);
+            p.Status == SdLogCmd.Enums.StatusType.Error);
 
 
         /// <summary>
