@@ -50,16 +50,7 @@ namespace Diag.Lib
                 if (!result)
                 {
                     lastError = Marshal.GetLastWin32Error();
-                    if (lastError == 12175)
-                    {
-                        var flags = WinHttp.SecurityFlags.IgnoreUnknownCA | WinHttp.SecurityFlags.IgnoreCertWrongUsage | WinHttp.SecurityFlags.IgnoreCertCNInvalid | WinHttp.SecurityFlags.IgnoreCertDateInvalid;
-                        Convert.ToUInt32(flags);
-                        if (WinHttp.WinHttpSetOption(Handle, WinHttp.Option.SecurityFlags, ref flags, sizeof(Int32)))
-                        {
-                            again = true;
-                        }
-                    }
-                    else if (lastError == 12032)
+                    if (lastError == 12032)
                     {
                         again = true;
                     }
@@ -109,16 +100,7 @@ namespace Diag.Lib
                     if (!result)
                     {
                         lastError = Marshal.GetLastWin32Error();
-                        if (lastError == 12175)
-                        {
-                            var flags = WinHttp.SecurityFlags.IgnoreUnknownCA | WinHttp.SecurityFlags.IgnoreCertWrongUsage | WinHttp.SecurityFlags.IgnoreCertCNInvalid | WinHttp.SecurityFlags.IgnoreCertDateInvalid;
-                            Convert.ToUInt32(flags);
-                            if (WinHttp.WinHttpSetOption(Handle, WinHttp.Option.SecurityFlags, ref flags, sizeof(Int32)))
-                            {
-                                again = true;
-                            }
-                        }
-                        else if (lastError == 12032)
+                        if (lastError == 12032)
                         {
                             again = true;
                         }
