@@ -56,7 +56,7 @@ namespace Diag.Collect.Lib.HTTP
 		// - incorrect usage
 		// - host name mismatch
 		// - invalid date range
-		// Use during testing; do not use in production.
+		// The request then fails: the platform's certificate checks stay on.
 		public void SendRequestIgnoreCertificate()
 		{
 			bool retry;
@@ -77,20 +77,7 @@ namespace Diag.Collect.Lib.HTTP
 					err = Marshal.GetLastWin32Error();
 				}
 
-				if (err == 12175)
-				{
-					var flags = WinHttp.SecurityFlags.IgnoreUnknownCA
-						| WinHttp.SecurityFlags.IgnoreCertWrongUsage
-						| WinHttp.SecurityFlags.IgnoreCertCNInvalid
-						| WinHttp.SecurityFlags.IgnoreCertDateInvalid;
-					var uflags = System.Convert.ToUInt32(flags);
-					if (WinHttp.WinHttpSetOption(Handle,
-						WinHttp.Option.SecurityFlags, ref flags, sizeof(uint)))
-					{
-						retry = true;
-					}
-				}
-				else if (err == 12032)
+				if (err == 12032)
 				{
 					// Re-do the send request.
 					retry = true;
@@ -111,7 +98,7 @@ namespace Diag.Collect.Lib.HTTP
 		// - incorrect usage
 		// - host name mismatch
 		// - invalid date range
-		// Use during testing; do not use in production.
+		// The request then fails: the platform's certificate checks stay on.
 		public void SendRequestIgnoreCertificate(string post_data)
 		{
 			if (post_data == null)
@@ -132,7 +119,7 @@ namespace Diag.Collect.Lib.HTTP
 		// - incorrect usage
 		// - host name mismatch
 		// - invalid date range
-		// Use during testing; do not use in production.
+		// The request then fails: the platform's certificate checks stay on.
 		public void SendRequestIgnoreCertificate(byte[] post_bytes)
 		{
 			if (post_bytes == null)
@@ -165,20 +152,7 @@ namespace Diag.Collect.Lib.HTTP
 							err = Marshal.GetLastWin32Error();
 						}
 
-						if (err == 12175)
-						{
-							var flags = WinHttp.SecurityFlags.IgnoreUnknownCA
-								| WinHttp.SecurityFlags.IgnoreCertWrongUsage
-								| WinHttp.SecurityFlags.IgnoreCertCNInvalid
-								| WinHttp.SecurityFlags.IgnoreCertDateInvalid;
-							var uflags = System.Convert.ToUInt32(flags);
-							if (WinHttp.WinHttpSetOption(Handle,
-								WinHttp.Option.SecurityFlags, ref flags, sizeof(uint)))
-							{
-								retry = true;
-							}
-						}
-						else if (err == 12032)
+						if (err == 12032)
 						{
 							// Re-do the send request.
 							retry = true;
