@@ -156,10 +156,7 @@ namespace Diag.Tests
         {
             ReportsTests.InTempDir(dir =>
             {
-                Properties.Current.DatabaseSystem = new DatabaseTests.LinuxSystem();
-                var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
-                var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed) { DbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem()) };
-                var config = new Config(1, new Total(), userData, null!, CancellationToken.None, null!, new ConfigConcurrent(1, 1, 1));
+                var config = SingleThreadedConfig(dir);
                 var counter = new RunningCounter();
                 new CountedCmd(counter) { Name = "Sync1", IsCmdSync = true }.Run(config);
                 new CountedCmd(counter) { Name = "Sync2", IsCmdSync = true }.Run(config);
@@ -181,10 +178,7 @@ namespace Diag.Tests
         {
             ReportsTests.InTempDir(dir =>
             {
-                Properties.Current.DatabaseSystem = new DatabaseTests.LinuxSystem();
-                var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
-                var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed) { DbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem()) };
-                var config = new Config(1, new Total(), userData, null!, CancellationToken.None, null!, new ConfigConcurrent(1, 1, 1));
+                var config = SingleThreadedConfig(dir);
                 var counter = new RunningCounter();
                 var parent = new CountedCmd(counter) { Name = "Parent", IsCmdSync = true };
                 parent.Cmds.Add(new CountedCmd(counter) { Name = "Child1" });
@@ -194,6 +188,15 @@ namespace Diag.Tests
                 Assert.True(System.Threading.Tasks.Task.Run(() => config.Wait(null)).Wait(TimeSpan.FromSeconds(10)));
                 Assert.Equal(3, counter.Ran);
             });
+        }
+
+        // A scan's config that runs one command at a time (1, 1, 1).
+        static Config SingleThreadedConfig(string dir)
+        {
+            Properties.Current.DatabaseSystem = new DatabaseTests.LinuxSystem();
+            var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
+            var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed) { DbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem()) };
+            return new Config(1, new Total(), userData, null!, CancellationToken.None, null!, new ConfigConcurrent(1, 1, 1));
         }
 
         class RunningCounter
