@@ -60,20 +60,9 @@ namespace Diag.Collect.Lib.HTTP
 
 		public enum Option : uint
 		{
-			SecurityFlags = 31,
 			ServerCertContext = 78,
 			SecureProtocols = 84,
 			RedirectPolicy = 88,
-		}
-
-		[Flags]
-		public enum SecurityFlags : uint
-		{
-			None = 0,
-			IgnoreUnknownCA = 0x00000100,
-			IgnoreCertWrongUsage = 0x00000200,
-			IgnoreCertCNInvalid = 0x00001000,
-			IgnoreCertDateInvalid = 0x00002000,
 		}
 
 		[Flags]
@@ -117,11 +106,6 @@ namespace Diag.Collect.Lib.HTTP
 		[return: MarshalAs(UnmanagedType.Bool)]
 		public static extern bool WinHttpSetTimeouts(IntPtr hInternet, int nResolveTimeout,
 			int nConnectTimeout, int nSendTimeout, int nReceiveTimeout);
-
-		[DllImport(WinHttpDll, SetLastError = true)]
-		[return: MarshalAs(UnmanagedType.Bool)]
-		public static extern bool WinHttpSetOption(IntPtr hInternet, Option dwOption,
-			ref SecurityFlags lpBuffer, uint dwBufferLength);
 
 		[DllImport(WinHttpDll, SetLastError = true)]
 		[return: MarshalAs(UnmanagedType.Bool)]
