@@ -141,7 +141,7 @@ namespace Diag.Tests
                 var userData = ReportsTests.CreateScan(dir);
                 using var cancel = new CancellationTokenSource();
                 cancel.Cancel();
-                new EnvironmentVars().Run(new Config(1, new Total(), userData, null!, cancel.Token, null!, new ConfigConcurrent(1, 1, 1)));
+                new EnvironmentVars().Run(SingleThreadedConfig(userData, cancel.Token));
                 userData.FlushQueues(null);
 
                 using var realm = userData.DbConfig!.GetRealm();
@@ -156,7 +156,7 @@ namespace Diag.Tests
         {
             ReportsTests.InTempDir(dir =>
             {
-                var config = SingleThreadedConfig(dir);
+                var config = SingleThreadedConfig(ReportsTests.CreateScan(dir));
                 var counter = new RunningCounter();
                 new CountedCmd(counter) { Name = "Sync1", IsCmdSync = true }.Run(config);
                 new CountedCmd(counter) { Name = "Sync2", IsCmdSync = true }.Run(config);
@@ -178,7 +178,7 @@ namespace Diag.Tests
         {
             ReportsTests.InTempDir(dir =>
             {
-                var config = SingleThreadedConfig(dir);
+                var config = SingleThreadedConfig(ReportsTests.CreateScan(dir));
                 var counter = new RunningCounter();
                 var parent = new CountedCmd(counter) { Name = "Parent", IsCmdSync = true };
                 parent.Cmds.Add(new CountedCmd(counter) { Name = "Child1" });
@@ -191,13 +191,8 @@ namespace Diag.Tests
         }
 
         // A scan's config that runs one command at a time (1, 1, 1).
-        static Config SingleThreadedConfig(string dir)
-        {
-            Properties.Current.DatabaseSystem = new DatabaseTests.LinuxSystem();
-            var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
-            var userData = new UserData(dbFilename, new TempFolder(Path.Combine(dir, "Temp")), dir, CmdLineSdReboot.StateType.NotUsed) { DbConfig = new DbConfig(dbFilename, new DatabaseTests.LinuxSystem()) };
-            return new Config(1, new Total(), userData, null!, CancellationToken.None, null!, new ConfigConcurrent(1, 1, 1));
-        }
+        static Config SingleThreadedConfig(UserData userData, CancellationToken cancel = default) =>
+            new Config(1, new Total(), userData, null!, cancel, null!, new ConfigConcurrent(1, 1, 1));
 
         class RunningCounter
         {

@@ -65,22 +65,15 @@ namespace Diag.Tests
         [Fact]
         public void NicRowKeepsItsTypeNumber()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "DiagTests." + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var dbFilename = Path.Combine(dir, "scan." + DbConfig.Extension);
-            try
+            ReportsTests.InTempDir(dir =>
             {
-                var writer = new DbConfig(dbFilename, new LinuxSystem());
+                var writer = new DbConfig(Path.Combine(dir, "scan." + DbConfig.Extension), new LinuxSystem());
                 writer.Enqueue(new NetNicCache { Id = "{NIC}", Name = "Ethernet", Type = NetworkInterfaceType.Ethernet.ToString(), TypeI = (int)NetworkInterfaceType.Ethernet });
                 writer.FlushWriteQueue(null);
 
                 using var realm = writer.GetRealm();
                 Assert.Equal((int)NetworkInterfaceType.Ethernet, realm.Find<NetNic>("{NIC}")!.TypeI);
-            }
-            finally
-            {
-                try { Directory.Delete(dir, true); } catch (IOException) { }
-            }
+            });
         }
     }
 }

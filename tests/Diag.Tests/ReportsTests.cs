@@ -70,7 +70,7 @@ namespace Diag.Tests
             userData.FlushQueues(null);
         }
 
-        static UserData Save(UserData userData, string dir)
+        internal static UserData Save(UserData userData, string dir)
         {
             Directory.CreateDirectory(Path.Combine(dir, "out"));
             userData.Save(Path.Combine(dir, "out"));

@@ -1,17 +1,14 @@
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Diag.Archive;
-using Diag.CmdLineCommands;
 using Diag.Collect.Win.Api;
 using Diag.Collect.Win.Api.Registry;
 using Diag.Database;
 using Diag.Database.Models.Network;
 using Diag.Database.Models.Win;
 using Diag.Document;
-using Diag.Lib;
 using Diag.Script;
 using Microsoft.Win32;
 using Xunit;
@@ -87,12 +84,7 @@ namespace Diag.Tests
                 run.Enqueue(new NicDoc());
                 run.Run(true);
                 userData.FlushQueues(null);
-
-                Directory.CreateDirectory(Path.Combine(dir, "out"));
-                userData.Save(Path.Combine(dir, "out"));
-                var viewer = new UserData(Directory.GetFiles(Path.Combine(dir, "out")).Single(), new TempFolder(Path.Combine(dir, "Temp2")), dir, CmdLineSdReboot.StateType.NotUsed);
-                viewer.PrivateTemp!.Create();
-                viewer.OpenArchiveForRead(SdFileType.Realm).InitDbFileForRead();
+                var viewer = ReportsTests.Save(userData, dir);
                 var doc = SdDoc.LoadFromArchive(viewer.ArchiveReader, "Documents/DalreLin/Nic.xaml", viewer.Version);
                 var row = doc.Find<Table>(Display.All).First().TableRows.Select(r => r.Items.OfType<Text>().Select(t => t.RawText).ToArray())
                     .Single(r => r[0] == "Primary Dns Suffix");
