@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Diag;
 using Diag.CmdLineCommands;
 using Diag.Sfx;
@@ -20,6 +21,18 @@ namespace Diag.Tests
             Assert.Equal(@"D:\arch", cmdLine.FindCommand<CmdLineSdDest>(CmdLineShared.SdDest).Dir);
             Assert.Equal(SfxExit.Code.Ok, cmdLine.CheckIfQuickExit());
             Assert.Empty(CmdLineShared.ValidateSandboxSwitches());
+        }
+
+        [Fact]
+        public void AddedFlagCommandParsesAgainInTheRelaunchedProcess()
+        {
+            var parent = CmdLine.CreateAndInit(new string[0], null);
+            parent.AddCmdLineCommand(new CmdLineIsPresent("x-flag", "") { IsPresent = true });
+
+            var childFlag = new CmdLineIsPresent("x-flag", "");
+            CmdLine.CreateAndInit(parent.ArgsWithoutSdUpdate().Split(' '), new List<CmdLineCommand> { childFlag });
+
+            Assert.True(childFlag.IsPresent);
         }
     }
 }

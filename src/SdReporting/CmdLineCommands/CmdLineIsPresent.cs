@@ -21,6 +21,14 @@ namespace Diag.CmdLineCommands
             Description = description;
         }
 
+        /// <summary>
+        /// A flag takes no value, so it is passed on as its name alone, and left out when absent.
+        /// </summary>
+        public override string[] AsArgs()
+        {
+            return IsPresent ? new[] { Name } : new string[0];
+        }
+
         public override void AddTo(RootCommand rootCommand)
         {
             var command = new Command(Name, Description) { IsHidden = IsHidden };

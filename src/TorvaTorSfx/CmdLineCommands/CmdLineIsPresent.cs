@@ -23,6 +23,12 @@ namespace Diag.CmdLineCommands
             Description = description;
         }
 
+        // A flag takes no value, so it is passed on as its name alone, and left out when absent.
+        public override string[] AsArgs()
+        {
+            return IsPresent ? new[] { Name } : new string[0];
+        }
+
         public override void AddTo(RootCommand rootCommand)
         {
             // The subcommand is built from Name, so the name given to the constructor is what the
