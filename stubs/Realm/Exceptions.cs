@@ -5,8 +5,9 @@ namespace Realms.Exceptions
 {
     /// <summary>
     /// Base of every error raised by the store. A plain RealmException (a file that can't be read,
-    /// written or opened at the requested schema version) keeps the default HResult, which callers
-    /// treat as a file problem; the specific errors below carry their own HResult.
+    /// written or opened at the requested schema version) keeps the default HResult of every
+    /// Exception, which callers treat as a file problem; the schema version one is told apart only
+    /// by its message ("Provided schema version ..."). The specific errors below carry their own HResult.
     /// </summary>
     public class RealmException : Exception
     {

@@ -73,5 +73,34 @@ namespace Diag.Tests
             Assert.Equal(new[] { ("Raw", "Write to Packet Log  "), ("Event", "Write to Traffic Log  ") },
                 table.Rows.Cast<DataRow>().Select(row => ((string)row["RuleName"], (string)row["Log"])));
         }
+
+        // Opening a database file that can't be read (here an empty one) is a Realm error of no schema
+        // version: the dialog shows it as an error instead of migrating the file and opening it as done.
+        [Fact]
+        public void UnreadableDatabaseFileIsShownAsAnErrorNotMigrated()
+        {
+            ReportsTests.InTempDir(dir =>
+            {
+                var source = Path.Combine(dir, "scan." + DbConfig.Extension);
+                File.WriteAllBytes(source, Array.Empty<byte>());
+                var privateTempDir = Properties.Current.PrivateTempDir;
+                Properties.Current.PrivateTempDir = new TempFolder(Path.Combine(dir, "View"));
+                Properties.Current.PrivateTempDir.Create();
+                try
+                {
+                    var vm = Activator.CreateInstance(SdSharedUi.GetType("Diag.Ui.Dialogs.ShowFileOpeningVm", true)!, new object?[] { null })!;
+                    vm.GetType().GetMethod("Init")!.Invoke(vm, new object[] { source, SdFileType.NotSet });
+                    vm.GetType().GetMethod("Open", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(vm, null);
+
+                    bool Flag(string name) => (bool)vm.GetType().GetProperty(name, BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(vm)!;
+                    Assert.True(Flag("IsStatusError"));
+                    Assert.False(Flag("IsDone"));
+                }
+                finally
+                {
+                    Properties.Current.PrivateTempDir = privateTempDir;
+                }
+            });
+        }
     }
 }

@@ -151,7 +151,7 @@ namespace Diag.Ui.Dialogs {
 					Migrate( dbConfig );
 				}
 				catch( RealmException ex ) {
-					if( ex.HResult == -2146233088 ) {
+					if( ex.Message.StartsWith( "Provided schema version" ) ) {
 						if( dbConfig is null ) {
 							_status = "Error migrating database. Unable to set DbConfig";
 							IsStatusError = true;
