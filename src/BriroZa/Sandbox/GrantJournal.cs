@@ -78,13 +78,19 @@ internal sealed class GrantJournal
             Kind = kind,
             TimestampUtc = DateTime.UtcNow.ToString("o", CultureInfo.InvariantCulture)
         };
+        // Rights another outstanding grant added are that grant's to revoke, not held before this
+        // one; what was held before that grant still is.
+        foreach (var other in OthersOnPath(ReadOutstanding(), record))
+        {
+            record.PreExistingMask = (record.PreExistingMask & ~other.Rights) | other.PreExistingMask;
+        }
         // The record is written before the ACE is applied, so a crash between the two leaves an
         // entry that a later run can still revoke.
         WriteRecord(record);
         return record.Id;
     }
 
-    /// <summary>Marks a grant released. If the grant is still outstanding, its ACE is taken out first; when that fails the entry is left outstanding.</summary>
+    /// <summary>Marks a grant released. If the grant is still outstanding, its rights are taken out first, less any that another outstanding grant to the SID holds on the path; when that fails the entry is left outstanding.</summary>
     internal void Release(string id)
     {
         if (string.IsNullOrEmpty(id))
@@ -94,7 +100,8 @@ internal sealed class GrantJournal
         try
         {
             GrantJournalRecord? record = null;
-            foreach (var item in ReadOutstanding())
+            var outstanding = ReadOutstanding();
+            foreach (var item in outstanding)
             {
                 if (string.Equals(item.Id, id, StringComparison.Ordinal))
                 {
@@ -105,7 +112,7 @@ internal sealed class GrantJournal
             // A missing record means it was already released or dropped; the release line is still
             // written, and a duplicate release is harmless because releases are only collected
             // into a set.
-            if (record != null && !TryRevoke(record, out var revokeReason))
+            if (record != null && !TryRevoke(record, outstanding, out var revokeReason))
             {
                 Diag.LogFile.Current.WriteAlways($"Could not revoke the container ACE on '{record.Path}': {revokeReason}");
                 return; // the entry stays outstanding; the next run retries the revoke and then the release
@@ -168,7 +175,8 @@ internal sealed class GrantJournal
                 {
                     continue; // a worker from this run, or a run that is still in progress
                 }
-                if (TryRevoke(record, out var failureReason))
+                // Read again, so a grant revoked earlier in this loop no longer keeps its rights.
+                if (TryRevoke(record, ReadOutstanding(), out var failureReason))
                 {
                     Diag.LogFile.Current.WriteAlways($"Removed a leftover sandbox ACE from '{record.Path}'.");
                     MarkReleased(record.Id);
@@ -188,8 +196,8 @@ internal sealed class GrantJournal
         return revoked;
     }
 
-    /// <summary>Removes the grant, then reads the ACL again and removes what is still there.</summary>
-    internal static bool TryRevoke(GrantJournalRecord record, out string? failureReason)
+    /// <summary>Removes the grant, then reads the ACL again and removes what is still there. Rights that the other <paramref name="outstanding"/> grants to the SID hold on the path are left.</summary>
+    internal static bool TryRevoke(GrantJournalRecord record, IEnumerable<GrantJournalRecord> outstanding, out string? failureReason)
     {
         // An empty reason means success; callers only read it after a false return.
         failureReason = string.Empty;
@@ -211,6 +219,12 @@ internal sealed class GrantJournal
             var inheritance = (InheritanceFlags)record.Inheritance;
             var propagation = (PropagationFlags)record.Propagation;
             var rule = new FileSystemAccessRule(sid, rights, inheritance, propagation, AccessControlType.Allow);
+            // Rights held before this grant, or held now by another outstanding grant, are kept.
+            var kept = record.PreExistingMask;
+            foreach (var other in OthersOnPath(outstanding, record))
+            {
+                kept |= other.Rights;
+            }
             if (record.IsDirectory)
             {
                 var dir = new DirectoryInfo(record.Path);
@@ -223,13 +237,17 @@ internal sealed class GrantJournal
                 var security = dir.GetAccessControl(AccessControlSections.Access);
                 // RemoveAccessRuleSpecific only drops an ACE matching rights, flags and type
                 // exactly; if the ACL merged it with another ACE for the same SID, Converge
-                // handles the remainder.
-                security.RemoveAccessRuleSpecific(rule);
+                // handles the remainder. With rights to keep, an exact match may hold them too,
+                // so Converge alone takes out what is this grant's.
+                if (kept == 0)
+                {
+                    security.RemoveAccessRuleSpecific(rule);
+                }
                 dir.SetAccessControl(security);
                 return Converge(
                     () => new DirectoryInfo(record.Path).GetAccessControl(AccessControlSections.Access),
                     (s) => new DirectoryInfo(record.Path).SetAccessControl((DirectorySecurity)s),
-                    sid, rights, inheritance, propagation, record.PreExistingMask, out failureReason);
+                    sid, rights, inheritance, propagation, kept, out failureReason);
             }
             var file = new FileInfo(record.Path);
             if (!file.Exists)
@@ -237,12 +255,15 @@ internal sealed class GrantJournal
                 return true;
             }
             var fileSecurity = file.GetAccessControl(AccessControlSections.Access);
-            fileSecurity.RemoveAccessRuleSpecific(rule);
+            if (kept == 0)
+            {
+                fileSecurity.RemoveAccessRuleSpecific(rule);
+            }
             file.SetAccessControl(fileSecurity);
             return Converge(
                 () => new FileInfo(record.Path).GetAccessControl(AccessControlSections.Access),
                 (s) => new FileInfo(record.Path).SetAccessControl((FileSecurity)s),
-                sid, rights, inheritance, propagation, record.PreExistingMask, out failureReason);
+                sid, rights, inheritance, propagation, kept, out failureReason);
         }
         catch (Exception e)
         {
@@ -251,7 +272,7 @@ internal sealed class GrantJournal
         }
     }
 
-    /// <summary>After the first removal, reads again and removes the remainder if anything granted is still there. preExistingMask bits are another grant's and are never taken out.</summary>
+    /// <summary>After the first removal, reads again and removes the remainder if anything granted is still there. preExistingMask bits, held before the grant or by another outstanding grant, are never taken out.</summary>
     private static bool Converge(Func<FileSystemSecurity> read, Action<FileSystemSecurity> write, SecurityIdentifier sid,
         FileSystemRights granted, InheritanceFlags inheritance, PropagationFlags propagation, int preExistingMask,
         out string? failureReason)
@@ -264,8 +285,8 @@ internal sealed class GrantJournal
             return true;
         }
         var again = read();
-        // With no rights held before the grant, every explicit ACE for the SID belongs to grants
-        // and all are purged.
+        // With no rights held before the grant nor by another outstanding grant, every explicit ACE
+        // for the SID belongs to this grant and all are purged.
         if (preExistingMask == 0)
         {
             again.PurgeAccessRules(sid);
@@ -292,6 +313,20 @@ internal sealed class GrantJournal
         // Reported in hex, for example 0x116 when those rights are still set after the purge.
         failureReason = $"0x{present:X} of the granted rights are still present after two attempts";
         return false;
+    }
+
+    /// <summary>The other outstanding grants to the same SID on the same path.</summary>
+    private static IEnumerable<GrantJournalRecord> OthersOnPath(IEnumerable<GrantJournalRecord> outstanding, GrantJournalRecord record)
+    {
+        foreach (var other in outstanding)
+        {
+            if (!string.Equals(other.Id, record.Id, StringComparison.Ordinal)
+                && string.Equals(other.Sid, record.Sid, StringComparison.OrdinalIgnoreCase)
+                && string.Equals(other.Path, record.Path, StringComparison.OrdinalIgnoreCase))
+            {
+                yield return other;
+            }
+        }
     }
 
     private static int ExplicitAllowMask(FileSystemSecurity security, SecurityIdentifier sid)

@@ -33,7 +33,8 @@ namespace BriroZa.Sandbox
         public int Propagation { get; set; }
 
         /// <summary>
-        /// The explicit allow mask the SID held before this grant was added.
+        /// The explicit allow mask the SID held before this grant was added, less the rights of
+        /// the other grants then outstanding for the SID on the path.
         /// </summary>
         public int PreExistingMask { get; set; }
 
