@@ -784,10 +784,11 @@ namespace Diag.Lib
 
             protected override void Verify( string path )
             {
-                // Each path is checked at most once per process; the result of VerifyFile is not
-                // kept, so a failed path is also never checked again.
+                // Each path that passes is checked at most once per process; a path that fails
+                // VerifyFile is not recorded and its load is stopped by the throw.
                 if ( VerifiedPaths.ContainsKey( path ) ) return;
-                VerifyFile( path );
+                if ( VerifyFile( path ) != VerifyResult.Valid )
+                    throw new DllVerifyException { DllName = Path.GetFileName( path ) };
                 VerifiedPaths[path] = true;
             }
         }

@@ -339,14 +339,15 @@ namespace Diag.Lib
             private static Dictionary<string, bool> VerifiedPaths = new Dictionary<string, bool>();
 
             /// <summary>
-            /// Each path is verified only once per process, and the result is discarded. After this
-            /// call the path is marked as seen whether it passed or failed.
+            /// Each path that passes is verified only once per process. A path that fails throws a
+            /// DllVerifyException, which stops its load, and is not marked as seen.
             /// </summary>
             protected override void Verify(string path)
             {
                 if (!VerifiedPaths.ContainsKey(path))
                 {
-                    VerifyFile(path);
+                    if (VerifyFile(path) != VerifyResult.Valid)
+                        throw new DllVerifyException() { DllName = Path.GetFileName(path) };
                     VerifiedPaths[path] = true;
                 }
             }
