@@ -41,6 +41,20 @@ namespace Diag.Tests
             Assert.Equal("3.0.41", back.Version);
         }
 
+        // The wrapper passes its own path on as sd-launcher (AddSdLauncher): a path with a space reaches the tool
+        // it starts as one quoted argument.
+        [Fact]
+        public void LauncherPathWithASpaceIsPassedOnAsOneArgument()
+        {
+            var cmdLine = Sfx::Diag.CmdLine.CreateAndInit(new string[0], null);
+            var launcher = Sfx::Diag.CmdLineCommands.CmdLineShared.CreateSdLauncher();
+            launcher.CmdLineValue = @"C:\Users\Jo Ann\TorvaTorSfx.exe";
+            launcher.IsPresent = true;
+            cmdLine.AddCmdLineCommand(launcher);
+
+            Assert.Equal(@"sd-launcher ""C:\Users\Jo Ann\TorvaTorSfx.exe""", cmdLine.ArgsWithoutSdUpdate());
+        }
+
         [Fact]
         public void WrapperStartsTheDownloadedUpdateOnlyWhenItsSha256Matches()
         {

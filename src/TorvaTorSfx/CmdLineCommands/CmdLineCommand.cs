@@ -16,11 +16,11 @@ namespace Diag.CmdLineCommands
 
         public virtual string[] AsArgs()
         {
-            // A value holding a space is wrapped in quotes so it stays one argument when rejoined
-            // into a command line.
+            // The value goes in as it is, like every other raw argument; CmdLine.ArgsWithoutSdUpdate
+            // quotes one that holds a space when the command line is rejoined.
             var args = new List<string> { Name };
             if ( ValueAsString != null )
-                args.Add( ValueAsString.Contains( " " ) ? "\"" + ValueAsString + "\"" : ValueAsString );
+                args.Add( ValueAsString );
             return args.ToArray();
         }
 
