@@ -79,10 +79,18 @@ internal sealed class GrantJournal
             TimestampUtc = DateTime.UtcNow.ToString("o", CultureInfo.InvariantCulture)
         };
         // Rights another outstanding grant added are that grant's to revoke, not held before this
-        // one; what was held before that grant still is.
-        foreach (var other in OthersOnPath(ReadOutstanding(), record))
+        // one; what was held before that grant still is. A journal that can't be read leaves the
+        // mask as given, and the record is still written.
+        try
         {
-            record.PreExistingMask = (record.PreExistingMask & ~other.Rights) | other.PreExistingMask;
+            foreach (var other in OthersOnPath(ReadOutstanding(), record))
+            {
+                record.PreExistingMask = (record.PreExistingMask & ~other.Rights) | other.PreExistingMask;
+            }
+        }
+        catch (Exception e)
+        {
+            Diag.LogFile.Current.WriteAlways($"Could not read the sandbox grant journal '{_path}': {e.Message}");
         }
         // The record is written before the ACE is applied, so a crash between the two leaves an
         // entry that a later run can still revoke.
