@@ -322,9 +322,10 @@ namespace Realms
                 _tables = new Dictionary<string, Table>();
                 _schemaVersion = 0;
                 _nextRowId = 1;
-                _fileStamp = stamp;
                 if (stamp != null)
                     Load();
+                // Set only once the file is read, so a file that fails to load fails again at the next open.
+                _fileStamp = stamp;
                 return true;
             }
         }
